@@ -1,0 +1,99 @@
+using SolleTo.Utils;
+using EvriNex.Player;
+using RemoteData;
+using RemoteData.Lua;
+using RemoteData.Storage;
+using System.Collections.Generic;
+using System.Linq;
+using CraftyEngine.Daytime;
+using EvriNex.Content;
+using EvriNex.Blocks;
+using EvriNex.Recipes;
+using CraftyEngine.Storage;
+
+namespace CraftyNetworkEngine
+{
+    public class HttpActionsOnlineManager : HttpOnlineManagerApi {
+
+        
+        /// <summary>
+        /// When the queue holds this many actions, TrySendCommands flushes it without waiting for
+        /// the timer.
+        /// </summary>
+        public const int STACK_COUNT = 25;        
+        protected MyPlayerManager myPlayerManager_;
+        private Queue<RemoteAction> actions_;
+        
+        private UnityTimer timer_;
+        
+        public HttpActionsOnlineManager() : base() {
+            actions_ = new Queue<RemoteAction>();            
+        }
+
+        public override void Init() {
+            base.Init();
+
+            SingletonManager.TryGet<MyPlayerManager>(out myPlayerManager_);
+            
+            CreateTimer();
+        }
+
+        void HandleTimer() {
+            SendActions();
+        }        
+
+        public override void Dispose() {
+            DestroyTimer();
+        }
+
+        /// <summary>
+        /// Does nothing on an empty queue; otherwise all queued actions go out in one command with
+        /// the player's position.
+        /// </summary>
+        public void SendActions() {
+            if (actions_.Count > 0) {
+                var myPos = new VectorMessage(myPlayerManager_.model.Position);
+                //HACK: Минимальное опустимое значение вертуальной сетки высоты равно 0.
+                if (myPos.y < 0) {
+                    // Example: a position with y of -3 is sent with y 0; x and z are unchanged.
+                    myPos.y = 0;
+                }
+                var command = new IslandActionsLuaCommand(myPos, actions_.ToArray());
+                Send(command);
+            }
+        }
+
+
+        protected void AddServerAction(RemoteAction command) {                        
+        }
+
+        protected void TrySendCommands() {
+            if (actions_.Count >= STACK_COUNT) {
+                SendActions();
+            }
+        }
+
+        void CreateTimer() {
+            // Destroying first means calling this again never leaves two timers firing
+            // HandleTimer.
+            DestroyTimer();
+
+            var interval = GameEngineContentMap.ClientSettings.timeToSaveInterval;
+            // Repeats every timeToSaveInterval, so queues below STACK_COUNT still go out once per
+            // interval.
+            timer_ = new UnityTimer(interval, true, false) { repeat = true };   
+            timer_.Completeted += HandleTimer;
+        }
+
+        void DestroyTimer() {            
+            if (timer_ == null) {
+                return;
+            }
+            timer_.Completeted -= HandleTimer;
+            timer_.Stop();
+            timer_ = null;
+        }
+
+    }
+
+}

@@ -1,0 +1,18 @@
+using System;
+using EvriNex.Map;
+
+namespace EvriNex.Gui
+{
+	/// <summary>
+	/// Subclasses must implement Dispose. Overriding Resubscribe is optional, and the base version
+	/// does nothing.
+	/// </summary>
+	public abstract class GuiModlule : IDisposable
+	{
+		public abstract void Dispose ();
+	
+		public virtual void Resubscribe ()
+		{
+		}
+	}
+}

@@ -1,0 +1,14 @@
+using EvriNex.Models.Configs;
+
+namespace EvriNex.Logic
+{
+    /// <summary>
+    /// Members take implicit values from declaration order, starting at zero.
+    /// </summary>
+    public enum ArtikulSlotTypeOld
+    {
+        Weapon,
+        Resource,
+        Temp
+    }
+}

@@ -1,0 +1,46 @@
+using System;
+using CraftyEngine.Extensions;
+using SolleTo.Infrastructure;
+using CraftyEngine.Pools;
+using SolleTo.Utils;
+using EvriNex.Content;
+using EvriNex.Content.ContentFormats;
+using EvriNex.Models;
+using EvriNex.Player;
+using EvriNex.Services;
+using DeltaDNA;
+using LocaleConstants;
+using UnityEngine;
+using Random = UnityEngine.Random;
+
+namespace EvriNex.Managers
+{
+	/// <summary>
+	/// The kind of loot change reported through LootEventArgs.
+	/// </summary>
+	public enum LootEventType
+    {
+        AddedOwn,
+        Removed,
+        ItemDiscovered,
+        Spawned,
+        FullRefresh,
+        PickupStart
+    }
+
+    public class LootEventArgs : EventArgs
+	{
+	    public LootItem loot;
+	    public Vector3 itemPosition;
+	    public LootEventType type;
+
+	    /// <summary>
+	    /// Only the type is set here. The loot and position are filled in by whoever raises the
+	    /// event.
+	    /// </summary>
+	    public LootEventArgs(LootEventType type)
+		{
+			this.type = type;
+		}
+	}
+}

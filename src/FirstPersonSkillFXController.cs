@@ -1,0 +1,41 @@
+using UnityEngine;
+using SolleTo.Utils.Unity;
+
+/// <summary>
+/// Attaches first-person skill effects to the interface layer, so they render with the interface
+/// camera rather than in the world.
+/// </summary>
+public class FirstPersonSkillFXController : MonoBehaviour
+{
+	SkillFXController skillFXController;
+
+	void Start()
+	{
+		skillFXController = new SkillFXController(SkillFXController.FXType.FirstPerson, transform);
+		skillFXController.OnObjectInstantiated += HandleObjectInstantiating;
+	}
+
+	void HandleObjectInstantiating (GameObject go)
+	{
+		GameObjectUtils.SetLayer(go,5);//GuiCamera
+	}
+
+    public void SetSkillsFX(int[] skillIds)
+    {
+		if (skillFXController != null) {
+        	skillFXController.SetSkillsFX(skillIds);
+		} else {
+			// When no controller exists yet, this only recreates it; the given skill ids are not
+			// applied on this call.
+			Start();
+		}
+    }
+
+	public void Hide ()
+	{
+		if (skillFXController != null) {
+			skillFXController.Dispose();
+			skillFXController = null;
+		}
+	}
+}

@@ -1,0 +1,29 @@
+using CraftyVoxelEngine;
+
+namespace Game.GameStates
+{
+	public class HideNSeekGameState : PvpGameState
+	{
+		public HideNSeekGameState()
+		{
+		}
+		
+		public override void OnDataLoaded()
+		{
+			supportedModes = new [] { MatchModeTypes.HIDING };
+			
+			base.OnDataLoaded();
+		}
+		
+		public override void OnLogicLoaded()
+		{
+			// The raycast manager may be absent; when present, hide-and-seek sets its own
+			// interaction distance.
+			SingletonManager.TryGet(out RaycastManager raycastManager);
+			if (raycastManager != null)
+			{
+				raycastManager.distance = Content.ContentMap.ProjectSettings.interactionDistanceHide;
+			}
+		}
+	}
+}

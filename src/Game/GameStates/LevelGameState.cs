@@ -1,0 +1,59 @@
+using Content;
+using SolleTo.Infrastructure;
+using SolleTo.Utils;
+
+namespace Game.GameStates
+{
+	public class LevelGameState : VoxelRoomGameState
+	{
+		private LevelsManager levelsManager_;
+		private PromptsManager promptsManager_;
+		private LevelProgressController levelProgressController_;
+		
+		public LevelGameState()
+		{
+		}
+
+		public override void Init()
+		{
+			base.Init();
+			
+			SingletonManager.Get(out levelsManager_);
+			SingletonManager.Get(out promptsManager_);
+			SingletonManager.Get(out levelProgressController_);
+		}
+		
+		protected override void LoadLevel()
+		{
+			// Set before the level is loaded so spawning uses level mode.
+			playerSpawnManager.mode = SpawnMode.Level;
+
+			Level level = levelsManager_.currentLevel;
+			//Скайбоксик
+			SkyboxManager skyboxManager;
+			if (SingletonManager.TryGet(out skyboxManager))
+			{
+				// The skybox position string is split on ';' into a vector.
+				UnityEngine.Vector3 position = Vector3Utils.SafeParse(level.locationEntry.skybox_position, ';');
+				skyboxManager.LoadSkybox(level.locationEntry.skybox_model_id, false, position);
+			}
+			
+			clientTools.Load(level, true);
+		}
+
+		public override void OnDataLoaded()
+		{
+			StartQueue();
+		}
+
+		protected override void Start()
+		{
+			base.Start();
+
+			// The managers are notified only after base.Start, in this order.
+			levelsManager_.OnLevelStarted();
+			levelProgressController_.OnLevelStarted();
+			promptsManager_.HandleLevelStarted();
+		}
+	}
+}

@@ -1,0 +1,83 @@
+using System;
+using Core.Gui;
+using CraftyEngine.Types;
+using SolleTo.Utils.Types;
+using EvriNex.Content;
+using EvriNex.Data;
+using EvriNex.Infrastructure;
+using EvriNex.Job;
+using EvriNex.Management.Server;
+using EvriNex.Player;
+using EvriNex.Player.Stats;
+using EvriNex.Scene;
+using EvriNex.SVPlayer;
+using EvriNex.Weapon;
+using CraftyNetworkEngine.Common;
+using CraftyNetworkEngine.WebClient;
+using DG.Tweening;
+using Engine.BattleEntity;
+using Engine.Configs.Utils.WeaponUtils;
+using MovementEffects;
+using Mvc;
+using UnityEngine;
+
+namespace Game.Gui
+{   
+	/// <summary>
+	/// Window that picks a statistics process for the current game mode and shows its content.
+	/// </summary>
+	public sealed class UIFightStatWindow : EvriNex.GameWindow
+	{
+		private int _currentModeType;
+		public IUIFightStatProcess currentUIFightStatProcess;
+
+		public UIFightStatWindow()
+			: base(false, false, false)
+		{
+			DontCloseOnBackPanelClick = false;
+
+			_currentModeType = CraftyNetworkEngine.MultiPlayerDataStorage.gameMode;
+			switch (_currentModeType)
+			{
+				// Only modes 3 and 6 have a process; any other mode throws during construction, so
+				// the window cannot be opened for it.
+				case 3:
+				case 6:
+					currentUIFightStatProcess = new UIFightStatTeamFightProcess();
+					break;
+				default:
+					throw new NotImplementedException(string.Format("[UIFightStatWindow::UIFightStatWindow] Statistics process for mode:{0} not implements!!", _currentModeType));				
+			}
+
+			// The process needs these services before Init, because Init instantiates the prefab
+			// through them.
+			currentUIFightStatProcess.nguiManager = nguiManager;
+			SingletonManager.Get(out currentUIFightStatProcess.prefabsManager);
+			SingletonManager.Get(out currentUIFightStatProcess.playersHolder);
+			SingletonManager.Get(out currentUIFightStatProcess.myPlayerManager);
+
+			currentUIFightStatProcess.Init(this);
+			SetContent(currentUIFightStatProcess.Hierarchy);
+		}
+
+		public void ToggleWindow()
+		{
+			windowsManager.ToggleWindow(this);
+		}
+
+		public void SetTeamStats(TeamStats[] teamStats)
+		{
+			// Calls are dropped while no process is set.
+			if (currentUIFightStatProcess == null)
+				return;
+			currentUIFightStatProcess.SetTeamStats(teamStats);
+		}
+
+		public void UpdateTable()
+		{
+			if (currentUIFightStatProcess == null)
+				return;
+			currentUIFightStatProcess.UpdateTable();
+		}
+	}
+}

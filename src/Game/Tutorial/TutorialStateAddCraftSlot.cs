@@ -1,0 +1,67 @@
+using Content;
+using UnityEngine;
+using SolleTo.Infrastructure;
+using SolleTo.Utils;
+using EvriNex.Content;
+using EvriNex.Managers;
+using EvriNex.Player;
+using EvriNex.Player.Hands;
+using EvriNex.Models;
+using EvriNex;
+using EvriNex.PickUp;
+using EvriNex.CraftEngine;
+using EvriNex.Gui;
+using EvriNex.Gui.Storyline;
+using CraftyEngine.Networking;
+using CraftyVoxelEngine;
+using EvriNex.Weapon;
+using EvriNex.WorldEntity;
+using EvriNex.Triggers;
+using CraftyEngine.Camera;
+using CraftyEngine.Infractructure;
+using EvriNex.Location;
+using SolleTo;
+using EvriNex.Infrastructure;
+
+namespace Game.Tutorial
+{
+	/// <summary>
+	/// Completes only when the given artikul is added to the craft cell at exactly (x, y); every
+	/// other addition is ignored.
+	/// </summary>
+	public class TutorialStateAddCraftSlot : TutorialStateCraft
+	{
+		private int articulId_;
+		private int x_;
+		private int y_;
+		
+		public TutorialStateAddCraftSlot (int articulId, int x, int y)
+		{
+			articulId_ = articulId;
+			x_ = x;
+			y_ = y;
+			
+			label.itemId = 8;
+		}
+		
+		public override void OnStart()
+		{
+			// The target is looked up by cell and by whether the current prompt's recipe is
+			// handmade, so CurrentPrompt must carry a recipe when this step starts.
+			label.tutorialObject = TutorialView.FindTutorialObject(label.itemId, x_, y_, promptsManager.CurrentPrompt.recipe.isHandmade);
+			
+			slotManager.CraftSlotAdded += HandleCraftSlotAdded;
+		}
+		
+		public override void OnComplete()
+		{
+			slotManager.CraftSlotAdded -= HandleCraftSlotAdded;
+		}
+		
+		private void HandleCraftSlotAdded (object sender, CraftSlotAddRemoveArgs e) {
+			if (e.Artikul == articulId_ && e.x == x_ && e.y == y_) {
+				Complete();
+			}
+		}
+	}
+}

@@ -1,0 +1,90 @@
+using Content;
+using SolleTo.Infrastructure;
+using CraftyEngine.Networking.Packets.PlayerPackets;
+using EvriNex;
+using EvriNex.Gui;
+using EvriNex.Gui.Round;
+using EvriNex.Infrastructure;
+using EvriNex.Location;
+using EvriNex.Managers;
+using EvriNex.Network;
+using EvriNex.Network.Client.Room;
+using EvriNex.Player;
+using EvriNex.Rooms;
+using UnityEngine;
+
+namespace Game.Tutorial
+{
+	/// <summary>
+	/// Completes once the camera's forward direction has turned more than 30 degrees away from
+	/// where it pointed at start.
+	/// </summary>
+	public class TutorialStateRotate : TutorialStatePlayerControl
+	{
+		private const float rotationDistanceClamp = 30;
+		
+		private SolleTo.Infrastructure.CameraManager _cameraManager;
+		private InputManagerNGUI _inputManagerNgui;
+		
+		public TutorialStateRotate() : base()
+		{
+			title = "ui.tutor.look";
+			label.itemId = 14;
+			label.anchor = TutorialAnchor.Center;
+			label.invisibleHighlight = false;
+			
+			arrow = new TutorialHighlight ();
+			arrow.anchor = TutorialAnchor.Left;
+			
+			SingletonManager.Get(out _cameraManager);
+			SingletonManager.Get(out _inputManagerNgui);
+		}
+
+		public override void OnStart ()
+		{
+			// Half a second after start, hides the HUD parts with ids 102, 100, 1, 2, 13 and 15.
+			new SolleTo.Utils.UnityTimer(0.5f, true).Completeted +=
+				() =>
+				{
+					SetStateUI(new int[]{102, 100, 1, 2, 13, 15}, false);
+				};
+			
+			if (_inputManagerNgui.MobileInput != null)
+			{
+				_inputManagerNgui.MobileInput.lockMove = true;
+			}
+			
+			// Captured before base.OnStart subscribes Update, so the first frame already compares
+			// against this direction.
+			start = _cameraManager.Transform.forward;
+					
+			base.OnStart ();
+		}
+
+		public override void OnComplete()
+		{
+			if (_inputManagerNgui.MobileInput != null)
+			{
+				_inputManagerNgui.MobileInput.lockMove = false;
+			}
+			
+			StatisticsManager.SendEvent ("af_tutorial_1");
+			
+			base.OnComplete();
+		}
+		
+		protected override void Update()
+		{
+			// Vector3.Angle is unsigned and in degrees, so a turn of 31 degrees in any direction,
+			// including up or down, completes the step.
+			float angle = Vector3.Angle (start, _cameraManager.Transform.forward);
+			
+			if (angle > rotationDistanceClamp)
+			{
+				// Shows the joystick (id 1) again as the step completes.
+				SetStateUI (1, true);
+				Complete();
+			}
+		}
+	}
+}

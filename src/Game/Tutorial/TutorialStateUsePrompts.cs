@@ -1,0 +1,60 @@
+using SolleTo.Infrastructure;
+using EvriNex;
+using EvriNex.Infrastructure;
+using EvriNex.Gui;
+using Content;
+using UnityEngine;
+using EvriNex.Content;
+using EvriNex.Managers;
+using EvriNex.Player;
+using EvriNex.Player.Hands;
+using EvriNex.Models;
+using EvriNex.PickUp;
+using EvriNex.CraftEngine;
+using EvriNex.Gui.Storyline;
+using CraftyEngine.Networking;
+using CraftyVoxelEngine;
+using EvriNex.Weapon;
+using EvriNex.WorldEntity;
+using EvriNex.Triggers;
+using SolleTo.Utils;
+using CraftyEngine.Infractructure;
+using EvriNex.Location;
+using SolleTo;
+
+namespace Game.Tutorial
+{
+	/// <summary>
+	/// Completes on the first prompt activation, whatever its index.
+	/// </summary>
+	public class TutorialStateUsePrompts : TutorialState
+	{
+		private PromptsManager promptsManager_;
+		
+		public TutorialStateUsePrompts()
+		{
+			label.itemId = 11;
+			label.anchor = TutorialAnchor.Side;
+			
+			arrow = new TutorialHighlight();
+			arrow.anchor = TutorialAnchor.Center;
+			
+			promptsManager_ = SingletonManager.Get<PromptsManager>();
+		}
+		
+		public override void OnStart()
+		{
+			// The handler stays subscribed until OnComplete removes it.
+			promptsManager_.PromptActivated += HandlePromptActivated;
+		}
+		
+		public override void OnComplete()
+		{
+			promptsManager_.PromptActivated -= HandlePromptActivated;
+		}
+		
+		private void HandlePromptActivated (int i) {
+			Complete();
+		}
+	}
+}
