@@ -1,0 +1,9 @@
+namespace Interlace.Amf
+{
+    public enum AmfTraitsKind
+    {
+        Static,
+        Dynamic,
+        Externalizable
+    }
+}
