@@ -3,8 +3,6 @@ using System.Security.Cryptography;
 using SolleTo.Infrastructure;
 using CraftyNetworkEngine;
 using CraftyNetworkEngine.Broad;
-using CraftyNetworkEngine.Infrastructure;
-using CraftyNetworkEngine.Interfaces;
 
 using CodeStage.AntiCheat.Common;
 using CodeStage.AntiCheat.Detectors;

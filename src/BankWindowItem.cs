@@ -1,11 +1,9 @@
 using UnityEngine;
 using SolleTo;
 using SolleTo.Infrastructure;
-using CraftyEngine.Parameters;
 using SolleTo.Utils;
 using Game.Banking;
 using EvriNex.Banking;
-using Game.Gui.GuiElements;
 
 /// <summary>
 /// Inspector-assigned references for one bank entry. It has separate buttons for paying with game

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CraftyEngine.Game.Hierarchy;
 using SolleTo.Infrastructure;
 using SolleTo.Unity.AnimationControlEvents;
 using SolleTo.Unity.AnimationControlEvents.Meta;

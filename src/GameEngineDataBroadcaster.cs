@@ -7,7 +7,6 @@ using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.FX;
 
 /// <summary>
 /// Singleton has the following lifecycle:

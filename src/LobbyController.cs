@@ -1,5 +1,4 @@
 using System;
-using CraftyEngine.Game.Hierarchy;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex;

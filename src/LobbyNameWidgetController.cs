@@ -5,7 +5,6 @@ using EvriNex.Player;
 using SolleTo.Infrastructure;
 
 using EvriNex;
-using EvriNex.Game;
 using EvriNex.Infrastructure;
 
 using EvriNex.Managers;

@@ -1,8 +1,5 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using EvriNex.Analytics;
-using EvriNex.IAP;
-using EvriNex.IAP.Purchases;
 using UnityEngine;
 
 /// <summary>

@@ -1,9 +1,7 @@
 using EvriNex.Models;
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CraftyMultiplayerEngine.GameModes;
 using EvriNex.Logic;
-using CraftyEngine.Offlineshopping;
 using UnityEngine;
 
 /// <summary>

@@ -7,10 +7,7 @@ using SolleTo.Utils;
 using UnityEngine.SceneManagement;
 using EvriNex;
 using EvriNex.Infrastructure;
-using EvriNex.Level;
 using EvriNex.Player;
-using EvriNex.Map;
-using EvriNex.Network.Lobby;
 using Facebook.MiniJSON;
 using Spine.Unity;
 

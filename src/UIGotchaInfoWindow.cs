@@ -1,12 +1,6 @@
-using CraftyEngine.AudioEngine.Playback;
 using SolleTo.Infrastructure;
-using CraftyEngine.NGUIEngine;
 using EvriNex.Content;
-using EvriNex.Items;
-using EvriNex.Loading;
-using EvriNex.Name;
 using EvriNex.Player;
-using EvriNex.Sound;
 using EvriNex.Windows;
 using TextId = StringTableManager.TextId;
 using UnityEngine;

@@ -1,16 +1,10 @@
 using SolleTo.Infrastructure;
-using CraftyEngine.NGUIEngine;
 using EvriNex.Content;
-using EvriNex.Items;
-using EvriNex.Loading;
-using EvriNex.Name;
-using EvriNex.Sound;
 using EvriNex.Windows;
 using System;
 using TextId = StringTableManager.TextId;
 using UnityEngine;
 using Game.Gui;
-using EvriNex.Utils;
 
 /// <summary>
 /// Entry in the scrolling list of possible rewards; clicking it opens the shared viewer in preview

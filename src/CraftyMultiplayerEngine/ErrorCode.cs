@@ -1,13 +1,4 @@
 using SolleTo.Infrastructure;
-using CraftyEngine.Interface;
-using CraftyEngine.Model;
-using CraftyEngine.Serialization;
-using CraftyNetworkEngine.Extensions;
-using CraftyNetworkEngine.Net;
-using CraftyNetworkEngine.Net.Payload;
-using CraftyNetworkEngine.Net.Payload.Command;
-using CraftyNetworkEngine.Net.Payload.Socket;
-using CraftyNetworkEngine.Socket;
 using RemoteData.Socket;
 using System;
 using System.Xml.Serialization;

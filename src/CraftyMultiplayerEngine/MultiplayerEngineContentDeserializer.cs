@@ -1,4 +1,3 @@
-using CraftyContent;
 using EvriNex;
 
 namespace CraftyMultiplayerEngine

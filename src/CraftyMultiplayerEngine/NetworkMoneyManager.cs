@@ -1,11 +1,5 @@
-using EvriNex.Map.Storage;
 using EvriNex.Player;
-using EvriNex.Saves;
-using CraftyMultiplayerEngine.Player.Model;
 using CraftyNetworkEngine;
-using CraftyNetworkEngine.Controller;
-using CraftyNetworkEngine.Model;
-using CraftyNetworkEngine.Players;
 using UnityEngine;
 
 namespace CraftyMultiplayerEngine

@@ -1,4 +1,3 @@
-using CraftyCore;
 using CraftyNetworkEngine;
 
 namespace CraftyMultiplayerEngine

@@ -2,14 +2,9 @@ using SolleTo.Utils;
 using EvriNex.Player;
 using RemoteData;
 using RemoteData.Lua;
-using RemoteData.Storage;
 using System.Collections.Generic;
 using System.Linq;
-using CraftyEngine.Daytime;
 using EvriNex.Content;
-using EvriNex.Blocks;
-using EvriNex.Recipes;
-using CraftyEngine.Storage;
 
 namespace CraftyNetworkEngine
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using EvriNex.Managers;
 using Extensions;
-using Foundation.Extensions;
 using EvriNex.Player;
 using RemoteData;
 using RemoteData.Auth;

@@ -3,7 +3,6 @@ using CraftyNetworkEngine;
 using CraftyNetworkEngine.Sockets;
 using RemoteData;
 using RemoteData.Lua;
-using RemoteData.Parsers;
 
 namespace CraftyNetworkEngine
 {

@@ -1,4 +1,3 @@
-using CraftyContent;
 using SolleTo.Utils;
 
 namespace CraftyNetworkEngine

@@ -1,5 +1,4 @@
 using EvriNex.Player;
-using CraftyNetworkEngine.Model;
 using UnityEngine;
 
 namespace CraftyNetworkEngine

@@ -4,7 +4,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Gui;
 using EvriNex.Splashes;
-using Localisation;
 
 namespace CraftyNetworkEngine
 {

@@ -1,4 +1,3 @@
-using CraftyEngine.Exceptions;
 using SolleTo.GameStates;
 using SolleTo.Infrastructure;
 using EvriNex.Managers;

@@ -3,7 +3,6 @@ using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.ShapeEngine;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.FX;
 using Extensions;
 using SolleTo.Infrastructure;
 using DG.Tweening;

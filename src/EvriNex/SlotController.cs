@@ -5,7 +5,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 using EvriNex.Gui;
-using EvriNex.Gui.Hud;
 using EvriNex.Models;
 using EvriNex.Managers;
 using EvriNex.Player;

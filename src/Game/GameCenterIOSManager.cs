@@ -2,7 +2,6 @@ using System;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex;
-using EvriNex.GameStates;
 using EvriNex.Player;
 using CraftyNetworkEngine;
 using Game.GameStates;

@@ -5,9 +5,7 @@ using SolleTo.Infrastructure;
 using EvriNex.Splashes;
 using CraftyNetworkEngine;
 using RemoteData.Lua;
-using Game.Extensions;
 using SolleTo.Sounds;
-using EvriNex.Content.GameEngineContentMap;
 using EvriNex.Infrastructure;
 
 namespace Game

@@ -6,16 +6,13 @@ using CraftyNetworkEngine;
 using UnityEngine.Video;
 using Extensions;
 using Game.GameStates;
-using Game.Localizations;
 using Game.Gui;
 using EvriNex;
 using EvriNex.ShapeEngine;
 using Game.Server;
-using EvriNex.ShopsEngine;
 using EvriNex.Chests;
 using CraftyMultiplayerEngine;
 using CraftyNetworkEngine.Statistics;
-using EvriNex.AutoAim;
 using SolleTo.Infrastructure.FileSystem;
 
 namespace Game

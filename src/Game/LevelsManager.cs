@@ -7,7 +7,6 @@ using DG.Tweening;
 using Game.Gui;
 using SolleTo.Sounds;
 using Game.GameStates;
-using Game.LobbyBase;
 using Game.Tutorial;
 
 namespace Game {

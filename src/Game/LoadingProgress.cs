@@ -1,14 +1,10 @@
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.Profiling;
-using CraftyEngine.Localisation;
 using AdvancedInspector;
-using CraftyEngine.Interfaces;
 using SolleTo.Utils;
-using EvriNex.Commands;
 using EvriNex.Managers;
 using EvriNex.Player;
-using CraftyMultiplayerEngine.GameModes;
 using Game;
 
 namespace Game

@@ -3,25 +3,14 @@ using UnityEngine;
 using SolleTo;
 using AdvancedInspector;
 using CodeStage.AntiCheat.ObscuredTypes;
-using CraftyEngine.Localisation;
-using CraftyEngine.Offlineshopping;
-using EvriNex.Analytics;
-using EvriNex.Commands;
-using EvriNex.Gotchas;
-using EvriNex.IAP;
-using EvriNex.IAP.Purchases;
 using EvriNex.Managers;
 using EvriNex.Logic;
 using EvriNex.Models;
 using DG.Tweening;
 using Game;
 using Prime31;
-using Soomla;
-using Soomla.Profile;
 using EvriNex;
 using EvriNex.Player;
-using CraftyMultiplayerEngine.GameModes;
-using EvriNex.Credentials;
 using CraftyMultiplayerEngine;
 
 namespace Game

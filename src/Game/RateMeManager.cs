@@ -1,4 +1,3 @@
-using CraftyAds.Global;
 using Content;
 using SolleTo.Infrastructure;
 using SolleTo.Content;
@@ -7,18 +6,14 @@ using CraftyNetworkEngine;
 using UnityEngine.Video;
 using Extensions;
 using Game.GameStates;
-using Game.Localizations;
 using Game.Gui;
 using EvriNex;
 using EvriNex.Gui;
 using EvriNex.ShapeEngine;
 using Game.Server;
-using EvriNex.ShopsEngine;
 using EvriNex.Chests;
 using CraftyMultiplayerEngine;
 using CraftyNetworkEngine.Statistics;
-using EvriNex.AutoAim;
-using CraftyNetworkEngine.Data;
 using UnityEngine;
 using SolleTo.Infrastructure.FileSystem;
 

@@ -1,4 +1,3 @@
-using CraftyAds.Global;
 using SolleTo.Infrastructure;
 using SolleTo.Infrastructure.FileSystem;
 using SolleTo.Content;

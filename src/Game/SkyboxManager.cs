@@ -7,9 +7,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Infrastructure.FileSystem;
 using SolleTo.Utils;
 using EvriNex.Player;
-using CraftyMathEngine;
-using CraftyPhysicsEngine.CustomMath;
-using CraftyVoxelEngine.Clouds;
 using UnityEngine;
 
 #endregion

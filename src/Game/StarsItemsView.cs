@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections.Generic;
 using SolleTo.Infrastructure;
 using EvriNex.Player;
-using CraftyEngine.Impress;
 using EvriNex.Infrastructure;
 using EvriNex.Content;
 using System;

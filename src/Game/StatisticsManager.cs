@@ -3,19 +3,7 @@ using Game.Statistics;
 using System.Collections.Generic;
 using Content;
 using Content.ContentMap;
-using Game.Bank;
-using Game.Boosters;
-using Game.Build.Mobile;
-using KFrame;
-using KFrame.Scheduling;
-using Game.Ads;
-using Game.Main;
-using Game.ServerValidationData;
-using Game.UserData;
 using System.Text;
-using Game.Content.Popup;
-using KFrame.Services.Client;
-using Game.Services.Client;
 
 namespace Game
 {

@@ -2,25 +2,10 @@ using System;
 using UnityEngine;
 using EvriNex;
 using SolleTo.Infrastructure;
-using CraftyEngine.Extensions.Common;
-using CraftyEngine.Actions;
-using CraftyEngine.Parameters;
-using CraftyEngine.Localization.Sources.DataStore;
 using SolleTo.Utils;
-using CraftyMathGameEngine.Elements;
-using CraftyMathGameEngine.Parameters;
 using CraftyMathGameEngine;
-using CraftyMathGameEngine.Solving;
-using FullscreenEditor;
-using CraftyNetworkEngine.MessageBox;
 using CraftyNetworkEngine;
-using Game.Extensions;
-using Game.SceneControllers;
 using Game.GameStates;
-using Game.Gui.Screens;
-using Game.Gui.GuiElements;
-using Game.Gui.Popup;
-using Network.MessageResolving.IncomeMessages;
 using Game.Gui;
 
 namespace Game

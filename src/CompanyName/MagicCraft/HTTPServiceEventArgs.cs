@@ -1,5 +1,4 @@
 using System;
-using EvriNex.Server;
 using Interlace.Amf;
 
 namespace CompanyName.MagicCraft

@@ -1,7 +1,5 @@
 using EvriNex.Models;
-using CraftyMultiplayerEngine.CraftyMultiplayerEngine_Local;
 using System;
-using RenmeVia;
 
 namespace CraftyNetworkEngine.BattleStats
 {

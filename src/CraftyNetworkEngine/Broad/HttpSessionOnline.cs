@@ -1,12 +1,9 @@
 using System;
 using SimpleJSON;
 using UnityEngine;
-using CraftyModel;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using CraftyMultiplayerEngine;
-using CraftyNetworkEngine.Local;
-using CraftyModel.Editor;
 
 namespace CraftyNetworkEngine.Broad
 {

@@ -3,8 +3,6 @@ using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
-using EvriNex.JalleRexLogic.Model;
-using CraftyNetworkEngine.Extensions;
 using CraftyVoxelEngine;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using SolleTo.Infrastructure;
 using EvriNex.Models;
 using EvriNex.Player;
 using SolleTo.Utils;
-using EvriNex.Components;
 using RemoteData;
 using RemoteData.Socket;
 using UnityEngine;

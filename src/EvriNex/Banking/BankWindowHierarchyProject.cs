@@ -2,18 +2,12 @@ using SolleTo;
 using UnityEngine;
 using EvriNex;
 using SolleTo.Infrastructure;
-using CraftyEngine.Parameters;
-using CraftyMathGameEngine.Elements;
 using CraftyMathGameEngine;
-using CraftyMathGameEngine.Parameters;
-using CraftyNetworkEngine.MessageBox;
 using SolleTo.Utils;
 using SolleTo.Sounds;
 using EvriNex.Player;
 using EvriNex.Windows;
 using Game.Gui;
-using Game.Extensions;
-using Game.Gui.GuiElements;
 
 namespace EvriNex.Banking
 {

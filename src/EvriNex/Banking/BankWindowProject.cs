@@ -10,7 +10,6 @@ using EvriNex.Gui;
 using EvriNex.Windows;
 using Game.Stocks;
 using UnityEngine;
-using Utils;
 
 namespace EvriNex.Banking
 {

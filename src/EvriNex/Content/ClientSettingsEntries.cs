@@ -1,7 +1,6 @@
 namespace EvriNex.Content
 {
 	using SolleTo.Content;
-	using Crafty;
 
 	/// <summary>
 	/// Client tuning values read from downloaded content. Deserialize overwrites every field, so

@@ -1,7 +1,6 @@
 namespace EvriNex.Content
 {
 	using SolleTo.Content;
-	using Crafty;
 
 	/// <summary>
 	/// Engine ids and tuning constants from content. As in ClientSettingsEntries, each initializer

@@ -1,7 +1,6 @@
 namespace EvriNex.Content
 {
 	using SolleTo.Content;
-	using Crafty;
 
 	/// <summary>
 	/// One font atlas record, keyed by language rather than by its own id.

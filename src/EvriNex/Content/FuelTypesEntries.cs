@@ -1,7 +1,6 @@
 namespace EvriNex.Content
 {
 	using SolleTo.Content;
-	using Crafty;
 
 	public class FuelTypesEntries : ContentItem
 	{

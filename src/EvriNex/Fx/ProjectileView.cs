@@ -2,14 +2,12 @@ using System;
 using UnityEngine;
 using CraftyVoxelEngine;
 using CraftyBundles;
-using CraftyBundles.RenderModel;
 using DG.Tweening;
 using SolleTo.Utils.Unity;
 using SolleTo.Infrastructure;
 using SolleTo.Infrastructure.FileSystem;
 using Extensions;
 using SolleTo.Utils;
-using CraftyBundles.Loader;
 using EvriNex.Content;
 
 namespace EvriNex.Fx

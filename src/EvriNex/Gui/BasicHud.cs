@@ -1,7 +1,4 @@
 using System;
-using SolleTo.Infrastructure.DOTweenAnimation;
-using SolleTo.Infrastructure.Controls;
-using EvriNex.Storages;
 using UnityEngine;
 
 namespace EvriNex.Gui

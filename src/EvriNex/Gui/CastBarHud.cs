@@ -1,11 +1,6 @@
-using SolleTo.Infrastructure.BackendConnector;
-using CraftyEngine.Models.Talents;
 using SolleTo.Utils;
-using EvriNex.PlayerController;
 
 using UnityEngine;
-using CraftyEngine.Models;
-using CraftyNetworkEngine.Logic;
 
 namespace EvriNex.Gui
 {

@@ -1,5 +1,4 @@
 using System;
-using EvriNex.Map;
 
 namespace EvriNex.Gui
 {

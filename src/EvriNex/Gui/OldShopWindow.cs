@@ -1,7 +1,6 @@
 namespace EvriNex.Gui
 {
 	using SolleTo.Infrastructure;
-	using EvriNex.Commands;
 	using EvriNex.Content;
 	using EvriNex.Managers;
 	using EvriNex.Models;

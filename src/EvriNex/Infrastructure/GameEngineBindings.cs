@@ -13,12 +13,10 @@ using EvriNex.Logic;
 using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
-using EvriNex.Server;
 using EvriNex.ShapeEngine;
 using EvriNex.Splashes;
 using CraftyVoxelEngine;
 using CraftyVoxelEngine.Content;
-using CraftyVoxelEngine.FX;
 using Extensions;
 using UnityEngine;
 

@@ -5,9 +5,7 @@ using SolleTo.Utils;
 using SolleTo.Utils.Unity;
 using EvriNex.Infrastructure;
 using SolleTo.Content;
-using EvriNex.Debug;
 using SolleTo.Infrastructure;
-using Stores;
 using UnityEngine;
 
 

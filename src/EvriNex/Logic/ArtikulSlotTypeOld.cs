@@ -1,4 +1,3 @@
-using EvriNex.Models.Configs;
 
 namespace EvriNex.Logic
 {

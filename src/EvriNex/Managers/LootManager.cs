@@ -1,15 +1,10 @@
 using System;
-using CraftyEngine.Extensions;
 using SolleTo.Infrastructure;
-using CraftyEngine.Pools;
 using SolleTo.Utils;
 using EvriNex.Content;
-using EvriNex.Content.ContentFormats;
 using EvriNex.Models;
 using EvriNex.Player;
-using EvriNex.Services;
 using DeltaDNA;
-using LocaleConstants;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

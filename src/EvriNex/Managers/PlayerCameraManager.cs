@@ -2,8 +2,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
-using IxlaNia;
-using IxlaNia.CraftyServer.Entities.Serializable;
 using UnityEngine;
 
 namespace EvriNex.Managers

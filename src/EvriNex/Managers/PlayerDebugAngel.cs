@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using SolleTo.Utils;
-using EvriNex.Managers.Collision;
 using EvriNex.Models;
 using EvriNex.Player;
-using EvriNex.UI;
-using UnityDLib.Attributes;
 using UnityEngine;
 
 namespace EvriNex.Managers

@@ -1,7 +1,6 @@
 using System;
 using EvriNex.Content;
 using EvriNex.Player;
-using IxlaNia;
 using Extensions;
 using UnityEngine;
 

@@ -1,22 +1,12 @@
 using System;
 using SolleTo.Infrastructure;
-using CraftyEngine.Managers.Collision;
 using SolleTo.Utils;
-using EvriNex.Battle.Weapon;
 using EvriNex.Infrastructure;
 using EvriNex.Managers;
 using EvriNex.Models;
-using EvriNex.Player.Inventory;
-using EvriNex.Player.Inventory.Attributes;
-using EvriNex.Tools;
 using CraftyVoxelEngine;
-using IxlaNia;
-using IxlaNia.CraftyEngine.Utils;
-using IxlaNia.Utils;
 using Extensions;
-using RemoteData.Data;
 using RemoteData.Socket;
-using UnityDLib.UIWidgets;
 using UnityEngine;
 
 namespace EvriNex.Player

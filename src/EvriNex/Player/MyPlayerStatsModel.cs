@@ -1,19 +1,8 @@
 using System;
-using CraftyEngine.Managers.Collision.Tokens;
 using SolleTo.Utils;
-using EvriNex.Battle;
-using EvriNex.Battle.Weapon;
-using EvriNex.Content.Loaders;
-using EvriNex.Controllers;
 using EvriNex.Models;
-using EvriNex.Player.Inventory;
-using EvriNex.Player.Inventory.Attributes;
-using EvriNex.Tools;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.Managers;
-using IxlaNia.Utils;
 using Extensions;
-using UnityDLib.Attributes;
 using UnityEngine;
 
 namespace EvriNex.Player

@@ -16,7 +16,6 @@ using SolleTo.Infrastructure.FileSystem;
 using CraftyNetworkEngine;
 using Extensions;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.FX;
 
 namespace EvriNex.Player
 {

@@ -1,4 +1,3 @@
-using CraftyEngine.Debugger;
 
 namespace EvriNex.Splashes {
 	/// <summary>

@@ -1,10 +1,7 @@
 using UnityEngine;
-using EvriNex.Controllers;
-using EvriNex.Core;
 using SolleTo.Infrastructure.FileSystem;
 using SolleTo.Infrastructure;
 using EvriNex;
-using SolleTo.Infrastructure.Serialization;
 
 namespace EvriNex.Windows
 {

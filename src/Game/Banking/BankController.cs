@@ -1,17 +1,9 @@
 using SolleTo;
-using CraftyEngine.Extensions.Common;
 using SolleTo.Infrastructure;
-using CraftyMathGameEngine.Elements;
-using CraftyMathGameEngine.Parameters;
 using CraftyMathGameEngine;
 using EvriNex;
-using CraftyNetworkEngine.MessageBox;
 using CraftyNetworkEngine;
 using Game.GameStates;
-using Game.Gui.GuiElements;
-using Network.MessageResolving.IncomeMessages;
-using Game.SceneControllers;
-using Game.Gui.Popup;
 using Game.Banking;
 using EvriNex.Banking;
 

@@ -8,7 +8,6 @@ namespace Game.Banking
     using UnityEngine.Purchasing.Security;
     using EvriNex.Banking;
     using Content;
-    using Game.New;
     using SolleTo;
     using SolleTo.Utils;
     using Game.Stocks;

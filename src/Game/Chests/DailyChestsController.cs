@@ -7,9 +7,7 @@ using EvriNex.Infrastructure;
 using EvriNex.ShapeEngine;
 using CraftyNetworkEngine;
 using CraftyNetworkEngine.Broad;
-using Crystal;
 using Game.Chests;
-using Game.Controllers;
 using Game.Gui;
 using UnityEngine;
 

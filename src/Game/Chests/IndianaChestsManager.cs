@@ -1,11 +1,9 @@
 using System;
 using Content;
 using SolleTo.Infrastructure;
-using CraftyEngine.Storage;
 using EvriNex;
 using EvriNex.Chests;
 using EvriNex.Content;
-using EvriNex.ContentLoading;
 using Game.Chests;
 using Game.Gui;
 using SolleTo.Utils;

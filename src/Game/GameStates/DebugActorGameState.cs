@@ -3,7 +3,6 @@ using SolleTo.GameStates;
 using SolleTo.Infrastructure;
 using EvriNex;
 using EvriNex.Actors;
-using EvriNex.Content.GameEngineContentMap;
 using EvriNex.Infrastructure;
 using EvriNex.Models;
 using EvriNex.Splashes;

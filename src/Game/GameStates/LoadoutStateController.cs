@@ -1,22 +1,16 @@
 using System;
 using CraftyMultiplayerEngine;
 using EvriNex;
-using EvriNex.Gui.Loadout.DiscountMessage;
 using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
-using EvriNex.Sound;
 using SolleTo.Infrastructure;
 using EvriNex.Gui;
 using CraftyNetworkEngine;
 using Content;
 using EvriNex.Content;
-using EvriNex.Party;
 using Game.Banking;
 using Game.Gui;
-using Game.MultiplayerLogic;
-using Game.Modules.KillCam;
-using Game.Chat;
 
 namespace Game.GameStates
 {

@@ -1,7 +1,6 @@
 using System;
 using EvriNex.Content;
 using SolleTo.Infrastructure;
-using EvriNex.Loadout;
 using DG.Tweening;
 using UnityEngine;
 

@@ -1,11 +1,9 @@
 using SolleTo.Infrastructure;
 using EvriNex;
-using EvriNex.Containers;
 using EvriNex.Gui;
 using EvriNex.World;
 using CraftyNetworkEngine;
 using CraftyNetworkEngine.Broad;
-using CraftyNetworkEngine.Broad.Auth;
 using Game.Banking;
 using Game.Gui;
 

@@ -7,7 +7,6 @@ using EvriNex.Content;
 using EvriNex.Logic;
 using EvriNex.Managers;
 using EvriNex.Models;
-using EvriNex.MVP.Gui;
 using EvriNex.Player;
 using CraftyMultiplayerEngine;
 using CraftyNetworkEngine;

@@ -1,20 +1,13 @@
 using System;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using CraftyMathGameEngine.Elements;
-using CraftyMathGameEngine.Parameters;
 using CraftyMathGameEngine;
 using EvriNex;
-using CraftyNetworkEngine.MessageBox;
 using CraftyNetworkEngine;
 using Game.GameStates;
-using Game.Gui.GuiElements;
 using Game.Banking;
 using Content;
 using Game.Stocks;
-using Network.MessageResolving.IncomeMessages;
-using CraftyEngine.Localization.Sources.DataStore;
-using CraftyEngine.Providers.Timing;
 
 namespace Game.Gui
 {

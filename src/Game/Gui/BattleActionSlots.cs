@@ -1,18 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Game.Tutorial;
-using ServiceNotificationEngine.Managers;
 using UnityEngine;
 using EvriNex;
 using EvriNex.Content;
-using EvriNex.Constants;
 using EvriNex.Managers;
 using EvriNex.Models;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Player;
-using CraftyEngine.Extend.Managers;
-using CraftyEngine.Common.Network.Tcp;
 
 namespace Game.Gui
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using EvriNex.Constants;
 
 namespace Game.Gui
 {

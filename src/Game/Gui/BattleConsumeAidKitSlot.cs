@@ -1,9 +1,7 @@
 using DG.Tweening;
 using UnityEngine;
-using CraftyEngine.Extend.Managers;
 using SolleTo.Infrastructure;
 using CraftyNetworkEngine;
-using EvriNex.Constants;
 using EvriNex.Player;
 
 namespace Game.Gui

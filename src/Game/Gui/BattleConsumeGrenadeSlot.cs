@@ -1,15 +1,12 @@
 using DG.Tweening;
 using UnityEngine;
-using CraftyEngine.Extend.Managers;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using EvriNex.Constants;
 using EvriNex.Managers;
 using EvriNex.Models;
 using CraftyNetworkEngine;
 using EvriNex;
 using EvriNex.Player;
-using CraftyEngine.Extend.Services.Audio;
 using Game.Tutorial;
 
 

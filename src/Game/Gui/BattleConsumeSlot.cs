@@ -1,5 +1,4 @@
 using UnityEngine;
-using EvriNex.Constants;
 using System;
 using EvriNex.Content;
 using EvriNex.Models;

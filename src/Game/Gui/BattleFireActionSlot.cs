@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using EvriNex.Constants;
 using EvriNex.Content;
 using EvriNex.Player;
 using DG.Tweening;

@@ -11,15 +11,9 @@ using EvriNex.Models;
 using EvriNex.Player;
 using EvriNex.Windows;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.Mover;
 using SolleTo.Infrastructure;
-using Abc.Network;
-using Abc.Server;
 using SolleTo.Utils;
 using Log = EvriNex.Gui.Log;
-using CraftyUnity.Network;
-using Game.Core.EventsSystem.Common;
-using Game.Core.EventsSystem.Configs;
 
 namespace Game.Gui {
 

@@ -1,10 +1,8 @@
-using DataBaseContentEngine;
 using UnityEngine;
 
 namespace Game.Gui
 {
     using SolleTo.Infrastructure;
-    using EvriNex.Utils;
     using EvriNex.Windows;
 
     /// <summary>

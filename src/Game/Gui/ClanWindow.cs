@@ -3,7 +3,6 @@ using EvriNex;
 using SolleTo.Infrastructure;
 using EvriNex.Content;
 using EvriNex.Infrastructure;
-using EvriNex.Network;
 
 namespace Game.Gui
 {

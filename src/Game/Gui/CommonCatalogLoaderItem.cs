@@ -1,7 +1,5 @@
 using UnityEngine;
-using EvriNex.NGui;
 using EvriNex.Windows;
-using TmpPlugin;
 namespace Game.Gui
 {
 	/// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Diagnostics;
 using SolleTo.Infrastructure;
-using CraftyEngine.NGUI;
 using SolleTo.Utils;
 using EvriNex;
 using EvriNex.Gui;

@@ -2,7 +2,6 @@ using System;
 using EvriNex;
 using EvriNex.Banking;
 using EvriNex.Gui;
-using EvriNex.HUD;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
 using Game.Banking;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using EvriNex.Gui;
-using EvriNex.HUD;
 using EvriNex.Models;
 using EvriNex.Player;
 using UnityEngine;

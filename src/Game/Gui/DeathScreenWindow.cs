@@ -1,5 +1,4 @@
 using SolleTo.Infrastructure;
-using CraftyEngine.Managers;
 using EvriNex;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;

@@ -1,6 +1,5 @@
 using System;
 using SolleTo.Content;
-using CraftyEngine.Gui;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Infrastructure;

@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using EvriNex.Content;
 using EvriNex.Sounds;
-using TmpPlugin;
 
 namespace Game.Gui
 {

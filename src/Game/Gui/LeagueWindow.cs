@@ -9,7 +9,6 @@ using EvriNex;
 using EvriNex.Actors;
 using EvriNex.Content;
 using EvriNex.Gui;
-using EvriNex.Gui.Windows;
 using EvriNex.Infrastructure;
 using EvriNex.Logic;
 using EvriNex.Managers;

@@ -6,13 +6,9 @@ using EvriNex.Gui;
 using EvriNex.Infrastructure;
 using EvriNex.Managers;
 using EvriNex.Player;
-using EvriNex.Tutorial;
 using CraftyMultiplayerEngine;
-using CraftyMultiplayerEngine.Economy;
 using CraftyNetworkEngine;
 using Game.Banking;
-using Game.Components.Skin;
-using Game.Data;
 using Game.Tutorial;
 using UnityEngine;
 

@@ -3,7 +3,6 @@ using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
 using EvriNex.Managers;
-using EvriNex.Utils;
 using EvriNex.Windows;
 using UnityEngine;
 

@@ -2,7 +2,6 @@ using System;
 using Extensions;
 using System.Collections.Generic;
 using UnityEngine;
-using CraftyEngine.InputSystem;
 using SolleTo.Infrastructure;
 using EvriNex;
 using EvriNex.Gui;
@@ -11,7 +10,6 @@ using EvriNex.Infrastructure;
 using EvriNex.Splashes;
 using EvriNex.Player;
 using EvriNex.Content;
-using EvriNex.Network;
 using System.Linq;
 
 namespace Game.Gui

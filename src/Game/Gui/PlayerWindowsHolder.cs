@@ -2,7 +2,6 @@ using System;
 using UnityEngine;
 using SolleTo;
 using SolleTo.Infrastructure;
-using SolleTo.Infrastructure.Extensions;
 using SolleTo.Utils;
 using EvriNex;
 using EvriNex.Gui;
@@ -13,18 +12,9 @@ using CraftyMultiplayerEngine;
 using Game.GameStates;
 using Game.Gui;
 using RemoteData.Lua;
-using RemoteGamesServices.Social;
-using Game.GameModes.General;
-using Game.GameModes.Bomb;
-using Game.GameModes.Deathmatch;
-using Game.GameModes.Logic;
 using WidgetParameter = Game.GameModes.General.Parameters.WidgetParameter;
-using main;
 using Action = System.Action;
-using object_components;
-using TowerDefense.Logic;
 using CraftyVoxelEngine;
-using kubQuestsProgressHud;
 
 namespace Game.Gui
 {

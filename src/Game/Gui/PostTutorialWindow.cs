@@ -4,7 +4,6 @@ using SolleTo.Utils;
 using EvriNex;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
-using Game.GameModes.Bomb;
 using Game.GameStates;
 using UnityEngine;
 

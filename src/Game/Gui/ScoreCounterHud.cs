@@ -1,15 +1,10 @@
 namespace Game.Gui {
-	using CraftyEngine.Gui;
 	using Content;
 	using CraftyNetworkEngine;
     using EvriNex.Gui;
 	using UnityEngine;
 	using Game.Gui;
-	using Game.Gui.Navigator;
-	using Game.Gui.Systems;
-	using Content.Artikuls;
 	using SolleTo.Infrastructure;
-	using Game.Artikuls;
 	
 	/// <summary>
 	/// Top-centre battle HUD. It shows the timer, scores and crowns for either TeamFight or Capture

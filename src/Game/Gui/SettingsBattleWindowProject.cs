@@ -1,10 +1,7 @@
 using System;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using EvriNex.Configurations;
 using EvriNex.Infrastructure;
-using EvriNex.Utils;
-using Game.Gui.Measurements;
 using UnityEngine;
 using Config = EvriNex.Configurations.Configuration;
 using EvriNex;

@@ -1,12 +1,10 @@
 using System;
 using Extensions;
-using Game.Gui.UIElements;
 using SolleTo.Infrastructure;
 using EvriNex;
 using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
-using EvriNex.Network;
 using EvriNex.Player;
 using EvriNex.Sounds;
 using UnityEngine;

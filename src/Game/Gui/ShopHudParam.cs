@@ -1,7 +1,6 @@
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Content;
-using Game.Scripts.Settings;
 using UnityEngine;
 
 namespace Game.Gui

@@ -6,7 +6,6 @@ using EvriNex.Content;
 using EvriNex.Managers;
 using EvriNex.Models;
 using CraftyVoxelEngine.Content;
-using Game.Scripts.Settings;
 using UnityEngine;
 
 namespace Game.Gui

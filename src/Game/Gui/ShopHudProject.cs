@@ -1,4 +1,3 @@
-using PayCore;
 
 namespace Game.Gui
 {
@@ -7,10 +6,8 @@ namespace Game.Gui
     using System.Linq;
     using UnityEngine;
     using DG.Tweening;
-    using Logics;
     using SolleTo.Infrastructure;
     using SolleTo.Utils;
-    using CraftyEngine.Assets;
     using SolleTo.Sounds;
     using CraftyNetworkEngine;
     using EvriNex.Gui;
@@ -21,7 +18,6 @@ namespace Game.Gui
     using EvriNex.Models;
     using EvriNex.Content;
     using EvriNex.Windows;
-    using GameStates;
     
     public class ShopHudProject : HeadUpDisplay, IShopHud
     {

@@ -1,12 +1,8 @@
-using EvriNex.Storages.Serializers;
-using EvriNex.Utilities;
 using UnityEngine;
 using EvriNex.Windows;
 using DG.Tweening;
 using EvriNex;
 using EvriNex.Content;
-using EvriNex.Storages;
-using Game.Customization;
 
 namespace Game.Gui
 {

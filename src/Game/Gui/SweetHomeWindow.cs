@@ -2,7 +2,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Sounds;
 using EvriNex;
 using EvriNex.Infrastructure;
-using EvriNex.Transitions;
 using System;
 using UnityEngine;
 

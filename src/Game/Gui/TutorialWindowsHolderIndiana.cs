@@ -1,13 +1,9 @@
-using CraftyEngine.DataStorage;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using SolleTo.Utils.Unity;
-using CraftyEngine.ViewUtils;
 using EvriNex;
 using EvriNex.Content;
 using EvriNex.Infrastructure;
-using EvriNex.SquirrelIdleBonus;
-using EvriNex.StrongboxBonus;
 using UnityEngine;
 
 namespace Game.Gui

@@ -5,7 +5,6 @@ namespace Game.Gui
     using UnityEngine;
 
     using CraftyMultiplayerEngine;
-    using EvriNex.Helpers;
     using DG.Tweening;
 
     /// <summary>

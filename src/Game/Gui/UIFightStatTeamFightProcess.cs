@@ -1,13 +1,7 @@
 using System.Linq;
 using System;
-using Core.Gui;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using Engine;
-using Engine.BattleEntity;
-using Engine.Configs.Utils.WeaponUtils;
-using MovementEffects;
-using Mvc;
 using UnityEngine;
 
 namespace Game.Gui

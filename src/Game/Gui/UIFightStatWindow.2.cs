@@ -1,24 +1,8 @@
 using System;
-using Core.Gui;
-using CraftyEngine.Types;
-using SolleTo.Utils.Types;
 using EvriNex.Content;
-using EvriNex.Data;
 using EvriNex.Infrastructure;
-using EvriNex.Job;
-using EvriNex.Management.Server;
 using EvriNex.Player;
-using EvriNex.Player.Stats;
-using EvriNex.Scene;
-using EvriNex.SVPlayer;
-using EvriNex.Weapon;
-using CraftyNetworkEngine.Common;
-using CraftyNetworkEngine.WebClient;
 using DG.Tweening;
-using Engine.BattleEntity;
-using Engine.Configs.Utils.WeaponUtils;
-using MovementEffects;
-using Mvc;
 using UnityEngine;
 
 namespace Game.Gui

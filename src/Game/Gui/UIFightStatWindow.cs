@@ -1,18 +1,12 @@
-using TeamFight;
 using SolleTo.Infrastructure;
 using EvriNex;
-using EvriNex.PlayerStats;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
-using EvriNex.Explosion;
 using EvriNex.Content;
 using SolleTo.Content;
-using EvriNex.Network;
-using EvriNex.Teams;
 using DG.Tweening;
 using UnityEngine;
 using SolleTo.Utils.Unity;
-using CraftyEngine.Impress;
 using SolleTo.Utils;
 
 namespace Game.Gui

@@ -10,14 +10,10 @@ using EvriNex.Models;
 using EvriNex.Player;
 using EvriNex.Splashes;
 using CraftyMultiplayerEngine;
-using Game.Splashes;
 using Game.Utils;
 using Extensions;
 using UnityEngine;
-using SolleTo.Infrastructure.Notification;
 using Localisations = SolleTo.Infrastructure.Localisations;
-using com.google.ssplib.common;
-using com.google.ssplib.user;
 
 namespace Game.Gui
 {

@@ -5,7 +5,6 @@ namespace Game.Gui
     using EvriNex.Content;
     using EvriNex.Windows;
     using CraftyMultiplayerEngine;
-    using EvriNex.Events;
 
     using Game.Gui;
 

@@ -2,20 +2,12 @@ using UnityEngine;
 using TextId = StringTableManager.TextId;
 
 using SolleTo.Infrastructure;
-using CraftyEngine.Serialization;
 using SolleTo.Utils;
 
 using EvriNex.Infrastructure;
-using EvriNex.ShotEngine;
-using EvriNex.TargetEngine;
 using EvriNex.Windows;
 using EvriNex.Content;
-using EvriNex.Gotcha;
-using EvriNex.Stocks;
-using EvriNex.Loading;
 using EvriNex.Player;
-using EvriNex.Services;
-using EvriNex.Name;
 using System;
 using System.Linq;
 

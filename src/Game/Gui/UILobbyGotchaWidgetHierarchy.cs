@@ -4,8 +4,6 @@ using SolleTo.Utils;
 using TextId = StringTableManager.TextId;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;
-using EvriNex.Loading;
-using EvriNex.Sound;
 using EvriNex.ShapeEngine;
 using SolleTo.Unity.AnimationControlEvents;
 

@@ -1,9 +1,7 @@
 using System;
-using SolleTo.Utils.Serialization;
 using EvriNex.Infrastructure;
 using EvriNex.Content;
 using EvriNex;
-using CraftyEngine.Impress;
 
 using SolleTo.Infrastructure;
 using UnityEngine;

@@ -2,7 +2,6 @@ using System;
 using EvriNex;
 using EvriNex.Gui;
 using CraftyNetworkEngine.Combat;
-using Game.Extensions;
 
 namespace Game.Gui
 {

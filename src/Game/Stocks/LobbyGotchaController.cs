@@ -1,4 +1,3 @@
-using DataBaseContentEngine;
 using UnityEngine;
 
 namespace Game.Stocks

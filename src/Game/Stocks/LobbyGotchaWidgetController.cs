@@ -7,8 +7,6 @@ using TextId = StringTableManager.TextId;
 using EvriNex;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;
-using EvriNex.Loading;
-using EvriNex.Sound;
 using EvriNex.ShapeEngine;
 using SolleTo.Unity.AnimationControlEvents;
 

@@ -14,7 +14,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using EvriNex.Utils;
 using ArtikulsEntries = EvriNex.Content.ArtikulsEntries;
 
 namespace Game.Stocks

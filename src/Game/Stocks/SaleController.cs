@@ -12,7 +12,6 @@ using CraftyNetworkEngine;
 using CraftyNetworkEngine.Broad;
 using RemoteData.Lua;
 using UnityEngine;
-using Utils;
 
 namespace Game.Stocks
 {

@@ -1,11 +1,7 @@
-using CraftyEngine.Audio.Playback;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Content;
 using EvriNex.Infrastructure;
-using EvriNex.Loading;
-using EvriNex.Name;
-using EvriNex.Sound;
 using EvriNex.Windows;
 using UnityEngine;
 

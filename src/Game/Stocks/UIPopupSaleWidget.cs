@@ -6,9 +6,7 @@ using SolleTo.Utils;
 using TextId = StringTableManager.TextId;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;
-using EvriNex.Loading;
 using EvriNex.ShapeEngine;
-using EvriNex.Sound;
 
 namespace Game.Stocks
 {

@@ -1,11 +1,9 @@
 using Content;
 using SolleTo.Infrastructure;
-using EvriNex.ActorRigidbody.Components;
 using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.Models;
-using EvriNex.Models.Enums;
 using EvriNex.Player;
 using EvriNex.ShapeEngine;
 using CraftyNetworkEngine;

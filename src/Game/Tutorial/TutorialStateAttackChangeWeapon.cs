@@ -6,7 +6,6 @@ using EvriNex.Logic;
 using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
-using Disney.MobileNetwork;
 using Game.Gui;
 using UnityEngine;
 

@@ -1,10 +1,7 @@
 using Content;
-using CraftyEngine.Crafty_types;
 using SolleTo.Infrastructure;
 using EvriNex.Content;
 using EvriNex.ShapeEngine;
-using CraftyNetworkEngine.Content;
-using CraftyNetworkEngine.Items;
 using Game.Gui;
 
 namespace Game.Tutorial

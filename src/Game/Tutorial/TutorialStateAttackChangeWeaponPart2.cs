@@ -1,11 +1,8 @@
 using Content;
-using CraftyEngine.Crafty_types;
 using SolleTo.Infrastructure;
 using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Managers;
-using EvriNex.Models.Enums;
-using CraftyNetworkEngine.Content;
 using Game.Gui;
 
 namespace Game.Tutorial

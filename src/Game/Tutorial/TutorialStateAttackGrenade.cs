@@ -1,16 +1,13 @@
 using Content;
 using SolleTo.Infrastructure;
 using EvriNex;
-using EvriNex.ActorRigidbody.Components;
 using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.Models;
-using EvriNex.Models.Enums;
 using EvriNex.Player;
 using EvriNex.ShapeEngine;
 using CraftyNetworkEngine;
-using CraftyNetworkEngine.Items;
 using Game.Gui;
 
 namespace Game.Tutorial

@@ -5,19 +5,13 @@ using SolleTo.Utils;
 using EvriNex;
 using EvriNex.Infrastructure;
 using EvriNex.Gui;
-using EvriNex.Gui.Storyline;
-using EvriNex.Location;
 using EvriNex.Managers;
 using EvriNex.Models;
 using CraftyVoxelEngine;
-using CraftyVoxelEngine.FX;
 using EvriNex.Player;
-using EvriNex.Player.Controller;
 using EvriNex.ShapeEngine;
 using EvriNex.Content;
 using DG.Tweening;
-using EvriNex.Markets;
-using EvriNex.Player.Hands;
 
 namespace Game.Tutorial
 {

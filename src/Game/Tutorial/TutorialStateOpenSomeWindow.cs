@@ -5,16 +5,10 @@ using SolleTo.Utils;
 using EvriNex.Content;
 using EvriNex.Managers;
 using EvriNex.Player;
-using EvriNex.Player.Hands;
 using EvriNex.Models;
 using EvriNex;
-using EvriNex.PickUp;
-using EvriNex.CraftEngine;
 using EvriNex.Gui;
-using EvriNex.Gui.Storyline;
-using CraftyEngine.Networking;
 using CraftyVoxelEngine;
-using EvriNex.Gui.Craft;
 
 namespace Game.Tutorial
 {

@@ -5,24 +5,12 @@ using SolleTo.Utils;
 using EvriNex.Content;
 using EvriNex.Managers;
 using EvriNex.Player;
-using EvriNex.Player.Hands;
 using EvriNex.Models;
 using EvriNex;
-using EvriNex.PickUp;
-using EvriNex.CraftEngine;
 using EvriNex.Gui;
-using EvriNex.Gui.Storyline;
-using CraftyEngine.Networking;
 using CraftyVoxelEngine;
-using EvriNex.Weapon;
-using EvriNex.WorldEntity;
-using EvriNex.Triggers;
-using CraftyEngine.Camera;
-using CraftyEngine.Infractructure;
-using EvriNex.Location;
 using SolleTo;
 using EvriNex.Infrastructure;
-using EvriNex.Player.Controller;
 
 namespace Game.Tutorial
 {

@@ -1,16 +1,10 @@
 using Content;
 using SolleTo.Infrastructure;
-using CraftyEngine.Networking.Packets.PlayerPackets;
 using EvriNex;
 using EvriNex.Gui;
-using EvriNex.Gui.Round;
 using EvriNex.Infrastructure;
-using EvriNex.Location;
 using EvriNex.Managers;
-using EvriNex.Network;
-using EvriNex.Network.Client.Room;
 using EvriNex.Player;
-using EvriNex.Rooms;
 using UnityEngine;
 
 namespace Game.Tutorial

@@ -1,14 +1,9 @@
 using Content;
-using CraftyEngine.Networking.Packets.PlayerPackets;
 using EvriNex;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
-using EvriNex.Location;
 using EvriNex.Managers;
-using EvriNex.Network;
-using EvriNex.Network.Client.Room;
 using EvriNex.Player;
-using EvriNex.Rooms;
 using EvriNex.ShapeEngine;
 using CraftyVoxelEngine;
 using UnityEngine;

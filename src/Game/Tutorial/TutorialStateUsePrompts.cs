@@ -7,19 +7,9 @@ using UnityEngine;
 using EvriNex.Content;
 using EvriNex.Managers;
 using EvriNex.Player;
-using EvriNex.Player.Hands;
 using EvriNex.Models;
-using EvriNex.PickUp;
-using EvriNex.CraftEngine;
-using EvriNex.Gui.Storyline;
-using CraftyEngine.Networking;
 using CraftyVoxelEngine;
-using EvriNex.Weapon;
-using EvriNex.WorldEntity;
-using EvriNex.Triggers;
 using SolleTo.Utils;
-using CraftyEngine.Infractructure;
-using EvriNex.Location;
 using SolleTo;
 
 namespace Game.Tutorial

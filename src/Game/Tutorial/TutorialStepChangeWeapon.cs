@@ -1,7 +1,6 @@
 using UnityEngine;
 using SolleTo.Utils;
 using EvriNex.Gui;
-using EvriNex.Gui.Settings;
 
 using EvriNex.Player;
 

@@ -1,4 +1,3 @@
-using EvriNex.Utils;
 using Interlace.Amf;
 
 namespace RemoteData.Socket

@@ -6,17 +6,8 @@ using UnityEngine.SceneManagement;
 using Http = SolleTo.Infrastructure.Http;
 using DOTweenUtils;
 using SolleTo;
-using SolleTo.UI;
-using SolleTo.Sound;
-using SolleTo.Extensions;
 using SolleTo.Infrastructure;
-using SolleTo.AIEngine;
-using SolleTo.NodeSystem;
-using SolleTo.ParamSystem;
-using SolleTo.ParamSystem.UI;
 using SolleTo.Animations;
-using SolleTo.VariableSystem;
-using SolleTo.Localization;
 
 #pragma warning disable 0109, 0649, 0414
 

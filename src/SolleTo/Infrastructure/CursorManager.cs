@@ -2,8 +2,6 @@ using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
-using ch.sycoforge.Decal;
-using SolleTo.Data;
 using SolleTo.Utils;
 
 namespace SolleTo.Infrastructure
