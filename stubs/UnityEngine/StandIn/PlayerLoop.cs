@@ -1,0 +1,150 @@
+// Stand-in for Unity's player loop (no public Unity counterpart): runs frames in Unity's order and hands typed
+// input lines (click, type, key, frames, dump, quit) to the game.
+using System;
+using System.Collections;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace UnityStandIn
+{
+    public static class PlayerLoop
+    {
+        public static Func<string, bool> ClickHandler;
+        public static Func<string, string, bool> TypeHandler;
+        public static event Action<TextWriter> Dump;
+        public static event Action Updated;
+
+        static string _persistentDataPath;
+        public static string PersistentDataPath
+        {
+            get
+            {
+                string env = Environment.GetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH");
+                return _persistentDataPath ?? (string.IsNullOrEmpty(env) ? Path.Combine(AppContext.BaseDirectory, "persistent") : env);
+            }
+            set => _persistentDataPath = value;
+        }
+
+        static void Phase(string message)
+        {
+            foreach (MonoBehaviour m in World.Live())
+                if (m._started && World.Method(m.GetType(), message) != null && m.isActiveAndEnabled) World.Call(m, message);
+        }
+
+        static void StartNew()
+        {
+            for (int round = 0; round < 10; round++)
+            {
+                bool any = false;
+                foreach (MonoBehaviour m in World.Live())
+                {
+                    if (m._started || !m.isActiveAndEnabled) continue;
+                    any = true;
+                    m._started = true;
+                    if (World.Call(m, "Start") is IEnumerator routine) Scheduler.Start(m, routine, "Start");
+                }
+                if (!any) return;
+            }
+        }
+
+        public static void Frame()
+        {
+            Hooks.EnsureRegistered();
+            SceneManager.RunLoads();
+            StartNew();
+            Phase("FixedUpdate");
+            Input.NextFrame();
+            Phase("Update");
+            Scheduler.Resume(false);
+            Scheduler.RunInvokes();
+            Updated?.Invoke();
+            Phase("LateUpdate");
+            Scheduler.Resume(true);
+            World.DestroyDue();
+            Time.frameCount++;
+            Time.deltaTime = Time.Step * Time.timeScale;
+            Time.unscaledDeltaTime = Time.Step;
+            Time.time += Time.deltaTime;
+            Time.unscaledTime += Time.Step;
+            Time.realtimeSinceStartup += Time.Step;
+        }
+
+        public static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++) Frame();
+        }
+
+        // OnApplicationPause / OnApplicationFocus to every live behaviour, as the host would on a pause.
+        public static void ApplicationPause(bool paused) => World.Broadcast("OnApplicationPause", paused);
+        public static void ApplicationFocus(bool focused)
+        {
+            Application.RaiseFocus(focused);
+            World.Broadcast("OnApplicationFocus", focused);
+        }
+
+        public static bool Execute(string line, TextWriter output)
+        {
+            Hooks.EnsureRegistered();
+            string[] parts = (line ?? "").Trim().Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+            if (parts.Length == 0 || parts[0].StartsWith("#")) return true;
+            string rest = parts.Length > 1 ? parts[1].Trim() : "";
+            switch (parts[0])
+            {
+                case "click":
+                    bool clicked = ClickHandler != null && ClickHandler(rest);
+                    output.WriteLine(clicked ? "clicked " + rest : "click: no button " + rest);
+                    break;
+                case "type":
+                    string[] io = rest.Split(new[] { ' ' }, 2);
+                    string text = io.Length > 1 ? io[1] : "";
+                    bool typed = TypeHandler != null && TypeHandler(io[0], text);
+                    output.WriteLine(typed ? "typed into " + io[0] : "type: no input " + io[0]);
+                    break;
+                case "key":
+                    if (Enum.TryParse(rest, true, out KeyCode key))
+                    {
+                        Input.Press(key);
+                        output.WriteLine("key " + key);
+                    }
+                    else output.WriteLine("key: unknown key " + rest);
+                    break;
+                case "frames":
+                    Frames(int.TryParse(rest, out int n) ? n : 1);
+                    break;
+                case "dump":
+                    Dump?.Invoke(output);
+                    break;
+                case "quit":
+                    World.Broadcast("OnApplicationQuit");
+                    Application.Quit();
+                    return false;
+                default:
+                    output.WriteLine("unknown command: " + parts[0]);
+                    break;
+            }
+            return !Application.quitRequested;
+        }
+
+        public static void Run(TextReader input, TextWriter output)
+        {
+            string line;
+            while ((line = input.ReadLine()) != null)
+                if (!Execute(line, output)) break;
+        }
+
+        public static void Reset()
+        {
+            World.Clear();
+            Scheduler.Clear();
+            UnityEngine.Input.Clear();
+            Resources.Clear();
+            SceneManager.Reset();
+            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.levelLoadTime = 0f;
+            Time.frameCount = 0;
+            Time.timeScale = 1f;
+            Time.deltaTime = Time.unscaledDeltaTime = Time.Step;
+            Application.ResetQuit();
+        }
+    }
+}
