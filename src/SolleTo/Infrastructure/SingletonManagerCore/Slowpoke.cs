@@ -1,7 +1,8 @@
-namespace SolleTo.Infrastructure.SingletonManagerCore
+namespace SolleTo.Infrastructure
 {
     using UnityEngine;
 
+    public static partial class SingletonManagerCore {
     public class Slowpoke : Singleton
     {
         public Slowpoke()
@@ -32,4 +33,5 @@ namespace SolleTo.Infrastructure.SingletonManagerCore
             Log.Info(SingletonManagerDebug.GetDebugInfo());
         }
     }
+}
 }

@@ -1,0 +1,29 @@
+using System;
+
+/// <summary>
+/// What the build was made for: a desktop player (not the editor, not a mobile platform). Content
+/// is the release content unless the environment variable CONTENT_IS_TEST is "1" or "true".
+/// </summary>
+public static class CompileConstants
+{
+    public const bool EDITOR = false;
+    public const bool MOBILE = false;
+    public const bool IOS = false;
+    public const bool ANDROID = false;
+
+    /// <summary>
+    /// The platform name sent to the servers and matched against the "pf" of content entries.
+    /// </summary>
+    public const string PLATFORM = "pc";
+
+    public static readonly bool CONTENT_IS_TEST = IsSet("CONTENT_IS_TEST");
+    public static readonly bool CONTENT_IS_RELEASE = !CONTENT_IS_TEST;
+
+    public static readonly string BUNDLE_TYPE = CONTENT_IS_TEST ? "test" : "release";
+
+    private static bool IsSet(string name)
+    {
+        string value = Environment.GetEnvironmentVariable(name);
+        return value == "1" || string.Equals(value, "true", StringComparison.OrdinalIgnoreCase);
+    }
+}

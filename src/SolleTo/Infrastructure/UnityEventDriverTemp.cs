@@ -1,0 +1,13 @@
+namespace SolleTo.Infrastructure
+{
+    public partial class UnityEvent
+    {
+        private void CreateDriver()
+        {
+        }
+
+        private void DestroyDriver()
+        {
+        }
+    }
+}
