@@ -1,4 +1,5 @@
 using System;
+using Extensions;
 using SolleTo;
 using SolleTo.Content;
 using SolleTo.Infrastructure;

@@ -1,4 +1,5 @@
 using System;
+using Extensions;
 using UnityEngine;
 using EvriNex;
 using SolleTo.Infrastructure;

@@ -5,6 +5,7 @@ using EvriNex.Models;
 using EvriNex.Player;
 using CraftyVoxelEngine;
 using System;
+using Extensions;
 using System.Collections.Generic;
 using UnityEngine;
 

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
 using SolleTo.Infrastructure;
+using SolleTo.Utils;
 using SolleTo.Utils.Unity;
 using EvriNex.Content;
 using EvriNex.Infrastructure;

@@ -1,4 +1,5 @@
 using System;
+using Extensions;
 using EvriNex;
 using EvriNex.Gui;
 using CraftyNetworkEngine.Combat;

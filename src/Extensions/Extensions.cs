@@ -1,0 +1,34 @@
+using System;
+
+namespace Extensions
+{
+    public static class Extensions
+    {
+        /// <summary>
+        /// Raises the event if it has subscribers.
+        /// </summary>
+        public static void SafeInvoke(this Action action)
+        {
+            if (action != null)
+            {
+                action();
+            }
+        }
+
+        public static void SafeInvoke<T>(this Action<T> action, T arg)
+        {
+            if (action != null)
+            {
+                action(arg);
+            }
+        }
+
+        public static void SafeInvoke<T1, T2>(this Action<T1, T2> action, T1 arg1, T2 arg2)
+        {
+            if (action != null)
+            {
+                action(arg1, arg2);
+            }
+        }
+    }
+}

@@ -1,0 +1,37 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// Texts by key in the player's language. Getter, set once the content is read, finds a text;
+/// a key without text stands for itself.
+/// </summary>
+public static class Localisations
+{
+    public static string lang = "en";
+
+    public static Func<string, string> Getter;
+
+    /// <summary>
+    /// The languages of the content, by code, with their content ids.
+    /// </summary>
+    public static readonly Dictionary<string, int> LangMap = new Dictionary<string, int>
+    {
+        { "en", 1 },
+        { "ru", 2 },
+        { "de", 3 },
+        { "fr", 4 },
+        { "es", 5 },
+        { "pt", 6 },
+        { "it", 7 },
+        { "tr", 8 },
+        { "zh", 9 },
+        { "ja", 10 },
+        { "ko", 11 }
+    };
+
+    public static string Get(string key)
+    {
+        string text = Getter != null ? Getter(key) : null;
+        return text ?? key;
+    }
+}

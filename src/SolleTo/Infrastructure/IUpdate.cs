@@ -1,0 +1,12 @@
+using System;
+
+namespace SolleTo.Infrastructure
+{
+    /// <summary>
+    /// A source of per-frame ticks.
+    /// </summary>
+    public interface IUpdate
+    {
+        event Action Updated;
+    }
+}

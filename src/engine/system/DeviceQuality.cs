@@ -1,0 +1,9 @@
+namespace engine.system
+{
+    public enum DeviceQuality
+    {
+        Low,
+        Middle,
+        High
+    }
+}

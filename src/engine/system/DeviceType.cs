@@ -1,0 +1,8 @@
+namespace engine.system
+{
+    public enum DeviceType
+    {
+        Desktop,
+        Handheld
+    }
+}
