@@ -28,11 +28,11 @@ namespace Interlace.Amf.Extended
             disposed_ = true;
             for (int i = 0; i < _denseElements.Count; i++)
             {
-                AmfDisposer.Dispose(_denseElements[i]);
+                AmfDisposer.Dispose((object)_denseElements[i].AmfArrayValue ?? _denseElements[i].AmfObjectValue);
             }
             foreach (KeyValuePair<string, AmfDataStruct> associativeElement in _associativeElements)
             {
-                AmfDisposer.Dispose(associativeElement.Value);
+                AmfDisposer.Dispose((object)associativeElement.Value.AmfArrayValue ?? associativeElement.Value.AmfObjectValue);
             }
             // The containers are emptied before Release so the next Get hands out empty ones.
             _denseElements.Clear();

@@ -30,7 +30,7 @@ namespace Interlace.Amf.Extended
 
             while (keyValuePairEnumerator.MoveNext())
             {
-                AmfDisposer.Dispose(keyValuePairEnumerator.Current.Value);
+                AmfDisposer.Dispose((object)keyValuePairEnumerator.Current.Value.AmfArrayValue ?? keyValuePairEnumerator.Current.Value.AmfObjectValue);
             }
 
             keyValuePairEnumerator.Dispose();
