@@ -27,8 +27,8 @@ namespace Game
             ArtikulsEntries starArtikul;
             ArtikulsEntries starNull;
 
-            if (GameEngineContentMap.Artikuls.TryGetValue(Content.ContentMap.GameConstants.STAR_ARTIKUL_ID, out starArtikul)
-              && GameEngineContentMap.Artikuls.TryGetValue(Content.ContentMap.GameConstants.STAR_NULL_ARTIKUL_ID, out starNull))
+            if (GameEngineContentMap.Artikuls.TryGetValue(global::Content.ContentMap.GameConstants.STAR_ARTIKUL_ID, out starArtikul)
+              && GameEngineContentMap.Artikuls.TryGetValue(global::Content.ContentMap.GameConstants.STAR_NULL_ARTIKUL_ID, out starNull))
             {
 
                 GameObject = new GameObject("StarRotator");

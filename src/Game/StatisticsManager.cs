@@ -2,7 +2,7 @@ using UnityEngine;
 using Game.Statistics;
 using System.Collections.Generic;
 using Content;
-using Content.ContentMap;
+using static Content.ContentMap;
 using System.Text;
 
 namespace Game

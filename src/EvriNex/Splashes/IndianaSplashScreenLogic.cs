@@ -1,5 +1,5 @@
 using System.IO;
-using Content.ContentMap;
+using static Content.ContentMap;
 
 namespace EvriNex.Splashes
 {

@@ -7,7 +7,7 @@ namespace Game.Banking
     using UnityEngine.Purchasing;
     using UnityEngine.Purchasing.Security;
     using EvriNex.Banking;
-    using Content;
+    using global::Content;
     using SolleTo;
     using SolleTo.Utils;
     using Game.Stocks;

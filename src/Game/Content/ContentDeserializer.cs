@@ -1,4 +1,4 @@
-using Content.ContentMap;
+using Content;
 using CraftyMultiplayerEngine;
 using Game.Prompts;
 

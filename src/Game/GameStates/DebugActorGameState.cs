@@ -54,7 +54,7 @@ namespace Game.GameStates
 			model = new PlayerStatsModel();
 			model.HealthMax = 100;
 			model.nickname = "Awesome Player!";
-			model.SkinId = EngineConstants.DEFAULT_SKIN;
+			model.SkinId = EvriNex.Content.GameEngineContentMap.EngineConstants.DEFAULT_SKIN;
 			controller_ = new PlaymateEntity(model);
 			controller_.Controller.BodyViewUpdated += HandleBodyViewUpdated;
 			

@@ -1,4 +1,4 @@
-using Content.ContentMap;
+using static Content.ContentMap;
 using SolleTo;
 using SolleTo.GameStates;
 using SolleTo.Infrastructure;

@@ -22,7 +22,7 @@ namespace Game.GameStates
 			SingletonManager.TryGet(out RaycastManager raycastManager);
 			if (raycastManager != null)
 			{
-				raycastManager.distance = Content.ContentMap.ProjectSettings.interactionDistanceHide;
+				raycastManager.distance = global::Content.ContentMap.ProjectSettings.interactionDistanceHide;
 			}
 		}
 	}

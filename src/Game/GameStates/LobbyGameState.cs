@@ -34,8 +34,8 @@ namespace Game.GameStates
         /// </summary>
         public override void OnDataLoaded()
         {
-            GameEngineDataStorage.nickLengthMin = Content.ContentMap.ProjectSettings.NickLengthMin;
-            GameEngineDataStorage.nickLengthMax = Content.ContentMap.ProjectSettings.NickLengthMax;
+            GameEngineDataStorage.nickLengthMin = global::Content.ContentMap.ProjectSettings.NickLengthMin;
+            GameEngineDataStorage.nickLengthMax = global::Content.ContentMap.ProjectSettings.NickLengthMax;
             
             var queueObserver = new QueueObserver();
             queueObserver.AddQueue(queueManager.DefaultQueue);

@@ -47,7 +47,7 @@ namespace Game.GameStates
 		{
 			// Must run before the player is spawned so the session starts with the PvP maximum
 			// health.
-			GameEngineDataStorage.defaultHealth = MultiplayerContentMap.PvpSettings.HealthMax;
+			EvriNex.GameEngineDataStorage.defaultHealth = MultiplayerContentMap.PvpSettings.HealthMax;
 			SingletonManager.Get<IndianaGameBindings>(out indianaGameBindings_);
 			SingletonManager.Get<MyPlayerManager>(out myPlayerManager_);
 			SingletonManager.Get<QueueManager>(out queueManager_);
@@ -98,7 +98,7 @@ namespace Game.GameStates
 			island_ = ContentMap.CommonIslands[MultiPlayerDataStorage.islandId];
 			var inverted = BitMath.GetBit(island_.flags, 0);
 			var globalLight = BitMath.GetBit(island_.flags, 1);
-			GameEngineDataStorage.useWear = BitMath.GetBit(island_.flags, 2);
+			EvriNex.GameEngineDataStorage.useWear = BitMath.GetBit(island_.flags, 2);
 
 			voxelAccess_.SetAccess(globalLight, inverted, VoxelAccesType.WholeIsland);
 			pvpManager_.SetInstanceData(island_);

@@ -33,7 +33,7 @@ namespace Game.GameStates
 			base.Init();
 			// Turns wear off after base.Init; the island flag read later in LoadIsland can
 			// override this value again.
-			GameEngineDataStorage.useWear = false;
+			EvriNex.GameEngineDataStorage.useWear = false;
 		}
 
 		public override void OnDataLoaded()
@@ -54,7 +54,7 @@ namespace Game.GameStates
 		{
 			base.Dispose();
 			// Restores the default wear setting for the next state.
-			GameEngineDataStorage.useWear = true;
+			EvriNex.GameEngineDataStorage.useWear = true;
 		}
 	}
 }

@@ -9,7 +9,7 @@ namespace Game.Gui {
 	using EvriNex.Player;
 	using EvriNex.Splashes;
 	using EvriNex.Windows;
-	using Content;
+	using global::Content;
 	using CraftyMultiplayerEngine;
 	using DG.Tweening;
 	using Extensions;

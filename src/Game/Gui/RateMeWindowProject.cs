@@ -1,4 +1,4 @@
-using Content.ContentMap;
+using static Content.ContentMap;
 using SolleTo.Utils;
 using EvriNex;
 using EvriNex.Infrastructure;

@@ -1,5 +1,5 @@
 namespace Game.Gui {
-	using Content;
+	using global::Content;
 	using CraftyNetworkEngine;
     using EvriNex.Gui;
 	using UnityEngine;

@@ -1,4 +1,4 @@
-using Content.ContentMap;
+using static Content.ContentMap;
 using SolleTo.Infrastructure;
 using SolleTo.Sounds;
 using EvriNex;

@@ -56,7 +56,7 @@ namespace Game.Gui
 
 			if (levelsManager_.currentLevel != null)
 			{
-				if(levelsManager_.currentLevel.Id == Content.ContentMap.GameConstants.TUTORIAL_LEVEL_ID)
+				if(levelsManager_.currentLevel.Id == global::Content.ContentMap.GameConstants.TUTORIAL_LEVEL_ID)
 					nguiManager_.UiRoot.TutorialPromptLabel.text = text;
 				else
 					promptsWidgetHierarchy_.hintDescriptionLabel.text = text;

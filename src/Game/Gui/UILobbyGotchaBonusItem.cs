@@ -247,11 +247,11 @@ namespace Game.Gui
             Content.InappsEntries inappEntries = null;
             if (type == MoneyType.GAME)
             {
-                inappEntries = Content.ContentMap.Inapps.Values.FirstOrDefault(x => x.id == 26);
+                inappEntries = global::Content.ContentMap.Inapps.Values.FirstOrDefault(x => x.id == 26);
             }
             else
             {
-                inappEntries = Content.ContentMap.Inapps.Values.FirstOrDefault(x => x.inapp == "com.mine.shooting.gold3");
+                inappEntries = global::Content.ContentMap.Inapps.Values.FirstOrDefault(x => x.inapp == "com.mine.shooting.gold3");
             }
 
             string icon = string.Empty;

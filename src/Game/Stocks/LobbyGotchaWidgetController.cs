@@ -179,7 +179,7 @@ namespace Game.Stocks
             {
                 // The TryGetValue result is not checked, so an unknown gotchaId leaves gotchaData
                 // at its default.
-                Content.ContentMap.Gotcha.TryGetValue(gotchaId, out var gotchaData);
+                global::Content.ContentMap.Gotcha.TryGetValue(gotchaId, out var gotchaData);
 
                 var shapeManager = SingletonManager.Get<ShapeManager>();
 

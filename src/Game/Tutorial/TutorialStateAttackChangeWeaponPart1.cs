@@ -72,7 +72,7 @@ namespace Game.Tutorial
         {
             //предварительно дизейблится
 
-            if (TutorialManager.loots.TryGetValue(Content.ContentMap.GameConstants.TUTORIAL_WEAPON_RANGE, out var loot))
+            if (TutorialManager.loots.TryGetValue(global::Content.ContentMap.GameConstants.TUTORIAL_WEAPON_RANGE, out var loot))
             {
                 loot.GameObject.SetActive(true);
             }

@@ -47,7 +47,7 @@ namespace Game.Tutorial
             var shapeManager = SingletonManager.Get<ShapeManager>();
             foreach (var shape in shapeManager.Shapes)
             {
-                if (shape.typeId == Content.ContentMap.GameConstants.FINISH_LEVEL_TASK)
+                if (shape.typeId == global::Content.ContentMap.GameConstants.FINISH_LEVEL_TASK)
                 {
                     completeShape_ = shape;
                     completeShape_.Container.SetActive(false);
@@ -84,7 +84,7 @@ namespace Game.Tutorial
         }
         private void GrenadeWeapon()
         {
-            _grenadeData = GameEngineContentMap.Artikuls[Content.ContentMap.GameConstants.TUTORIAL_GRENADE];
+            _grenadeData = GameEngineContentMap.Artikuls[global::Content.ContentMap.GameConstants.TUTORIAL_GRENADE];
 
             var slotManager = SingletonManager.Get<EvriNex.Managers.SlotManager>();
 
@@ -101,18 +101,18 @@ namespace Game.Tutorial
             _mobModel = new PlayerStatsModel();
             _mobModel.persId = "2";
             _mobModel.BodyType = BodyType.Mob;
-            _mobModel.MobId = Content.ContentMap.GameConstants.TUTORIAL_ENEMY_MOB;
+            _mobModel.MobId = global::Content.ContentMap.GameConstants.TUTORIAL_ENEMY_MOB;
 
             if (GameEngineContentMap.Mobs.TryGetValue(_mobModel.MobId, out var mobData))
             {
-                _mobModel.SkinId = Content.ContentMap.GameConstants.TUTORIAL_ENEMY_SKIN;
+                _mobModel.SkinId = global::Content.ContentMap.GameConstants.TUTORIAL_ENEMY_SKIN;
                 _mobModel.HealthMax = mobData.hp;
                 _mobModel.HealthCurrent = mobData.hp;
             }
             else
             {
-                _mobModel.SkinId = Content.ContentMap.GameConstants.TUTORIAL_ENEMY_SKIN;
-                _mobModel.HealthMax = Content.ContentMap.GameConstants.TUTORIAL_ENEMY_HEALTH;
+                _mobModel.SkinId = global::Content.ContentMap.GameConstants.TUTORIAL_ENEMY_SKIN;
+                _mobModel.HealthMax = global::Content.ContentMap.GameConstants.TUTORIAL_ENEMY_HEALTH;
                 _mobModel.HealthCurrent = _mobModel.HealthMax;
             }
 
@@ -129,7 +129,7 @@ namespace Game.Tutorial
             // Damage to the mob is applied here by hand, through HandleMyPlayerProjectileHit.
             _combatInteraction.MyPlayerProjectileHit += HandleMyPlayerProjectileHit;
 
-            var place = Vector3Utils.SafeParse(Content.ContentMap.GameConstants.TUTORIAL_ENEMY2_PLACE, ';');
+            var place = Vector3Utils.SafeParse(global::Content.ContentMap.GameConstants.TUTORIAL_ENEMY2_PLACE, ';');
 
             _mobModel.SetPosition(place, new UnityEngine.Vector3(0, 180, 0));
 
