@@ -136,12 +136,12 @@ namespace SolleTo.Content
             // applies. Otherwise the full pack is fetched. For example, with deploy 7 and
             // deploy_min 5, local 5 gets the diff and local 3 gets the full pack.
             int deploy_version = localContentVersionInfo_.deploy_version;
-            int deployManifest = contentManager_.VersionInfo.deploy;
+            int deployManifest = int.Parse(contentManager_.VersionInfo.deploy);
             if (deploy_version == deployManifest)
             {
                 ReportComplete();
             }
-            else if(deploy_version == contentManager_.VersionInfo.deploy_min)
+            else if(deploy_version == int.Parse(contentManager_.VersionInfo.deploy_min))
             {
                 DownloadDiffPack();
             }
@@ -190,7 +190,7 @@ namespace SolleTo.Content
         {
             // Storing the server deploy makes the next Check match it and report complete without
             // a download.
-            localContentVersionInfo_.deploy_version = contentManager_.VersionInfo.deploy;
+            localContentVersionInfo_.deploy_version = int.Parse(contentManager_.VersionInfo.deploy);
 
             string json = JsonUtility.ToJson(localContentVersionInfo_);
 
