@@ -4,9 +4,7 @@ using SolleTo.Infrastructure;
 using CraftyNetworkEngine;
 using CraftyNetworkEngine.Broad;
 
-using CodeStage.AntiCheat.Common;
 using CodeStage.AntiCheat.Detectors;
-using CodeStage.AntiCheat.Storage;
 using UnityEngine.Events;
 
 /// <summary>

@@ -8,8 +8,6 @@ using UnityEngine.SceneManagement;
 using EvriNex;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
-using Facebook.MiniJSON;
-using Spine.Unity;
 
 public class ScreenResolutionManager : PermanentSingleton
 {

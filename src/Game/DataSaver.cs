@@ -1,7 +1,6 @@
 using UnityEngine;
 using System;
 using System.IO;
-using AdvancedInspector;
 using CodeStage.AntiCheat.ObscuredTypes;
 
 namespace Game

@@ -3,7 +3,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Content;
 using SolleTo.Utils;
 using CraftyNetworkEngine;
-using UnityEngine.Video;
 using Extensions;
 using Game.GameStates;
 using Game.Gui;

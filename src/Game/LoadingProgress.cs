@@ -1,7 +1,5 @@
 using UnityEngine;
 using UnityEngine.Events;
-using UnityEngine.Profiling;
-using AdvancedInspector;
 using SolleTo.Utils;
 using EvriNex.Managers;
 using EvriNex.Player;

@@ -1,4 +1,3 @@
-using AdvancedInspector;
 using SolleTo.Utils;
 using Game;
 using UnityEngine;

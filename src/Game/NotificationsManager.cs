@@ -1,13 +1,10 @@
 using System;
-using AdvancedInspector;
 using Assets.SimpleAndroidNotifications;
 using Content;
 using SolleTo.Utils;
 using EvriNex.Player;
 using CraftyMultiplayerEngine;
 using Game;
-using SA.Common.BestHTTP;
-using SA.Common.Pattern;
 using SA.iOS.UserNotifications;
 using UnityEngine;
 

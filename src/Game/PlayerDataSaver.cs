@@ -1,7 +1,6 @@
 using SolleTo.Utils;
 using UnityEngine;
 using SolleTo;
-using AdvancedInspector;
 using CodeStage.AntiCheat.ObscuredTypes;
 using EvriNex.Managers;
 using EvriNex.Logic;

@@ -4,7 +4,6 @@ using SolleTo.Utils;
 using EvriNex.Content;
 using EvriNex.Models;
 using EvriNex.Player;
-using DeltaDNA;
 using UnityEngine;
 using Random = UnityEngine.Random;
 

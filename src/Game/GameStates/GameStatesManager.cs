@@ -23,7 +23,6 @@ using Game.Statistics;
 using Game.Stocks;
 using Game.Tutorial;
 using Game.Utils;
-using GameCenterIOS;
 using System;
 using UnityEngine;
 
