@@ -74,6 +74,7 @@ namespace CraftyMultiplayerEngine
                 sessionOnline_.OpenChestResponseReceived += HandleOpenChestReceived;
                 sessionOnline_.OpenAssassinsChestResponseReceived += HandleOpenAssassinsChestReceived;
                 sessionOnline_.OpenAdsChestResponseReceived += HandleOpenAdsChestReceived;
+                sessionOnline_.RateResponseReceived += HandleRateResponseReceived;
                 sessionOnline_.OpenWinstreakChestResponseReceived += HandleWinstreakChestOpenResponseReceived;
                 shopHud.OnBuy += BuyArtikul;
                 shopHud.OnUpgrade += UpgradeArtikul;
@@ -319,9 +320,6 @@ namespace CraftyMultiplayerEngine
             }
         }
 
-        /// <summary>
-        /// Attached nowhere in OnLogicLoaded; Dispose only detaches it.
-        /// </summary>
         private void HandleRateResponseReceived(RemoteMessageEventArgs args)
         {
             var res = args.remoteMessage as RemoteData.Lua.AppRatingResponse;

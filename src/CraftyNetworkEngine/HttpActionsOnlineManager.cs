@@ -54,12 +54,15 @@ namespace CraftyNetworkEngine
                     myPos.y = 0;
                 }
                 var command = new IslandActionsLuaCommand(myPos, actions_.ToArray());
+                actions_.Clear();
                 Send(command);
             }
         }
 
 
         protected void AddServerAction(RemoteAction command) {                        
+            actions_.Enqueue(command);
+            TrySendCommands();
         }
 
         protected void TrySendCommands() {

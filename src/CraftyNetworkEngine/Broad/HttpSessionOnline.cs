@@ -9,7 +9,7 @@ namespace CraftyNetworkEngine.Broad
 {
     /// <summary>
     /// Each Send pairs a command with the event raised for its typed response. Apart from timer
-    /// pings, all requests use silent false and no custom error text.
+    /// pings, all requests use silent false.
     /// </summary>
     public class HttpSessionOnline : HttpOnlineManagerApi, ISessionOnline, ISingleton
     {
@@ -126,7 +126,7 @@ namespace CraftyNetworkEngine.Broad
         void SendPing(bool silent)
         {
             var command = new RemoteData.Broad.PingLuaCommand();
-            Send(command, onErrorText: null, silent: silent);
+            Send(command, silent: silent);
         }
 
         /// <summary>
@@ -144,37 +144,37 @@ namespace CraftyNetworkEngine.Broad
             {
                 command.force = 1;
             }
-            Send<RemoteData.Broad.PvpEntryResponse>(command, PvpInstanceEnter, onErrorText: null, silent: false);
+            Send<RemoteData.Broad.PvpEntryResponse>(command, PvpInstanceEnter, silent: false);
         }
         
         public void SendPvpEnterByMode(int modeId)
         {
-            Send<RemoteData.Broad.PvpEntryResponse>(new RemoteData.Broad.PvpEntryLuaCommand(modeId, null), PvpInstanceEnter, onErrorText: null, silent: false);
+            Send<RemoteData.Broad.PvpEntryResponse>(new RemoteData.Broad.PvpEntryLuaCommand(modeId, null), PvpInstanceEnter, silent: false);
         }
 
         public void SendPvpCheck()
         {
-            Send<RemoteData.Broad.PvpCheckMessage>(new RemoteData.Broad.PvpCheckLuaCommand(), PvpCheckReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Broad.PvpCheckMessage>(new RemoteData.Broad.PvpCheckLuaCommand(), PvpCheckReceived, silent: false);
         }
 
         public void SendPvpInfo()
         {
-            Send<RemoteData.Broad.PvpInfoResponse>(new RemoteData.Broad.PvpInfoLuaCommand(), PvpInfoReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Broad.PvpInfoResponse>(new RemoteData.Broad.PvpInfoLuaCommand(), PvpInfoReceived, silent: false);
         }
 
         public void SendLevelUp()
         {
-            Send<RemoteData.Lua.LevelupMessage>(new RemoteData.Lua.LevelupLuaCommand(), LevelupRecieved, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.LevelupMessage>(new RemoteData.Lua.LevelupLuaCommand(), LevelupRecieved, silent: false);
         }
 
         public void SendWearLevelUp()
         {
-            Send<RemoteData.Lua.WearLevelupMessage>(new RemoteData.Lua.WearLevelupLuaCommand(), WearLevelupRecieved, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.WearLevelupMessage>(new RemoteData.Lua.WearLevelupLuaCommand(), WearLevelupRecieved, silent: false);
         }
 
         public void SendMaintenanceCheck()
         {
-            Send<RemoteData.Lua.MaintenanceCheckResponse>(new RemoteData.Lua.MaintenanceCheckLuaCommand(), MaintenanceCheckReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.MaintenanceCheckResponse>(new RemoteData.Lua.MaintenanceCheckLuaCommand(), MaintenanceCheckReceived, silent: false);
         }
 
         /// <summary>
@@ -185,37 +185,37 @@ namespace CraftyNetworkEngine.Broad
         {
             if (rate == 0)
             {
-                Send<RemoteData.Lua.AppRatingResponse>(new RemoteData.Lua.AppRatingRefusalLuaCommand(forever ? 1 : 0), RateResponseReceived, onErrorText: null, silent: false);
+                Send<RemoteData.Lua.AppRatingResponse>(new RemoteData.Lua.AppRatingRefusalLuaCommand(forever ? 1 : 0), RateResponseReceived, silent: false);
             }
             else
             {
-                Send<RemoteData.Lua.AppRatingResponse>(new RemoteData.Lua.AppRatingLuaCommand(rate), RateResponseReceived, onErrorText: null, silent: false);
+                Send<RemoteData.Lua.AppRatingResponse>(new RemoteData.Lua.AppRatingLuaCommand(rate), RateResponseReceived, silent: false);
             }
         }
 
         public void SendStartChest(int slotId)
         {
-            Send<RemoteData.Lua.ChestStartResponse>(new RemoteData.Lua.ChestStartLuaCommand(slotId), StartChestResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.ChestStartResponse>(new RemoteData.Lua.ChestStartLuaCommand(slotId), StartChestResponseReceived, silent: false);
         }
 
         public void SendOpenAssassinsChest()
         {
-            Send<RemoteData.Lua.AssassinChestOpenResponse>(new RemoteData.Lua.AssassinChestOpenLuaCommand(), OpenAssassinsChestResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.AssassinChestOpenResponse>(new RemoteData.Lua.AssassinChestOpenLuaCommand(), OpenAssassinsChestResponseReceived, silent: false);
         }
         
         public void SendOpenWinstreakChest(int stage)
         {
-            Send<RemoteData.Lua.WinstreakChestOpenResponse>(new RemoteData.Lua.WinstreakChestOpenLuaCommand(stage), OpenWinstreakChestResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.WinstreakChestOpenResponse>(new RemoteData.Lua.WinstreakChestOpenLuaCommand(stage), OpenWinstreakChestResponseReceived, silent: false);
         }
 
         public void SendOpenAdsChest(int number)
         {
-            Send<RemoteData.Lua.AdChestOpenResponse>(new RemoteData.Lua.AdChestOpenLuaCommand(number), OpenAdsChestResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.AdChestOpenResponse>(new RemoteData.Lua.AdChestOpenLuaCommand(number), OpenAdsChestResponseReceived, silent: false);
         }
         
         public void SendAdReward()
         {
-            Send<RemoteData.Lua.AdRewardResponse>(new RemoteData.Lua.AdRewardLuaCommand(), AdRewardResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.AdRewardResponse>(new RemoteData.Lua.AdRewardLuaCommand(), AdRewardResponseReceived, silent: false);
         }
 
         /// <summary>
@@ -229,7 +229,7 @@ namespace CraftyNetworkEngine.Broad
             {
                 command.money = money;
             }
-            Send<RemoteData.Lua.ChestOpenResponse>(command, OpenChestResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.ChestOpenResponse>(command, OpenChestResponseReceived, silent: false);
         }
         
         public void SendPurchaseRequest(int id, string pf, string udid, string orderId, string inapp, string commonInapp, string currency, double price, int money, string signature, string purchaseData, int? notFromStore)
@@ -240,33 +240,33 @@ namespace CraftyNetworkEngine.Broad
             // alongside the signature.
             purchase.notFromStore = notFromStore;
             purchase.signature = signature;
-            Send<RemoteData.Lua.PurchaseResponse>(purchase, PurchaseResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.PurchaseResponse>(purchase, PurchaseResponseReceived, silent: false);
         }
 
         public void SendOfferStart(string inappId)
         {
             var command = new RemoteData.Lua.OfferStartLuaCommand(inappId);
-            Send<RemoteData.Lua.OfferStartResponse>(command, OfferStartResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.OfferStartResponse>(command, OfferStartResponseReceived, silent: false);
         }
 
         public void SendDailyBonusChestOpen()
         {
-            Send<RemoteData.Lua.DailyBonusChestOpenResponse>(new RemoteData.Lua.DailyBonusChestOpenLuaCommand(), DailyBonusChestOpenResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.DailyBonusChestOpenResponse>(new RemoteData.Lua.DailyBonusChestOpenLuaCommand(), DailyBonusChestOpenResponseReceived, silent: false);
         }
 
         public void SendGotchaOpen(int gotchaId)
         {
-            Send<RemoteData.Lua.GotchaOpenResponse>(new RemoteData.Lua.GotchaOpenLuaCommand(gotchaId), OnGotchaOpenResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.GotchaOpenResponse>(new RemoteData.Lua.GotchaOpenLuaCommand(gotchaId), OnGotchaOpenResponseReceived, silent: false);
         }
         
         public void SendUserValidate()
         {
-            Send<RemoteData.Lua.UserValidateResponse>(new RemoteData.Lua.UserValidateLuaCommand(), OnUserValidateResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.UserValidateResponse>(new RemoteData.Lua.UserValidateLuaCommand(), OnUserValidateResponseReceived, silent: false);
         }
         
         public void SendGetSales()
         {
-            Send<RemoteData.Lua.GetSalesResponse>(new RemoteData.Lua.GetSalesLuaCommand(), OnGetSalesResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.GetSalesResponse>(new RemoteData.Lua.GetSalesLuaCommand(), OnGetSalesResponseReceived, silent: false);
         }
 
         /// <summary>
@@ -279,18 +279,18 @@ namespace CraftyNetworkEngine.Broad
             PersistanceManager.Get(out persistanceUserStat);
             var fightEndCount = persistanceUserStat.fightEndCount;
             
-            Send<RemoteData.Lua.GetStarterpacksResponse>(new RemoteData.Lua.GetStarterpacksLuaCommand(fightEndCount), OnGetStarterpackResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.GetStarterpacksResponse>(new RemoteData.Lua.GetStarterpacksLuaCommand(fightEndCount), OnGetStarterpackResponseReceived, silent: false);
         }
 
         public void SendStarterpackShowTime(int starterpackId)
         {
             // Response is discarded with an empty handler; no event is raised for this call.
-            Send<RemoteData.Lua.SetFirstShowStarterpackTimeResponse>(new RemoteData.Lua.SetFirstShowStarterpackTimeLuaCommand(starterpackId), (x) => {}, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.SetFirstShowStarterpackTimeResponse>(new RemoteData.Lua.SetFirstShowStarterpackTimeLuaCommand(starterpackId), (x) => {}, silent: false);
         }
 
         public void SendBuyStarterpack(int starterpackId, int showTime)
         {
-            Send<RemoteData.Lua.BuyStarterpackResponse>(new RemoteData.Lua.BuyStarterpackLuaCommand(starterpackId, showTime), OnBuyStarterpackResponseReceived, onErrorText: null, silent: false);
+            Send<RemoteData.Lua.BuyStarterpackResponse>(new RemoteData.Lua.BuyStarterpackLuaCommand(starterpackId, showTime), OnBuyStarterpackResponseReceived, silent: false);
         }
 
     }

@@ -131,6 +131,8 @@ namespace CraftyNetworkEngine.Sockets
             // SendMyPlayerPosition overwrites every field before each Send, so no new command or
             // vectors are allocated per tick.
             cachedPlayerStateCommand_ = new PlayerStateCommand(new VectorMessage(), new VectorMessage(), 0, 0);
+            cachedPlayerSyncStateCommand_ = new PlayerSyncStateCommand();
+            cachedPlayerSyncStateCommand_.ResponceRecieved += HandlePlayerSyncStateResponseRecieved;
         }
 
         private void HandleSyncPlayerResponseRecieved(RemoteMessageEventArgs obj)
@@ -539,7 +541,7 @@ namespace CraftyNetworkEngine.Sockets
             {
                 SendMyPlayerPosition();
 
-                if (lastServerUpdateTime_ - Time.time > 5f)
+                if (Time.time - lastServerUpdateTime_ > 5f)
                 {
                     sockets.ReportError("Server didn't send any updates for 5 seconds!");
                 }
@@ -589,6 +591,7 @@ namespace CraftyNetworkEngine.Sockets
             // spawn has been reported.
             if (allowPlayerStateSend_ && connectionOnline_.AllowPing && !myPlayerManager_.model.IsDead && !myPlayerManager_.model.reportSpawnPending)
             {
+                Send(cachedPlayerSyncStateCommand_);
             }
         }
 
@@ -690,6 +693,11 @@ namespace CraftyNetworkEngine.Sockets
                 // frame.
                 nextUpdateTime_ += DataStorage.updateRateNetwork;
                 NetworkUpdate();
+            }
+            if (Time.time >= nextUpdateSecondTime_)
+            {
+                nextUpdateSecondTime_ = Time.time + 1f;
+                NetworkUpdateOneSecond();
             }
         }
     }

@@ -1,0 +1,10 @@
+namespace RemoteData.Broad
+{
+    public class PvpInfoLuaCommand : RemoteLuaCommand
+    {
+        public PvpInfoLuaCommand()
+        {
+            cmd = "pvp_info";
+        }
+    }
+}
