@@ -4,7 +4,7 @@ namespace EvriNex.Logic
     /// <summary>
     /// Members take implicit values from declaration order, starting at zero.
     /// </summary>
-    public enum ArtikulSlotTypeOld
+    public enum ArtikulStorageType
     {
         Weapon,
         Resource,

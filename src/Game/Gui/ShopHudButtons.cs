@@ -81,12 +81,12 @@ namespace Game.Gui
             bool isNonStaticUpgrade = false;
             // This reads shopData before the null check below, so shopData is in effect required
             // here unless isSkin is true.
-            bool isWeapon = !shopItem.isSkin && shopData.artikul.type_id == (byte) ArtikulTypes.WEAPON;
+            bool isWeapon = !shopItem.isSkin && shopData.artikul.type_id == (byte) ArtikulType.WEAPON;
             
             if (shopData != null)
             {
                 _nextUpgrade = shopData.upgrade;
-                isNonStaticUpgrade = shopData.artikul.type_id == (byte) ArtikulTypes.UPGRADE;
+                isNonStaticUpgrade = shopData.artikul.type_id == (byte) ArtikulType.UPGRADE;
             }
             
             if (!isBought)

@@ -1,0 +1,8 @@
+namespace EvriNex.Models
+{
+    public enum BodyType
+    {
+        Human,
+        Mob
+    }
+}
