@@ -329,7 +329,7 @@ namespace CraftyNetworkEngine {
                 // Level and wear level are set for both new and existing models. For existing ones
                 // this repeats what UpdateRemoteModel set.
                 PlayerExpLevelUtility.SetLevel(model, actorData.level);
-                PlayerExpLevelUtility.SetWearLevel(model, actorData.wearLevel);
+                PlayerExpLevelUtility.SetWearLevel(model, actorData.wearLevel, -1);
                 model.online = true;
             }
 
@@ -366,7 +366,7 @@ namespace CraftyNetworkEngine {
             model.SkinId = actorData.skinId;
             SetPlaymateSide(model, actorData.side);
             PlayerExpLevelUtility.SetLevel(model, actorData.level);
-            PlayerExpLevelUtility.SetWearLevel(model, actorData.wearLevel);
+            PlayerExpLevelUtility.SetWearLevel(model, actorData.wearLevel, -1);
         }
 
         private PlayerStatsModel AddRemoteModel(PlayerMessage actorData) {

@@ -20,7 +20,7 @@ namespace EvriNex
     /// </summary>
     public class SlotController
     {
-        public static event EventHandler<MessageEventArguments> SelectedItemChanged;
+        public static event EventHandler<MessageEventArguments> SelectedItemChanged { add { SlotManager.OnSelectedItemChanged += value; } remove { SlotManager.OnSelectedItemChanged -= value; } }
 
         /// <summary>
         /// Indexed by SlotData.index, so every slot's index must be unique and fall in
@@ -284,7 +284,7 @@ namespace EvriNex
 
             // The index is stored before the slot manager is notified.
             currentSelectedSlotIndex = slot.index;
-            slotManager_.SelectSlot(slot);
+            slotManager_.SelectSlot(slot, false);
         }
 
         /// <summary>
@@ -303,7 +303,7 @@ namespace EvriNex
                 return;
             }
             currentSelectedSlotIndex = index;
-            slotManager_.SelectSlot(slotsView_ [index].ObservedItem);
+            slotManager_.SelectSlot(slotsView_ [index].ObservedItem, false);
 
             // Only player panel cells carry a selection toggle to switch on.
             PlayerPanelUISlot panelSlot = slotsView_ [index] as PlayerPanelUISlot;

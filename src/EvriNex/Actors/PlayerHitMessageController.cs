@@ -174,6 +174,7 @@ namespace EvriNex.Actors
 		private void OnComplete(PlayerHitMessageView view)
 		{
 			view.SetActive(false);
+			_usingNotifications = new Queue<PlayerHitMessageView>(System.Linq.Enumerable.Where(_usingNotifications, v => v != view));
 			_pullNotifications.Add(view);
 		}
 
