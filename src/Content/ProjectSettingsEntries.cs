@@ -1,0 +1,125 @@
+using SolleTo.Content;
+
+namespace Content
+{
+    public class ProjectSettingsEntries : ContentItem
+    {
+        public int adChestBonusId;
+        public int adChestTimeout;
+        public int adEnabled;
+        public int adViewReward;
+        public int dailyChestBonusId;
+        public int dailyChestCount;
+        public int dailyChestNotifTimeout;
+        public int dailyChestTimeout;
+        public int defaultSkin;
+        public int energyMax;
+        public int energyRefillTime;
+        public int lobbyGotchaNotifTimeout;
+        public int NickLengthMax;
+        public int NickLengthMin;
+        public int notificationChestTimerAdditionalTime;
+        public int notificationInitialTimerComeBack1;
+        public int notificationInitialTimerComeBack2;
+        public int notificationInitialTimerComeBack3;
+        public int notificationInitialTimerComeBack4;
+        public int notificationInitialTimerComeBack5;
+        public int notificationSpecialOfferBeforeEndTime;
+        public int notificationTimeAssassinsChest;
+        public int notificationTimeGotIdleChest;
+        public int notificationTimerComeBack1;
+        public int notificationTimerComeBack2;
+        public int notificationTimerComeBack3;
+        public int notificationTimerComeBack4;
+        public int notificationTimerComeBack5;
+        public int oneLifePriceInCrystals;
+        public int overrideDefaultDamage;
+        public int overrideNonInstrumentDamage;
+        public int projectileAmountMax;
+        public int promptsCountInPack;
+        public int promptsPriceInCrystals;
+        public int rateBonus;
+        public int rateBonusId;
+        public int rateBonusIdIos;
+        public int rateLevel;
+        public int rateScoresNeed;
+        public int rateStars;
+        public int rewardChestsMaxCount;
+        public int startingCrystalsCount;
+        public int startingPromptsCount;
+        public int winStreakCooldown;
+        public int winStreakTTL;
+        public float adRandomTextProb;
+        public float hideAndSeekHiderSpeedBoost;
+        public float hideAndSeekSeekerSpeedBoost;
+        public float interactionDistanceHide;
+        public float lobbyCameraTweenDuration;
+        public float projectileDuration;
+        public float specialOfferOldPriceCoef;
+        public string lobbyCameraTweenAmplitude;
+        public string playerInLobbyPosition;
+        public string rateURL;
+        public string rateURLAppStore;
+
+        public override void Deserialize()
+        {
+            adChestBonusId = TryGetInt(ContentKeys.adChestBonusId, 0);
+            adChestTimeout = TryGetInt(ContentKeys.adChestTimeout, 0);
+            adEnabled = TryGetInt(ContentKeys.adEnabled, 0);
+            adViewReward = TryGetInt(ContentKeys.adViewReward, 0);
+            dailyChestBonusId = TryGetInt(ContentKeys.dailyChestBonusId, 0);
+            dailyChestCount = TryGetInt(ContentKeys.dailyChestCount, 0);
+            dailyChestNotifTimeout = TryGetInt(ContentKeys.dailyChestNotifTimeout, 0);
+            dailyChestTimeout = TryGetInt(ContentKeys.dailyChestTimeout, 0);
+            defaultSkin = TryGetInt(ContentKeys.defaultSkin, 0);
+            energyMax = TryGetInt(ContentKeys.energyMax, 0);
+            energyRefillTime = TryGetInt(ContentKeys.energyRefillTime, 0);
+            lobbyGotchaNotifTimeout = TryGetInt(ContentKeys.lobbyGotchaNotifTimeout, 0);
+            NickLengthMax = TryGetInt(ContentKeys.NickLengthMax, 0);
+            NickLengthMin = TryGetInt(ContentKeys.NickLengthMin, 0);
+            notificationChestTimerAdditionalTime = TryGetInt(ContentKeys.notificationChestTimerAdditionalTime, 0);
+            notificationInitialTimerComeBack1 = TryGetInt(ContentKeys.notificationInitialTimerComeBack1, 0);
+            notificationInitialTimerComeBack2 = TryGetInt(ContentKeys.notificationInitialTimerComeBack2, 0);
+            notificationInitialTimerComeBack3 = TryGetInt(ContentKeys.notificationInitialTimerComeBack3, 0);
+            notificationInitialTimerComeBack4 = TryGetInt(ContentKeys.notificationInitialTimerComeBack4, 0);
+            notificationInitialTimerComeBack5 = TryGetInt(ContentKeys.notificationInitialTimerComeBack5, 0);
+            notificationSpecialOfferBeforeEndTime = TryGetInt(ContentKeys.notificationSpecialOfferBeforeEndTime, 0);
+            notificationTimeAssassinsChest = TryGetInt(ContentKeys.notificationTimeAssassinsChest, 0);
+            notificationTimeGotIdleChest = TryGetInt(ContentKeys.notificationTimeGotIdleChest, 0);
+            notificationTimerComeBack1 = TryGetInt(ContentKeys.notificationTimerComeBack1, 0);
+            notificationTimerComeBack2 = TryGetInt(ContentKeys.notificationTimerComeBack2, 0);
+            notificationTimerComeBack3 = TryGetInt(ContentKeys.notificationTimerComeBack3, 0);
+            notificationTimerComeBack4 = TryGetInt(ContentKeys.notificationTimerComeBack4, 0);
+            notificationTimerComeBack5 = TryGetInt(ContentKeys.notificationTimerComeBack5, 0);
+            oneLifePriceInCrystals = TryGetInt(ContentKeys.oneLifePriceInCrystals, 0);
+            overrideDefaultDamage = TryGetInt(ContentKeys.overrideDefaultDamage, 0);
+            overrideNonInstrumentDamage = TryGetInt(ContentKeys.overrideNonInstrumentDamage, 0);
+            projectileAmountMax = TryGetInt(ContentKeys.projectileAmountMax, 0);
+            promptsCountInPack = TryGetInt(ContentKeys.promptsCountInPack, 0);
+            promptsPriceInCrystals = TryGetInt(ContentKeys.promptsPriceInCrystals, 0);
+            rateBonus = TryGetInt(ContentKeys.rateBonus, 0);
+            rateBonusId = TryGetInt(ContentKeys.rateBonusId, 0);
+            rateBonusIdIos = TryGetInt(ContentKeys.rateBonusIdIos, 0);
+            rateLevel = TryGetInt(ContentKeys.rateLevel, 0);
+            rateScoresNeed = TryGetInt(ContentKeys.rateScoresNeed, 0);
+            rateStars = TryGetInt(ContentKeys.rateStars, 0);
+            rewardChestsMaxCount = TryGetInt(ContentKeys.rewardChestsMaxCount, 0);
+            startingCrystalsCount = TryGetInt(ContentKeys.startingCrystalsCount, 0);
+            startingPromptsCount = TryGetInt(ContentKeys.startingPromptsCount, 0);
+            winStreakCooldown = TryGetInt(ContentKeys.winStreakCooldown, 0);
+            winStreakTTL = TryGetInt(ContentKeys.winStreakTTL, 0);
+            adRandomTextProb = TryGetFloat(ContentKeys.adRandomTextProb, 0f);
+            hideAndSeekHiderSpeedBoost = TryGetFloat(ContentKeys.hideAndSeekHiderSpeedBoost, 0f);
+            hideAndSeekSeekerSpeedBoost = TryGetFloat(ContentKeys.hideAndSeekSeekerSpeedBoost, 0f);
+            interactionDistanceHide = TryGetFloat(ContentKeys.interactionDistanceHide, 0f);
+            lobbyCameraTweenDuration = TryGetFloat(ContentKeys.lobbyCameraTweenDuration, 0f);
+            projectileDuration = TryGetFloat(ContentKeys.projectileDuration, 0f);
+            specialOfferOldPriceCoef = TryGetFloat(ContentKeys.specialOfferOldPriceCoef, 0f);
+            lobbyCameraTweenAmplitude = TryGetString(ContentKeys.lobbyCameraTweenAmplitude, string.Empty);
+            playerInLobbyPosition = TryGetString(ContentKeys.playerInLobbyPosition, string.Empty);
+            rateURL = TryGetString(ContentKeys.rateURL, string.Empty);
+            rateURLAppStore = TryGetString(ContentKeys.rateURLAppStore, string.Empty);
+            base.Deserialize();
+        }
+    }
+}

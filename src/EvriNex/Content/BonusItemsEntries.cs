@@ -1,0 +1,32 @@
+using SolleTo.Content;
+
+namespace EvriNex.Content
+{
+    public class BonusItemsEntries : ContentItem
+    {
+        public int id;
+        public int bonus_id;
+        public int type_id;
+        public int value;
+        public int value2;
+        public float prob;
+        public float weight;
+        public int req_level_min;
+        public int req_level_max;
+
+        public override void Deserialize()
+        {
+            id = TryGetInt(GameEngineContentKeys.id, 0);
+            intKey = id;
+            bonus_id = TryGetInt(GameEngineContentKeys.bonus_id, 0);
+            type_id = TryGetInt(GameEngineContentKeys.type_id, 0);
+            value = TryGetInt(GameEngineContentKeys.value, 0);
+            value2 = TryGetInt(GameEngineContentKeys.value2, 0);
+            prob = TryGetFloat(GameEngineContentKeys.prob, 0f);
+            weight = TryGetFloat(GameEngineContentKeys.weight, 0f);
+            req_level_min = TryGetInt(GameEngineContentKeys.req_level_min, 0);
+            req_level_max = TryGetInt(GameEngineContentKeys.req_level_max, 0);
+            base.Deserialize();
+        }
+    }
+}
