@@ -1,0 +1,10 @@
+namespace SolleTo.Infrastructure.FileSystem
+{
+    public enum LoadState
+    {
+        None,
+        Loading,
+        Loaded,
+        Errored
+    }
+}
