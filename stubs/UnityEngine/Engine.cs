@@ -28,19 +28,35 @@ namespace UnityEngine
     public static class Time
     {
         public const float Step = 1f / 60f;
-        public static float time { get; internal set; }
-        public static float deltaTime { get; internal set; } = Step;
-        public static float unscaledTime { get; internal set; }
-        public static float unscaledDeltaTime { get; internal set; } = Step;
+        static double _time, _unscaled, _levelLoad;
+        public static float time => (float)_time;
+        public static float deltaTime => Step * timeScale;
+        public static float unscaledTime => (float)_unscaled;
+        public static float unscaledDeltaTime => Step;
         public static float smoothDeltaTime => deltaTime;
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float fixedTime => time;
-        public static float realtimeSinceStartup { get; internal set; }
-        public static float timeSinceLevelLoad => time - levelLoadTime;
-        internal static float levelLoadTime;
-        public static int frameCount { get; internal set; }
+        public static float realtimeSinceStartup => (float)_unscaled;
+        public static float timeSinceLevelLoad => (float)(_time - _levelLoad);
+        public static int frameCount { get; private set; }
         public static float timeScale { get; set; } = 1f;
         public static float maximumDeltaTime { get; set; } = 0.3333333f;
+
+        internal static void LevelLoaded() => _levelLoad = _time;
+
+        internal static void Advance()
+        {
+            frameCount++;
+            _time += (double)Step * timeScale;
+            _unscaled += Step;
+        }
+
+        internal static void Reset()
+        {
+            _time = _unscaled = _levelLoad = 0;
+            frameCount = 0;
+            timeScale = 1f;
+        }
     }
 
     public static class Application
@@ -195,10 +211,10 @@ namespace UnityEngine
         public static bool isDebugBuild => true;
         public static bool developerConsoleVisible { get; set; }
 
-        static void Write(LogType type, object message, string stackTrace = "")
+        static void Write(LogType type, object message, string stackTrace = "", string printed = null)
         {
             string text = message?.ToString() ?? "Null";
-            Console.Out.WriteLine(type == LogType.Log ? text : type + ": " + text);
+            Console.Out.WriteLine(printed ?? (type == LogType.Log ? text : type + ": " + text));
             if (_inLog) return;
             _inLog = true;
             try { Application.RaiseLog(text, stackTrace, type); }
@@ -214,7 +230,8 @@ namespace UnityEngine
         public static void LogError(object message) => Write(LogType.Error, message);
         public static void LogError(object message, Object context) => Write(LogType.Error, message);
         public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, string.Format(format, args));
-        public static void LogException(Exception exception) => Write(LogType.Exception, exception?.GetType().Name + ": " + exception?.Message, exception?.StackTrace ?? "");
+        public static void LogException(Exception exception) =>
+            Write(LogType.Exception, exception?.GetType().Name + ": " + exception?.Message, exception?.StackTrace ?? "", "Exception: " + exception);
         public static void LogException(Exception exception, Object context) => LogException(exception);
         public static void LogAssertion(object message) => Write(LogType.Assert, message);
         public static void Assert(bool condition) { if (!condition) Write(LogType.Assert, "Assertion failed"); }

@@ -133,11 +133,11 @@ namespace UnityEngine.SceneManagement
                 {
                     Scene old = _active;
                     _active = scene;
-                    Time.levelLoadTime = Time.time;
+                    Time.LevelLoaded();
                     activeSceneChanged?.Invoke(old, scene);
                 }
                 load.op?.Finish();
-                sceneLoaded?.Invoke(scene, load.mode);
+                World.Safe(sceneLoaded, scene, load.mode);
             }
         }
     }

@@ -58,16 +58,11 @@ namespace UnityStandIn
             Phase("Update");
             Scheduler.Resume(false);
             Scheduler.RunInvokes();
-            Updated?.Invoke();
+            World.Safe(Updated);
             Phase("LateUpdate");
             Scheduler.Resume(true);
             World.DestroyDue();
-            Time.frameCount++;
-            Time.deltaTime = Time.Step * Time.timeScale;
-            Time.unscaledDeltaTime = Time.Step;
-            Time.time += Time.deltaTime;
-            Time.unscaledTime += Time.Step;
-            Time.realtimeSinceStartup += Time.Step;
+            Time.Advance();
         }
 
         public static void Frames(int n)
@@ -140,10 +135,7 @@ namespace UnityStandIn
             UnityEngine.Input.Clear();
             Resources.Clear();
             SceneManager.Reset();
-            Time.time = Time.unscaledTime = Time.realtimeSinceStartup = Time.levelLoadTime = 0f;
-            Time.frameCount = 0;
-            Time.timeScale = 1f;
-            Time.deltaTime = Time.unscaledDeltaTime = Time.Step;
+            Time.Reset();
             Application.ResetQuit();
         }
     }

@@ -18,6 +18,17 @@ namespace UnityStandIn
 
         public static void Register(GameObject go) => Objects.Add(go);
 
+        // Unity logs an exception thrown by a script's callback and goes on.
+        public static void Safe(Delegate handlers, params object[] args)
+        {
+            if (handlers == null) return;
+            foreach (Delegate d in handlers.GetInvocationList())
+            {
+                try { d.DynamicInvoke(args); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            }
+        }
+
         public static void Clear()
         {
             foreach (GameObject g in Objects)
@@ -36,7 +47,8 @@ namespace UnityStandIn
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(Declared))
-                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1) { found = m; break; }
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && (found == null || m.GetParameters().Length == 0))
+                        found = m;
                 if (found != null) break;
             }
             _methods[(type, name)] = found;
