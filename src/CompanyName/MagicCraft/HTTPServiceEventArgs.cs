@@ -1,5 +1,6 @@
 using System;
 using Interlace.Amf;
+using EvriNex.Server;
 
 namespace CompanyName.MagicCraft
 {
