@@ -1,9 +1,0 @@
-namespace RemoteData.Socket
-{
-    /// <summary>
-    /// :SlotUpdateMessage:A slot's new contents. Read as over HTTP.
-    /// </summary>
-    public class SlotUpdateMessage : global
-    {
-    }
-}
