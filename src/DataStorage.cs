@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Values of the running session that the game's parts share: versions read at start, the admin
 /// flag from the server, loading flags and counters, the lobby position to come back to.
@@ -32,4 +34,7 @@ public static class DataStorage
     {
         get { return gameStartedCount <= 1; }
     }
+
+    public static Vector3 lobbyPrevPosition;
+    public static Vector3 lobbyPrevnRotation;
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 /// <summary>
 /// Texts by key in the player's language. Getter, set once the content is read, finds a text;
@@ -28,6 +29,29 @@ public static class Localisations
         { "ja", 10 },
         { "ko", 11 }
     };
+
+    /// <summary>
+    /// Takes the system language where the content has it, English otherwise.
+    /// </summary>
+    public static void Init()
+    {
+        switch (Application.systemLanguage)
+        {
+            case SystemLanguage.Russian: lang = "ru"; break;
+            case SystemLanguage.German: lang = "de"; break;
+            case SystemLanguage.French: lang = "fr"; break;
+            case SystemLanguage.Spanish: lang = "es"; break;
+            case SystemLanguage.Portuguese: lang = "pt"; break;
+            case SystemLanguage.Italian: lang = "it"; break;
+            case SystemLanguage.Turkish: lang = "tr"; break;
+            case SystemLanguage.Chinese:
+            case SystemLanguage.ChineseSimplified:
+            case SystemLanguage.ChineseTraditional: lang = "zh"; break;
+            case SystemLanguage.Japanese: lang = "ja"; break;
+            case SystemLanguage.Korean: lang = "ko"; break;
+            default: lang = "en"; break;
+        }
+    }
 
     public static string Get(string key)
     {

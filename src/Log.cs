@@ -2,6 +2,8 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using UnityEngine;
+using Debug = UnityEngine.Debug;
 
 /// <summary>
 /// The game's log: each line goes to the Unity console and, after Init, to a file under
@@ -34,22 +36,23 @@ public static class Log
 
     public static void Init()
     {
-        FileTarget = new LogFileTarget(Path.Combine(Path.GetTempPath(), "log.txt"));
+        Directory.CreateDirectory(Application.persistentDataPath);
+        FileTarget = new LogFileTarget(Path.Combine(Application.persistentDataPath, "log.txt"));
     }
 
     public static void Info(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Info", message, args));
+        Debug.Log(Write("Info", message, args));
     }
 
     public static void Warning(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Warning", message, args));
+        Debug.LogWarning(Write("Warning", message, args));
     }
 
     public static void Error(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Error", message, args));
+        Debug.LogError(Write("Error", message, args));
     }
 
     /// <summary>
@@ -57,7 +60,7 @@ public static class Log
     /// </summary>
     public static void Online(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Online", message, args));
+        Debug.Log(Write("Online", message, args));
     }
 
     /// <summary>
@@ -65,18 +68,18 @@ public static class Log
     /// </summary>
     public static void Temp(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Temp", message, args));
+        Debug.Log(Write("Temp", message, args));
     }
 
     public static void Animation(object message, params object[] args)
     {
-        Console.Error.WriteLine(Write("Animation", message, args));
+        Debug.Log(Write("Animation", message, args));
     }
 
     public static void Exception(Exception exception)
     {
         Write("Exception", exception, null);
-        Console.Error.WriteLine(exception);
+        Debug.LogException(exception);
     }
 
     /// <summary>
