@@ -135,20 +135,6 @@ namespace UnityEngine
         public int fontSize { get; set; } = 16;
     }
 
-    public class Mesh : Object
-    {
-        public Vector3[] vertices { get; set; } = new Vector3[0];
-        public int[] triangles { get; set; } = new int[0];
-        public Vector2[] uv { get; set; } = new Vector2[0];
-        public Color[] colors { get; set; } = new Color[0];
-        public Color32[] colors32 { get; set; } = new Color32[0];
-        public Vector3[] normals { get; set; } = new Vector3[0];
-        public Bounds bounds { get; set; }
-        public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; }
-        public void RecalculateBounds() { }
-        public void RecalculateNormals() { }
-    }
-
     public class AudioClip : Object
     {
         public float length { get; set; }
@@ -160,22 +146,11 @@ namespace UnityEngine
     public class AnimationClip : Object
     {
         public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
-        public bool legacy { get; set; }
     }
 
     public class RuntimeAnimatorController : Object
     {
         public AnimationClip[] animationClips { get; set; } = new AnimationClip[0];
-    }
-
-    public class AnimatorOverrideController : RuntimeAnimatorController
-    {
-        readonly Dictionary<string, AnimationClip> _clips = new Dictionary<string, AnimationClip>();
-        public AnimatorOverrideController() { }
-        public AnimatorOverrideController(RuntimeAnimatorController controller) { runtimeAnimatorController = controller; }
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public AnimationClip this[string name] { get => _clips.TryGetValue(name, out AnimationClip c) ? c : null; set => _clips[name] = value; }
     }
 
     public static class Resources

@@ -75,25 +75,13 @@ namespace UnityEngine
         public int sortingLayerID { get; set; }
         public string sortingLayerName { get; set; } = "Default";
         public bool receiveShadows { get; set; }
-        public Rendering.ShadowCastingMode shadowCastingMode { get; set; }
     }
 
     public class MeshRenderer : Renderer { }
-    public class MeshFilter : Component
-    {
-        public Mesh mesh { get; set; } = new Mesh();
-        public Mesh sharedMesh { get => mesh; set => mesh = value; }
-    }
     public class SkinnedMeshRenderer : Renderer
     {
-        public Mesh sharedMesh { get; set; }
         public Transform[] bones { get; set; } = new Transform[0];
         public Transform rootBone { get; set; }
-    }
-    public class SpriteRenderer : Renderer
-    {
-        public Sprite sprite { get; set; }
-        public Color color { get; set; } = Color.white;
     }
     public class LineRenderer : Renderer
     {
@@ -128,30 +116,6 @@ namespace UnityEngine
         public Vector3 center { get; set; }
         public Vector3 size { get; set; } = Vector3.one;
     }
-    public class SphereCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-    }
-    public class CapsuleCollider : Collider
-    {
-        public Vector3 center { get; set; }
-        public float radius { get; set; } = 0.5f;
-        public float height { get; set; } = 2f;
-    }
-    public class MeshCollider : Collider
-    {
-        public Mesh sharedMesh { get; set; }
-    }
-    public class CharacterController : Collider
-    {
-        public bool isGrounded => true;
-        public Vector3 velocity { get; private set; }
-        public CollisionFlags Move(Vector3 motion) { transform.position += motion; velocity = motion / Time.deltaTime; return CollisionFlags.None; }
-    }
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
-
-    public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
     public class Rigidbody : Component
     {
         public bool detectCollisions { get; set; } = true;
@@ -163,7 +127,6 @@ namespace UnityEngine
         public Vector3 velocity { get; set; }
         public Vector3 angularVelocity { get; set; }
         public void AddForce(Vector3 force) { }
-        public void AddForce(Vector3 force, ForceMode mode) { }
         public void MovePosition(Vector3 p) => transform.position = p;
         public void MoveRotation(Quaternion r) => transform.rotation = r;
         public void Sleep() { }
@@ -214,8 +177,6 @@ namespace UnityEngine
             return m;
         }
     }
-
-    public enum QueryTriggerInteraction { UseGlobal, Ignore, Collide }
 
     public static class Physics
     {
@@ -273,106 +234,29 @@ namespace UnityEngine
         public static int StringToHash(string name) => name.GetHashCode();
     }
 
-    public class AnimationState
-    {
-        public string name { get; set; }
-        public float speed { get; set; } = 1f;
-        public float time { get; set; }
-        public float normalizedTime { get; set; }
-        public float length { get; set; }
-        public WrapMode wrapMode { get; set; }
-        public AnimationClip clip { get; set; }
-    }
-
-    public class Animation : Behaviour, System.Collections.IEnumerable
-    {
-        readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
-        public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        public WrapMode wrapMode { get; set; }
-        public bool isPlaying => false;
-        public AnimationState this[string name] => _states.TryGetValue(name, out AnimationState s) ? s : null;
-        public void AddClip(AnimationClip c, string name) => _states[name] = new AnimationState { name = name, clip = c };
-        public bool Play() => true;
-        public bool Play(string name) => true;
-        public void CrossFade(string name) { }
-        public void Stop() { }
-        public void Stop(string name) { }
-        public bool IsPlaying(string name) => false;
-        public void Sample() { }
-        public System.Collections.IEnumerator GetEnumerator() => _states.Values.GetEnumerator();
-    }
-
-    public enum ParticleSystemStopBehavior { StopEmittingAndClear, StopEmitting }
-
     public class ParticleSystem : Component
     {
-        public struct MinMaxGradient
-        {
-            public Color color;
-            public MinMaxGradient(Color color) { this.color = color; }
-            public static implicit operator MinMaxGradient(Color c) => new MinMaxGradient(c);
-        }
-
-        public struct MinMaxCurve
-        {
-            public float constant;
-            public MinMaxCurve(float constant) { this.constant = constant; }
-            public static implicit operator MinMaxCurve(float f) => new MinMaxCurve(f);
-        }
-
         public class Settings
         {
-            public MinMaxGradient startColor;
-            public MinMaxCurve startSize = 1f, startLifetime = 5f, startSpeed = 5f;
             public float duration = 5f;
-            public bool loop = true, playOnAwake = true;
-            public int maxParticles = 1000;
-            public float simulationSpeed = 1f;
+            public bool loop = true;
         }
 
         // MainModule is a handle on the system's settings, as in Unity.
         public struct MainModule
         {
             internal Settings _s;
-            public MinMaxGradient startColor { get => _s.startColor; set => _s.startColor = value; }
-            public MinMaxCurve startSize { get => _s.startSize; set => _s.startSize = value; }
-            public MinMaxCurve startLifetime { get => _s.startLifetime; set => _s.startLifetime = value; }
-            public MinMaxCurve startSpeed { get => _s.startSpeed; set => _s.startSpeed = value; }
             public float duration { get => _s.duration; set => _s.duration = value; }
             public bool loop { get => _s.loop; set => _s.loop = value; }
-            public bool playOnAwake { get => _s.playOnAwake; set => _s.playOnAwake = value; }
-            public int maxParticles { get => _s.maxParticles; set => _s.maxParticles = value; }
-            public float simulationSpeed { get => _s.simulationSpeed; set => _s.simulationSpeed = value; }
-        }
-
-        public struct EmissionModule
-        {
-            internal ParticleSystem _p;
-            public bool enabled { get => _p._emission; set => _p._emission = value; }
         }
 
         readonly Settings _settings = new Settings();
-        bool _playing, _emission = true;
+        bool _playing;
         public MainModule main => new MainModule { _s = _settings };
-        public EmissionModule emission => new EmissionModule { _p = this };
         public bool isPlaying => _playing;
-        public bool isStopped => !_playing;
-        public bool isEmitting => _playing && _emission;
-        public int particleCount => 0;
-        public float time { get; set; }
-        public void Play() => Play(true);
-        public void Play(bool withChildren) { _playing = true; }
-        public void Stop() => Stop(true);
-        public void Stop(bool withChildren) { _playing = false; }
-        public void Stop(bool withChildren, ParticleSystemStopBehavior stopBehavior) { _playing = false; }
-        public void Pause() { _playing = false; }
+        public void Play() { _playing = true; }
+        public void Stop() { _playing = false; }
         public void Clear() { }
-        public void Clear(bool withChildren) { }
-        public void Emit(int count) { }
-        public void Simulate(float t) { }
-        public bool IsAlive() => _playing;
-        public bool IsAlive(bool withChildren) => _playing;
     }
 
     public class LensFlare : Behaviour
@@ -388,23 +272,6 @@ namespace UnityEngine
         public bool interactable { get; set; } = true;
         public bool blocksRaycasts { get; set; } = true;
         public bool ignoreParentGroups { get; set; }
-    }
-
-    public enum LightType { Spot, Directional, Point, Area }
-    public enum LightShadows { None, Hard, Soft }
-    public class Light : Behaviour
-    {
-        public LightType type { get; set; } = LightType.Point;
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-        public float range { get; set; } = 10f;
-        public LightShadows shadows { get; set; }
-    }
-
-    public class AudioListener : Behaviour
-    {
-        public static float volume { get; set; } = 1f;
-        public static bool pause { get; set; }
     }
 
     public class AudioSource : Behaviour
@@ -434,11 +301,5 @@ namespace UnityEngine
         public void Stop() { _playing = false; }
         public void Pause() { _playing = false; }
         public void UnPause() { _playing = true; }
-        public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume = 1f) { }
     }
-}
-
-namespace UnityEngine.Rendering
-{
-    public enum ShadowCastingMode { Off, On, TwoSided, ShadowsOnly }
 }

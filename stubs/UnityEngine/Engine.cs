@@ -22,7 +22,6 @@ namespace UnityEngine
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }
     public enum LogType { Error, Assert, Warning, Log, Exception }
     public enum DeviceType { Unknown, Handheld, Console, Desktop }
-    public enum ScreenOrientation { Unknown, Portrait, PortraitUpsideDown, LandscapeLeft, LandscapeRight, AutoRotation, Landscape = 3 }
     public enum CursorLockMode { None, Locked, Confined }
 
     public static class Time
@@ -118,11 +117,6 @@ namespace UnityEngine
         }
     }
 
-    public struct Resolution
-    {
-        public int width, height, refreshRate;
-    }
-
     public static class Screen
     {
         public static int width { get; private set; } = 1280;
@@ -130,14 +124,7 @@ namespace UnityEngine
         public static float dpi => 96f;
         public static bool fullScreen { get; set; }
         public static int sleepTimeout { get; set; }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
-        public static bool autorotateToPortrait { get; set; }
-        public static bool autorotateToPortraitUpsideDown { get; set; }
-        public static bool autorotateToLandscapeLeft { get; set; } = true;
-        public static bool autorotateToLandscapeRight { get; set; } = true;
         public static Rect safeArea => new Rect(0f, 0f, width, height);
-        public static Resolution currentResolution => new Resolution { width = width, height = height, refreshRate = 60 };
-        public static Resolution[] resolutions => new[] { currentResolution };
 
         public static void SetResolution(int w, int h, bool full)
         {

@@ -36,13 +36,6 @@ namespace UnityEngine
         public GUIStyle textField { get; set; } = new GUIStyle();
     }
 
-    public class GUIContent
-    {
-        public string text { get; set; }
-        public GUIContent() { }
-        public GUIContent(string text) { this.text = text; }
-    }
-
     public static class GUI
     {
         public delegate void WindowFunction(int id);
@@ -62,17 +55,9 @@ namespace UnityEngine
         public static void DragWindow(Rect position) { }
     }
 
-    public class GUILayoutOption { }
-
     public static class GUILayout
     {
-        public static void Label(string text, params GUILayoutOption[] options) { }
-        public static bool Button(string text, params GUILayoutOption[] options) => false;
-        public static void BeginVertical(params GUILayoutOption[] options) { }
-        public static void EndVertical() { }
-        public static void BeginHorizontal(params GUILayoutOption[] options) { }
-        public static void EndHorizontal() { }
-        public static GUILayoutOption Width(float width) => new GUILayoutOption();
-        public static GUILayoutOption Height(float height) => new GUILayoutOption();
+        public static void Label(string text) { }
+        public static bool Button(string text) => false;
     }
 }

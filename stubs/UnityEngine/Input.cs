@@ -22,17 +22,6 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
-
-    public struct Touch
-    {
-        public int fingerId { get; set; }
-        public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
-        public TouchPhase phase { get; set; }
-        public int tapCount { get; set; }
-    }
-
     public static class Input
     {
         static readonly HashSet<KeyCode> _queued = new HashSet<KeyCode>();
@@ -79,8 +68,6 @@ namespace UnityEngine
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static bool mousePresent => true;
         public static int touchCount => 0;
-        public static Touch[] touches => new Touch[0];
-        public static Touch GetTouch(int index) => default;
         public static bool multiTouchEnabled { get; set; }
         public static bool touchSupported => false;
         public static Vector3 acceleration => Vector3.zero;

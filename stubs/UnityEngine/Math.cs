@@ -315,16 +315,6 @@ namespace UnityEngine
         public override string ToString() => $"({x:F1}, {y:F1}, {z:F1}, {w:F1})";
     }
 
-    public struct Matrix4x4
-    {
-        Vector3 _t; Quaternion _r; Vector3 _s;
-        public static Matrix4x4 identity => TRS(Vector3.zero, Quaternion.identity, Vector3.one);
-        public static Matrix4x4 TRS(Vector3 t, Quaternion r, Vector3 s) => new Matrix4x4 { _t = t, _r = r, _s = s };
-        public Vector3 MultiplyPoint(Vector3 p) => _r * Vector3.Scale(_s, p) + _t;
-        public Vector3 MultiplyPoint3x4(Vector3 p) => MultiplyPoint(p);
-        public Vector3 MultiplyVector(Vector3 v) => _r * Vector3.Scale(_s, v);
-    }
-
     public struct Color : IEquatable<Color>
     {
         public float r, g, b, a;
@@ -483,8 +473,6 @@ namespace UnityEngine
         }
     }
 
-    public enum WrapMode { Once = 1, Loop = 2, PingPong = 4, Default = 0, ClampForever = 8, Clamp = 1 }
-
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
@@ -496,7 +484,6 @@ namespace UnityEngine
     public class AnimationCurve
     {
         public Keyframe[] keys;
-        public WrapMode preWrapMode, postWrapMode;
         public AnimationCurve(params Keyframe[] keys) { this.keys = keys ?? new Keyframe[0]; }
         public int length => keys.Length;
         public Keyframe this[int i] => keys[i];

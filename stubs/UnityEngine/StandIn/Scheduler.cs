@@ -109,7 +109,7 @@ namespace UnityStandIn
                     continue;
                 }
                 object y = top.Current;
-                if (y is IEnumerator nested && !(y is CustomYieldInstruction))
+                if (y is IEnumerator nested)
                 {
                     c._stack.Push(nested);
                     continue;
@@ -131,7 +131,6 @@ namespace UnityStandIn
                 case WaitForSeconds _: return Time.time >= c._until;
                 case AsyncOperation op: return op.isDone;
                 case Coroutine other: return other._done;
-                case CustomYieldInstruction custom: return !custom.keepWaiting;
                 default: return true;
             }
         }

@@ -123,11 +123,7 @@ namespace UnityStandIn
         {
             if (!b._onEnabled) return;
             b._onEnabled = false;
-            if (b is MonoBehaviour m)
-            {
-                Call(b, "OnDisable");
-                Scheduler.StopAll(m);
-            }
+            if (b is MonoBehaviour) Call(b, "OnDisable");
         }
 
         static void Activate(GameObject go)
@@ -144,7 +140,11 @@ namespace UnityStandIn
         static void Deactivate(GameObject go)
         {
             foreach (Component c in go._components.ToArray())
-                if (c is Behaviour b) Sleep(b);
+                if (c is Behaviour b)
+                {
+                    Sleep(b);
+                    if (b is MonoBehaviour m) Scheduler.StopAll(m);
+                }
             foreach (Transform t in go.transform._children.ToArray())
                 if (t._gameObject._activeSelf) Deactivate(t._gameObject);
         }
