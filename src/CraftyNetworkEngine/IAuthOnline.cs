@@ -3,7 +3,8 @@ using System;
 namespace CraftyNetworkEngine
 {
     /// <summary>
-    /// The account session: who is signed in (UserId, SessionId, PersId) and the auth events.
+    /// The account session: who is signed in (UserId, SessionId, PersId), the Lua server
+    /// of the entered server, and the auth events.
     /// </summary>
     public interface IAuthOnline
     {
@@ -15,6 +16,7 @@ namespace CraftyNetworkEngine
         string SessionId { get; }
         int UserId { get; }
         int ServerVersion { get; }
+        string LuaServerUrl { get; }
 
         void SendRebindAccount(string login, string password);
     }

@@ -34,7 +34,7 @@ namespace CraftyNetworkEngine
         {
             if (url == null)
             {
-                url = SingletonManager.Get<HttpAuthOnline>().LuaServerUrl;
+                url = SingletonManager.Get<IAuthOnline>().LuaServerUrl;
             }
             HttpCommandTask task = new HttpCommandTask(command, url, silent, args => HandleReply<T>(args, handler));
             SingletonManager.Get<HttpService>().Send(task);

@@ -35,7 +35,7 @@ namespace Game.Tests
             SingletonManager.Add<UnityEvent>();
             SingletonManager.Add<HttpService>();
             http_ = SingletonManager.Add<HttpOnlineManager>();
-            SingletonManager.InitiatePhase(SingletonPhase.Init);
+            SingletonManager.InitiatePhase(SingletonManagerCore.SingletonPhase.Init);
         }
 
         public void Dispose()
