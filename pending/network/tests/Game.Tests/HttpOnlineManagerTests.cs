@@ -13,6 +13,7 @@ using Xunit;
 
 namespace Game.Tests
 {
+    [Collection("PlayerLoop")]
     public class HttpOnlineManagerTests : IDisposable
     {
         private readonly HttpListener listener_ = new HttpListener();
@@ -31,6 +32,7 @@ namespace Game.Tests
             listener_.Start();
             new Thread(Serve) { IsBackground = true }.Start();
 
+            UnityStandIn.PlayerLoop.Reset();
             SingletonManager.Dispose();
             SingletonManager.Add<UnityEvent>();
             SingletonManager.Add<HttpService>();
@@ -42,6 +44,7 @@ namespace Game.Tests
         {
             listener_.Stop();
             SingletonManager.Dispose();
+            UnityStandIn.PlayerLoop.Reset();
         }
 
         private void Serve()
