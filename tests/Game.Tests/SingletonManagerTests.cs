@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
+using SolleTo.GameStates;
 using SolleTo.Infrastructure;
 using UnityStandIn;
 using Xunit;
-using SingletonPhase = SolleTo.Infrastructure.SingletonManagerCore.SingletonPhase;
 
 namespace Game.Tests
 {
@@ -28,6 +28,8 @@ namespace Game.Tests
         private class StateService : Recorder { public StateService() : base("State") { } }
         private class KeptService : Recorder { public KeptService() : base("Kept") { } }
         private class ReinitService : Recorder { public ReinitService() : base("Reinit") { } public override bool AllowReinitialization => true; }
+        private class LobbyState : GameState { }
+        private class BattleState : GameState { }
 
         public SingletonManagerTests()
         {
@@ -42,28 +44,23 @@ namespace Game.Tests
             PlayerLoop.Reset();
         }
 
-        // One state as GameStateSwitcher and GameStatesManager load it; Slowpoke queues LogicLoaded.
-        private static void LoadState(string comment)
-        {
-            SingletonManager.Init(comment);
-            if (!SingletonManager.Contains<PermanentUnityEvent>())
-            {
-                SingletonManager.Add<PermanentUnityEvent>(true);
-            }
-            SingletonManager.AddAlias<UnityEventRuntimeConductor, UnityEvent>(false);
-            SingletonManager.Add<QueueManager>(false);
-            SingletonManager.Add<StateService>(false);
-            SingletonManager.TryAddPermanentSingleton<KeptService>();
-            SingletonManager.TryAddPermanentSingleton<ReinitService>();
-            SingletonManager.Add<SingletonManagerCore.Slowpoke>();
-            SingletonManager.InitiatePhase(SingletonPhase.Init);
-            SingletonManager.InitiatePhase(SingletonPhase.DataLoaded);
-        }
-
         [Fact]
         public void PhasesRunInOrderAndAStateSwitchKeepsPermanentServices()
         {
-            LoadState("lobby");
+            var switcher = new GameStateSwitcher(1, 2);
+            switcher.SetGamestate(2, typeof(LobbyState));
+            switcher.SetGamestate(4, typeof(BattleState));
+            switcher.Cleared += () =>
+            {
+                SingletonManager.AddAlias<UnityEventRuntimeConductor, UnityEvent>(false);
+                SingletonManager.Add<QueueManager>(false);
+                SingletonManager.Add<StateService>(false);
+                SingletonManager.TryAddPermanentSingleton<KeptService>();
+                SingletonManager.TryAddPermanentSingleton<ReinitService>();
+            };
+            switcher.Loaded += () => switcher.PerformDataLoaded(null, EventArgs.Empty);
+
+            switcher.LoadGameStateAsync(2);
             Assert.DoesNotContain("State.LogicLoaded", calls);
             PlayerLoop.Frame();
             Assert.Equal(new[]
@@ -77,11 +74,9 @@ namespace Game.Tests
             PermanentUnityEvent permanentEvent = SingletonManager.Get<PermanentUnityEvent>();
 
             calls.Clear();
-            SingletonManager.InitiatePhase(SingletonPhase.ThreadStop);
-            SingletonManager.Reset();
+            switcher.LoadGameStateAsync(4);
             Assert.False(SingletonManager.Contains<StateService>());
-            LoadState("battle");
-            PlayerLoop.Frame();
+            PlayerLoop.Frames(3);
 
             Assert.Equal(new[]
             {
@@ -89,6 +84,7 @@ namespace Game.Tests
                 "Reinit.Reset", "Kept.Reset", "State.Dispose",
                 "Reinit.Init", "State.Init", "Reinit.DataLoaded", "State.DataLoaded", "Reinit.LogicLoaded", "State.LogicLoaded"
             }, calls);
+            Assert.IsType<BattleState>(SingletonManager.Get<GameState>());
             Assert.NotSame(lobbyService, SingletonManager.Get<StateService>());
             Assert.Same(kept, SingletonManager.Get<KeptService>());
             Assert.Same(permanentEvent, SingletonManager.Get<PermanentUnityEvent>());

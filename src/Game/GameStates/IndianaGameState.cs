@@ -1,4 +1,5 @@
 using SolleTo;
+using SolleTo.GameStates;
 using SolleTo.Infrastructure;
 using EvriNex.Infrastructure;
 using Game.Gui;

@@ -1,4 +1,5 @@
 using System;
+using SolleTo.GameStates;
 using Content;
 using System.Linq;
 using SolleTo.Content;

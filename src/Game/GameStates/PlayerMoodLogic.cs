@@ -1,4 +1,5 @@
 using System;
+using SolleTo.GameStates;
 using System.Linq;
 using Content;
 using SolleTo.Infrastructure;

@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
-using Http = SolleTo.Infrastructure.Http;
-using DOTweenUtils;
 using SolleTo;
 using SolleTo.Infrastructure;
 using SolleTo.Animations;
