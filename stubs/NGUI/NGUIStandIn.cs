@@ -1,0 +1,200 @@
+// The NGUI stand-in's link to the player loop: the `click`, `type` and `dump` lines act on the
+// NGUI objects of the Unity stand-in's scene.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using UnityEngine;
+using UnityStandIn;
+
+public static class NGUIStandIn
+{
+    static bool registered;
+
+    [StandInInit]
+    public static void Register()
+    {
+        if (registered)
+        {
+            return;
+        }
+        registered = true;
+        PlayerLoop.ClickHandler = Click;
+        PlayerLoop.TypeHandler = Type;
+        PlayerLoop.Dump += Dump;
+    }
+
+    // The first T on go, without adding one (placeholder-backed objects add on GetComponent).
+    public static T Find<T>(GameObject go) where T : Component
+    {
+        var all = go.GetComponents<T>();
+        return all.Length > 0 ? all[0] : null;
+    }
+
+    // Every T on t and under it, in hierarchy order.
+    public static List<T> FindAll<T>(Transform t, List<T> list = null) where T : Component
+    {
+        list = list ?? new List<T>();
+        list.AddRange(t.GetComponents<T>());
+        foreach (Transform child in t)
+        {
+            FindAll(child, list);
+        }
+        return list;
+    }
+
+    static IEnumerable<GameObject> Active()
+    {
+        var stack = new Stack<Transform>();
+        var roots = Roots();
+        for (int i = roots.Count - 1; i >= 0; i--)
+        {
+            stack.Push(roots[i].transform);
+        }
+        while (stack.Count > 0)
+        {
+            var t = stack.Pop();
+            if (t == null || !t.gameObject.activeSelf)
+            {
+                continue;
+            }
+            yield return t.gameObject;
+            for (int i = t.childCount - 1; i >= 0; i--)
+            {
+                stack.Push(t.GetChild(i));
+            }
+        }
+    }
+
+    static List<GameObject> Roots()
+    {
+        throw new NotImplementedException();
+    }
+
+    static string PathOf(Transform t)
+    {
+        return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
+    }
+
+    static bool IsButton(GameObject go)
+    {
+        var buttons = go.GetComponents<UIButton>();
+        if (buttons.Length > 0)
+        {
+            return Array.TrueForAll(buttons, b => b.isEnabled);
+        }
+        foreach (var b in go.GetComponents<MonoBehaviour>())
+        {
+            if (b.enabled && (b is UIToggle || b is UIEventListener || b is UIEventTrigger))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    static string LabelOf(GameObject go)
+    {
+        foreach (var label in FindAll<UILabel>(go.transform))
+        {
+            if (label.enabled && label.gameObject.activeInHierarchy)
+            {
+                return label.text;
+            }
+        }
+        return "";
+    }
+
+    // By full path, else by path suffix, else by the text of a label on or under the button;
+    // where several match, the last in hierarchy order (the one opened last, on top).
+    static bool Click(string target)
+    {
+        GameObject byPath = null, bySuffix = null, byLabel = null;
+        foreach (var go in Active())
+        {
+            if (!IsButton(go))
+            {
+                continue;
+            }
+            var path = PathOf(go.transform);
+            if (path == target)
+            {
+                byPath = go;
+            }
+            else if (path.EndsWith("/" + target, StringComparison.Ordinal))
+            {
+                bySuffix = go;
+            }
+            else if (FindAll<UILabel>(go.transform).Exists(l => l.enabled && l.gameObject.activeInHierarchy && string.Equals(l.text?.Trim(), target, StringComparison.OrdinalIgnoreCase)))
+            {
+                byLabel = go;
+            }
+        }
+        var hit = byPath ?? bySuffix ?? byLabel;
+        if (hit == null)
+        {
+            return false;
+        }
+        Send(hit, "OnPress", true);
+        Send(hit, "OnPress", false);
+        Send(hit, "OnClick");
+        return true;
+    }
+
+    // Like SendMessage: every script on go that has the method gets the call.
+    static void Send(GameObject go, string message, params object[] args)
+    {
+        foreach (var script in go.GetComponents<MonoBehaviour>())
+        {
+            for (var type = script.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (method != null && method.GetParameters().Length == args.Length)
+                {
+                    method.Invoke(script, args);
+                    break;
+                }
+            }
+        }
+    }
+
+    static bool Type(string target, string text)
+    {
+        UIInput hit = null;
+        foreach (var go in Active())
+        {
+            var path = PathOf(go.transform);
+            if (path == target || path.EndsWith("/" + target, StringComparison.Ordinal) || go.name == target)
+            {
+                var input = Find<UIInput>(go);
+                hit = input != null && input.enabled ? input : hit;
+            }
+        }
+        hit?.Type(text);
+        return hit != null;
+    }
+
+    static void Dump(TextWriter output)
+    {
+        foreach (var go in Active())
+        {
+            var path = PathOf(go.transform);
+            foreach (var label in go.GetComponents<UILabel>())
+            {
+                if (label.enabled)
+                {
+                    output.WriteLine("label " + path + ": " + Line(label.text));
+                }
+            }
+            if (IsButton(go))
+            {
+                output.WriteLine("button " + path + " [" + Line(LabelOf(go)) + "]");
+            }
+        }
+    }
+
+    static string Line(string text)
+    {
+        return (text ?? "").Replace("\n", "\\n");
+    }
+}
