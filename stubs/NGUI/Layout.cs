@@ -281,7 +281,7 @@ public class UICenterOnChild : MonoBehaviour
 
     public float springStrength = 8f;
     public OnCenterCallback onCenter;
-    public GameObject centeredObject;
+    public GameObject centeredObject { get; private set; }
 
     // Springs the scroll view above so that target stands at the panel's centre.
     public void CenterOn(Transform target)

@@ -3,7 +3,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Reflection;
 using UnityEngine;
 using UnityStandIn;
 
@@ -66,9 +65,18 @@ public static class NGUIStandIn
         }
     }
 
+    // The root objects of every scene, in the order they were made.
     static List<GameObject> Roots()
     {
-        throw new NotImplementedException();
+        var roots = new List<GameObject>();
+        foreach (var t in UnityEngine.Object.FindObjectsOfType<Transform>())
+        {
+            if (t.parent == null)
+            {
+                roots.Add(t.gameObject);
+            }
+        }
+        return roots;
     }
 
     static string PathOf(Transform t)
@@ -135,27 +143,10 @@ public static class NGUIStandIn
         {
             return false;
         }
-        Send(hit, "OnPress", true);
-        Send(hit, "OnPress", false);
-        Send(hit, "OnClick");
+        hit.SendMessage("OnPress", true, SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("OnPress", false, SendMessageOptions.DontRequireReceiver);
+        hit.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
         return true;
-    }
-
-    // Like SendMessage: every script on go that has the method gets the call.
-    static void Send(GameObject go, string message, params object[] args)
-    {
-        foreach (var script in go.GetComponents<MonoBehaviour>())
-        {
-            for (var type = script.GetType(); type != null && type != typeof(MonoBehaviour); type = type.BaseType)
-            {
-                var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (method != null && method.GetParameters().Length == args.Length)
-                {
-                    method.Invoke(script, args);
-                    break;
-                }
-            }
-        }
     }
 
     static bool Type(string target, string text)

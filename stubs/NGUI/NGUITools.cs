@@ -227,7 +227,7 @@ public class UICamera : MonoBehaviour
 }
 
 // The drag cursor: Set shows an item at the pointer, Clear hides it.
-public static class UICursor
+public class UICursor : MonoBehaviour
 {
     public static event Action Seted;
     public static event Action Cleared;
