@@ -84,7 +84,8 @@ public static class NGUIStandIn
         return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
     }
 
-    static bool IsButton(GameObject go)
+    // Null: no click receiver on go; else whether a click would reach it (no disabled UIButton).
+    static bool? Clickable(GameObject go)
     {
         var buttons = go.GetComponents<UIButton>();
         if (buttons.Length > 0)
@@ -98,7 +99,7 @@ public static class NGUIStandIn
                 return true;
             }
         }
-        return false;
+        return null;
     }
 
     static string LabelOf(GameObject go)
@@ -120,7 +121,7 @@ public static class NGUIStandIn
         GameObject byPath = null, bySuffix = null, byLabel = null;
         foreach (var go in Active())
         {
-            if (!IsButton(go))
+            if (Clickable(go) != true)
             {
                 continue;
             }
@@ -177,9 +178,10 @@ public static class NGUIStandIn
                     output.WriteLine("label " + path + ": " + Line(label.text));
                 }
             }
-            if (IsButton(go))
+            var clickable = Clickable(go);
+            if (clickable != null)
             {
-                output.WriteLine("button " + path + " [" + Line(LabelOf(go)) + "]");
+                output.WriteLine("button " + path + " [" + Line(LabelOf(go)) + "]" + (clickable == true ? "" : " disabled"));
             }
         }
     }
