@@ -115,6 +115,7 @@ public class CapturePointsController : Singleton
         _pointTransforms.Clear();
         _pointDatas.Clear();
         _circleMaterials.Clear();
+        _currentPoint = null;
 
         ClearPoint();
     }

@@ -48,12 +48,12 @@ public class MatchmakingItemHierarchy : MonoBehaviour {
 		var iconName = string.Empty;
 		var isBuildAllowed = BitMath.GetBit(island.flags, IslandsFlags.IsBuildAllowed);
 		switch (island.mode_id) {
-			case GameModeId.GroundTeamBattle: {
+			case CraftyNetworkEngine.GameModeTypes.TEAM_DEATHMATCH: {
 					iconName = isBuildAllowed ? "mode_icon_team_w_build" : "mode_icon_team_wo_build";
 					break;
 				}
 
-			case GameModeId.GroundCaptureThePoint: {
+			case CraftyNetworkEngine.GameModeTypes.CAPTURE_POINTS: {
 					iconName = isBuildAllowed 
 						? "mode_icon_capture_points_w_build"
 						: "mode_icon_capture_points_wo_build";

@@ -75,7 +75,7 @@ namespace CraftyNetworkEngine {
             // The online flag is cleared on every stop, but the stats refresh is raised only in
             // utility mode.
             MultiPlayerDataStorage.currentlyOnline = false;
-            if (MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.UTILITY_MODE) {
+            if (MultiPlayerDataStorage.gameMode == (int) GameModeTypes.CAPTURE_POINTS) {
                 StatsUpdated?.Invoke();
             }
         }
@@ -167,7 +167,7 @@ namespace CraftyNetworkEngine {
             var msg = (StartStageMessage) args.remoteMessage;
             // Stage 0 in hide mode starts a fresh round, so voxel changes from the previous round
             // are discarded before players are placed.
-            if (MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.HIDE_MODE && msg.stage == 0) {
+            if (MultiPlayerDataStorage.gameMode == (int) GameModeTypes.HIDE_N_SEEK && msg.stage == 0) {
                 VoxelEngine voxelEngine;
                 SingletonManager.Get(out voxelEngine);
                 voxelEngine.voxelActions.ResetVoxelDiffs();
@@ -185,10 +185,10 @@ namespace CraftyNetworkEngine {
             foreach (var stagePlayer in stagePlayers) {
                 // The hide phase applies only to entries on side 0, while the transition phase
                 // applies to every entry in the out stage.
-                var isHidePhase = MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.HIDE_MODE &&
-                                  stage == (int) HidePhaseType.HIDE && stagePlayer.side == 0;
-                var isTransitionPhase = MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.HIDE_MODE &&
-                                        stage == (int) HidePhaseType.OUT;
+                var isHidePhase = MultiPlayerDataStorage.gameMode == (int) GameModeTypes.HIDE_N_SEEK &&
+                                  stage == PVPStageConstants.PVP_STAGE_HIDE && stagePlayer.side == 0;
+                var isTransitionPhase = MultiPlayerDataStorage.gameMode == (int) GameModeTypes.HIDE_N_SEEK &&
+                                        stage == PVPStageConstants.PVP_STAGE_SEEK;
 
                 if (myPlayerManager_.model.persId != stagePlayer.persId) {
                     if (holder_.models.TryGetValue(stagePlayer.persId, out var model)) {
@@ -252,7 +252,7 @@ namespace CraftyNetworkEngine {
         private void UpdatePlaymateSideVisibility(PlayerStatsModel model) {
             // Side-based visibility applies only in hide mode and never to the local player's own
             // model. In other modes ByPlayerSide is left as it was.
-            if (MultiPlayerDataStorage.gameMode != (int) CraftyGameMode.EGameModes.HIDE_MODE ||
+            if (MultiPlayerDataStorage.gameMode != (int) GameModeTypes.HIDE_N_SEEK ||
                 model.persId == myPlayerManager_.model.persId) return;
 
             // Evaluates false only when the local player is on a nonzero side and this playmate is
@@ -502,10 +502,10 @@ namespace CraftyNetworkEngine {
         /// match. In any other mode this is always false.
         /// </summary>
         private bool GetPlaymateTeam(int side) {
-            return (MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.TEAM_MODE ||
-                    MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.TRAINING_MODE ||
-                    MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.UTILITY_MODE ||
-                    MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.HIDE_MODE) &&
+            return (MultiPlayerDataStorage.gameMode == (int) GameModeTypes.TEAM_DEATHMATCH ||
+                    MultiPlayerDataStorage.gameMode == (int) GameModeTypes.SANDBOX ||
+                    MultiPlayerDataStorage.gameMode == (int) GameModeTypes.CAPTURE_POINTS ||
+                    MultiPlayerDataStorage.gameMode == (int) GameModeTypes.HIDE_N_SEEK) &&
                    side == myPlayerManager_.model.Side;
         }
 
@@ -514,7 +514,7 @@ namespace CraftyNetworkEngine {
         /// hider.
         /// </summary>
         public static bool IsHider(int side) {
-            return MultiPlayerDataStorage.gameMode == (int) CraftyGameMode.EGameModes.HIDE_MODE && side == (int) CraftyGame.Side.Hider;
+            return MultiPlayerDataStorage.gameMode == (int) GameModeTypes.HIDE_N_SEEK && side == PVPSideConstants.SIDE_HIDE;
         }
     }
 }

@@ -180,7 +180,7 @@ namespace Game
 
             if (needRebootClient)
             {
-                GameStatesManager.LoadGameStateAsync(GameStates.Init);
+                GameStatesManager.LoadGameStateAsync(GameStateType.Enter);
             }
         }
         #endregion Game Center - Methods - Request

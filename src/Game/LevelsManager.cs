@@ -177,7 +177,7 @@ namespace Game {
 
             _pistatConductor.SendLevelLoading(currentLevel.Id, currentLevel.MapFileShort, currentLevel.Status.IsFirstTry);
 
-            GameStatesManager.LoadGameStateAsync(GameStates.InGame);
+            GameStatesManager.LoadGameStateAsync(GameStateType.Level);
         }
 
         private bool TryUseEnergy() {
@@ -198,7 +198,7 @@ namespace Game {
             
             _pistatConductor.SendLevelLoading(currentLevel.Id, currentLevel.MapFileShort, currentLevel.Status.IsFirstTry);
 
-            GameStatesManager.LoadGameStateAsync(GameStates.InGame);
+            GameStatesManager.LoadGameStateAsync(GameStateType.Level);
         }
 
         /// <summary>
@@ -227,11 +227,11 @@ namespace Game {
                 playerDataSaver_.SaveData();
             }
             _pistatConductor.SendLevelComplete(currentLevel.Id, currentLevel.MapFileShort, currentLevel.Status.IsFirstTry, 0, currentLevelStatus.levelTime, currentLevel.SecretChest.isTaken);
-            GameStatesManager.LoadGameStateAsync(GameStates.MainMenu);
+            GameStatesManager.LoadGameStateAsync(GameStateType.Lobby);
         }
 
         public void QuitLevel() {
-            GameStatesManager.LoadGameStateAsync(GameStates.MainMenu);
+            GameStatesManager.LoadGameStateAsync(GameStateType.Lobby);
         }
 
         public void CompleteLevel() {

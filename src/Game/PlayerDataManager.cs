@@ -88,6 +88,7 @@ namespace Game {
             MainSaveData mainSaveData = new MainSaveData();
             mainSaveData.userId = UserId;
             mainSaveData.promptsCurrent = PromptsCurrent;
+            mainSaveData.crystalsCurrent = CrystalsCurrent;
             mainSaveData.energyCurrent = EnergyCurrent;
             mainSaveData.energyTimeStamp = energyLastChangeTimestamp;
             mainSaveData.energyMax = EnergyMax;

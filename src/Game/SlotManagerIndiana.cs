@@ -27,7 +27,7 @@ namespace Game
         }
 
         /// <summary>
-        /// Only bonuses of the Item type are added; other types are skipped without notice. The
+        /// Only bonuses of the Artikul type are added; other types are skipped without notice. The
         /// temp slots are cleared before any item is added.
         /// </summary>
         public void AddBonuses (IEnumerable<BonusItem> bonuses, bool clearTemp = false)
@@ -39,7 +39,7 @@ namespace Game
             {
                 // The result of the add is not checked, so an item that does not fit is dropped
                 // without notice.
-                if (bonus.bonusItemType == BonusItem.BonusItemType.Item)
+                if (bonus.bonusItemType == BonusItemType.Artikul)
                     slotManager_.TryAddToPanelOrBackpack (bonus.artikulId, bonus.count, out SlotData info,
                                                           bonus.temp, bonus.wear);
             }

@@ -91,12 +91,12 @@ namespace Game.Banking
 
             switch (moneyType)
             {
-                case (int)InAppType.GOLD:
+                case (int)MoneyType.REAL:
                     {
                         type = BankInappType.GOLD;
                         break;
                     }
-                case (int)InAppType.BULLETS:
+                case (int)MoneyType.GAME:
                     {
                         type = BankInappType.BULLETBUCKS;
                         break;

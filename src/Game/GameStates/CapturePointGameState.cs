@@ -9,7 +9,7 @@ namespace Game.GameStates
 		public override void OnDataLoaded()
 		{
 			// Assigned before the base call so supportedModes is already set when it runs.
-			supportedModes = new [] { MatchModeTypes.CAPTURE_POINT };
+			supportedModes = new [] { CraftyNetworkEngine.GameModeTypes.CAPTURE_POINTS };
 			
 			base.OnDataLoaded();
 		}

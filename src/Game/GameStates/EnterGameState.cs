@@ -29,12 +29,12 @@ namespace Game.GameStates
 		{
 			// Shows the default splash, since the parameterless call passes state 0.
 			SingletonManager.Get<SplashScreenLogic>().ShowSplashScreen();
-			loadingStatistics_.Report(LoadingProgressStatistics.Event.InitBegin, false);
+			loadingStatistics_.Report(LoadingProgressEventId.ENTER_INIT, false);
 		}
 		
 		public override void OnLogicLoaded()
 		{
-			loadingStatistics_.Report(LoadingProgressStatistics.Event.InitEnd, true);
+			loadingStatistics_.Report(LoadingProgressEventId.ENTER_LOGIC_LOADED, true);
 			
 			// Sets the day, hour, minute and second letters TimeUtils uses for durations.
 			TimeUtils.SetLetters(Localisations.Get("UI_Time_D"), Localisations.Get("UI_Time_H"), Localisations.Get("UI_Time_M"), Localisations.Get("UI_Time_S"));
@@ -51,14 +51,14 @@ namespace Game.GameStates
 				//если доступно обучение и не пройдено
 				UnityEvent.OnNextUpdate(() =>
 				{
-					LoadGameState(GameStateId.TUTORIAL);
+					LoadGameState(GameStateType.Level);
 				});
 			}
 			else
 			{
 				UnityEvent.OnNextUpdate(() => 
 				{
-					LoadGameState(GameStateId.SANDBOX);
+					LoadGameState(GameStateType.Lobby);
 				});
 			}
 		}

@@ -10,7 +10,7 @@ namespace Game.GameStates
 		
 		public override void OnDataLoaded()
 		{
-			supportedModes = new [] { MatchModeTypes.HIDING };
+			supportedModes = new [] { CraftyNetworkEngine.GameModeTypes.HIDE_N_SEEK };
 			
 			base.OnDataLoaded();
 		}

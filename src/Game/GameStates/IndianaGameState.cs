@@ -32,30 +32,30 @@ namespace Game.GameStates
 		}
 		
 		
-		protected void LoadAllGraphics(bool includingIndinana)
+		protected void LoadAllGraphics(bool includingIndinana = true)
 		{
 			LoadingProgressStatistics loadingStatistics = SingletonManager.Get<LoadingProgressStatistics>();
 			// GraphicsBegin is reported at once. The later events are queued tasks, so they fire
 			// in queue order after tasks added before them.
-			loadingStatistics.Report(LoadingProgressStatistics.Event.GraphicsBegin, false);
+			loadingStatistics.Report(LoadingProgressEventId.LOAD_ALL_GRAPHICS, false);
 			QueueManager queueManager = SingletonManager.Get<QueueManager>();
 
 			bindings.LoadVoxelGraphics();
 			queueManager.AddTask(() =>
 			{
-				loadingStatistics.Report(LoadingProgressStatistics.Event.IconsLoadStart, false);
+				loadingStatistics.Report(LoadingProgressEventId.VOXEL_ENGINE_LOADED, false);
 			});
 			bindings.LoadIconsAndFx();
 			inventoryWindowsHolder_.InitWindows();
 			playerWindowsHolder_.LoadAllHudsAndWindows();
 			queueManager.AddTask(() =>
 			{
-				loadingStatistics.Report(LoadingProgressStatistics.Event.IconsLoadEnd, false);
+				loadingStatistics.Report(LoadingProgressEventId.GUI_ATLAS_LOADED, false);
 			});
 			bindings.LoadAnimationsAndHand();
 			queueManager.AddTask(() =>
 			{
-				loadingStatistics.Report(LoadingProgressStatistics.Event.AnimationsLoadStart, false);
+				loadingStatistics.Report(LoadingProgressEventId.ANIMATIONS_LOADED, false);
 			});
 
 			// The Indiana stage loads anything only when DataStorage.manualLoadOnly is set. Its
@@ -65,7 +65,7 @@ namespace Game.GameStates
 				indianaGameBindings.LoadAllGraphics();
 				queueManager.AddTask(() =>
 				{
-					loadingStatistics.Report(LoadingProgressStatistics.Event.INDLoadGraphicsEnd, false);
+					loadingStatistics.Report(LoadingProgressEventId.HUD_LOADED, false);
 				});
 			}
 		}

@@ -166,10 +166,10 @@ namespace Game.GameStates
             
             long currentStatePolicy = 5480960;
             
-            if (MultiPlayerDataStorage.gameMode == Gifts.DeathmatchMode) currentStatePolicy = 5480960;
-            if (MultiPlayerDataStorage.gameMode == Gifts.InfectionMode) currentStatePolicy = 5480960;
-            if (MultiPlayerDataStorage.gameMode == Gifts.ChameleonMode) currentStatePolicy = 5480952;
-            if (MultiPlayerDataStorage.gameMode == Gifts.QuickDraw) currentStatePolicy = 5480960;
+            if (MultiPlayerDataStorage.gameMode == GameModeTypes.DEATHMATCH) currentStatePolicy = 5480960;
+            if (MultiPlayerDataStorage.gameMode == GameModeTypes.TEAM_DEATHMATCH) currentStatePolicy = 5480960;
+            if (MultiPlayerDataStorage.gameMode == GameModeTypes.HIDE_N_SEEK) currentStatePolicy = 5480952;
+            if (MultiPlayerDataStorage.gameMode == GameModeTypes.SIMPLE_PVP) currentStatePolicy = 5480960;
             
             // Each mode has its own HUD policy value for the kill-cam. Chameleon is the only mode
             // with a different value.
@@ -177,7 +177,7 @@ namespace Game.GameStates
 
             // Chameleon has no forced respawn. The player leaves the kill-cam only through the
             // start or Continue buttons.
-            if (MultiPlayerDataStorage.gameMode != Gifts.ChameleonMode)
+            if (MultiPlayerDataStorage.gameMode != GameModeTypes.HIDE_N_SEEK)
             {
                 forceRespawnTimer_.Start();
             }
@@ -333,14 +333,14 @@ namespace Game.GameStates
             long currentStatePolicy;
             switch (MultiPlayerDataStorage.gameMode)
             {
-                case Gifts.DeathmatchMode:
-                case Gifts.QuickDraw:
+                case GameModeTypes.DEATHMATCH:
+                case GameModeTypes.SIMPLE_PVP:
                     currentStatePolicy = 9216007;
                     break;
-                case Gifts.ChameleonMode:
+                case GameModeTypes.HIDE_N_SEEK:
                     currentStatePolicy = 8691719;
                     break;
-                case Gifts.InfectionMode:
+                case GameModeTypes.TEAM_DEATHMATCH:
                     // In Infection the HUD depends on the side: hiders get one policy and everyone
                     // else the Chameleon value. Modes not listed fall to the default value.
                     currentStatePolicy = (myPlayerManager_.model.IsHider ? 59023365 : 8691719);

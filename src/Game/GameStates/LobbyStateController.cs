@@ -173,19 +173,19 @@ namespace Game.GameStates
             switch (mode)
             {
                 case 2:
-                    GameStatesManager.LoadGameStateAsync(GameState.MissionCoop);
+                    GameStatesManager.LoadGameStateAsync(GameStateType.SoloPVP);
                     break;
                 case 3:
-                    GameStatesManager.LoadGameStateAsync(GameState.DOMini);
+                    GameStatesManager.LoadGameStateAsync(GameStateType.TeamPVP);
                     break;
                 case 4:
-                    GameStatesManager.LoadGameStateAsync(GameState.PvpState);
+                    GameStatesManager.LoadGameStateAsync(GameStateType.Sandbox);
                     break;
                 case 5:
-                    GameStatesManager.LoadGameStateAsync(GameState.DOState);
+                    GameStatesManager.LoadGameStateAsync(GameStateType.HideNSeek);
                     break;
                 case 6:
-                    GameStatesManager.LoadGameStateAsync(GameState.CaptureAndHoldState);
+                    GameStatesManager.LoadGameStateAsync(GameStateType.CapturePointPVP);
                     break;
             }
 

@@ -439,7 +439,7 @@ namespace Game.GameStates
                 CraftyMultiplayerEngine.PvpExitLogic.ExitPvp();
                 return;
             }
-            GameStatesManager.LoadGameStateAsync((byte)GameState.GoToLobby);
+            GameStatesManager.LoadGameStateAsync(GameStateType.Lobby);
         }
 
         void HandleLevelupRecieved(RemoteMessageEventArgs args)

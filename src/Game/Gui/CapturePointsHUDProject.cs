@@ -40,7 +40,7 @@ namespace Game.Gui
 			_hierarchy = prefabsManager.InstantiateNGUIIn<CapturePointsHUDHierarchy>("UICapturePointsHUDProject", nguiManager.UiRoot.gameObject);
 			_hierarchy.template.gameObject.SetActive(false);
 			// Markers are shown only in the capture-points game mode.
-			_hierarchy.container.gameObject.SetActive(MultiPlayerDataStorage.gameMode == (int)GameType.CAPTURE_POINTS);
+			_hierarchy.container.gameObject.SetActive(MultiPlayerDataStorage.gameMode == GameModeTypes.CAPTURE_POINTS);
 
 			SetVisibleCurrentPoint(false);
 
@@ -53,7 +53,7 @@ namespace Game.Gui
 		/// </summary>
 		public override void Resubscribe()
 		{
-			if (MultiPlayerDataStorage.gameMode != (int)GameType.CAPTURE_POINTS) {
+			if (MultiPlayerDataStorage.gameMode != GameModeTypes.CAPTURE_POINTS) {
 				return;
 			}
 
@@ -115,7 +115,7 @@ namespace Game.Gui
 
         void AddPointIndicator(CommonIslandCapturePointsEntries pointData, Transform target)
 		{
-			_hierarchy.container.gameObject.SetActive(MultiPlayerDataStorage.gameMode == (int)GameType.CAPTURE_POINTS);
+			_hierarchy.container.gameObject.SetActive(MultiPlayerDataStorage.gameMode == GameModeTypes.CAPTURE_POINTS);
 
             var newItem = NGUITools.AddChild(_hierarchy.container.gameObject, _hierarchy.template.gameObject);
             var newComponent = newItem.GetComponent<CapturePointsHUDItem>();

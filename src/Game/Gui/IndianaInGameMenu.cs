@@ -244,18 +244,18 @@ namespace Game.Gui
             switch (gameState_.type)
             {
                
-                case (int)Content.GameStatesNamings.GameLogicType.MainGame:
+                case GameStateType.Level:
                     break;
                     
-                case (int)Content.GameStatesNamings.GameLogicType.PVPTorunamentState:
-                case (int)Content.GameStatesNamings.GameLogicType.PVPActivityState:
-                case (int)Content.GameStatesNamings.GameLogicType.PVPDominationState:
-                case (int)Content.GameStatesNamings.GameLogicType.PVPElectricTournament:
-                case (int)Content.GameStatesNamings.GameLogicType.PVPChestriaTorunamentState:
+                case GameStateType.SoloPVP:
+                case GameStateType.TeamPVP:
+                case GameStateType.CapturePointPVP:
+                case GameStateType.Sandbox:
+                case GameStateType.HideNSeek:
                    AddButton ("UI_PvpExitButton", ActionExitPvp, true, 650, 120);
                     break;
                     
-                case (int)Content.GameStatesNamings.GameLogicType.Login:
+                case GameStateType.Lobby:
                     AddButton ("UI_Settings_Menu_Change_Player", ActionUpdateNickname);
                     break;
             }
@@ -291,7 +291,7 @@ namespace Game.Gui
         {
             // Quitting a level only applies in the main game; in any other state the confirmed
             // action does nothing.
-            if (gameState_.type == (int)Content.GameStatesNamings.GameLogicType.MainGame)
+            if (gameState_.type == GameStateType.Level)
             {
                 LevelsManager levelsManager = SingletonManager.Get<LevelsManager>();
                 levelsManager.QuitLevelIncomplete();

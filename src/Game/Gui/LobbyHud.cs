@@ -206,12 +206,12 @@ namespace Game.Gui
         /// </summary>
         public void OverrideStateButtons()
         {
-            if (MultiPlayerDataStorage.gameMode == (int)CraftyNetworkEngine.GameMode.SANDBOX)
+            if (MultiPlayerDataStorage.gameMode == CraftyNetworkEngine.GameModeTypes.SANDBOX)
             {
                 SetButtonText(lobbyPanel_.startButton, Localisations.Get("UI_SandboxSpawnButton"));
                 return;
             }
-            if (MultiPlayerDataStorage.gameMode == (int)CraftyNetworkEngine.GameMode.HIDE_AND_SEEK)
+            if (MultiPlayerDataStorage.gameMode == CraftyNetworkEngine.GameModeTypes.HIDE_N_SEEK)
             {
                 SetButtonText(lobbyPanel_.startButton, Localisations.Get("UI_HnsSpawnButton"));
                 return;

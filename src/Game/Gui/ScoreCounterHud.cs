@@ -54,11 +54,11 @@ namespace Game.Gui {
         /// </summary>
         private void SelectWidget()
         {
-	        if (MultiPlayerDataStorage.gameMode == (int) GameMode.TeamFight)
+	        if (MultiPlayerDataStorage.gameMode == GameModeTypes.TEAM_DEATHMATCH)
 	        {
 				hierarchy_.tfWidget.gameObject.SetActive(true);
 				hierarchy_.cpWidget.gameObject.SetActive(false);
-	        }else if (MultiPlayerDataStorage.gameMode == (int) GameMode.Capture)
+	        }else if (MultiPlayerDataStorage.gameMode == GameModeTypes.CAPTURE_POINTS)
 	        {
 				hierarchy_.tfWidget.gameObject.SetActive(false);
 				hierarchy_.cpWidget.gameObject.SetActive(true);
@@ -83,7 +83,7 @@ namespace Game.Gui {
 	        // The widget is selected again on each tick so the active labels always match the
 	        // current mode.
 	        SelectWidget();
-	        if (MultiPlayerDataStorage.gameMode == (int) GameMode.TeamFight)
+	        if (MultiPlayerDataStorage.gameMode == GameModeTypes.TEAM_DEATHMATCH)
 	        {
 				hierarchy_.tfTimeLabel.text = text;
 		        if (intTime != ScoreCounterHud.DOESNT_RECEIVE_TIME)
@@ -118,7 +118,7 @@ namespace Game.Gui {
 				    hierarchy_.tfTimeLabel.color = tempColor_;
 				}
 	        }
-	        else if (MultiPlayerDataStorage.gameMode == (int) GameMode.Capture)
+	        else if (MultiPlayerDataStorage.gameMode == GameModeTypes.CAPTURE_POINTS)
 	        {
 		        hierarchy_.cpTimeLabel.text = text;
 		        if (intTime != ScoreCounterHud.DOESNT_RECEIVE_TIME)
@@ -152,7 +152,7 @@ namespace Game.Gui {
         /// </summary>
         public void SetScore(int teamScore, int captureScores, bool isMyTeam)
         {
-	        if (MultiPlayerDataStorage.gameMode == (int) GameMode.TeamFight)
+	        if (MultiPlayerDataStorage.gameMode == GameModeTypes.TEAM_DEATHMATCH)
 	        {
 		        if (isMyTeam)
 		        {
@@ -162,7 +162,7 @@ namespace Game.Gui {
 		        {
 			        hierarchy_.tfEnemyTeamScore.text = teamScore.ToString();
 		        }
-	        }else if (MultiPlayerDataStorage.gameMode == (int) GameMode.Capture)
+	        }else if (MultiPlayerDataStorage.gameMode == GameModeTypes.CAPTURE_POINTS)
 	        {
 		        if (isMyTeam)
 		        {
@@ -185,7 +185,7 @@ namespace Game.Gui {
 	    public void SetCrown(TeamStats winTeam)
 	    {
 		    bool bIsMyTeam = true;
-		    if (MultiPlayerDataStorage.gameMode == (int)GameMode.TeamFight)
+		    if (MultiPlayerDataStorage.gameMode == GameModeTypes.TEAM_DEATHMATCH)
 		    {
 			    hierarchy_.tfMyTeamCrown.gameObject.SetActive(winTeam != null && winTeam.isMyPlayerTeam == bIsMyTeam);
 			    

@@ -38,7 +38,7 @@ namespace Game.Gui
         /// False until GameState has been fetched; the lobby-only controls stay hidden while it is
         /// null.
         /// </summary>
-        private bool isGameStateInLobby { get { return _gameState != null && _gameState.type == GameState.Type.Lobby; } }
+        private bool isGameStateInLobby { get { return _gameState != null && _gameState.type == GameStateType.Lobby; } }
 
         private const float _minSensitivity = 0.0f;
         private const float _maxSensitivity = 1f;

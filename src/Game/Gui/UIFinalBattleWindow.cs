@@ -444,12 +444,12 @@ namespace Game.Gui
             {
                 // Modes other than conquest fall through to kills, so the outcome is always
                 // decided.
-                case GameManager.GAME_MODE_TD:
+                case CraftyNetworkEngine.GameModeTypes.TEAM_DEATHMATCH:
                 default:
                     myPlayersCommandScores = _myTeamStats.kills;
                     enemyPlayersCommandScores = _enemyTeamStats.kills;
                     break;
-                case GameManager.GAME_MODE_CONQUEST:
+                case CraftyNetworkEngine.GameModeTypes.CAPTURE_POINTS:
                     myPlayersCommandScores = _myTeamStats.captureScores;
                     enemyPlayersCommandScores = _enemyTeamStats.captureScores;
                     break;
@@ -582,11 +582,11 @@ namespace Game.Gui
             // totals stay 0.
             switch (CraftyNetworkEngine.MultiPlayerDataStorage.gameMode)
             {
-                case GameManager.GAME_MODE_TD:
+                case CraftyNetworkEngine.GameModeTypes.TEAM_DEATHMATCH:
                     score_count = _myTeamStats.kills;
                     enemy_score_count = _enemyTeamStats.kills;
                     break;
-                case GameManager.GAME_MODE_CONQUEST:
+                case CraftyNetworkEngine.GameModeTypes.CAPTURE_POINTS:
                     score_count = _myTeamStats.captureScores;
                     enemy_score_count = _enemyTeamStats.captureScores;
                     break;

@@ -84,16 +84,16 @@ namespace Game.Server
             }
 
             // The waiting stage shows the idle countdown, building defers to the base timer, and
-            // closed shows the instance duration with -1 passed as the first score.
-            if (currentStage == IndianaMatchStageType.WAIT_FOR_PLAYERS)
+            // closed shows the instance duration with no seconds count (-1).
+            if (currentStage == PVPStageConstants.PVP_STAGE_IDLE)
                 SetRemainingTime(idleStageDuration, true);
-            else if (currentStage == IndianaMatchStageType.BUILDING)
+            else if (currentStage == PVPStageConstants.PVP_STAGE_BATTLE)
             {
                 SetNotificationText(string.Empty);
                 base.HandleTimer();
             }
-            else if (currentStage == IndianaMatchStageType.CLOSED)
-                SetScoreTime(TimeUtils.ToNormalView(instanceDuration_), scoreValue1: -1);
+            else if (currentStage == PVPStageConstants.PVP_STAGE_NO_PLAYERS)
+                SetScoreTime(TimeUtils.ToNormalView(instanceDuration_), intTime: -1);
         }
 
         private void Refresh(bool isResync = false)
@@ -106,7 +106,7 @@ namespace Game.Server
                 return;
             }
 
-            if (currentStage == IndianaMatchStageType.CLOSED)
+            if (currentStage == PVPStageConstants.PVP_STAGE_NO_PLAYERS)
             {
                 ClearHud();
                 SetNotificationText(Localisations.Get("UI_Message_Too_Few_Players"), new Vector3(255, 216, 0));
@@ -115,7 +115,7 @@ namespace Game.Server
                 // Safe fall stays on outside the building stage; the building branch turns it off.
                 myPlayerManager_.entity.Controller.AllowSafeFall = true;
             }
-            if (currentStage == IndianaMatchStageType.WAIT_FOR_PLAYERS)
+            if (currentStage == PVPStageConstants.PVP_STAGE_IDLE)
             {
                 ClearHud();
                 SetNotificationText(Localisations.Get("UI_Message_Build_Smth"));
@@ -124,7 +124,7 @@ namespace Game.Server
                 myPlayerManager_.entity.Controller.AllowSafeFall = true;
             }
 
-            if (currentStage == IndianaMatchStageType.BUILDING)
+            if (currentStage == PVPStageConstants.PVP_STAGE_BATTLE)
             {
                 ClearHud();
                 SetNotificationText(string.Empty);
@@ -147,7 +147,7 @@ namespace Game.Server
                 var state = SingletonManager.Get<SolleTo.GameStates.GameState>();
                 switch (state.type)
                 {
-                    case GameStateType.CAPTURE_POINTS:
+                    case GameStateType.CapturePointPVP:
                         message = Localisations.Get(hasBuilders
                             ? "UI_Message_Capture_Point_Starts_Soon"
                             : "UI_Message_Capture_Point_Starts_Soon_WithoutBuild");

@@ -32,7 +32,7 @@ namespace Game.Tutorial
 				new Vector2(1, 0)
 			);
 			environment.widgetController.SetArrowLenght(1.7f);
-			environment.widgetController.设置框架(element);
+			environment.widgetController.SetFrame2(element);
 			environment.widgetController.SetText(
 				"ui.tutorials.upgrade.step_5".Localize(),
 				new Vector2(511, 15));

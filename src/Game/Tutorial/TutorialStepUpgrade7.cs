@@ -35,7 +35,7 @@ namespace Game.Tutorial
 				new Vector2(0, 1)
 				);
 			environment.widgetController.SetArrowLenght(1.8f);
-			environment.widgetController.设置框架(element);
+			environment.widgetController.SetFrame2(element);
 			environment.widgetController.SetText(
 				"ui.tutorials.upgrade.step_7".Localize(),
 				new Vector2(-121, 298));
