@@ -5,7 +5,6 @@ using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Http = SolleTo.Infrastructure.Http;
-using DOTweenUtils;
 using SolleTo;
 using SolleTo.Infrastructure;
 using SolleTo.Animations;
