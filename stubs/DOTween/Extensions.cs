@@ -59,7 +59,7 @@ namespace DG.Tweening
             Goto(t, 0f, true);
         }
 
-        public static void Rewind(this Tween t, bool includeDelay = true)
+        public static void Rewind(this Tween t)
         {
             if (t == null || !t.active)
             {

@@ -52,27 +52,21 @@ public static class IronSourceAdUnits
 public class IronSourceError
 {
     private readonly int code;
-    private readonly string description;
 
-    public IronSourceError(int errorCode, string errorDescription)
+    public IronSourceError(int errorCode)
     {
         code = errorCode;
-        description = errorDescription;
     }
 
+    // "No fill": there is no ad to show.
     internal static IronSourceError NoFill()
     {
-        return new IronSourceError(509, "No ads to show");
+        return new IronSourceError(509);
     }
 
     public int getErrorCode()
     {
         return code;
-    }
-
-    public override string ToString()
-    {
-        return code + " : " + description;
     }
 }
 

@@ -66,43 +66,37 @@ namespace UnityEngine.Purchasing
     {
         public static StandardPurchasingModule Instance(AppStore store)
         {
-            return new StandardPurchasingModule { appStore = store };
+            return new StandardPurchasingModule();
         }
-
-        public AppStore appStore { get; private set; }
     }
 
     public class ConfigurationBuilder
     {
         internal readonly List<ProductDefinition> products = new List<ProductDefinition>();
-        internal IPurchasingModule module;
 
         public static ConfigurationBuilder Instance(IPurchasingModule module)
         {
-            return new ConfigurationBuilder { module = module };
+            return new ConfigurationBuilder();
         }
 
         public ConfigurationBuilder AddProduct(string id, ProductType type)
         {
-            products.Add(new ProductDefinition(id, type));
+            products.Add(new ProductDefinition(id));
             return this;
         }
     }
 
     public class ProductDefinition
     {
-        internal ProductDefinition(string id, ProductType type)
+        internal ProductDefinition(string id)
         {
             this.id = id;
             storeSpecificId = id;
-            this.type = type;
         }
 
         public string id { get; private set; }
 
         public string storeSpecificId { get; private set; }
-
-        public ProductType type { get; private set; }
     }
 
     public class ProductMetadata
