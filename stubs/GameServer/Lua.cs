@@ -394,17 +394,18 @@ namespace GameServer
 
         /// <summary>
         /// A store purchase must be validated: the stand-in has no store, so none is valid and
-        /// nothing is credited. A soft-currency offer (currency "soft") is paid with its price in
-        /// crystals and credits its game money.
+        /// nothing is credited. A soft-currency offer (currency "soft") costs game_money of
+        /// game_money_type and credits money of money_type.
         /// </summary>
         private AmfObject Purchase(Pers p, AmfObject r, Changes c)
         {
             JsonElement? inapp = Data.Row("inapps", Amf.Int(r, "id"));
-            if (inapp == null || Content.Str(inapp.Value, "currency") != "soft" || !state_.Pay(p, 1, Content.Int(inapp.Value, "price"), c))
+            if (inapp == null || Content.Str(inapp.Value, "currency") != "soft"
+                || !state_.Pay(p, Content.Int(inapp.Value, "game_money_type"), Content.Int(inapp.Value, "game_money"), c))
             {
                 return Auth.Status(Refused, "purchase_not_valid");
             }
-            state_.Earn(p, Content.Int(inapp.Value, "game_money_type"), Content.Int(inapp.Value, "game_money"), c);
+            state_.Earn(p, Content.Int(inapp.Value, "money_type"), Content.Int(inapp.Value, "money"), c);
             state_.Bonus(p, Content.Int(inapp.Value, "bonus_id"), c);
             return c.Fill(p, Amf.Obj("status", 0, "order_id", Amf.Str(r, "order_id") ?? ""));
         }

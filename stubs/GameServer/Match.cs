@@ -274,10 +274,10 @@ namespace GameServer
             }
         }
 
-        private static void Push(Room room, string cmd, AmfObject message)
+        private static void Push(Room room, string cmd, AmfObject message, Fighter except = null)
         {
             message.Properties["cmd"] = cmd;
-            foreach (Fighter f in room.Fighters.Where(f => f.Stream != null))
+            foreach (Fighter f in room.Fighters.Where(f => f.Stream != null && f != except))
             {
                 Send(f.Stream, message);
             }
@@ -319,7 +319,7 @@ namespace GameServer
                 case "spawn":
                     me.Health = me.MaxHealth;
                     me.Position = Amf.Vec(Amf.Child(r, "position")) ?? me.Position;
-                    Push(room, "player_spawn", Spawned(me));
+                    Push(room, "player_spawn", Spawned(me), me);
                     return null;
                 case "player_sync_state":
                     return Amf.Obj("status", 0, "health", me.Health, "aid_kit_complete", 0);
@@ -396,7 +396,7 @@ namespace GameServer
                 damage = (int)(damage * Math.Max(1, weapon.Value.TryGetProperty("headshot_modifier", out JsonElement m) ? m.GetDouble() : 1));
             }
             bot.Health = Math.Max(0, bot.Health - damage);
-            Push(room, "hit", Amf.Obj("actor", me.Id, "actor_health", me.Health, "target", bot.Id, "health", bot.Health, "armor", 0, "is_headshot", headshot));
+            Push(room, "hit", Amf.Obj("actor", me.Id, "actor_health", me.Health, "target", bot.Id, "health", bot.Health, "armor", 0, "is_headshot", headshot), me);
             if (bot.Health == 0)
             {
                 me.Kills++;
