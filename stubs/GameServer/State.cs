@@ -110,13 +110,25 @@ namespace GameServer
             return account;
         }
 
+        /// <summary>
+        /// A guest login this run has not seen (its account came from an earlier run of the
+        /// stand-in) gets its account back, empty; a known login needs its password.
+        /// </summary>
         public Account Login(string email, string password)
         {
-            Account account = byUser_.Values.FirstOrDefault(a => a.Email == email && a.Password == password);
-            if (account != null)
+            Account account = byUser_.Values.FirstOrDefault(a => a.Email == email);
+            int id;
+            if (account == null && email != null && email.StartsWith("guest") && email.EndsWith("@127.0.0.1")
+                && int.TryParse(email.Substring(5, email.Length - 15), out id) && !byUser_.ContainsKey(id))
             {
-                account.Sid = NewSid();
+                account = byUser_[id] = new Account { UserId = id, Email = email, Password = password };
+                nextUser_ = Math.Max(nextUser_, id);
             }
+            if (account == null || account.Password != password)
+            {
+                return null;
+            }
+            account.Sid = NewSid();
             return account;
         }
 
