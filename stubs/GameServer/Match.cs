@@ -60,6 +60,8 @@ namespace GameServer
 
     internal sealed class Match : IDisposable
     {
+        // A refused or unknown command; the client ignores this status on the socket (1007 would reconnect).
+        private const int Refused = 1200;
         private const int PointNeutral = 0;
         private const int PointCapturing = 1;
         private const int PointCaptured = 2;
@@ -354,7 +356,7 @@ namespace GameServer
                     JsonElement? row = Data.Row("artikuls", artikul);
                     if (slot == null || row == null)
                     {
-                        return Auth.Status(1007);
+                        return Auth.Status(Refused);
                     }
                     state_.Take(me.Pers, slot, 1, c);
                     me.Health = Math.Min(me.MaxHealth, me.Health + Content.Int(row.Value, "aid_kit_hp"));
@@ -378,7 +380,7 @@ namespace GameServer
                     return Amf.Obj("status", 0, "maintenance", 0);
                 default:
                     AmfObject reply = Lua.Game(me.Pers, cmd, r, c);
-                    return reply ?? Auth.Status(1007);
+                    return reply == null || Amf.Int(reply, "status") != 0 ? Auth.Status(Refused) : reply;
             }
         }
 
