@@ -7,6 +7,7 @@ using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
 using CraftyVoxelEngine;
+using CraftyVoxelEngine.FX;
 
 /// <summary>
 /// Singleton has the following lifecycle:

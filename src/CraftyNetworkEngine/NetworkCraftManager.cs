@@ -272,7 +272,7 @@ namespace CraftyNetworkEngine
             LootEventType type = e.type;
             // Only SpawnLoot, MoveLoot and TakeLoot are sent to the server; every other event type
             // is ignored.
-            if (type != LootEventType.SpawnLoot)
+            if (type != LootEventType.Spawned)
             {
                 switch (type)
                 {

@@ -48,6 +48,8 @@ namespace CraftyVoxelEngine
 
 		internal void ReportInfo(VoxelAccessViolationType violation, bool noSkip)
 		{
+			if (violation == VoxelAccessViolationType.Undefined)
+				return;
 			VoxelAccessLocalizations localization = AccessLocalizations.GetViolationLocalization(accesType_, violation);
 			if (localization == VoxelAccessLocalizations.Undefined)
 				return;

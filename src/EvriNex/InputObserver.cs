@@ -3,6 +3,7 @@ using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.ShapeEngine;
 using CraftyVoxelEngine;
+using CraftyVoxelEngine.FX;
 using Extensions;
 using SolleTo.Infrastructure;
 using DG.Tweening;

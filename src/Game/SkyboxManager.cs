@@ -7,6 +7,7 @@ using SolleTo.Infrastructure;
 using SolleTo.Infrastructure.FileSystem;
 using SolleTo.Utils;
 using EvriNex.Player;
+using CraftyVoxelEngine.Clouds;
 using UnityEngine;
 
 #endregion

@@ -17,6 +17,7 @@ using EvriNex.ShapeEngine;
 using EvriNex.Splashes;
 using CraftyVoxelEngine;
 using CraftyVoxelEngine.Content;
+using CraftyVoxelEngine.FX;
 using Extensions;
 using UnityEngine;
 

@@ -19,7 +19,9 @@ namespace EvriNex.Managers
         ItemDiscovered,
         Spawned,
         FullRefresh,
-        PickupStart
+        PickupStart,
+        MoveLoot,
+        TakeLoot
     }
 
     public class LootEventArgs : EventArgs

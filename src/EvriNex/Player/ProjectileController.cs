@@ -16,6 +16,7 @@ using SolleTo.Infrastructure.FileSystem;
 using CraftyNetworkEngine;
 using Extensions;
 using CraftyVoxelEngine;
+using CraftyVoxelEngine.FX;
 
 namespace EvriNex.Player
 {

@@ -8,6 +8,7 @@ using EvriNex.Gui;
 using EvriNex.Managers;
 using EvriNex.Models;
 using CraftyVoxelEngine;
+using CraftyVoxelEngine.FX;
 using EvriNex.Player;
 using EvriNex.ShapeEngine;
 using EvriNex.Content;
