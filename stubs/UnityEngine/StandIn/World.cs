@@ -18,6 +18,17 @@ namespace UnityStandIn
 
         public static void Register(GameObject go) => Objects.Add(go);
 
+        // Unity logs an exception thrown by a script's callback and goes on.
+        public static void Safe(Delegate handlers, params object[] args)
+        {
+            if (handlers == null) return;
+            foreach (Delegate d in handlers.GetInvocationList())
+            {
+                try { d.DynamicInvoke(args); }
+                catch (TargetInvocationException e) { Debug.LogException(e.InnerException ?? e); }
+            }
+        }
+
         public static void Clear()
         {
             foreach (GameObject g in Objects)
@@ -36,7 +47,8 @@ namespace UnityStandIn
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && t != typeof(Component); t = t.BaseType)
             {
                 foreach (MethodInfo m in t.GetMethods(Declared))
-                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1) { found = m; break; }
+                    if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && (found == null || m.GetParameters().Length == 0))
+                        found = m;
                 if (found != null) break;
             }
             _methods[(type, name)] = found;
@@ -111,11 +123,7 @@ namespace UnityStandIn
         {
             if (!b._onEnabled) return;
             b._onEnabled = false;
-            if (b is MonoBehaviour m)
-            {
-                Call(b, "OnDisable");
-                Scheduler.StopAll(m);
-            }
+            if (b is MonoBehaviour) Call(b, "OnDisable");
         }
 
         static void Activate(GameObject go)
@@ -132,7 +140,11 @@ namespace UnityStandIn
         static void Deactivate(GameObject go)
         {
             foreach (Component c in go._components.ToArray())
-                if (c is Behaviour b) Sleep(b);
+                if (c is Behaviour b)
+                {
+                    Sleep(b);
+                    if (b is MonoBehaviour m) Scheduler.StopAll(m);
+                }
             foreach (Transform t in go.transform._children.ToArray())
                 if (t._gameObject._activeSelf) Deactivate(t._gameObject);
         }
