@@ -8,7 +8,7 @@ namespace CraftyVoxelEngine
     /// </summary>
     public class VoxelSettings
     {
-        private readonly Dictionary<ushort, VoxelData> data_ = new Dictionary<ushort, VoxelData>();
+        private readonly Dictionary<int, VoxelData> data_ = new Dictionary<int, VoxelData>();
 
         public void Load()
         {
@@ -16,7 +16,7 @@ namespace CraftyVoxelEngine
             if (VoxelContentMap.Voxels == null) return;
             foreach (var entry in VoxelContentMap.Voxels.Values)
             {
-                data_[(ushort)entry.id] = new VoxelData
+                data_[entry.id] = new VoxelData
                 {
                     Id = (ushort)entry.id,
                     Durability = entry.durability,
@@ -31,7 +31,7 @@ namespace CraftyVoxelEngine
         /// <summary>
         /// False for the empty value 0 and for ids the table does not have.
         /// </summary>
-        public bool GetData(ushort value, out VoxelData data)
+        public bool GetData(int value, out VoxelData data)
         {
             return data_.TryGetValue(value, out data);
         }
