@@ -36,7 +36,7 @@ public class GridPanel
 
         var widget = gameObject.AddComponent<UIWidget>();
         widget.width = width;
-        widget.height = width;
+        widget.height = height;
         if (center == true)
         {
             grid_.pivot = UIWidget.Pivot.Center;
