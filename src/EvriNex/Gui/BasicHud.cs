@@ -14,7 +14,7 @@ namespace EvriNex.Gui
 		public BasicHud()
 		{
 			menuButton_ = prefabsManager.InstantiateNGUIIn<UIButton>("UIMenuButton", nguiManager.UiRoot.TopRightContainer.gameObject);
-			hudStateSwitcher.Register(HudStates.Default, menuButton_);
+			hudStateSwitcher.Register(HudState.Default, menuButton_);
 
 			ButtonSet.Up(menuButton_, HandleMenuClick, ButtonSetGroup.Hud);
 

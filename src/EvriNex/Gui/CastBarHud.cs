@@ -18,7 +18,7 @@ namespace EvriNex.Gui
 		public CastBarHud()
 		{
 			castBarWidgetHierarchy_ = prefabsManager.InstantiateNGUIIn<CastBarWidgetHierarchy>("UICastBarWidget", nguiManager.UiRoot.CastBarContainer.gameObject);
-			hudStateSwitcher.Register(HudStates.Casting, castBarWidgetHierarchy_);
+			hudStateSwitcher.Register(HudState.Casting, castBarWidgetHierarchy_);
 	
 			// Ticks every 0.05 s. OnTimerTick advances by the same step, so change both together.
 			timer_ = new UnityTimer(0.05f, true, true);

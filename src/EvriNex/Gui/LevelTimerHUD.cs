@@ -24,7 +24,7 @@ namespace EvriNex.Gui
 			timer_.Completeted += HandleTimer;
 			TryStartTimer();
 
-			hudStateSwitcher.Register(HudStates.LevelTimer, nguiManager.UiRoot.TopCenterLabel);
+			hudStateSwitcher.Register(HudState.LevelTimer, nguiManager.UiRoot.TopCenterLabel);
 		}
 
 		public override void Dispose()

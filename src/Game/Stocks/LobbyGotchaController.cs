@@ -191,7 +191,7 @@ namespace Game.Stocks
         {
             var flashTime = 1.75f;
 
-            _hudStateSwitcher.Switch(HudStates.GACHA_WELCOME);
+            _hudStateSwitcher.Switch(HudState.GACHA_WELCOME);
             OnGotchaDataUpdate(_gotchaEntries, _currentBonusId, _openBonusId, _timeLeftAvailableGotcha, _countAvailableGotcha);
             GuiModuleHolder.Get<MyPlayerWhiteBlinkController>().BlinkWhite(flashTime);
         }
