@@ -4,7 +4,6 @@ using UnityEngine;
 using EvriNex;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using CraftyMathGameEngine;
 using CraftyNetworkEngine;
 using Game.GameStates;
 using Game.Gui;

@@ -2,7 +2,6 @@ using SolleTo;
 using UnityEngine;
 using EvriNex;
 using SolleTo.Infrastructure;
-using CraftyMathGameEngine;
 using SolleTo.Utils;
 using SolleTo.Sounds;
 using EvriNex.Player;

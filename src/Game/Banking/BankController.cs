@@ -1,6 +1,5 @@
 using SolleTo;
 using SolleTo.Infrastructure;
-using CraftyMathGameEngine;
 using EvriNex;
 using CraftyNetworkEngine;
 using Game.GameStates;

@@ -1,7 +1,6 @@
 using System;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using CraftyMathGameEngine;
 using EvriNex;
 using CraftyNetworkEngine;
 using Game.GameStates;

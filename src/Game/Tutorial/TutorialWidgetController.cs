@@ -68,6 +68,21 @@ namespace Game.Tutorial
             tween.enabled = true;
         }
 
+        /// <summary>
+        /// Places the arrow at (x, y), turned by angle degrees; it stays still.
+        /// </summary>
+        public void SetArrowPosition(float x, float y, float angle)
+        {
+            TweenPosition tween = arrow_.GetComponent<TweenPosition>();
+            if (tween != null)
+            {
+                tween.enabled = false;
+            }
+            arrow_.gameObject.SetActive(true);
+            arrow_.transform.localPosition = new Vector3(x, y, 0);
+            arrow_.transform.localRotation = Quaternion.Euler(0, 0, angle);
+        }
+
         public void SetArrowLenght(float lenght)
         {
             arrow_.transform.localScale = new Vector3(1f, lenght, 1f);
