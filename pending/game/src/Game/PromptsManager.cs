@@ -4,6 +4,8 @@ using System.Linq;
 using Content;
 using SolleTo.Infrastructure;
 using EvriNex.Infrastructure;
+using EvriNex.Managers;
+using SolleTo.Infrastructure.FileSystem;
 using Game.Gui;
 using Game.Prompts;
 using UnityEngine;
