@@ -1,0 +1,24 @@
+// The start: the host's part of the boot scene. Starts the server stand-in, points the game at it,
+// creates the boot scene's Executer object and hands typed lines to the player loop.
+using System;
+using GameServer;
+using UnityEngine;
+
+namespace Example
+{
+    public static class Program
+    {
+        public static void Main()
+        {
+            using (StandInServer server = StandInServer.Start())
+            {
+                Game.Server.ServerConfig.AUTH_URL = server.AuthUrl;
+                Game.Server.ServerConfig.CONTENT_URL = server.ContentUrl;
+                Game.Server.ServerConfig.STATISTICS_URL = server.StatisticsUrl;
+                // Until GameStatesManager compiles, Executer stays out of the build.
+                new GameObject("Executer").AddComponent(Type.GetType("Game.GameStates.Executer, Game", true));
+                UnityStandIn.PlayerLoop.Run(Console.In, Console.Out);
+            }
+        }
+    }
+}
