@@ -154,7 +154,7 @@ namespace Game.GameStates
 				SingletonManager.Add<ActorsHolder>(isLifecycleBound: false);
 				SingletonManager.Add<AutoAimController>(isLifecycleBound: false);
 				SingletonManager.Add<ArtikulResourcePreloadController>(isLifecycleBound: false);
-				MultiPlayerEngineBindings.AddMultiPlayerSingletons(isLobby: false);
+				MultiPlayerEngineBindings.AddMultiPlayerSingletons(http: false);
 				SingletonManager.Add<BattleStatsTableManager>(isLifecycleBound: false);
 				// Solo PvP uses the base manager directly; the other modes register a subclass
 				// under the IndianaPvpManager key, so consumers resolve that one type.
@@ -182,7 +182,7 @@ namespace Game.GameStates
 			else if (EnumUtils.Contains(2, nextGameState_))
 			{
 				SingletonManager.Add<RateMeManager>(isLifecycleBound: false);
-				MultiPlayerEngineBindings.AddMultiPlayerSingletons(isLobby: true);
+				MultiPlayerEngineBindings.AddMultiPlayerSingletons(http: true);
 				SingletonManager.Add<ArtikulResourcePreloadController>(isLifecycleBound: false);
 			}
 			else if (EnumUtils.Contains(4, nextGameState_))

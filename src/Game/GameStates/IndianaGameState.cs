@@ -32,7 +32,7 @@ namespace Game.GameStates
 		}
 		
 		
-		protected void LoadAllGraphics(bool includingIndinana)
+		protected void LoadAllGraphics(bool includingIndinana = true)
 		{
 			LoadingProgressStatistics loadingStatistics = SingletonManager.Get<LoadingProgressStatistics>();
 			// GraphicsBegin is reported at once. The later events are queued tasks, so they fire

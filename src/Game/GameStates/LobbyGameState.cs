@@ -42,13 +42,13 @@ namespace Game.GameStates
             var preloader = new Preloader(queueObserver, false);
             preloader.ratio = 0.2f;
             
-            queueManager.AddTask(() =>loadingStatistics.Report((int) LoadingSources.LobbyLoad), null);
+            queueManager.AddTask(() =>loadingStatistics.Report(Statistics.LoadingProgressEventId.AUTH_STARTED), null);
             
             authManager_ = new AuthorisationManager();
             authManager_.UserEnteredPrivateServer += HandleUserEnteredPrivateServer;
             authManager_.EnterPrivateServer();
 
-            queueManager.AddTask(() => loadingStatistics.Report((int) LoadingSources.BankLoad), null);
+            queueManager.AddTask(() => loadingStatistics.Report(Statistics.LoadingProgressEventId.AUTH_COMPLETED), null);
 
             BankController bankController;
             // Bank, ads and texture cache are optional singletons. Each step is skipped when one
