@@ -1,3 +1,4 @@
+using EvriNex.Content;
 using SolleTo.Content;
 
 namespace HideNSeek
@@ -11,6 +12,24 @@ namespace HideNSeek
         public int money_cnt;
         public int store_sort;
         public int player_sort;
+
+        /// <summary>
+        /// The artikul of this entry's voxel.
+        /// </summary>
+        public ArtikulsEntries artikul
+        {
+            get
+            {
+                foreach (ArtikulsEntries entry in GameEngineContentMap.Artikuls.Values)
+                {
+                    if (entry.voxel_id == voxel_id)
+                    {
+                        return entry;
+                    }
+                }
+                return null;
+            }
+        }
 
         public override void Deserialize()
         {

@@ -8,7 +8,7 @@ namespace SolleTo.Utils
         /// <summary>
         /// The items' texts joined by the separator; "null" for a missing collection.
         /// </summary>
-        public static string ArrayToString(IEnumerable items, string separator = ", ")
+        public static string ArrayToString(this IEnumerable items, string separator = ", ")
         {
             if (items == null)
             {

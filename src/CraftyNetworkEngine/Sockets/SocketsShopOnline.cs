@@ -45,6 +45,11 @@ namespace CraftyNetworkEngine.Sockets
             http_.Send<BuySlotsKitResponse>(new BuySlotsKitLuaCommand(), args => Report(BuySlotsKitResponseReceived, args));
         }
 
+        public void SendBuySkin(int skinId)
+        {
+            http_.Send<RemoteData.Lua.BuySkinResponse>(new BuySkinLuaCommand(skinId), args => Report(BuySkinReceived, args));
+        }
+
         public void SendSetSkin(int skinId)
         {
             http_.Send<RemoteMessage>(new SetSkinLuaCommand(skinId), args => Report(SkinUpdated, args));

@@ -21,6 +21,7 @@ namespace CraftyNetworkEngine
 
         void SendBuyArtikul(int articulId, int artikulCnt, int swap);
         void SendUpgradeArtikul(int articulId);
+        void SendBuySkin(int skinId);
         void SendSetSkin(int skinId);
         void SendSetNickname(string nickname);
         void SendSelectKit(int kitId);
