@@ -390,7 +390,7 @@ namespace CraftyMultiplayerEngine
             }
         }
 
-        private void UpdateSkinsLua(SkinUpdateMessage[] responseSkinUpdate)
+        private void UpdateSkinsLua(RemoteData.Lua.SkinUpdateMessage[] responseSkinUpdate)
         {
             if (responseSkinUpdate == null || responseSkinUpdate.Length == 0)
                 return;
