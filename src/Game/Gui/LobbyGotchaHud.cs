@@ -121,7 +121,7 @@ namespace Game.Gui
 
             _root.bonusItemViewer.IsView = true;
 
-            _catalogLoader = new CatalogLoader<CatalogLobbyGotchaItem>(LobbyGotchaHudCatalog);
+            _catalogLoader = new CatalogLoader<CatalogLobbyGotchaItem>(MaterialCatalogTexturePriority.LobbyGotchaHudCatalog);
 
             _infoWidnow = new GotchaInfoWindow(_root.openGotchaInfoContainer);
 
