@@ -182,8 +182,8 @@ namespace Game.Gui
         private void InitDownContainer(LevelupMessage message, int levelBefore)
         {
             var level = message.expLevelUpdate.level;
-            hierarchy_.UpNewLeagueLabel.text = level.ToString();
-            hierarchy_.UpOldLeagueLabel.text = levelBefore.ToString();
+            hierarchy_.DownNewLeagueLabel.text = level.ToString();
+            hierarchy_.DownOldLeagueLabel.text = levelBefore.ToString();
             if(hierarchy_.DownSmallMedalLabel != null)
             {
                 hierarchy_.DownSmallMedalLabel.text = level.ToString();

@@ -91,7 +91,7 @@ namespace Game.Gui
             
             if (!isBought)
             {
-                AddButton(isLock ? ShopHudButton.Type.BoughtLock : ShopHudButton.Type.Buy);
+                AddButton(isLock ? ShopHudButton.Type.LeagueLock : ShopHudButton.Type.Buy);
             }
             
             if (!isEquipped)
@@ -138,8 +138,8 @@ namespace Game.Gui
             
             if (!isBought)
             {
-                AddButton(isLock ? ShopHudButton.Type.BoughtLock :
-                    isLockUpgrade ? ShopHudButton.Type.BuyUpgradeLocked : ShopHudButton.Type.BuyUpgrade);
+                AddButton(isLock ? ShopHudButton.Type.LeagueLock :
+                    isLockUpgrade ? ShopHudButton.Type.UpgradeLock : ShopHudButton.Type.Upgrade);
             }
             else
             {
