@@ -580,7 +580,7 @@ namespace CraftyNetworkEngine.Sockets
             cachedPlayerStateCommand_.rotation.x = myPlayerManager_.headRotation.x;
             cachedPlayerStateCommand_.rotation.y = myPlayerManager_.model.Rotation.y;
             cachedPlayerStateCommand_.rotation.z = 0;
-            cachedPlayerStateCommand_.action = myPlayerManager_.model.networkAction;
+            cachedPlayerStateCommand_.action = myPlayerManager_.model.action;
             cachedPlayerStateCommand_.time = time;
             Send(cachedPlayerStateCommand_);
         }

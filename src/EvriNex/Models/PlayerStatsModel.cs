@@ -12,7 +12,7 @@ namespace EvriNex.Models
     /// kills and scores, experience, skin, position and what shows it. Health at zero is death;
     /// health above zero after death is resurrection.
     /// </summary>
-    public class PlayerStatsModel
+    public class PlayerStatsModel : CraftyVoxelEngine.IDynamicObstacle
     {
         public static event Action HiderChanged;
         public static event Action<PlayerStatsModel> OnDiedWithModel;
@@ -43,7 +43,7 @@ namespace EvriNex.Models
         public int action;
         public int MobId;
 
-        public bool IsMyPlayer;
+        public bool IsMyPlayer { get; set; }
         public bool IsDummy;
         public bool IsAttackingMyPlayer;
         public bool online;
@@ -78,6 +78,7 @@ namespace EvriNex.Models
         public bool IsHider { get; private set; }
         public bool InMyPlayerTeam { get; private set; }
         public Vector3 Position { get; private set; }
+        public bool HasPosition { get; private set; }
         public Vector3 Rotation { get; private set; }
 
         public Vector3 InterpolatedPosition
@@ -316,6 +317,7 @@ namespace EvriNex.Models
         {
             Position = position;
             Rotation = rotation;
+            HasPosition = true;
             if (PositionUpdated != null)
                 PositionUpdated(interpolate);
         }
@@ -356,6 +358,7 @@ namespace EvriNex.Models
             model.IsHider = source.IsHider;
             model.InMyPlayerTeam = source.InMyPlayerTeam;
             model.Position = source.Position;
+            model.HasPosition = source.HasPosition;
             model.Rotation = source.Rotation;
             return model;
         }

@@ -1,4 +1,5 @@
 using System;
+using CraftyVoxelEngine;
 using EvriNex.Models;
 using UnityEngine;
 
@@ -15,6 +16,7 @@ namespace EvriNex.Player
         private const float FallDepth = -50f;
 
         public event Action Fallen;
+        public event Action<GameObject, VoxelKey> ProjectileHitHappened;
 
         public MyPlayerStatsModel Model { get; private set; }
         public MyPlayerActionsHandler ActionsHandler { get; private set; }
@@ -102,6 +104,7 @@ namespace EvriNex.Player
         public void Dispose()
         {
             Fallen = null;
+            ProjectileHitHappened = null;
             if (GameObject != null)
                 UnityEngine.Object.Destroy(GameObject);
         }

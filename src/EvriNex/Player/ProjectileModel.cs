@@ -1,3 +1,4 @@
+using CraftyVoxelEngine;
 using UnityEngine;
 
 namespace EvriNex.Player
@@ -10,6 +11,7 @@ namespace EvriNex.Player
         public ProjectileType type;
         public Vector3 target;
         public ushort voxelValue;
+        public VoxelKey? targetKey;
         public Transform parent;
     }
 }

@@ -20,6 +20,14 @@ namespace SolleTo.Infrastructure
             get { return current_ == null && tasks_.Count == 0; }
         }
 
+        /// <summary>
+        /// The tasks not finished yet: the running one and those waiting.
+        /// </summary>
+        public int TaskCount
+        {
+            get { return (current_ == null ? 0 : 1) + tasks_.Count; }
+        }
+
         public void Add(ITask task)
         {
             lock (tasks_)
