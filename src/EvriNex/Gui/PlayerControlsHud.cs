@@ -32,7 +32,7 @@ namespace EvriNex.Gui {
 
         ActionButtonHierarchy jumpButton_;
 
-        JoystickController moveJoystickController_;
+        Game.Gui.ProjectJoystickController moveJoystickController_;
         #endregion
 
         bool pressed_;
@@ -47,7 +47,7 @@ namespace EvriNex.Gui {
         public PlayerControlsHud() {
             //Create general action buttun
             actionButtonsManager_ = new ActionButtonsManager();
-            moveJoystickController_ = new JoystickController();
+            moveJoystickController_ = new Game.Gui.ProjectJoystickController();
             actionButton_ = prefabsManager.InstantiateNGUIIn<ActionButtonHierarchy>("UIActionButton", nguiManager.UiRoot.Ability1Container.gameObject);
             actionButtonsManager_.AddButton(actionButton_, HandleActionButtonClick);
             // A button reset counts as a release, pairing with the press reported on click.

@@ -1,5 +1,6 @@
 using Content;
 using SolleTo.Infrastructure;
+using EvriNex;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
 using System;

@@ -1,5 +1,6 @@
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
+using EvriNex;
 using EvriNex.Gui;
 using Extensions;
 using Facebook.Unity;
