@@ -3,6 +3,7 @@ using Extensions;
 using SolleTo;
 using SolleTo.Content;
 using SolleTo.Infrastructure;
+using EvriNex.Content;
 using EvriNex.Splashes;
 using CraftyNetworkEngine;
 using RemoteData.Lua;

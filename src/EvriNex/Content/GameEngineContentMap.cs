@@ -7,7 +7,7 @@ namespace EvriNex.Content
     /// Holds every engine table in static fields, so all code shares one copy and each Deserialize
     /// call replaces the tables loaded before.
     /// </summary>
-    public class GameEngineContentMap : ContentMapBase
+    public partial class GameEngineContentMap : ContentMapBase
     {
         public static ClientSettingsEntries ClientSettings;
         public static CraftSettingsEntries CraftSettings;
