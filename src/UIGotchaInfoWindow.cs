@@ -2,7 +2,6 @@ using SolleTo.Infrastructure;
 using EvriNex.Content;
 using EvriNex.Player;
 using EvriNex.Windows;
-using TextId = StringTableManager.TextId;
 using UnityEngine;
 using SolleTo.Utils;
 

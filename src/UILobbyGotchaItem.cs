@@ -2,7 +2,6 @@ using SolleTo.Infrastructure;
 using EvriNex.Content;
 using EvriNex.Windows;
 using System;
-using TextId = StringTableManager.TextId;
 using UnityEngine;
 using Game.Gui;
 

@@ -3,7 +3,6 @@ using RemoteData.Socket;
 using System;
 using System.Xml.Serialization;
 using UnityEngine;
-using Console = CraftyNetworkEngine.Extensions.Console;
 using Debug = UnityEngine.Debug;
 
 namespace CraftyMultiplayerEngine

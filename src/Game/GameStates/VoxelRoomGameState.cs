@@ -3,7 +3,6 @@ using SolleTo.Infrastructure;
 using EvriNex.Gui;
 using EvriNex.Player;
 using EvriNex.Managers;
-using SingletonType = SolleTo.Infrastructure.SingletonType;
 using CraftyVoxelEngine;
 using Game.Statistics;
 

@@ -13,7 +13,7 @@ using EvriNex.Windows;
 using CraftyVoxelEngine;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using Log = EvriNex.Gui.Log;
+using Log = global::Log;
 
 namespace Game.Gui {
 

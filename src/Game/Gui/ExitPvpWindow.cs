@@ -7,7 +7,6 @@ using EvriNex.Player;
 using CraftyMultiplayerEngine;
 using Extensions;
 using UnityEngine;
-using Config = EvriNex.Configurations.Configuration;
 using EvriNex;
 using EvriNex.Gui;
 using Object = UnityEngine.Object;

@@ -12,7 +12,6 @@ using EvriNex.Windows;
 using Game.Banking;
 using Game.Stocks;
 using UnityEngine;
-using Utils = EvriNex.Utils;
 namespace Game.Gui
 {
     public sealed class LobbyGotchaHudHierarchy : MonoBehaviour

@@ -12,7 +12,6 @@ using CraftyMultiplayerEngine;
 using Game.GameStates;
 using Game.Gui;
 using RemoteData.Lua;
-using WidgetParameter = Game.GameModes.General.Parameters.WidgetParameter;
 using Action = System.Action;
 using CraftyVoxelEngine;
 

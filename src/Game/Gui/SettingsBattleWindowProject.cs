@@ -3,7 +3,6 @@ using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Infrastructure;
 using UnityEngine;
-using Config = EvriNex.Configurations.Configuration;
 using EvriNex;
 using EvriNex.Gui;
 using Object = UnityEngine.Object;

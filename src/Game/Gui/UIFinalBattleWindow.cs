@@ -13,7 +13,7 @@ using CraftyMultiplayerEngine;
 using Game.Utils;
 using Extensions;
 using UnityEngine;
-using Localisations = SolleTo.Infrastructure.Localisations;
+using Localisations = global::Localisations;
 
 namespace Game.Gui
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using TextId = StringTableManager.TextId;
 
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
@@ -13,7 +12,6 @@ using System.Linq;
 
 namespace Game.Gui
 {
-    using Block = CraftyRandomGenerator.Block;
 
     /// <summary>
     /// Reward details popup. In view mode it previews a possible reward and is only hidden on

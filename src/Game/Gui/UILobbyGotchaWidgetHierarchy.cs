@@ -1,7 +1,6 @@
 using UnityEngine;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using TextId = StringTableManager.TextId;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;
 using EvriNex.ShapeEngine;

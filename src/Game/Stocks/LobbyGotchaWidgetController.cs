@@ -3,7 +3,6 @@ using System.Linq;
 using UnityEngine;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using TextId = StringTableManager.TextId;
 using EvriNex;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;

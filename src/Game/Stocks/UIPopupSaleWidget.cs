@@ -3,7 +3,6 @@ using UnityEngine;
 
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using TextId = StringTableManager.TextId;
 using EvriNex.Infrastructure;
 using EvriNex.Windows;
 using EvriNex.ShapeEngine;
@@ -69,7 +68,7 @@ namespace Game.Stocks
             Hide();
         }
 
-        public void UpdateWidget(Content.SalesEntries sale, TimeSpan saleTimeLeft)
+        public void UpdateWidget(global::Content.SalesEntries sale, TimeSpan saleTimeLeft)
         {
             // A new loader is created on each update, so the icon always follows the latest sale.
             _catalogLoader = new CatalogLoader<PopupSaleWidgetCatalogItem>();
@@ -97,7 +96,7 @@ namespace Game.Stocks
         internal void Show() => _root.gameObject.SetActive(true);
         private void Hide() => _root.gameObject.SetActive(false);
 
-        public void Tick(Content.SalesEntries sale, TimeSpan saleTimeLeft)
+        public void Tick(global::Content.SalesEntries sale, TimeSpan saleTimeLeft)
         {
             // A null sale means no sale is running, so the popup closes.
             if (sale == null)
