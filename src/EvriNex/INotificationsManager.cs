@@ -5,5 +5,10 @@ namespace EvriNex
     /// </summary>
     public interface INotificationsManager
     {
+        void SetChestOpenNotification(int secondsLeft);
+
+        void CancelChestOpenNotification();
+
+        void SetChestGotIdleNotification();
     }
 }
