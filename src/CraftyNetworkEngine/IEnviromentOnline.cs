@@ -13,6 +13,7 @@ namespace CraftyNetworkEngine
         event Action<RemoteMessageEventArgs> OnVoxelCreated;
         event Action<RemoteMessageEventArgs> OnVoxelDestroyed;
 
+        void SendCreateVoxel(VoxelKey globalKey, ushort articulId, string slotName, byte rotation = 0);
         void SendDestroyVoxelAndDropLoot(VoxelKey globalKey, ushort artikulId, Vector3 lootPosition, int lootId);
         void SendDropLoot(string slotId, ushort artikulId, int count, Vector3 lootPosition, int lootId);
         void SendMoveLoot(ushort artikulId, Vector3 lootPosition, int lootId);

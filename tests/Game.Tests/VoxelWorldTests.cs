@@ -27,6 +27,7 @@ namespace Game.Tests
             public event Action<RemoteMessageEventArgs> SpawnLoot;
             public event Action<RemoteMessageEventArgs> OnVoxelCreated;
             public event Action<RemoteMessageEventArgs> OnVoxelDestroyed;
+            public void SendCreateVoxel(VoxelKey globalKey, ushort articulId, string slotName, byte rotation = 0) { }
             public void SendDestroyVoxelAndDropLoot(VoxelKey globalKey, ushort artikulId, Vector3 lootPosition, int lootId) { }
             public void SendDropLoot(string slotId, ushort artikulId, int count, Vector3 lootPosition, int lootId) { }
             public void SendMoveLoot(ushort artikulId, Vector3 lootPosition, int lootId) { }

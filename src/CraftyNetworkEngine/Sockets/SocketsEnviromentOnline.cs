@@ -10,7 +10,8 @@ namespace CraftyNetworkEngine.Sockets
     /// <summary>
     /// The world during a match: destroying a voxel goes over the socket as a voxel command, and
     /// its reply (the loot it dropped) raises OnVoxelDestroyed and SpawnLoot. A match has no
-    /// loot drop, move or take: the socket has no commands for them, so they are not sent.
+    /// block building nor loot drop, move or take: the socket has no commands for them, so they
+    /// are not sent.
     /// </summary>
     public class SocketsEnviromentOnline : SocketsOnlineManagerApi, IEnviromentOnline
     {
@@ -41,6 +42,10 @@ namespace CraftyNetworkEngine.Sockets
             {
                 SpawnLoot(args);
             }
+        }
+
+        public void SendCreateVoxel(VoxelKey globalKey, ushort articulId, string slotName, byte rotation = 0)
+        {
         }
 
         public void SendDropLoot(string slotId, ushort artikulId, int count, Vector3 lootPosition, int lootId)

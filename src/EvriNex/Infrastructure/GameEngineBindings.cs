@@ -13,6 +13,7 @@ using EvriNex.Logic;
 using EvriNex.Managers;
 using EvriNex.Models;
 using EvriNex.Player;
+using EvriNex.Server;
 using EvriNex.ShapeEngine;
 using EvriNex.Splashes;
 using CraftyVoxelEngine;

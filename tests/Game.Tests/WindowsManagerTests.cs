@@ -21,7 +21,7 @@ namespace Game.Tests
             SingletonManager.TryAddPermanentSingleton<NguiManager>();
             SingletonManager.TryAddPermanentSingleton<WindowsManager>();
             SingletonManager.AddAlias<PrefabsManagerNGUI, PrefabsManager>(false);
-            Content.ContentMap.ProjectSettings = new Content.ProjectSettingsEntries();
+            global::Content.ContentMap.ProjectSettings = new global::Content.ProjectSettingsEntries();
         }
 
         public void Dispose()

@@ -4,6 +4,7 @@ using CraftyNetworkEngine;
 using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Models;
+using RemoteData.Socket;
 using UnityEngine;
 
 namespace EvriNex.Player
