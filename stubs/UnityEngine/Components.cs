@@ -23,7 +23,12 @@ namespace UnityEngine
         public Color backgroundColor { get; set; }
         public CameraClearFlags clearFlags { get; set; } = CameraClearFlags.Skybox;
         public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
-        public Rect pixelRect => new Rect(0f, 0f, Screen.width, Screen.height);
+        private Rect? pixelRect_;
+        public Rect pixelRect
+        {
+            get => pixelRect_ ?? new Rect(0f, 0f, Screen.width, Screen.height);
+            set => pixelRect_ = value;
+        }
         public int pixelWidth => Screen.width;
         public int pixelHeight => Screen.height;
         public RenderTexture targetTexture { get; set; }

@@ -52,6 +52,9 @@ namespace EvriNex.Content
         public int animation_first_person;
         public int animation_third_person;
         public int animation_item;
+        public int chest_open_time;
+        public int chest_boost_price;
+        public int chest_bonus_id;
 
         /// <summary>
         /// Set after loading: the hand, whether the artikul shoots, its shop item and its skills by skill id.
@@ -121,6 +124,9 @@ namespace EvriNex.Content
             animation_first_person = TryGetInt(GameEngineContentKeys.animation_first_person, 0);
             animation_third_person = TryGetInt(GameEngineContentKeys.animation_third_person, 0);
             animation_item = TryGetInt(GameEngineContentKeys.animation_item, 0);
+            chest_open_time = TryGetInt(GameEngineContentKeys.chest_open_time, 0);
+            chest_boost_price = TryGetInt(GameEngineContentKeys.chest_boost_price, 0);
+            chest_bonus_id = TryGetInt(GameEngineContentKeys.chest_bonus_id, 0);
             base.Deserialize();
         }
     }

@@ -13,7 +13,6 @@ using EvriNex.Windows;
 using CraftyVoxelEngine;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
-using Log = global::Log;
 
 namespace Game.Gui {
 

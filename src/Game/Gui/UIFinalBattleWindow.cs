@@ -13,7 +13,6 @@ using CraftyMultiplayerEngine;
 using Game.Utils;
 using Extensions;
 using UnityEngine;
-using Localisations = global::Localisations;
 
 namespace Game.Gui
 {

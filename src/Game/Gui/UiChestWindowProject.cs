@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using EvriNex;
 using System.Linq;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;

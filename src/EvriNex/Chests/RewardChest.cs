@@ -1,4 +1,5 @@
 using EvriNex.Content;
+using SolleTo.Infrastructure.FileSystem;
 using UnityEngine;
 
 namespace EvriNex.Chests
