@@ -18,8 +18,6 @@ using Game.GameStates;
 using Game.Gui;
 using Game.Server;
 using UnityEngine;
-using Achievement = Game.GameStates.Achievement;
-using AchievementManager = CraftyMultiplayerEngine.AchievementManager;
 using Random = UnityEngine.Random;
 
 namespace Game.Gui

@@ -3,6 +3,7 @@ using System.Linq;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using SolleTo.Utils.Unity;
+using EvriNex;
 using EvriNex.Content;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
