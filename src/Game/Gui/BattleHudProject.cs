@@ -359,14 +359,14 @@ namespace Game.Gui {
 				var blockData = _mapPanelSlots[(int) item];
 				if (blockData != null && !blockData.IsEmpty && blockData.count > 0)
 				{
-					_slotManager.SelectSlot(blockData);
+					_slotManager.SelectSlot(blockData, false);
 					return;
 				}
 			}
 
 			// Notice - We Are Out Of Blocks!
 			MessageBroadcaster.ReportInfo(Localisations.Get("Battle_Messages_OutOfBlocks"));
-			_slotManager.SelectSlot(_mapPanelSlots[(int) ArtikulSlotType.AUTOMATIC]);
+			_slotManager.SelectSlot(_mapPanelSlots[(int) ArtikulSlotType.AUTOMATIC], false);
 		}
 
 		private void OnMenuClick()
@@ -551,7 +551,7 @@ namespace Game.Gui {
 
 			if (slotData != null)
 			{
-				_slotManager.SelectSlot(slotData);
+				_slotManager.SelectSlot(slotData, false);
 			}
 		}
 
@@ -571,7 +571,7 @@ namespace Game.Gui {
 
 			if (slotData != null)
 			{
-				_slotManager.SelectSlot(slotData);
+				_slotManager.SelectSlot(slotData, false);
 			}
 
 			int slotType = artikulData.artikul_slot_type;
