@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using EvriNex.Content;
+using EvriNex.Gui;
+using EvriNex.Skins;
 
 namespace EvriNex.Managers
 {
@@ -115,6 +117,14 @@ namespace EvriNex.Managers
             OnSkinBought = null;
             OnSkinUpdate = null;
             BuySkinRequested = null;
+        }
+
+        /// <summary>
+        /// Opens the shop skins in the exporter window, in front of every other window.
+        /// </summary>
+        public void OpenSkinExporter()
+        {
+            SingletonManager.Get<WindowsManager>().ToggleWindow(new SkinExporterWindow(Skins.ToArray()), true);
         }
     }
 }
