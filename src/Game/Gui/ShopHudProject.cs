@@ -18,6 +18,7 @@ namespace Game.Gui
     using EvriNex.Models;
     using EvriNex.Content;
     using EvriNex.Windows;
+    using Game.GameStates;
     
     public class ShopHudProject : HeadUpDisplay, IShopHud
     {
