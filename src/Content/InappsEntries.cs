@@ -21,6 +21,7 @@ namespace Content
         public string icon;
         public int flags;
         public int enabled;
+        public int is_sale;
 
         public string GetFullIconPath()
         {
@@ -47,6 +48,7 @@ namespace Content
             icon = TryGetString(ContentKeys.icon, string.Empty);
             flags = TryGetInt(ContentKeys.flags, 0);
             enabled = TryGetInt(ContentKeys.enabled, 0);
+            is_sale = TryGetInt(ContentKeys.is_sale, 0);
             base.Deserialize();
         }
     }
