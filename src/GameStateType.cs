@@ -41,6 +41,11 @@ public class GameStateType
 
 	public const int Reset = 1;
 
+	/// <summary>
+	/// 4|472: solo levels and every match mode, the states with combat.
+	/// </summary>
+	public const int SINGLE_OR_MULTIPLAYER_BIT = 476;
+
 	public static string ToString(int state)
 	{
 		switch (state)

@@ -13,6 +13,7 @@ namespace CraftyNetworkEngine
     using RemoteData.Lua;
     using RemoteData.Socket;
     using System;
+    using System.Collections.Generic;
     using UnityEngine;
 
     /// <summary>

@@ -1,11 +1,13 @@
 using System;
 using EvriNex.Actors;
 using EvriNex.Models;
+using EvriNex.Player;
+using UnityEngine;
 
 namespace EvriNex
 {
     /// <summary>
-    /// Drives a playmate's body from its model.
+    /// Drives a playmate's body from its model and shows the notices of hits on it over its head.
     /// </summary>
     public class PlaymateController : IDisposable
     {
@@ -16,10 +18,31 @@ namespace EvriNex
 
         public BodyController Body { get; private set; }
 
+        private Transform anchor_;
+        private PlayerHitMessageController hitMessages_;
+
         public PlaymateController(PlayerStatsModel model)
         {
             Body = new BodyController(model);
             Body.Updated += HandleBodyUpdated;
+        }
+
+        public void SetAnchor(Transform anchor)
+        {
+            anchor_ = anchor;
+        }
+
+        /// <summary>
+        /// A skill's notice over the playmate; the notices are built at the first one.
+        /// </summary>
+        public void ShowPlayerHitMessageCustom(SkillId skillId)
+        {
+            if (hitMessages_ == null)
+            {
+                hitMessages_ = new PlayerHitMessageController();
+                hitMessages_.SetAnchor(anchor_);
+            }
+            hitMessages_.ShowSkill(skillId);
         }
 
         private void HandleBodyUpdated(PlayerBodyViewUpdatedEventArgs args)
@@ -32,6 +55,8 @@ namespace EvriNex
         {
             Body.Updated -= HandleBodyUpdated;
             Body.Dispose();
+            if (hitMessages_ != null)
+                hitMessages_.Dispose();
             BodyViewUpdated = null;
         }
     }

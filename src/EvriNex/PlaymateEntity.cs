@@ -21,6 +21,7 @@ namespace EvriNex
             Transform.position = model.Position;
             Transform.eulerAngles = model.Rotation;
             Controller = new PlaymateController(model);
+            Controller.SetAnchor(Transform);
             model.PositionUpdated += HandlePositionUpdated;
         }
 

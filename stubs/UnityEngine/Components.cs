@@ -254,6 +254,7 @@ namespace UnityEngine
         bool _playing;
         public MainModule main => new MainModule { _s = _settings };
         public bool isPlaying => _playing;
+        public bool isStopped => !_playing;
         public void Play() { _playing = true; }
         public void Stop() { _playing = false; }
         public void Clear() { }

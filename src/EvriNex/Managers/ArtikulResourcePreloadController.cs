@@ -31,11 +31,11 @@ namespace EvriNex.Managers
         public override void OnDataLoaded()
         {
             var gameState = SingletonManager.Get<GameState>();
-            // In the bunker, preloading waits until the player slots are synchronized. Every other
-            // state preloads at once from the current slots.
+            // In the lobby (the bunker), preloading waits until the player slots are synchronized.
+            // Every other state preloads at once from the current slots.
             switch (gameState.type)
             {
-                case GameStateType.InBunker:
+                case GameStateType.Lobby:
                     _slotManager.OnPlayerSlotsSynchronized += HandleSyncPlayerSlots;
                     break;
                 default:
