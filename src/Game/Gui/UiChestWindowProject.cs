@@ -1,8 +1,10 @@
 using System.Collections.Generic;
+using EvriNex;
 using System.Linq;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using SolleTo.Utils.Unity;
+using EvriNex;
 using EvriNex.Content;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
