@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 using UnityStandIn;
@@ -33,14 +37,38 @@ namespace Game.Tests
         public void BootReachesTheLobbyWithTheServersPlayer()
         {
             new GameObject("Executer").AddComponent(Type.GetType("Game.GameStates.Executer, Game", true));
-            PlayerLoop.Frames(600);
+            // The server answers on its own threads; the frames leave it time to.
+            Dictionary<string, string> labels = null;
+            for (int i = 0; i < 1200 && (labels == null || !labels.ContainsKey("nameLabel")); i++)
+            {
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+                labels = i % 60 == 59 ? Labels() : labels;
+            }
+            labels = Labels();
 
+            // A new guest's character: no name yet, level 1, the start money of the server's data.
+            JsonElement money = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json")))
+                .RootElement.GetProperty("start").GetProperty("money");
+            Assert.Equal("", labels["nameLabel"]);
+            Assert.Equal("1", labels["levelLabel"]);
+            var shown = new[] { labels["realMoneyValue"], labels["gameMoneyValue"] };
+            Assert.Equal(money.EnumerateObject().Select(m => m.Value.GetInt32().ToString()).OrderBy(s => s), shown.OrderBy(s => s));
+        }
+
+        // The last label of each name in the dump: "label <path>/<name>: <text>".
+        private static Dictionary<string, string> Labels()
+        {
             var dump = new StringWriter();
             PlayerLoop.Execute("dump", dump);
-            string lobby = dump.ToString();
-            Assert.Contains("/nameLabel: ", lobby);
-            Assert.Contains("/levelLabel: 1", lobby);
-            Assert.Contains(": 500", lobby);
+            var labels = new Dictionary<string, string>();
+            foreach (string line in dump.ToString().Split('\n').Where(l => l.StartsWith("label ")))
+            {
+                int colon = line.IndexOf(": ", StringComparison.Ordinal);
+                string path = line.Substring(6, colon - 6);
+                labels[path.Substring(path.LastIndexOf('/') + 1)] = line.Substring(colon + 2).TrimEnd('\r');
+            }
+            return labels;
         }
     }
 }
