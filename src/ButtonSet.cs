@@ -15,7 +15,7 @@ public static class ButtonSet
     /// Makes the button call callback on click (in place of its earlier callbacks when replace is
     /// set) and puts it in the group; a lockable button follows the group's EnableGroup.
     /// </summary>
-    public static void Up(Component target, Action callback, ButtonSetGroup group = ButtonSetGroup.Undefined, bool replace = true, bool lockable = true)
+    public static void Up(this Component target, Action callback, ButtonSetGroup group = ButtonSetGroup.Undefined, bool replace = true, bool lockable = true)
     {
         UIButton button = target.GetComponent<UIButton>();
         if (replace)
@@ -32,7 +32,7 @@ public static class ButtonSet
         }
     }
 
-    public static void Up(Component target, ButtonSetGroup group)
+    public static void Up(this Component target, ButtonSetGroup group)
     {
         Add(target.GetComponent<UIButton>(), group);
     }

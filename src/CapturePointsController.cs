@@ -11,7 +11,6 @@ using Content;
 using DG.Tweening;
 using RemoteData.Socket;
 using UnityEngine;
-using DataStorage = CraftyNetworkEngine.MultiPlayerDataStorage;
 
 public class CapturePointsController : Singleton
 {
@@ -80,16 +79,16 @@ public class CapturePointsController : Singleton
 
     public void InitPoints()
     {
-        Log.Info($"{nameof(CapturePointsController)}::{nameof(InitPoints)} > islandId: {DataStorage.islandId}, modeId: {DataStorage.gameMode}");
+        Log.Info($"{nameof(CapturePointsController)}::{nameof(InitPoints)} > islandId: {MultiPlayerDataStorage.islandId}, modeId: {MultiPlayerDataStorage.gameMode}");
 
         ClearPoints();
 
         // Every call clears first, so leaving the capture-points mode (6) also drops the previous
         // map's points and listeners see ClearPoint.
-        if (DataStorage.gameMode != CapturePointsGameMode) return;
+        if (MultiPlayerDataStorage.gameMode != CapturePointsGameMode) return;
         // Only points whose island_id matches the current island are built; an island with no rows
         // yields no zones.
-        var dataPoints = ContentMap.CommonIslandCapturePoints.Values.Where(data => data.island_id == DataStorage.islandId).ToList();
+        var dataPoints = ContentMap.CommonIslandCapturePoints.Values.Where(data => data.island_id == MultiPlayerDataStorage.islandId).ToList();
 
         foreach (var data in dataPoints)
         {
@@ -228,7 +227,7 @@ public class CapturePointsController : Singleton
 
     private void OnSyncInstance(RemoteMessageEventArgs obj)
     {
-        if (DataStorage.gameMode != CapturePointsGameMode)
+        if (MultiPlayerDataStorage.gameMode != CapturePointsGameMode)
         {
             return;
         }
@@ -262,7 +261,7 @@ public class CapturePointsController : Singleton
 
     private void HandleStartStage(RemoteMessageEventArgs obj)
     {
-        if (DataStorage.gameMode != CapturePointsGameMode)
+        if (MultiPlayerDataStorage.gameMode != CapturePointsGameMode)
         {
             return;
         }

@@ -22,6 +22,7 @@ namespace Content
         public int flags;
         public int enabled;
         public int is_sale;
+        public int old_price;
 
         public string GetFullIconPath()
         {
@@ -40,6 +41,7 @@ namespace Content
             sort_val = TryGetInt(ContentKeys.sort_val, 0);
             currency = TryGetString(ContentKeys.currency, string.Empty);
             price = TryGetFloat(ContentKeys.price, 0f);
+            old_price = TryGetInt(ContentKeys.old_price, 0);
             money_type = TryGetInt(ContentKeys.money_type, 0);
             money = TryGetInt(ContentKeys.money, 0);
             game_money_type = TryGetInt(ContentKeys.game_money_type, 0);

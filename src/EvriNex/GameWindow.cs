@@ -112,6 +112,19 @@ namespace EvriNex
         {
         }
 
+        /// <summary>
+        /// Shows the window, or hides it when visible.
+        /// </summary>
+        public void ToggleWindow()
+        {
+            windowsManager.ToggleWindow(this);
+        }
+
+        protected static void Destroy(UnityEngine.Object obj)
+        {
+            UnityEngine.Object.Destroy(obj);
+        }
+
         public void Destroy()
         {
             if (Hierarchy != null)

@@ -41,8 +41,7 @@ namespace Game
             if (skyboxData != null)
             {
                 SingletonManager.Get(out _filesManager);
-                var skyboxHolder = _filesManager.AddLoadBundleTask(skyboxData.GetFullBundlePath(),
-                    isUrl: true, useHash: true);
+                var skyboxHolder = _filesManager.AddLoadBundleTask(skyboxData.GetFullBundlePath(), null, true, true);
 
                 // An already loaded bundle is applied now; otherwise it is applied when loading
                 // completes, possibly after this method returns.

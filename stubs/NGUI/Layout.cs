@@ -403,4 +403,5 @@ public class UITextList : MonoBehaviour
 
 public class UIFollowTarget : MonoBehaviour
 {
+    public Transform target;
 }

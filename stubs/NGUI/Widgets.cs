@@ -1,5 +1,5 @@
 // Stands in for NGUI's rectangles and widgets: UIRect, UIWidget, UILabel, UIBasicSprite, UISprite,
-// UITexture, UI2DSprite, UIPanel, UIRoot, UIAtlas, UIFont. They keep their values; nothing draws.
+// UITexture, UIDrawCall, UI2DSprite, UIPanel, UIRoot, UIAtlas, UIFont. They keep their values; nothing draws.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -188,6 +188,24 @@ public class UISprite : UIBasicSprite
 public class UITexture : UIBasicSprite
 {
     public Texture mainTexture;
+
+    private UIDrawCall drawCall_;
+
+    /// <summary>
+    /// The draw call the texture is drawn in; here one of its own, made on first use.
+    /// </summary>
+    public UIDrawCall drawCall
+    {
+        get { return drawCall_ ?? (drawCall_ = new UIDrawCall()); }
+    }
+}
+
+/// <summary>
+/// A batch of widgets drawn with one material; keeps the material's values.
+/// </summary>
+public class UIDrawCall
+{
+    public Material dynamicMaterial = new Material();
 }
 
 public class UI2DSprite : UIBasicSprite

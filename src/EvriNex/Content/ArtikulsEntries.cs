@@ -55,6 +55,7 @@ namespace EvriNex.Content
         public int chest_open_time;
         public int chest_boost_price;
         public int chest_bonus_id;
+        public int upgrade_wear_exp;
 
         /// <summary>
         /// Set after loading: the hand, whether the artikul shoots, its shop item and its skills by skill id.
@@ -64,6 +65,22 @@ namespace EvriNex.Content
         public bool isAutofireAvailable;
         public ShopItemsEntries shopItem;
         public Dictionary<int, ArtikulSkillsEntries> skills = new Dictionary<int, ArtikulSkillsEntries>();
+
+        /// <summary>
+        /// The weapon's name: the title of the first item of its upgrade chain.
+        /// </summary>
+        public string WeaponTitle
+        {
+            get { return shopItem != null ? shopItem.GetFullUpgradeList()[0].artikul.title : title; }
+        }
+
+        /// <summary>
+        /// 1 for the first item of its upgrade chain, 2 for its first upgrade, and so on.
+        /// </summary>
+        public int WeaponLevel
+        {
+            get { return shopItem != null ? shopItem.GetUpgradeList(true, false).Count : 1; }
+        }
 
         public string GetFullIconPath()
         {
@@ -91,6 +108,7 @@ namespace EvriNex.Content
             min_level = TryGetInt(GameEngineContentKeys.min_level, 0);
             upgrade_id = TryGetInt(GameEngineContentKeys.upgrade_id, 0);
             rating = TryGetInt(GameEngineContentKeys.rating, 0);
+            upgrade_wear_exp = TryGetInt(GameEngineContentKeys.upgrade_wear_exp, 0);
             icon = TryGetString(GameEngineContentKeys.icon, string.Empty);
             large_icon = TryGetString(GameEngineContentKeys.large_icon, string.Empty);
             damage = TryGetInt(GameEngineContentKeys.damage, 0);

@@ -84,7 +84,7 @@ namespace EvriNex.Content
         }
 
         public BonusItem(BonusItemsEntries entry)
-            : this(Convert.ToString(entry.type_id), string.Empty, entry.value, entry.value2)
+            : this(entry.type_id, entry.field, entry.value, entry.value2)
         {
             probFake = entry.prob;
         }

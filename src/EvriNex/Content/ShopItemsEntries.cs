@@ -17,7 +17,10 @@ namespace EvriNex.Content
         public int soft_off;
         public int sort_val;
         public int min_level;
-        public int categoryId;
+        /// <summary>
+        /// The shop tab the item is listed in (type_id).
+        /// </summary>
+        public int type;
 
         /// <summary>
         /// Linked after loading: the artikul the item sells, the level it needs, and its neighbours
@@ -98,7 +101,7 @@ namespace EvriNex.Content
             soft_off = TryGetInt(GameEngineContentKeys.soft_off, 0);
             sort_val = TryGetInt(GameEngineContentKeys.sort_val, 0);
             min_level = TryGetInt(GameEngineContentKeys.min_level, 0);
-            categoryId = TryGetInt(GameEngineContentKeys.type_id, 0);
+            type = TryGetInt(GameEngineContentKeys.type_id, 0);
             base.Deserialize();
         }
     }

@@ -30,6 +30,14 @@ namespace EvriNex.ShapeEngine
         public int starsCount;
         public int? override_model_id;
 
+        /// <summary>
+        /// The model shown: the override when one is set, else model_id.
+        /// </summary>
+        public int ModelId
+        {
+            get { return override_model_id ?? model_id; }
+        }
+
         public override void Deserialize()
         {
             id = TryGetInt(IdKey, 0);

@@ -214,7 +214,7 @@ namespace Game.GameStates
                     // bonus_id, packed the way the server's level-up message would carry them.
                     var diamLevelBonuses = EvriNex.Content.GameEngineContentMap.BonusItems.Values.Where(data => data.bonus_id == (int)levelData.bonus_id).ToList();
                     foreach (var bonus in diamLevelBonuses)
-                        bonusItems.Add(new BonusItemMessage((ushort) bonus.type_id, (ushort) bonus.field, (int) bonus.value, (int)bonus.value2));
+                        bonusItems.Add(new BonusItemMessage(bonus.type_id, bonus.field, bonus.value, bonus.value2));
                     MoodForLevelup(resultExp, curLevel, levelData.id, new LevelupMessage { expLevelUpdate = new LevelUpdateMessage { exp = resultExp, level = (int)levelData.id, expAcc = expAcc }, bonusItems = bonusItems.ToArray() });
                     return true;
                 }

@@ -112,7 +112,7 @@ namespace Game.GameStates
 			if (SingletonManager.TryGet(out skyboxManager))
 			{
 				var pos = island_.skybox_position.SafeParse(';');
-				skyboxManager.LoadSkybox(island_.skybox_model_id, position: pos);
+				skyboxManager.LoadSkybox(island_.skybox_model_id, false, pos);
 			}
 
 			LoadAllGraphics();

@@ -32,7 +32,7 @@ namespace Game.Gui
 
       GameState gameState;
       SingletonManager.Get(out gameState);
-      isLevel_ = gameState.type == GameStateType.LEVEL;
+      isLevel_ = gameState.type == GameStateType.Level;
     }
 
     private void OnTimerUpdated()

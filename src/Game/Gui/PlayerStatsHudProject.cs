@@ -172,7 +172,7 @@ namespace Game.Gui
         private void OnConsumableUsed(ConsumableUseArgs args)
         {
             // Only consumables in this slot type count as a med-kit for the tutorial.
-            if (args.artikulData.artikul_slot_type == (int) ContentMap.ArtikulSlotTypes.Consumable6)
+            if (args.artikulData.artikul_slot_type == (int) ArtikulSlotType.AID_KIT)
             {
                 // Кидаем тутор-сигнал о взаимодействии с аптечкой
                 TutorialController.ProcessEvent(TutorialEventType.BattlePlayerUseAidConsumable);

@@ -1624,7 +1624,7 @@ namespace Game.Gui
         {
             data = data ?? _currentShopData.shopData;
 
-            List<ShopItemsEntries> allUpgrades = data.GetUpgradeList(includeThis: true, keepHidden: false);
+            List<ShopItemsEntries> allUpgrades = data.GetUpgradeList(false, true);
             foreach (var item in allUpgrades)
             {
                 if (IsBought(item))

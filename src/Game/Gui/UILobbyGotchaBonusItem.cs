@@ -242,7 +242,7 @@ namespace Game.Gui
             string addText0 = type == MoneyType.GAME ? UtilsLocalization.Localize("ui.gotcha.bulletbacks") : UtilsLocalization.Localize("ui.gotcha.gold");
             GotchaBonusItemType gotchaType = type == MoneyType.GAME ? GotchaBonusItemType.MoneyBullet : GotchaBonusItemType.MoneyGold; 
 
-            Content.InappsEntries inappEntries = null;
+            global::Content.InappsEntries inappEntries = null;
             if (type == MoneyType.GAME)
             {
                 inappEntries = global::Content.ContentMap.Inapps.Values.FirstOrDefault(x => x.id == 26);
@@ -397,7 +397,7 @@ namespace Game.Gui
 
             _loader = new CatalogLoader<CatalogItem>();
 
-            _loader.Add(texture, texture, _loader.Check(url, fullUrlPath), null,null, checkInitLocalRepository: true);
+            _loader.Add(texture, texture, _loader.Check(url, fullUrlPath), null, null);
 
             _loader.Load();
         }

@@ -82,8 +82,8 @@ namespace Game.Gui
                     _root.hudParams.gameObject.SetActive(true);
                     _root.skills.gameObject.SetActive(true);
                     _root.powerContainer.gameObject.SetActive(true);
-                    _root.hudParams.Setup(artikulData, artikulData);
-                    _root.skills.Setup(artikulData);
+                    _root.hudParams.Setup(artikulData, artikulData, false);
+                    _root.skills.Setup(artikulData, null);
                     SetPower(artikulData);
                     SetSpriteSize(true);
                 }

@@ -141,7 +141,7 @@ namespace Game.Server
                 // Bit 1 of the island flags selects the text variants with builders; an unknown
                 // island gets the variants without build.
                 if (ContentMap.CommonIslands.TryGetValue(MultiPlayerDataStorage.islandId, out island))
-                    hasBuilders = island.flags.GetBit(1);
+                    hasBuilders = BitMath.GetBit(island.flags, 1);
 
                 var message = string.Empty;
                 var state = SingletonManager.Get<SolleTo.GameStates.GameState>();

@@ -412,7 +412,7 @@ namespace Game.Stocks
         private void SetOldPrice()
         {
             string oldPrice = "UI_Popup_Starterpack_Old_Price".Localize();
-            decimal inappPrice = _starterpack.InappEntry.price;
+            decimal inappPrice = (decimal)_starterpack.InappEntry.price;
             string inapp = _starterpack.inapp;
             string currency = string.Empty;
 

@@ -33,8 +33,8 @@ namespace Game.Tutorial
         private void OnAnimationComplete(Gui.BattleWeaponSlots.State animationState)
         {
             // Other animation states are ignored, and the handler unsubscribes only on
-            // DOT_SELECT_AUTO, so it acts once.
-            if (animationState != Gui.BattleWeaponSlots.State.DOT_SELECT_AUTO) return;
+            // Collapsing (the list closing on a choice), so it acts once.
+            if (animationState != Gui.BattleWeaponSlots.State.Collapsing) return;
 
             _battleHud.root.weaponSlots.OnAnimationComplete -= OnAnimationComplete;
 

@@ -123,6 +123,11 @@ namespace Game.Tutorial
             hierarchy_.labelCenter.transform.localPosition = new Vector3(offset.x, offset.y, 0);
         }
 
+        public void SetText(string text, float x, float y)
+        {
+            SetText(text, new Vector2(x, y));
+        }
+
         private void SetFrame(int width, int height, Vector3 shift)
         {
             hierarchy_.holeLabel.gameObject.SetActive(true);
