@@ -76,7 +76,7 @@ namespace Game.GameStates
             queueObserver.RemoveQueue(queueManager.DefaultQueue);
             queueObserver.Start();
             
-            SingletonManager.Get<ScreenResolutionManager>().SetGraphicsQuality(ScreenResolutionManager.Quality.High, true);
+            SingletonManager.Get<ScreenResolutionManager>().SetGraphicsQuality(ScreenResolutionManager.Quality.High, true, false);
         }
 
         public override void OnLogicLoaded()
