@@ -1,4 +1,6 @@
 
+using Game.GameStates;
+
 namespace Game.Gui
 {
     using System;
@@ -166,7 +168,7 @@ namespace Game.Gui
                         });
                         if (shopItem != null)
                         {
-                            _selectType = shopItem.type;
+                            _selectType = shopItem.categoryId;
                             // Linking to an unowned upgrade opens the upgrade view of the step
                             // before it, and marks it so that Close leaves the shop directly.
                             _isUpgrades = (shopItem.downgrade != null && !_userArtikuls.Contains(shopItem.artikulId));
@@ -318,7 +320,7 @@ namespace Game.Gui
                 if (!artikulExists)
                     return false;
                 
-                bool isType = (data.type == _selectType);
+                bool isType = (data.categoryId == _selectType);
                 bool isBought = _userArtikuls.Contains(data.artikul.id);
                 bool isHidden = (data.hidden == 1);
                 bool isSoftOff = (data.soft_off == 1);
@@ -1623,7 +1625,7 @@ namespace Game.Gui
         {
             data = data ?? _currentShopData.shopData;
 
-            List<ShopItemsEntries> allUpgrades = data.GetUpgradeList(includeThis: true, keepHidden: false);
+            List<ShopItemsEntries> allUpgrades = data.GetUpgradeList(false, true);
             foreach (var item in allUpgrades)
             {
                 if (IsBought(item))
