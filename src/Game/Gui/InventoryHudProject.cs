@@ -269,7 +269,7 @@ namespace Game.Gui {
 				}
 
 				if (emptyBlockArtikulData == null) {
-					inventorySlot.ResetActiveSlot();
+					inventorySlot.ResetActiveSlot(true);
 					return;
 				}
 			}
@@ -327,7 +327,7 @@ namespace Game.Gui {
 			if (skinData == null) {
 				Log.Error("[InventoryHudProject::InitSkinInventorySlotData] (Skin picture) skinData is null");
 
-				inventorySlot.ResetActiveSlot();
+				inventorySlot.ResetActiveSlot(true);
 				return;
 			}
 
