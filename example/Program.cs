@@ -15,8 +15,7 @@ namespace Example
                 Game.Server.ServerConfig.AUTH_URL = server.AuthUrl;
                 Game.Server.ServerConfig.CONTENT_URL = server.ContentUrl;
                 Game.Server.ServerConfig.STATISTICS_URL = server.StatisticsUrl;
-                // Until GameStatesManager compiles, Executer stays out of the build.
-                new GameObject("Executer").AddComponent(Type.GetType("Game.GameStates.Executer, Game", true));
+                new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
                 UnityStandIn.PlayerLoop.Run(Console.In, Console.Out);
             }
         }

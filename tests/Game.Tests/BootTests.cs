@@ -33,10 +33,10 @@ namespace Game.Tests
             server_.Dispose();
         }
 
-        [Fact(Skip = "Executer stays out of the build until GameStatesManager compiles")]
+        [Fact(Skip = "The boot does not reach the lobby yet (IShopOnline unregistered in Enter; privacy window)")]
         public void BootReachesTheLobbyWithTheServersPlayer()
         {
-            new GameObject("Executer").AddComponent(Type.GetType("Game.GameStates.Executer, Game", true));
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             // The server answers on its own threads; the frames leave it time to.
             Dictionary<string, string> labels = null;
             for (int i = 0; i < 1200 && (labels == null || !labels.ContainsKey("nameLabel")); i++)
