@@ -105,7 +105,16 @@ namespace UnityStandIn
                     else output.WriteLine("key: unknown key " + rest);
                     break;
                 case "frames":
-                    Frames(int.TryParse(rest, out int n) ? n : 1);
+                    // Typed frames run at the host's pace, 60 a second of real time, so that the
+                    // servers' replies arrive while they run, as they would for a player.
+                    var clock = System.Diagnostics.Stopwatch.StartNew();
+                    int count = int.TryParse(rest, out int n) ? n : 1;
+                    for (int i = 1; i <= count; i++)
+                    {
+                        Frame();
+                        int wait = (int)(i * 1000L / 60 - clock.ElapsedMilliseconds);
+                        if (wait > 0) System.Threading.Thread.Sleep(wait);
+                    }
                     break;
                 case "dump":
                     Dump?.Invoke(output);
