@@ -12,10 +12,17 @@ namespace CraftyNetworkEngine
         private PlayerSkinsManager skinsManager_;
         private int pendingSkinId_;
 
+        public override bool AllowReinitialization => true;
+
+        /// <summary>
+        /// The shop service exists only in the states that register one (not in Enter).
+        /// </summary>
         public override void Init()
         {
-            SingletonManager.Get(out shopOnline_);
+            SingletonManager.TryGet(out shopOnline_);
             SingletonManager.Get(out skinsManager_);
+            if (shopOnline_ == null)
+                return;
             skinsManager_.BuySkinRequested += SendBuySkin;
             shopOnline_.BuySkinReceived += HandleBuySkinReceived;
         }
@@ -29,6 +36,11 @@ namespace CraftyNetworkEngine
         private void HandleBuySkinReceived(RemoteMessageEventArgs args)
         {
             skinsManager_.SkinBought(pendingSkinId_);
+        }
+
+        public override void OnReset()
+        {
+            Dispose();
         }
 
         public override void Dispose()

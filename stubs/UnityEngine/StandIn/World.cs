@@ -332,8 +332,9 @@ namespace UnityStandIn
                         list.Add(Child(c, f.Name, e, depth));
                         f.SetValue(c, list);
                     }
+                    // A GameObject field named root... (a window's rootGameObject) is the prefab's own root.
                     else if (Fillable(ft) && ReferenceEquals(f.GetValue(c), null))
-                        f.SetValue(c, Child(c, f.Name, ft, depth));
+                        f.SetValue(c, ft == typeof(GameObject) && f.Name.StartsWith("root", StringComparison.OrdinalIgnoreCase) ? c._gameObject : Child(c, f.Name, ft, depth));
                 }
         }
 
