@@ -165,7 +165,7 @@ namespace GameServer
                     }
                     p.WinStage = Amf.Int(r, "stage");
                     state_.Bonus(p, Content.Int(row.Value, "bonus_id"), c);
-                    return c.Fill(p, Amf.Obj("status", 0, "win_streak", new[] { WinStreak(p) }));
+                    return c.Fill(p, Amf.Obj("status", 0, "win_streak", WinStreak(p)));
                 case "daily_bonus_chest_open":
                     if (p.DailyFinal > Amf.Now())
                     {
@@ -237,7 +237,7 @@ namespace GameServer
         {
             AmfObject player = state_.PlayerSync(p);
             player.Properties["skins"] = Amf.List(p.Skins.Keys.Select(s => Amf.Obj("skin_id", s)));
-            player.Properties["win_streak"] = Amf.List(new[] { WinStreak(p) });
+            player.Properties["win_streak"] = Amf.List(WinStreak(p));
             player.Properties["chest_slots"] = Amf.List(p.Chests.Select(ch => Amf.Obj("slot_id", ch.Key, "artikul_id", ch.Value.Artikul, "start_time", ch.Value.Start)));
             player.Properties["daily_bonus_chest"] = Amf.List(new[] { Amf.Obj("final_time", p.DailyFinal, "count", p.DailyCount) });
             player.Properties["gotcha"] = Amf.List(Data.Rows("gotcha").Select(g => GotchaState(p, Content.Int(g, "id"))));
@@ -246,11 +246,14 @@ namespace GameServer
             return player;
         }
 
-        private AmfObject WinStreak(Pers p)
+        /// <summary>
+        /// One row per stage: its points reached (finished) and its chest taken (complete).
+        /// </summary>
+        private AmfObject[] WinStreak(Pers p)
         {
             int last = Data.Rows("winstreak_stages").Select(s => Content.Int(s, "stage")).DefaultIfEmpty(0).Max();
-            return Amf.Obj("ctime", started_, "stage", p.WinStage, "points_amount", p.WinPoints, "finished", p.WinStage >= last ? 1 : 0,
-                "complete", p.WinStage >= last ? 1 : 0, "last", last);
+            return Data.Rows("winstreak_stages").Select(s => Amf.Obj("ctime", started_, "stage", Content.Int(s, "stage"), "points_amount", p.WinPoints,
+                "finished", p.WinPoints >= Content.Int(s, "points") ? 1 : 0, "complete", p.WinStage >= Content.Int(s, "stage") ? 1 : 0, "last", last)).ToArray();
         }
 
         private AmfObject GotchaState(Pers p, int id)

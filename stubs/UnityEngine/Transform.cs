@@ -20,7 +20,13 @@ namespace UnityEngine
         public Transform parent { get => _parent; set => SetParent(value, true); }
         public Transform root => _parent == null ? this : _parent.root;
         public int childCount => _children.Count;
-        public Transform GetChild(int index) => _children[index];
+        public Transform GetChild(int index)
+        {
+            // A placeholder-backed object has the children its prefab would have: blank ones.
+            while (_gameObject._placeholder && _children.Count <= index)
+                new GameObject("child" + _children.Count, _gameObject._asset) { _placeholder = true, _fillDepth = _gameObject._fillDepth + 1 }.transform.SetParent(this, false);
+            return _children[index];
+        }
         public IEnumerator GetEnumerator() => new List<Transform>(_children).GetEnumerator();
 
         public void SetParent(Transform p) => SetParent(p, true);

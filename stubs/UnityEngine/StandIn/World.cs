@@ -318,7 +318,12 @@ namespace UnityStandIn
                     {
                         Type e = ft.GetElementType();
                         var arr = (Array)f.GetValue(c);
-                        if (!Fillable(e) || (arr != null && arr.Length > 0)) continue;
+                        if (!Fillable(e) || (arr != null && arr.Length > 0))
+                        {
+                            // Unity gives a serialized list of objects it cannot fill (abstract ones) empty, never null.
+                            if (arr == null && typeof(Object).IsAssignableFrom(e)) f.SetValue(c, Array.CreateInstance(e, 0));
+                            continue;
+                        }
                         arr = Array.CreateInstance(e, 1);
                         arr.SetValue(Child(c, f.Name, e, depth), 0);
                         f.SetValue(c, arr);
@@ -327,7 +332,11 @@ namespace UnityStandIn
                     {
                         Type e = ft.GetGenericArguments()[0];
                         var list = (IList)f.GetValue(c);
-                        if (!Fillable(e) || (list != null && list.Count > 0)) continue;
+                        if (!Fillable(e) || (list != null && list.Count > 0))
+                        {
+                            if (list == null && typeof(Object).IsAssignableFrom(e)) f.SetValue(c, Activator.CreateInstance(ft));
+                            continue;
+                        }
                         list = list ?? (IList)Activator.CreateInstance(ft);
                         list.Add(Child(c, f.Name, e, depth));
                         f.SetValue(c, list);
