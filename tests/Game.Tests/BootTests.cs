@@ -33,17 +33,29 @@ namespace Game.Tests
             server_.Dispose();
         }
 
-        [Fact(Skip = "The boot does not reach the lobby yet (IShopOnline unregistered in Enter; privacy window)")]
+        [Fact]
         public void BootReachesTheLobbyWithTheServersPlayer()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            // The server answers on its own threads; the frames leave it time to.
+            // The server answers on its own threads; the frames leave it time to. A first run asks
+            // the player to accept the privacy notice and shows a new character's reward window.
             Dictionary<string, string> labels = null;
-            for (int i = 0; i < 1200 && (labels == null || !labels.ContainsKey("nameLabel")); i++)
+            for (int i = 0; i < 1200 && string.IsNullOrEmpty(labels?.GetValueOrDefault("gameMoneyValue")); i++)
             {
                 PlayerLoop.Frame();
                 Thread.Sleep(1);
-                labels = i % 60 == 59 ? Labels() : labels;
+                if (i % 60 == 59)
+                {
+                    string dump = Dump();
+                    foreach (string button in new[] { "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton" })
+                    {
+                        if (dump.Contains(button + " "))
+                        {
+                            PlayerLoop.Execute("click " + button.Substring(button.IndexOf('/') + 1), TextWriter.Null);
+                        }
+                    }
+                    labels = Labels();
+                }
             }
             labels = Labels();
 
@@ -59,16 +71,21 @@ namespace Game.Tests
         // The last label of each name in the dump: "label <path>/<name>: <text>".
         private static Dictionary<string, string> Labels()
         {
-            var dump = new StringWriter();
-            PlayerLoop.Execute("dump", dump);
             var labels = new Dictionary<string, string>();
-            foreach (string line in dump.ToString().Split('\n').Where(l => l.StartsWith("label ")))
+            foreach (string line in Dump().Split('\n').Where(l => l.StartsWith("label ")))
             {
                 int colon = line.IndexOf(": ", StringComparison.Ordinal);
                 string path = line.Substring(6, colon - 6);
                 labels[path.Substring(path.LastIndexOf('/') + 1)] = line.Substring(colon + 2).TrimEnd('\r');
             }
             return labels;
+        }
+
+        private static string Dump()
+        {
+            var dump = new StringWriter();
+            PlayerLoop.Execute("dump", dump);
+            return dump.ToString();
         }
     }
 }
