@@ -85,7 +85,7 @@ namespace SolleTo.Infrastructure.FileSystem
         {
             string cachePath = GetCachePath(path);
             Directory.CreateDirectory(Path.GetDirectoryName(cachePath));
-            File.WriteAllText(cachePath, text, Encoding.UTF8);
+            File.WriteAllText(cachePath, text);
         }
 
         /// <summary>
