@@ -292,12 +292,18 @@ namespace UnityStandIn
             return new GameObject(name, true) { _placeholder = true };
         }
 
+        static int _filling;
+
         static Component AddFilled(GameObject go, Type type)
         {
             AddRequired(go, type);
             Component c = Create(go, type);
+            // As Unity wakes a deserialized hierarchy: the owner first, then the children it filled
+            // (an owner's Awake may deactivate its templates before they wake).
+            _filling++;
             Fill(c, go._fillDepth);
-            if (!go._asset && go.activeInHierarchy && c is Behaviour b) Wake(b);
+            _filling--;
+            if (_filling == 0 && !go._asset && go.activeInHierarchy) Activate(go);
             return c;
         }
 
