@@ -300,10 +300,14 @@ namespace UnityStandIn
             Component c = Create(go, type);
             // As Unity wakes a deserialized hierarchy: the owner first, then the children it filled
             // (an owner's Awake may deactivate its templates before they wake).
+            int first = go.transform._children.Count;
             _filling++;
             Fill(c, go._fillDepth);
             _filling--;
-            if (_filling == 0 && !go._asset && go.activeInHierarchy) Activate(go);
+            if (_filling > 0 || go._asset || !go.activeInHierarchy) return c;
+            if (c is Behaviour b) Wake(b);
+            foreach (Transform t in go.transform._children.GetRange(first, go.transform._children.Count - first))
+                if (t._gameObject._activeSelf && go.activeInHierarchy) Activate(t._gameObject);
             return c;
         }
 
