@@ -21,6 +21,8 @@ namespace Game.Gui
         public TutorialRewardWindow() : base(false)
         {
             ViewChanged += OnViewChanged;
+            // The frame's close button is the window's only close; it closes as the hierarchy's trigger does.
+            ButtonSet.Up(Hierarchy.closeButton, OnCloseTrigger, ButtonSetGroup.InWindow);
         }
 
         /// <summary>
