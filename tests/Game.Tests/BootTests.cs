@@ -38,7 +38,8 @@ namespace Game.Tests
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             // The server answers on its own threads; the frames leave it time to. A first run asks
-            // the player to accept the privacy notice and shows a new character's reward window.
+            // the player to accept the privacy notice, shows a new character's reward window and then
+            // the nickname window, whose offered name the player sets.
             Dictionary<string, string> labels = null;
             for (int i = 0; i < 1200 && string.IsNullOrEmpty(labels?.GetValueOrDefault("gameMoneyValue")); i++)
             {
@@ -47,7 +48,7 @@ namespace Game.Tests
                 if (i % 60 == 59)
                 {
                     string dump = Dump();
-                    foreach (string button in new[] { "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton" })
+                    foreach (string button in new[] { "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton" })
                     {
                         if (dump.Contains(button + " "))
                         {
@@ -59,10 +60,10 @@ namespace Game.Tests
             }
             labels = Labels();
 
-            // A new guest's character: no name yet, level 1, the start money of the server's data.
+            // A new guest's character: the name set, level 1, the start money of the server's data.
             JsonElement money = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json")))
                 .RootElement.GetProperty("start").GetProperty("money");
-            Assert.Equal("", labels["nameLabel"]);
+            Assert.NotEqual("", labels["nameLabel"]);
             Assert.Equal("1", labels["levelLabel"]);
             var shown = new[] { labels["realMoneyValue"], labels["gameMoneyValue"] };
             Assert.Equal(money.EnumerateObject().Select(m => m.Value.GetInt32().ToString()).OrderBy(s => s), shown.OrderBy(s => s));
