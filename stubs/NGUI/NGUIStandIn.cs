@@ -94,7 +94,9 @@ public static class NGUIStandIn
         }
         foreach (var b in go.GetComponents<MonoBehaviour>())
         {
-            if (b.enabled && (b is UIToggle || b is UIEventListener || b is UIEventTrigger))
+            // A script with OnClick gets NGUI's clicks through its collider; placeholders carry none.
+            if (b.enabled && (b is UIToggle || b is UIEventListener || b is UIEventTrigger
+                || b.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic, null, System.Type.EmptyTypes, null) != null))
             {
                 return true;
             }
