@@ -137,6 +137,7 @@ namespace Game.GameStates
 				SingletonManager.Add<AdsManager>(isLifecycleBound: false);
 				SingletonManager.Add<LobbyController>(isLifecycleBound: false);
 				SingletonManager.Add<ChestOpener>(isLifecycleBound: false);
+				SingletonManager.AddAlias<IndianaChestsManager, ChestsManager>(isLifecycleBound: false);
 				SingletonManager.Add<ChestOpenerProject>(isLifecycleBound: false);
 				SingletonManager.Add<DailyChestsController>(isLifecycleBound: false);
 				SingletonManager.Add<LobbyGotchaController>(isLifecycleBound: false);
