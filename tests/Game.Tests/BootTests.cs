@@ -24,6 +24,7 @@ namespace Game.Tests
             Game.Server.ServerConfig.AUTH_URL = server_.AuthUrl;
             Game.Server.ServerConfig.CONTENT_URL = server_.ContentUrl;
             Game.Server.ServerConfig.STATISTICS_URL = server_.StatisticsUrl;
+            FreshGame.Start();
         }
 
         public void Dispose()
