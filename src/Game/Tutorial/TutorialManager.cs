@@ -41,7 +41,6 @@ namespace Game.Tutorial
             var manager = new TutorialManager();
             manager.Run(
                 new TutorialStateRotate(),
-                new TutorialStatePlayerControl(),
                 new TutorialStateJump(),
                 new TutorialStateVoxelDestroy(),
                 new TutorialStateUsePrompts(),
