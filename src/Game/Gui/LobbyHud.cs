@@ -117,6 +117,7 @@ namespace Game.Gui
             // nameWidget.
             lobbyPanel_.nameLabel.text = myPlayerManager_.model.nickname;
             lobbyPanel_.levelLabel.text = myPlayerManager_.model.level.ToString();
+            lobbyPanel_.KitsWidget.SetData(myPlayerManager_, _slotManager, _shopManager);
 
             _recommenadtionWidget = new LobbyRecommendationWidget(lobbyPanel_.recommendationContainer.gameObject);
 
