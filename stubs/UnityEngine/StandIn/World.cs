@@ -341,6 +341,8 @@ namespace UnityStandIn
                         list.Add(Child(c, f.Name, e, depth));
                         f.SetValue(c, list);
                     }
+                    // Unity's serializer never leaves a serialized curve null.
+                    else if (ft == typeof(AnimationCurve) && f.GetValue(c) == null) f.SetValue(c, new AnimationCurve());
                     // A GameObject field named root... (a window's rootGameObject) is the prefab's own root.
                     else if (Fillable(ft) && ReferenceEquals(f.GetValue(c), null))
                         f.SetValue(c, ft == typeof(GameObject) && f.Name.StartsWith("root", StringComparison.OrdinalIgnoreCase) ? c._gameObject : Child(c, f.Name, ft, depth));
