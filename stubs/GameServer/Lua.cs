@@ -260,7 +260,17 @@ namespace GameServer
         {
             (double Final, int Count, int Bonus) g;
             p.Gotchas.TryGetValue(id, out g);
-            return Amf.Obj("gotcha_id", id, "final_time", g.Final, "count", g.Count, "bonus_id", g.Bonus);
+            return Amf.Obj("gotcha_id", id, "final_time", g.Final, "count", g.Count, "bonus_id", GotchaBonus(id, g.Count));
+        }
+
+        /// <summary>
+        /// The bonus the wheel shows and the next opening gives: the gotcha's bonuses come in turn.
+        /// </summary>
+        private int GotchaBonus(int id, int opened)
+        {
+            JsonElement? row = Data.Row("gotcha", id);
+            int[] bonuses = (row == null ? "" : Content.Str(row.Value, "bonus_ids") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
+            return bonuses.Length == 0 ? 0 : bonuses[opened % bonuses.Length];
         }
 
         private int Chest(int artikul, string key)
@@ -386,13 +396,12 @@ namespace GameServer
             {
                 return null;
             }
-            int[] bonuses = (Content.Str(row.Value, "bonus_ids") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries).Select(int.Parse).ToArray();
-            int bonus = bonuses.Length == 0 ? 0 : bonuses[g.Count % bonuses.Length];
+            int bonus = GotchaBonus(id, g.Count);
             p.Gotchas[id] = (Amf.Now() + Content.Int(row.Value, "ttl"), g.Count + 1, bonus);
             state_.Bonus(p, bonus, c);
             c.Skins.UnionWith(p.Skins.Keys);
             g = p.Gotchas[id];
-            return c.Fill(p, Amf.Obj("status", 0, "gotcha_id", id, "final_time", g.Final, "count", g.Count, "bonus_id", bonus, "bonus_id_open", bonus));
+            return c.Fill(p, Amf.Obj("status", 0, "gotcha_id", id, "final_time", g.Final, "count", g.Count, "bonus_id", GotchaBonus(id, g.Count), "bonus_id_open", bonus));
         }
 
         /// <summary>
