@@ -4,7 +4,10 @@ using System.Reflection;
 using CraftyNetworkEngine;
 using CraftyVoxelEngine;
 using CraftyVoxelEngine.Content;
+using EvriNex.Content;
+using EvriNex.Infrastructure;
 using EvriNex.Managers;
+using SolleTo.Content;
 using SolleTo.Infrastructure;
 using UnityEngine;
 using UnityStandIn;
@@ -131,13 +134,17 @@ namespace Game.Tests
         [Fact]
         public void LootDroppedByADugBlockIsTakenByThePlayerStandingThere()
         {
-            var loot = new LootManager(false);
+            GameEngineContentMap.Artikuls = new Dictionary<int, ArtikulsEntries> { [7] = new ArtikulsEntries { id = 7 } };
+            // The bindings as AddEngineSingletons adds them, and the services their Init gets.
+            SingletonManager.TryAddPermanentSingleton<UpdateManager>();
+            SingletonManager.TryAddPermanentSingleton<SlotManager>();
+            SingletonManager.AddAlias<PlayerCameraManager, CameraManager>(true);
+            var bindings = SingletonManager.Add<GameEngineBindings>(false);
+            SingletonManager.InitiatePhase(SingletonPhase.Init);
+            SingletonManager.InitiatePhase(SingletonPhase.DataLoaded);
+            bindings.manageLoot = true;
             var events = new List<LootEventType>();
-            loot.LootStatusChanged += (s, e) => events.Add(e.type);
-            // What GameEngineBindings does with manageLoot on: the broken voxel's drop, in its cell.
-            interaction_.VoxelDestroyed += args => loot.SpawnLoot(
-                (ushort)VoxelContentMap.Voxels[args.PreviousValue].drop_artikul_id,
-                args.GlobalKey.ToVector() + Vector3.one * 0.5f, string.Empty, args.GlobalKey);
+            bindings.LootManager.LootStatusChanged += (s, e) => events.Add(e.type);
 
             LookFrom(3.5f, 3.5f);
             interaction_.HandleHandHitHappend();
