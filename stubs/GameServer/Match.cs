@@ -105,12 +105,12 @@ namespace GameServer
 
         /// <summary>
         /// Puts the player in the room of the island (or of the first island of the mode), made
-        /// with a stand-in opponent when there is none.
+        /// with a stand-in opponent when there is none. Mode 0 (the lobby's fight button) is a deathmatch.
         /// </summary>
         public AmfObject Enter(Pers p, int islandId, int modeId)
         {
             JsonElement? row = islandId != 0 ? Data.Row("common_islands", islandId)
-                : Data.Rows("common_islands").Cast<JsonElement?>().FirstOrDefault(i => Content.Int(i.Value, "mode_id") == modeId);
+                : Data.Rows("common_islands").Cast<JsonElement?>().FirstOrDefault(i => Content.Int(i.Value, "mode_id") == (modeId == 0 ? 2 : modeId));
             if (row == null)
             {
                 return null;
