@@ -227,6 +227,11 @@ namespace GameServer
                             reply.Properties["ts"] = Amf.Int(request, "ts");
                             Send(stream, reply);
                         }
+                        if (cmd == "init" && me != null)
+                        {
+                            // The client counts its 5 s without players_update from the sync on.
+                            PushPlayers(room);
+                        }
                         if (cmd == "ready" && room.Stage == 0)
                         {
                             StartStage(room, room.Mode == 5 ? 2 : 1);
@@ -274,6 +279,12 @@ namespace GameServer
             {
                 // Gone; the reader thread ends the connection.
             }
+        }
+
+        private static void PushPlayers(Room room)
+        {
+            Push(room, "players_update", Amf.Obj("players", room.Fighters.Select(f => Amf.Obj("pers_id", f.Id, "position", Amf.Vector(f.Position),
+                "rotation", Amf.Vector(f.Rotation), "time", Amf.Now(), "health", f.Health, "armor", 0))));
         }
 
         private static void Push(Room room, string cmd, AmfObject message, Fighter except = null)
@@ -512,8 +523,7 @@ namespace GameServer
                         AddTeamPoints(room, point.Value.Side, Content.Int(room.Row, "capture_team_score", 1));
                         Push(room, "capture_points_change", Amf.Obj("points_update", new[] { PointObj(point.Key, room.Points[point.Key]) }, "teams_update", TeamData(room)));
                     }
-                    Push(room, "players_update", Amf.Obj("players", room.Fighters.Select(f => Amf.Obj("pers_id", f.Id, "position", Amf.Vector(f.Position),
-                        "rotation", Amf.Vector(f.Rotation), "time", Amf.Now(), "health", f.Health, "armor", 0))));
+                    PushPlayers(room);
                     if (room.Stage != 0 && room.Ends <= Amf.Now())
                     {
                         if (room.Stage == 2)
