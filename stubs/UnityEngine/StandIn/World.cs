@@ -292,12 +292,22 @@ namespace UnityStandIn
             return new GameObject(name, true) { _placeholder = true };
         }
 
+        static int _filling;
+
         static Component AddFilled(GameObject go, Type type)
         {
             AddRequired(go, type);
             Component c = Create(go, type);
+            // As Unity wakes a deserialized hierarchy: the owner first, then the children it filled
+            // (an owner's Awake may deactivate its templates before they wake).
+            int first = go.transform._children.Count;
+            _filling++;
             Fill(c, go._fillDepth);
-            if (!go._asset && go.activeInHierarchy && c is Behaviour b) Wake(b);
+            _filling--;
+            if (_filling > 0 || go._asset || !go.activeInHierarchy) return c;
+            if (c is Behaviour b) Wake(b);
+            foreach (Transform t in go.transform._children.GetRange(first, go.transform._children.Count - first))
+                if (t._gameObject._activeSelf && go.activeInHierarchy) Activate(t._gameObject);
             return c;
         }
 
@@ -341,6 +351,8 @@ namespace UnityStandIn
                         list.Add(Child(c, f.Name, e, depth));
                         f.SetValue(c, list);
                     }
+                    // Unity's serializer never leaves a serialized curve null.
+                    else if (ft == typeof(AnimationCurve) && f.GetValue(c) == null) f.SetValue(c, new AnimationCurve());
                     // A GameObject field named root... (a window's rootGameObject) is the prefab's own root.
                     else if (Fillable(ft) && ReferenceEquals(f.GetValue(c), null))
                         f.SetValue(c, ft == typeof(GameObject) && f.Name.StartsWith("root", StringComparison.OrdinalIgnoreCase) ? c._gameObject : Child(c, f.Name, ft, depth));
