@@ -1,6 +1,10 @@
 using System;
+using System.IO;
 using System.Reflection;
+using System.Threading;
 using Game.GameStates;
+using GameServer;
+using UnityStandIn;
 
 namespace Game.Tests
 {
@@ -15,6 +19,77 @@ namespace Game.Tests
             SingletonManager.Dispose();
             typeof(GameStatesManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, Activator.CreateInstance(typeof(GameStatesManager), true));
+        }
+    }
+
+    /// <summary>
+    /// A test that boots the game against the server stand-in, as the start does, in a persistent
+    /// folder of its own.
+    /// </summary>
+    public abstract class BootedGameTest : IDisposable
+    {
+        private readonly StandInServer server_ = StandInServer.Start();
+
+        protected BootedGameTest()
+        {
+            PlayerLoop.Reset();
+            PlayerLoop.PersistentDataPath = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+            Game.Server.ServerConfig.AUTH_URL = server_.AuthUrl;
+            Game.Server.ServerConfig.CONTENT_URL = server_.ContentUrl;
+            Game.Server.ServerConfig.STATISTICS_URL = server_.StatisticsUrl;
+            FreshGame.Start();
+        }
+
+        public void Dispose()
+        {
+            SingletonManager.Dispose();
+            PlayerLoop.Reset();
+            PlayerLoop.PersistentDataPath = null;
+            server_.Dispose();
+        }
+
+        /// <summary>
+        /// Runs frames until arrived holds (checked each second of frames), clicking each of the
+        /// buttons ("Window/button") that the dump shows meanwhile, as a player would.
+        /// </summary>
+        protected static void BootUntil(Func<bool> arrived, params string[] buttons)
+        {
+            for (int i = 0; i < 1200; i++)
+            {
+                Frames(1);
+                if (i % 60 == 59)
+                {
+                    string dump = Dump();
+                    foreach (string button in buttons)
+                    {
+                        if (dump.Contains(button + " "))
+                        {
+                            PlayerLoop.Execute("click " + button.Substring(button.IndexOf('/') + 1), TextWriter.Null);
+                        }
+                    }
+                    if (arrived())
+                    {
+                        return;
+                    }
+                }
+            }
+        }
+
+        // The server answers on its own threads; the frames leave it time to.
+        protected static void Frames(int n)
+        {
+            for (int i = 0; i < n; i++)
+            {
+                PlayerLoop.Frame();
+                Thread.Sleep(1);
+            }
+        }
+
+        protected static string Dump()
+        {
+            var dump = new StringWriter();
+            PlayerLoop.Execute("dump", dump);
+            return dump.ToString();
         }
     }
 }
