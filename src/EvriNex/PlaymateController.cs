@@ -7,7 +7,8 @@ using UnityEngine;
 namespace EvriNex
 {
     /// <summary>
-    /// Drives a playmate's body from its model and shows the notices of hits on it over its head.
+    /// Drives a playmate's body from its model, carried by the playmate's object, and shows the
+    /// notices of hits on it over its head.
     /// </summary>
     public class PlaymateController : IDisposable
     {
@@ -47,6 +48,8 @@ namespace EvriNex
 
         private void HandleBodyUpdated(PlayerBodyViewUpdatedEventArgs args)
         {
+            if (anchor_ != null && args.GameObject != null)
+                args.GameObject.transform.SetParent(anchor_, false);
             if (BodyViewUpdated != null)
                 BodyViewUpdated(args);
         }

@@ -7,8 +7,8 @@ namespace EvriNex.Actors
 {
     /// <summary>
     /// A player's body in the world, made for the model's body type. Its meshes, materials and
-    /// animations are the renderer's; an object with a spine stands for the body and keeps its
-    /// visibility and collider layer.
+    /// animations are the renderer's; an object with a spine and a capsule collider (on the
+    /// collider layer, carrying the model) stands for the body.
     /// </summary>
     public abstract class BodyView : AnimatedItemView, IDisposable
     {
@@ -43,6 +43,12 @@ namespace EvriNex.Actors
                 GameObject = new GameObject(Type + "Body " + model_.persId);
                 var spine = new GameObject("Spine");
                 spine.transform.SetParent(GameObject.transform, false);
+                var collider = GameObject.AddComponent<CapsuleCollider>();
+                collider.center = new Vector3(0f, 0.9f, 0f);
+                collider.height = 1.8f;
+                collider.radius = 0.4f;
+                GameObject.AddComponent<PlayerModelHolder>().Model = model_;
+                GameObject.layer = ColliderLayer;
                 SetVisible(model_.visibility.Visible);
             }
             var loaded = new UnityTimer(0f, true, false);
@@ -72,6 +78,8 @@ namespace EvriNex.Actors
         public void SetColliderLayer(int layer)
         {
             ColliderLayer = layer;
+            if (GameObject != null)
+                GameObject.layer = layer;
         }
 
         public void ResetAnimator()
