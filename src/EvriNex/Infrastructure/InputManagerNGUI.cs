@@ -34,11 +34,11 @@ namespace EvriNex.Infrastructure
         {
             base.UnityUpdate();
             bool pressed = Input.GetMouseButton(0);
-            bool inMoveZone = pressed && MobileInput.IsInInputZone(Target, MobileInputType.Move);
+            bool inMoveZone = pressed && MobileInput.IsInInputZone(Pointer, MobileInputType.Move);
             MobileInput.HasRotate = pressed && !inMoveZone;
             if (inMoveZone || MoveTouch != null)
             {
-                MoveTouch = inMoveZone ? new Touch { position = Target } : null;
+                MoveTouch = inMoveZone ? new Touch { position = Pointer } : null;
                 if (MoveTouchUpdated != null)
                 {
                     MoveTouchUpdated();

@@ -5,6 +5,7 @@ using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Models;
 using RemoteData.Socket;
+using SolleTo.Infrastructure;
 using UnityEngine;
 
 namespace EvriNex.Player
@@ -12,7 +13,8 @@ namespace EvriNex.Player
     /// <summary>
     /// Shots and hits of the match. A shot of the local player is a ray tested against the other
     /// players' bodies and heads; the hits go to the server (MyPlayerHitEnemy), whose answer
-    /// comes back through DoHit and sets the target's health and armour.
+    /// comes back through DoHit and sets the target's health and armour. The same ray from the
+    /// camera tells the input observer which player the crosshair is on (EnemyCheck).
     /// </summary>
     public class CombatInteraction : Singleton
     {
@@ -44,20 +46,49 @@ namespace EvriNex.Player
         private PlayerModelsHolder playersHolder_;
         private ActorsHolder actorsHolder_;
         private InputObserver inputObserver_;
+        private CameraManager cameraManager_;
 
         public override void Init()
         {
             SingletonManager.Get(out myPlayerManager_);
             SingletonManager.TryGet(out playersHolder_);
             SingletonManager.TryGet(out actorsHolder_);
+            SingletonManager.TryGet(out cameraManager_);
             if (SingletonManager.TryGet(out inputObserver_))
+            {
                 inputObserver_.LookingAtInteractive += HandleLookingAt;
+                inputObserver_.EnemyCheck = CheckEnemy;
+            }
+        }
+
+        public override void OnDataLoaded()
+        {
+            useAutoFire = PersistanceManager.Get<PersistanceUserSettings>().isUseAutoFire;
         }
 
         public override void Dispose()
         {
             if (inputObserver_ != null)
+            {
                 inputObserver_.LookingAtInteractive -= HandleLookingAt;
+                inputObserver_.EnemyCheck = null;
+            }
+        }
+
+        /// <summary>
+        /// The living player (of either side) that the centre of the camera's view meets within the
+        /// ranged reach.
+        /// </summary>
+        private bool CheckEnemy(out PlayerStatsModel data, out float distance)
+        {
+            bool headshot;
+            data = null;
+            distance = RangedDistance;
+            if (cameraManager_ == null || cameraManager_.PlayerCamera == null)
+                return false;
+            Transform eye = cameraManager_.Transform;
+            data = FindTarget(myPlayerManager_.model, eye.position, eye.forward, RangedDistance, false, out distance, out headshot);
+            return data != null;
         }
 
         private void HandleLookingAt(LookAtEventArgs args)
@@ -103,33 +134,10 @@ namespace EvriNex.Player
         public void StartHitting(PlayerStatsModel shooter, ArtikulsEntries artikul, Vector3 from, Vector3 direction, float spreadAim)
         {
             bool ranged = artikul != null && artikul.ranged;
-            float reach = ranged ? RangedDistance : MeleeDistance;
             Vector3 ray = direction.normalized;
-
-            PlayerStatsModel target = null;
-            bool headshot = false;
-            float nearest = reach;
-            if (playersHolder_ != null)
-            {
-                foreach (PlayerStatsModel model in playersHolder_.models.Values)
-                {
-                    if (model == shooter || model.IsDead || !model.visibility.Visible || (shooter.IsMyPlayer && model.InMyPlayerTeam))
-                        continue;
-                    float distance;
-                    if (RayHitsSphere(from, ray, model.Position + Vector3.up * HeadHeight, HeadRadius, out distance) && distance < nearest)
-                    {
-                        nearest = distance;
-                        target = model;
-                        headshot = true;
-                    }
-                    else if (RayHitsSphere(from, ray, model.Position + Vector3.up * BodyHeight, BodyRadius, out distance) && distance < nearest)
-                    {
-                        nearest = distance;
-                        target = model;
-                        headshot = false;
-                    }
-                }
-            }
+            bool headshot;
+            float nearest;
+            PlayerStatsModel target = FindTarget(shooter, from, ray, ranged ? RangedDistance : MeleeDistance, shooter.IsMyPlayer, out nearest, out headshot);
 
             var projectile = new ProjectileModel();
             projectile.type = target != null ? ProjectileType.Playmate : ProjectileType.Sky;
@@ -146,6 +154,38 @@ namespace EvriNex.Player
             playersHitsEnemy = new List<KeyValuePair<PlayerStatsModel, bool>> { new KeyValuePair<PlayerStatsModel, bool>(target, headshot) };
             if (MyPlayerHitEnemy != null)
                 MyPlayerHitEnemy(playersHitsEnemy, IsZooming, !ranged);
+        }
+
+        /// <summary>
+        /// The nearest living, visible player but the shooter (and, with enemiesOnly, not of the
+        /// local player's team) whose head or body the ray meets within reach.
+        /// </summary>
+        private PlayerStatsModel FindTarget(PlayerStatsModel shooter, Vector3 from, Vector3 ray, float reach, bool enemiesOnly, out float nearest, out bool headshot)
+        {
+            PlayerStatsModel target = null;
+            headshot = false;
+            nearest = reach;
+            if (playersHolder_ == null)
+                return null;
+            foreach (PlayerStatsModel model in playersHolder_.models.Values)
+            {
+                if (model == shooter || model.IsDead || !model.visibility.Visible || (enemiesOnly && model.InMyPlayerTeam))
+                    continue;
+                float distance;
+                if (RayHitsSphere(from, ray, model.Position + Vector3.up * HeadHeight, HeadRadius, out distance) && distance < nearest)
+                {
+                    nearest = distance;
+                    target = model;
+                    headshot = true;
+                }
+                else if (RayHitsSphere(from, ray, model.Position + Vector3.up * BodyHeight, BodyRadius, out distance) && distance < nearest)
+                {
+                    nearest = distance;
+                    target = model;
+                    headshot = false;
+                }
+            }
+            return target;
         }
 
         private static bool RayHitsSphere(Vector3 origin, Vector3 direction, Vector3 center, float radius, out float distance)
@@ -165,12 +205,23 @@ namespace EvriNex.Player
         }
 
         /// <summary>
-        /// The local player's projectile burst at a point; the server works out the damage.
+        /// The local player's projectile burst at a point: the living enemies within the weapon's
+        /// damage radius are its targets; the server works out the damage.
         /// </summary>
         public void StartProjectileHit(int projectileId, Vector3 point, ArtikulsEntries artikul)
         {
+            var targets = new List<string>();
+            float radius = artikul != null ? artikul.weapon_damage_radius : 0f;
+            if (playersHolder_ != null)
+            {
+                foreach (PlayerStatsModel model in playersHolder_.models.Values)
+                {
+                    if (!model.IsDead && !model.InMyPlayerTeam && (model.Position + Vector3.up * BodyHeight - point).magnitude <= radius + BodyRadius)
+                        targets.Add(model.persId);
+                }
+            }
             if (MyPlayerProjectileHit != null)
-                MyPlayerProjectileHit(new ProjectileHitCommandArgs { id = projectileId, point = point, voxels = new VoxelCommand[0], targets = new string[0], sniperMode = IsZooming });
+                MyPlayerProjectileHit(new ProjectileHitCommandArgs { id = projectileId, point = point, voxels = new VoxelCommand[0], targets = targets.ToArray(), sniperMode = IsZooming });
         }
 
         public void ProjectileShotResponse(int projectileId)

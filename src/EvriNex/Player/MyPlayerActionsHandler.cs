@@ -45,15 +45,17 @@ namespace EvriNex.Player
         }
 
         /// <summary>
-        /// Reloads when nobody objects; ReloadingComplete follows.
+        /// Whether a reload may start: nobody objects (the HUD may switch weapons instead).
         /// </summary>
-        public bool Reload()
+        public bool CanReload()
         {
-            if (IsPossibleReload != null && !IsPossibleReload())
-                return false;
+            return IsPossibleReload == null || IsPossibleReload();
+        }
+
+        public void CompleteReload()
+        {
             if (ReloadingComplete != null)
                 ReloadingComplete();
-            return true;
         }
     }
 }

@@ -4,7 +4,7 @@ namespace EvriNex.Player
 {
     /// <summary>
     /// The local player in the world: its controller (position, falls, actions), its sounds and
-    /// its weapon handling (ammo).
+    /// its weapon handling.
     /// </summary>
     public class MyPlayerEntity : IDisposable
     {
@@ -22,7 +22,7 @@ namespace EvriNex.Player
         {
             Controller = new MyPlayerInputController(model);
             SoundController = new MyPlayerSoundController(model);
-            MyActionsController = new MyPlayerActionsController(model);
+            MyActionsController = new MyPlayerActionsController(model, Controller);
         }
 
         public void Dispose()

@@ -47,9 +47,18 @@ namespace SolleTo.Infrastructure
         }
 
         /// <summary>
-        /// The pointer on screen.
+        /// Where the player aims: the crosshair at the screen centre on a phone and while the cursor
+        /// is locked, the pointer otherwise.
         /// </summary>
         public Vector2 Target
+        {
+            get { return CompileConstants.MOBILE || Cursor.lockState == CursorLockMode.Locked ? Center : Pointer; }
+        }
+
+        /// <summary>
+        /// The pointer (or finger) on screen.
+        /// </summary>
+        public Vector2 Pointer
         {
             get { return Input.mousePosition; }
         }
@@ -149,7 +158,7 @@ namespace SolleTo.Infrastructure
         {
             if (handler != null)
             {
-                handler(this, new InputEventArgs { keyCode = key, pointerPosition = Target, currentPosition = Target });
+                handler(this, new InputEventArgs { keyCode = key, pointerPosition = Target, currentPosition = Pointer });
             }
         }
     }
