@@ -22,6 +22,8 @@ namespace Game.Tests
             Directory.CreateDirectory(persistent_);
             RuntimePersistanceManager.Init();
             SingletonManager.Dispose();
+            // The store connection is the process's: a game booted before in this process made it.
+            IAPController._storeController = null;
         }
 
         public void Dispose()

@@ -21,6 +21,8 @@ namespace Game.Tests
         public SlotTests()
         {
             SingletonManager.Dispose();
+            // A match played before in this process may have turned wear off (its island's flag).
+            GameEngineDataStorage.useWear = true;
             GameEngineContentMap.CraftSettings = new CraftSettingsEntries { slotSize = 4, slotSizeBelt = 3, slotSizeWorkbenchCraft = 4, durabilityMinimumMargin = 1 };
             GameEngineContentMap.Artikuls = new Dictionary<int, ArtikulsEntries>
             {

@@ -1,0 +1,52 @@
+using System.Linq;
+using EvriNex;
+using EvriNex.Managers;
+using EvriNex.Models;
+using EvriNex.Player;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("PlayerLoop")]
+    public class WeaponTests : BootedGameTest
+    {
+        [Fact]
+        public void PlayerWalksAndItsShotAtTheOpponentIsSentAsAHitAndAnswered()
+        {
+            // From the lobby into a match against the server's opponent.
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("/pvpButton "),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            PlayerLoop.Execute("click pvpButton", System.IO.TextWriter.Null);
+            MyPlayerManager me = SingletonManager.Get<MyPlayerManager>();
+            PlayerModelsHolder players = null;
+            BootUntil(() => me.model.EnableInput && SingletonManager.TryGet(out players) && players.models.Values.Any(m => !m.IsMyPlayer && m.HasPosition));
+            PlayerStatsModel opponent = players.models.Values.Single(m => !m.IsMyPlayer);
+            Assert.Equal(opponent.HealthMax, opponent.HealthCurrent);
+
+            // W walks the player forward (its spawn faces 45 degrees) on the ground; the model
+            // holds the position that the match socket sends.
+            Vector3 start = me.model.Position;
+            PlayerLoop.Execute("key W", System.IO.TextWriter.Null);
+            Frames(3);
+            Assert.True(me.model.Position.x > start.x && me.model.Position.z > start.z, me.model.Position.ToString());
+            Assert.Equal(start.y, me.model.Position.y);
+
+            // The player takes the pistol (as its weapon slot does) and, auto-fire on, keeps the
+            // crosshair on the opponent's body until the server's answer to the hit comes.
+            SlotManager slots = SingletonManager.Get<SlotManager>();
+            slots.SelectSlot(slots.slots['p'].First(s => s.artikul == 2), true);
+            MyPlayerInputController controller = me.entity.Controller;
+            for (int i = 0; i < 600 && opponent.HealthCurrent == opponent.HealthMax; i++)
+            {
+                Vector3 look = opponent.Position + Vector3.up * 1.2f - controller.EyesTransform.position;
+                controller.GameObject.transform.eulerAngles = new Vector3(0f, Quaternion.LookRotation(look).eulerAngles.y, 0f);
+                controller.EyesTransform.localEulerAngles = new Vector3(Quaternion.LookRotation(look).eulerAngles.x, 0f, 0f);
+                Frames(1);
+            }
+            Assert.InRange(opponent.HealthCurrent, 1, opponent.HealthMax - 1);
+        }
+    }
+}
