@@ -130,7 +130,7 @@ namespace GameServer
         {
             var info = new Dictionary<string, object>
             {
-                ["builds"] = new[] { new Dictionary<string, string> { ["pf"] = "pc", ["build"] = "1.0.0", ["build_min"] = "", ["build_test"] = "", ["build_test_min"] = "", ["url"] = "" } },
+                ["builds"] = new[] { new Dictionary<string, string> { ["pf"] = "ANDROID", ["build"] = "1.0.0", ["build_min"] = "", ["build_test"] = "", ["build_test_min"] = "", ["url"] = "" } },
                 ["bundle_builds"] = null,
                 ["deploy"] = Deploy.ToString(),
                 ["deploy_min"] = (Deploy - 1).ToString(),

@@ -1,5 +1,5 @@
-// The NGUI stand-in's link to the player loop: the `click`, `type` and `dump` lines act on the
-// NGUI objects of the Unity stand-in's scene.
+// The NGUI stand-in's link to the player loop: the `click`, `type` (an input's text, a slider's value) and
+// `dump` lines act on the NGUI objects of the Unity stand-in's scene.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -152,19 +152,30 @@ public static class NGUIStandIn
         return true;
     }
 
+    // Into an input, its text; onto a slider, its value (a number from 0 to 1).
     static bool Type(string target, string text)
     {
-        UIInput hit = null;
+        UIWidgetContainer hit = null;
         foreach (var go in Active())
         {
             var path = PathOf(go.transform);
             if (path == target || path.EndsWith("/" + target, StringComparison.Ordinal) || go.name == target)
             {
-                var input = Find<UIInput>(go);
+                UIWidgetContainer input = Find<UIInput>(go);
+                input = input ?? Find<UISlider>(go);
                 hit = input != null && input.enabled ? input : hit;
             }
         }
-        hit?.Type(text);
+        if (hit is UISlider slider)
+        {
+            if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out float value))
+            {
+                return false;
+            }
+            slider.value = value;
+            return true;
+        }
+        (hit as UIInput)?.Type(text);
         return hit != null;
     }
 
@@ -179,6 +190,11 @@ public static class NGUIStandIn
                 {
                     output.WriteLine("label " + path + ": " + Line(label.text));
                 }
+            }
+            var slider = Find<UISlider>(go);
+            if (slider != null && slider.enabled)
+            {
+                output.WriteLine("slider " + path + ": " + slider.value.ToString(System.Globalization.CultureInfo.InvariantCulture));
             }
             var clickable = Clickable(go);
             if (clickable != null)

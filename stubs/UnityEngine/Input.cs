@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.Input and KeyCode: keys come from the player loop's typed lines ("key <KeyCode>").
+// Stand-in for UnityEngine.Input, KeyCode, Touch and TouchPhase: keys and touches come from the player loop's
+// typed lines ("key <KeyCode> [frames]", "tap x y", "drag x1 y1 x2 y2 frames"), as a phone gives them.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -22,33 +23,88 @@ namespace UnityEngine
         Mouse0 = 323, Mouse1, Mouse2, Mouse3, Mouse4, Mouse5, Mouse6
     }
 
+    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+    public struct Touch
+    {
+        public int fingerId { get; internal set; }
+        public Vector2 position { get; internal set; }
+        public Vector2 deltaPosition { get; internal set; }
+        public float deltaTime { get; internal set; }
+        public int tapCount { get; internal set; }
+        public TouchPhase phase { get; internal set; }
+    }
+
     public static class Input
     {
-        static readonly HashSet<KeyCode> _queued = new HashSet<KeyCode>();
+        // A typed touch: down at from, moved in a straight line to "to" over frames, lifted the frame after.
+        sealed class Gesture
+        {
+            public int finger, frames, step = -1;
+            public Vector2 from, to;
+            public Vector2 At(int i) => Vector2.Lerp(from, to, frames == 0 ? 1f : Mathf.Clamp01((float)i / frames));
+        }
+
+        static readonly Dictionary<KeyCode, int> _queued = new Dictionary<KeyCode, int>();
+        static readonly Dictionary<KeyCode, int> _held = new Dictionary<KeyCode, int>();
         static readonly HashSet<KeyCode> _down = new HashSet<KeyCode>();
         static readonly HashSet<KeyCode> _up = new HashSet<KeyCode>();
+        static readonly List<Gesture> _gestures = new List<Gesture>();
+        static readonly List<Touch> _touches = new List<Touch>();
 
-        // A typed "key X": down and held during the next frame, up the frame after.
-        internal static void Press(KeyCode key) => _queued.Add(key);
+        // A typed "key X [n]": down in the next frame, held for n frames (1 by default), up the frame after.
+        internal static void Press(KeyCode key, int frames = 1) => _queued[key] = System.Math.Max(1, frames);
+
+        // A typed touch, from the next frame on; a finger takes the lowest id not down, as on a phone.
+        internal static void Drag(Vector2 from, Vector2 to, int frames)
+        {
+            int finger = 0;
+            while (_gestures.Exists(g => g.finger == finger)) finger++;
+            _gestures.Add(new Gesture { finger = finger, from = from, to = to, frames = System.Math.Max(0, frames) });
+        }
 
         internal static void NextFrame()
         {
-            _up.Clear();
-            _up.UnionWith(_down);
             _down.Clear();
-            _down.UnionWith(_queued);
+            _up.Clear();
+            foreach (KeyCode key in new List<KeyCode>(_held.Keys))
+                if (--_held[key] <= 0)
+                {
+                    _held.Remove(key);
+                    _up.Add(key);
+                }
+            foreach (var q in _queued)
+            {
+                if (!_held.ContainsKey(q.Key)) _down.Add(q.Key);
+                _held[q.Key] = q.Value;
+                _up.Remove(q.Key);
+            }
             _queued.Clear();
+
+            _touches.Clear();
+            foreach (Gesture g in _gestures.ToArray())
+            {
+                int i = ++g.step;
+                Vector2 pos = g.At(i), delta = i == 0 ? Vector2.zero : pos - g.At(i - 1);
+                TouchPhase phase = i == 0 ? TouchPhase.Began : i > g.frames ? TouchPhase.Ended
+                    : delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
+                _touches.Add(new Touch { fingerId = g.finger, position = pos, deltaPosition = delta, deltaTime = Time.deltaTime, tapCount = 1, phase = phase });
+                if (phase == TouchPhase.Ended) _gestures.Remove(g);
+            }
         }
 
         internal static void Clear()
         {
             _queued.Clear();
+            _held.Clear();
             _down.Clear();
             _up.Clear();
+            _gestures.Clear();
+            _touches.Clear();
         }
 
         public static bool GetKeyDown(KeyCode key) => _down.Contains(key);
-        public static bool GetKey(KeyCode key) => _down.Contains(key);
+        public static bool GetKey(KeyCode key) => _held.ContainsKey(key);
         public static bool GetKeyUp(KeyCode key) => _up.Contains(key);
         public static bool GetKeyDown(string name) => System.Enum.TryParse(name, true, out KeyCode k) && GetKeyDown(k);
         public static bool GetKey(string name) => System.Enum.TryParse(name, true, out KeyCode k) && GetKey(k);
@@ -61,15 +117,17 @@ namespace UnityEngine
         public static bool GetButtonUp(string name) => false;
         public static float GetAxis(string name) => 0f;
         public static float GetAxisRaw(string name) => 0f;
-        public static bool anyKey => _down.Count > 0;
+        public static bool anyKey => _held.Count > 0;
         public static bool anyKeyDown => _down.Count > 0;
         public static string inputString => "";
         public static Vector3 mousePosition => Vector3.zero;
         public static Vector2 mouseScrollDelta => Vector2.zero;
         public static bool mousePresent => true;
-        public static int touchCount => 0;
+        public static int touchCount => _touches.Count;
+        public static Touch GetTouch(int index) => _touches[index];
+        public static Touch[] touches => _touches.ToArray();
         public static bool multiTouchEnabled { get; set; }
-        public static bool touchSupported => false;
+        public static bool touchSupported => true;
         public static Vector3 acceleration => Vector3.zero;
     }
 }

@@ -27,22 +27,34 @@ namespace EvriNex.Infrastructure
         public event Action MoveTouchUpdated;
 
         /// <summary>
-        /// The pointer held down stands for a finger: on the move zone it is MoveTouch, elsewhere it
-        /// turns the view.
+        /// A finger that goes down on the move zone is MoveTouch until it lifts, wherever it moves
+        /// meanwhile; MoveTouchUpdated comes each frame while it is down and once as it lifts.
         /// </summary>
         protected override void UnityUpdate()
         {
             base.UnityUpdate();
-            bool pressed = Input.GetMouseButton(0);
-            bool inMoveZone = pressed && MobileInput.IsInInputZone(Target, MobileInputType.Move);
-            MobileInput.HasRotate = pressed && !inMoveZone;
-            if (inMoveZone || MoveTouch != null)
+            bool updated = false;
+            for (int i = 0; i < Input.touchCount; i++)
             {
-                MoveTouch = inMoveZone ? new Touch { position = Target } : null;
-                if (MoveTouchUpdated != null)
+                UnityEngine.Touch touch = Input.GetTouch(i);
+                if (MoveTouch == null && touch.phase == TouchPhase.Began && MobileInput.IsInInputZone(touch.position, MobileInputType.Move))
                 {
-                    MoveTouchUpdated();
+                    MoveTouch = new Touch { fingerId = touch.fingerId, position = touch.position };
                 }
+                else if (MoveTouch == null || touch.fingerId != MoveTouch.fingerId)
+                {
+                    continue;
+                }
+                MoveTouch.position = touch.position;
+                updated = true;
+                if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                {
+                    MoveTouch = null;
+                }
+            }
+            if (updated && MoveTouchUpdated != null)
+            {
+                MoveTouchUpdated();
             }
         }
     }

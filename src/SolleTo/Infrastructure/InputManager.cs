@@ -7,6 +7,8 @@ namespace SolleTo.Infrastructure
     /// <summary>
     /// Turns Unity's input into the game's events once a frame: keys pressed and released (and
     /// their hotkeys), the left button as pointer hold and click, the right button as right click.
+    /// On a phone the pointer is the finger on the view zone of MobileInput: it holds from touch
+    /// to lift, turns the view while it moves, and a touch lifted without moving is a click.
     /// </summary>
     public class InputManager : Singleton
     {
@@ -15,6 +17,10 @@ namespace SolleTo.Infrastructure
         private readonly Dictionary<KeyCode, Action> hotkeys_ = new Dictionary<KeyCode, Action>();
         private readonly HashSet<KeyCode> held_ = new HashSet<KeyCode>();
         private UnityEvent unityEvent_;
+        private int pointerFinger_ = -1;
+        private bool pointerMoved_;
+        private Vector2 pointerStart_;
+        private Vector2 pointer_;
 
         public event EventHandler<InputEventArgs> ButtonPressed;
         public event EventHandler<InputEventArgs> ButtonReleased;
@@ -51,7 +57,7 @@ namespace SolleTo.Infrastructure
         /// </summary>
         public Vector2 Target
         {
-            get { return Input.mousePosition; }
+            get { return CompileConstants.MOBILE ? pointer_ : (Vector2)Input.mousePosition; }
         }
 
         public override void Init()
@@ -81,6 +87,8 @@ namespace SolleTo.Infrastructure
         {
             hotkeys_.Clear();
             held_.Clear();
+            pointerFinger_ = -1;
+            MobileInput.HasRotate = false;
         }
 
         /// <summary>
@@ -111,6 +119,58 @@ namespace SolleTo.Infrastructure
                     held_.Remove(key);
                     KeyUp(key);
                 }
+            }
+            if (CompileConstants.MOBILE)
+            {
+                UpdatePointerTouch();
+            }
+        }
+
+        private void UpdatePointerTouch()
+        {
+            MobileInput.RotateDelta = Vector2.zero;
+            for (int i = 0; i < Input.touchCount; i++)
+            {
+                Touch touch = Input.GetTouch(i);
+                if (touch.phase == TouchPhase.Began)
+                {
+                    if (pointerFinger_ < 0 && MobileInput.IsInInputZone(touch.position, MobileInputType.Rotate))
+                    {
+                        pointerFinger_ = touch.fingerId;
+                        pointerMoved_ = false;
+                        pointerStart_ = pointer_ = touch.position;
+                        RaisePointer(PointerHoldStart, touch.position);
+                    }
+                    continue;
+                }
+                if (touch.fingerId != pointerFinger_)
+                {
+                    continue;
+                }
+                pointer_ = touch.position;
+                if (touch.phase == TouchPhase.Moved)
+                {
+                    pointerMoved_ = true;
+                    MobileInput.RotateDelta += touch.deltaPosition * (MobileInput.touchSensitivity * MobileInput.touchSensitivityCoeff);
+                }
+                else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
+                {
+                    pointerFinger_ = -1;
+                    RaisePointer(PointerHoldEnd, touch.position);
+                    if (!pointerMoved_ && touch.phase == TouchPhase.Ended)
+                    {
+                        RaisePointer(PointerClicked, touch.position);
+                    }
+                }
+            }
+            MobileInput.HasRotate = pointerFinger_ >= 0;
+        }
+
+        private void RaisePointer(EventHandler<InputEventArgs> handler, Vector2 position)
+        {
+            if (handler != null)
+            {
+                handler(this, new InputEventArgs { keyCode = KeyCode.Mouse0, pointerPosition = position, currentPosition = position, holdStartPosition = pointerStart_, type = MobileInputType.Rotate });
             }
         }
 

@@ -22,6 +22,12 @@ namespace SolleTo.Infrastructure
         /// </summary>
         public bool HasRotate { get; internal set; }
 
+        /// <summary>
+        /// How far the view finger moved this frame, in screen pixels scaled by touchSensitivity
+        /// and touchSensitivityCoeff: what the view turns by.
+        /// </summary>
+        public Vector2 RotateDelta { get; internal set; }
+
         public bool IsInInputZone(Vector2 position, MobileInputType type)
         {
             bool inMoveZone = position.x < Screen.width * 0.5f;

@@ -1,8 +1,10 @@
 // Stands in for the iOS local notification parts of Stan's Assets plug-ins
 // (SA.iOS.UserNotifications): ISN_LocalNotification, IOSNativeUtility and
-// UM_NotificationController. Scheduled notifications and the badge number are kept in memory.
+// UM_NotificationController. Scheduled notifications and the badge number are kept in memory; the
+// scheduled ones are printed, as scheduled and, those still pending, when the game quits.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 namespace SA.iOS.UserNotifications
 {
@@ -11,6 +13,18 @@ namespace SA.iOS.UserNotifications
         public static readonly Dictionary<int, ISN_LocalNotification> Scheduled = new Dictionary<int, ISN_LocalNotification>();
 
         private static int lastId;
+
+        static ISN_LocalNotification()
+        {
+            Application.quitting += () =>
+            {
+                Console.WriteLine("[Notifications] scheduled at quit: " + Scheduled.Count);
+                foreach (var n in Scheduled.Values)
+                {
+                    n.Print();
+                }
+            };
+        }
 
         public ISN_LocalNotification(DateTime fireDate, string message, bool useSound = true)
         {
@@ -45,6 +59,13 @@ namespace SA.iOS.UserNotifications
         public void Schedule()
         {
             Scheduled[Id] = this;
+            Console.Write("[Notifications] scheduled: ");
+            Print();
+        }
+
+        private void Print()
+        {
+            Console.WriteLine("#" + Id + " at " + FireDate.ToString("yyyy-MM-dd HH:mm:ss") + ": " + Message);
         }
     }
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's player loop (no public Unity counterpart): runs frames in Unity's order and hands typed
-// input lines (click, type, key, frames, dump, quit) to the game.
+// input lines (click, type, key, tap, drag, frames, dump, pause, focus, quit) to the game.
 using System;
 using System.Collections;
 using System.IO;
@@ -70,6 +70,28 @@ namespace UnityStandIn
             for (int i = 0; i < n; i++) Frame();
         }
 
+        static bool _left;
+
+        // The player leaves the game (focus lost, then paused) or comes back to it (unpaused, then focus), as on a phone.
+        static void Leave(bool leave)
+        {
+            if (_left == leave) return;
+            _left = leave;
+            if (leave) ApplicationFocus(false);
+            ApplicationPause(leave);
+            if (!leave) ApplicationFocus(true);
+        }
+
+        static bool Numbers(string rest, int count, out float[] values)
+        {
+            string[] parts = rest.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            values = new float[count];
+            if (parts.Length != count) return false;
+            for (int i = 0; i < count; i++)
+                if (!float.TryParse(parts[i], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out values[i])) return false;
+            return true;
+        }
+
         // OnApplicationPause / OnApplicationFocus to every live behaviour, as the host would on a pause.
         public static void ApplicationPause(bool paused) => World.Broadcast("OnApplicationPause", paused);
         public static void ApplicationFocus(bool focused)
@@ -97,12 +119,38 @@ namespace UnityStandIn
                     output.WriteLine(typed ? "typed into " + io[0] : "type: no input " + io[0]);
                     break;
                 case "key":
-                    if (Enum.TryParse(rest, true, out KeyCode key))
+                    string[] kf = rest.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
+                    if (kf.Length > 0 && Enum.TryParse(kf[0], true, out KeyCode key))
                     {
-                        Input.Press(key);
-                        output.WriteLine("key " + key);
+                        int held = kf.Length > 1 && int.TryParse(kf[1], out int h) ? h : 1;
+                        Input.Press(key, held);
+                        output.WriteLine("key " + key + " held " + Math.Max(1, held) + " frames");
                     }
                     else output.WriteLine("key: unknown key " + rest);
+                    break;
+                case "tap":
+                    if (Numbers(rest, 2, out float[] t))
+                    {
+                        Input.Drag(new Vector2(t[0], t[1]), new Vector2(t[0], t[1]), 0);
+                        output.WriteLine("tap " + rest);
+                    }
+                    else output.WriteLine("tap: expected x y");
+                    break;
+                case "drag":
+                    if (Numbers(rest, 5, out float[] d))
+                    {
+                        Input.Drag(new Vector2(d[0], d[1]), new Vector2(d[2], d[3]), (int)d[4]);
+                        output.WriteLine("drag " + rest);
+                    }
+                    else output.WriteLine("drag: expected x1 y1 x2 y2 frames");
+                    break;
+                case "pause":
+                    Leave(true);
+                    output.WriteLine("paused");
+                    break;
+                case "focus":
+                    Leave(false);
+                    output.WriteLine("focused");
                     break;
                 case "frames":
                     // Typed frames run at the host's pace, 60 a second of real time, so that the
@@ -120,6 +168,7 @@ namespace UnityStandIn
                     Dump?.Invoke(output);
                     break;
                 case "quit":
+                    Leave(true);
                     World.Broadcast("OnApplicationQuit");
                     Application.Quit();
                     return false;
@@ -146,6 +195,7 @@ namespace UnityStandIn
             SceneManager.Reset();
             Time.Reset();
             Application.ResetQuit();
+            _left = false;
         }
     }
 }
