@@ -187,7 +187,7 @@ namespace UnityEngine
             if (type == typeof(Object) && LoadText(path) is TextAsset text) return text;
             if (type == typeof(Object) || type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
             {
-                GameObject prefab = World.Placeholder(name);
+                GameObject prefab = World.Placeholder(path);
                 return typeof(Component).IsAssignableFrom(type) ? prefab.GetComponent(type) : prefab;
             }
             if (type == typeof(Texture) || type == typeof(Texture2D)) return new Texture2D(2, 2) { name = name };

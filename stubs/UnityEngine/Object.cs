@@ -58,6 +58,7 @@ namespace UnityEngine
         internal bool _asset;
         internal bool _kept;
         internal bool _placeholder;
+        internal bool _declared;
         internal int _fillDepth;
         readonly Transform _transform;
 

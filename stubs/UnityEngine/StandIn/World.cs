@@ -287,10 +287,16 @@ namespace UnityStandIn
         }
 
         // --- placeholder prefabs ---
-        public static GameObject Placeholder(string name)
+        // A prefab asset: built from its view file where the game ships one (PrefabFile), the rest filled on demand.
+        public static GameObject Placeholder(string path)
         {
-            return new GameObject(name, true) { _placeholder = true };
+            var root = new GameObject(System.IO.Path.GetFileName(path), true) { _placeholder = true };
+            PrefabFile.Build(root, path);
+            return root;
         }
+
+        // A component that a prefab's view file declares gets the fields that the file leaves out filled.
+        public static void FillDeclared(Component c) => Fill(c, c._gameObject._fillDepth);
 
         static int _filling;
 
@@ -361,6 +367,9 @@ namespace UnityStandIn
 
         static object Child(Component owner, string name, Type type, int depth)
         {
+            // A child that the prefab's view file declares under the field's name is the field's object.
+            Transform declared = owner.transform._children.Find(t => t._gameObject._declared && t.name == name);
+            if (declared != null) return type == typeof(GameObject) ? declared._gameObject : GetComponent(declared._gameObject, type);
             var go = new GameObject(name, owner._gameObject._asset) { _placeholder = true, _fillDepth = depth + 1 };
             go.transform.SetParent(owner.transform, false);
             if (type == typeof(GameObject)) return go;
@@ -415,7 +424,7 @@ namespace UnityStandIn
         {
             var g = new GameObject(s.name, true)
             {
-                tag = s.tag, layer = s.layer, _activeSelf = s._activeSelf, _placeholder = s._placeholder, _fillDepth = s._fillDepth
+                tag = s.tag, layer = s.layer, _activeSelf = s._activeSelf, _placeholder = s._placeholder, _declared = s._declared, _fillDepth = s._fillDepth
             };
             clones.Add(g);
             map[s] = g;
@@ -481,6 +490,16 @@ namespace UnityStandIn
                     n.Add(y);
                 }
                 result = n;
+                return true;
+            }
+            // Unity copies a serializable class by value, its references remapped into the clone.
+            Type vt = v.GetType();
+            if (vt.IsSerializable && vt.Assembly != typeof(object).Assembly && !(v is Delegate) && !(v is IEnumerable))
+            {
+                result = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(vt);
+                for (Type t = vt; t != null; t = t.BaseType)
+                    foreach (FieldInfo f in t.GetFields(Declared))
+                        f.SetValue(result, Copy(f.GetValue(v), f.FieldType, map, out object x) ? x : f.GetValue(v));
                 return true;
             }
             return false;
