@@ -1,5 +1,6 @@
-// The start: the host's part of the boot scene. Starts the server stand-in, points the game at it,
-// creates the boot scene's Executer object and hands typed lines to the player loop.
+// The start: the host's part of the boot scene. Starts the server stand-in (its accounts kept in
+// the install's persistent folder), points the game at it, creates the boot scene's Executer
+// object and hands typed lines to the player loop.
 using System;
 using GameServer;
 using UnityEngine;
@@ -10,7 +11,7 @@ namespace Example
     {
         public static void Main()
         {
-            using (StandInServer server = StandInServer.Start())
+            using (StandInServer server = StandInServer.Start(0, Application.persistentDataPath))
             {
                 Game.Server.ServerConfig.AUTH_URL = server.AuthUrl;
                 Game.Server.ServerConfig.CONTENT_URL = server.ContentUrl;

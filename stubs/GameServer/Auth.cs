@@ -7,6 +7,8 @@ namespace GameServer
     internal sealed class Auth
     {
         private const string ServerId = "1";
+        // The server version that the client is made for (it checks for 2 and later).
+        private const int ServerVersion = 2;
 
         private readonly State state_;
         private readonly StandInServer server_;
@@ -34,7 +36,7 @@ namespace GameServer
                 case "login":
                     account = state_.Login(Amf.Str(request, "login"), Amf.Str(request, "password"));
                     return account == null ? Status(501, "error_wrong_login")
-                        : Amf.Obj("status", 0, "sid", account.Sid, "user_id", account.UserId, "server_version", 1, "ctime", Amf.Now());
+                        : Amf.Obj("status", 0, "sid", account.Sid, "user_id", account.UserId, "server_version", ServerVersion, "ctime", Amf.Now());
                 case "servers":
                     account = state_.Session(Amf.Int(request, "user_id"), Amf.Str(request, "sid"));
                     if (account == null)

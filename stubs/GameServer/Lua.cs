@@ -167,12 +167,12 @@ namespace GameServer
                     state_.Bonus(p, Content.Int(row.Value, "bonus_id"), c);
                     return c.Fill(p, Amf.Obj("status", 0, "win_streak", WinStreak(p)));
                 case "daily_bonus_chest_open":
-                    if (p.DailyFinal > Amf.Now())
+                    if (DailyChests(p) == 0)
                     {
                         return null;
                     }
-                    p.DailyCount++;
-                    p.DailyFinal = Amf.Now() + Data.Setting("project_settings", "dailyChestTimeout");
+                    p.DailyCount--;
+                    p.DailyFinal = p.DailyFinal > 0 ? p.DailyFinal : Amf.Now() + Data.Setting("project_settings", "dailyChestTimeout");
                     state_.Bonus(p, Data.Setting("project_settings", "dailyChestBonusId"), c);
                     return c.Fill(p, Amf.Obj("status", 0, "final_time", p.DailyFinal, "count", p.DailyCount));
                 case "gotcha_open":
@@ -239,11 +239,26 @@ namespace GameServer
             player.Properties["skins"] = Amf.List(p.Skins.Keys.Select(s => Amf.Obj("skin_id", s)));
             player.Properties["win_streak"] = Amf.List(WinStreak(p));
             player.Properties["chest_slots"] = Amf.List(p.Chests.Select(ch => Amf.Obj("slot_id", ch.Key, "artikul_id", ch.Value.Artikul, "start_time", ch.Value.Start)));
-            player.Properties["daily_bonus_chest"] = Amf.List(new[] { Amf.Obj("final_time", p.DailyFinal, "count", p.DailyCount) });
+            player.Properties["daily_bonus_chest"] = Amf.List(new[] { Amf.Obj("final_time", p.DailyFinal, "count", DailyChests(p)) });
             player.Properties["gotcha"] = Amf.List(Data.Rows("gotcha").Select(g => GotchaState(p, Content.Int(g, "id"))));
             player.Properties["app_rating"] = Amf.List(new[] { Amf.Obj("refusal_count", p.RateRefusals % 1000, "refusal_time", 0.0, "refusal_forever", p.RateRefusals >= 1000 ? 1 : 0, "reward_time", p.Rated ? Amf.Now() : 0.0) });
             player.Properties["assassin_chest"] = Amf.List(new[] { Amf.Obj("kills", p.Kills) });
             return player;
+        }
+
+        /// <summary>
+        /// The daily chests available: one more each timeout after final_time, up to dailyChestCount;
+        /// a full count has no final_time.
+        /// </summary>
+        private int DailyChests(Pers p)
+        {
+            int max = Data.Setting("project_settings", "dailyChestCount");
+            while (p.DailyFinal > 0 && p.DailyFinal <= Amf.Now())
+            {
+                p.DailyCount = Math.Min(max, p.DailyCount + 1);
+                p.DailyFinal = p.DailyCount >= max ? 0 : p.DailyFinal + Data.Setting("project_settings", "dailyChestTimeout");
+            }
+            return p.DailyCount;
         }
 
         /// <summary>

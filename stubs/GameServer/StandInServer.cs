@@ -1,5 +1,6 @@
 // Stand-in for the game's servers: one HTTP listener on 127.0.0.1 for the auth, Lua, statistics
-// and content URLs, and a TCP listener for the PvP match socket.
+// and content URLs, and a TCP listener for the PvP match socket. Given a folder, it keeps its
+// accounts in a file there.
 using System;
 using System.IO;
 using System.Net;
@@ -38,11 +39,11 @@ namespace GameServer
             return "http://127.0.0.1:" + Port + "/" + path + "/";
         }
 
-        public static StandInServer Start(int port = 0)
+        public static StandInServer Start(int port = 0, string folder = null)
         {
             var server = new StandInServer();
             string data = Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json");
-            server.state_ = new State(new Content(data));
+            server.state_ = new State(new Content(data), folder == null ? null : Path.Combine(folder, "StandInServer.json"));
             server.match_ = new Match(server.state_);
             server.auth_ = new Auth(server.state_, server);
             server.lua_ = new Lua(server.state_, server.match_);
@@ -110,8 +111,9 @@ namespace GameServer
                     {
                         reply = path.StartsWith("auth/") ? auth_.Handle(request)
                             : path.StartsWith("lua/") ? lua_.Handle(request)
-                            : path.StartsWith("stat/") ? Amf.Obj("status", 0)
+                            : path.StartsWith("stat/") ? Stat(request)
                             : null;
+                        state_.Save();
                     }
                     body = reply == null ? null : AmfWriter.Write(reply);
                 }
@@ -140,6 +142,19 @@ namespace GameServer
             }
         }
 
+        /// <summary>
+        /// Takes a batch of stat events, one line each.
+        /// </summary>
+        private static AmfObject Stat(AmfObject request)
+        {
+            foreach (AmfObject e in Amf.Items(request, "events"))
+            {
+                Console.WriteLine("[StandInServer] stat_event: event_id: " + Amf.Int(e, "event_id") + "; user_id: " + Amf.Int(request, "user_id")
+                    + "; udid: " + Amf.Str(request, "udid") + "; first_load: " + Amf.Int(e, "first_load") + ";");
+            }
+            return Amf.Obj("status", 0);
+        }
+
         private static byte[] ReadAll(Stream stream)
         {
             var buffer = new MemoryStream();
@@ -158,6 +173,10 @@ namespace GameServer
             {
             }
             match_.Dispose();
+            lock (state_)
+            {
+                state_.Save();
+            }
         }
     }
 }

@@ -1,9 +1,12 @@
 // Stand-in for the game servers' database: one account per guest device, its character, money,
-// slots, kits, skins, chests and levels, changed by the commands.
+// slots, kits, skins, chests and levels, changed by the commands; kept in a file when the start
+// gives a folder, so that a restart resumes the same accounts.
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Serialization;
 using Interlace.Amf;
 
 namespace GameServer
@@ -89,10 +92,47 @@ namespace GameServer
         private readonly Dictionary<string, Account> byUdid_ = new Dictionary<string, Account>();
         private readonly Dictionary<int, Account> byUser_ = new Dictionary<int, Account>();
         private int nextUser_ = 1000;
+        private readonly string file_;
+        private string saved_;
 
-        public State(Content content)
+        private static readonly JsonSerializerOptions Stored = new JsonSerializerOptions
+        {
+            IncludeFields = true,
+            PreferredObjectCreationHandling = JsonObjectCreationHandling.Populate
+        };
+
+        /// <summary>
+        /// With a file, the accounts stored there come back.
+        /// </summary>
+        public State(Content content, string file = null)
         {
             Content = content;
+            file_ = file;
+            if (file_ == null || !File.Exists(file_))
+            {
+                return;
+            }
+            saved_ = File.ReadAllText(file_);
+            foreach (Account account in JsonSerializer.Deserialize<List<Account>>(saved_, Stored))
+            {
+                byUdid_[account.Udid ?? account.Email] = account;
+                byUser_[account.UserId] = account;
+                nextUser_ = Math.Max(nextUser_, account.UserId);
+            }
+        }
+
+        /// <summary>
+        /// Writes the accounts to the file when they changed.
+        /// </summary>
+        public void Save()
+        {
+            string text = file_ == null ? null : JsonSerializer.Serialize(byUser_.Values.OrderBy(a => a.UserId).ToList(), Stored);
+            if (text != null && text != saved_)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(file_));
+                File.WriteAllText(file_, text);
+                saved_ = text;
+            }
         }
 
         public Account Register(string udid)
@@ -163,6 +203,8 @@ namespace GameServer
             p.Skins[p.SkinId] = Amf.Now();
             p.Energy = Content.Setting("project_settings", "energyMax");
             p.Prompts = Content.Setting("project_settings", "startingPromptsCount");
+            p.DailyCount = 1;
+            p.DailyFinal = Amf.Now() + Content.Setting("project_settings", "dailyChestTimeout");
             foreach (JsonProperty s in start.GetProperty("slots").EnumerateObject())
             {
                 int[] v = s.Value.EnumerateArray().Select(e => e.GetInt32()).ToArray();

@@ -1,5 +1,6 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing). The store initialises with the configured
-// products on the next frame; every purchase then fails as unpaid (OnPurchaseFailed with
+// products on the next frame, priced in USD as the product catalog (Resources/IAPProductCatalog)
+// lists them; every purchase then fails as unpaid (OnPurchaseFailed with
 // PaymentDeclined) unless a test has called UnityPurchasing.TestOnlyApproveNextPurchase(), which
 // lets the next purchase through with a receipt that CrossPlatformValidator accepts.
 using System;
@@ -108,10 +109,10 @@ namespace UnityEngine.Purchasing
 
     public class Product
     {
-        internal Product(ProductDefinition definition)
+        internal Product(ProductDefinition definition, decimal price)
         {
             this.definition = definition;
-            metadata = new ProductMetadata { localizedPrice = 0.99m, isoCurrencyCode = "USD" };
+            metadata = new ProductMetadata { localizedPrice = price, isoCurrencyCode = "USD" };
         }
 
         public ProductDefinition definition { get; private set; }
@@ -163,8 +164,27 @@ namespace UnityEngine.Purchasing
 
         public static void Initialize(IStoreListener listener, ConfigurationBuilder builder)
         {
-            var store = new Store(listener, builder.products.Select(d => new Product(d)).ToArray());
+            Dictionary<string, decimal> prices = CatalogPrices();
+            var store = new Store(listener, builder.products.Select(d => new Product(d, prices.GetValueOrDefault(d.id))).ToArray());
             NextFrame(() => listener.OnInitialized(store, store));
+        }
+
+        // The prices of the catalog's products: {"products": [{"id": ..., "googlePrice": {"num": ...}}]}.
+        private static Dictionary<string, decimal> CatalogPrices()
+        {
+            var prices = new Dictionary<string, decimal>();
+            TextAsset catalog = Resources.Load<TextAsset>("IAPProductCatalog");
+            if (catalog != null)
+            {
+                using (JsonDocument json = JsonDocument.Parse(catalog.text))
+                {
+                    foreach (JsonElement product in json.RootElement.GetProperty("products").EnumerateArray())
+                    {
+                        prices[product.GetProperty("id").GetString()] = product.GetProperty("googlePrice").GetProperty("num").GetDecimal();
+                    }
+                }
+            }
+            return prices;
         }
 
         // For tests only: the next purchase is paid instead of failing as unpaid.
