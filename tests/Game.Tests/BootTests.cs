@@ -30,6 +30,29 @@ namespace Game.Tests
             Assert.Equal(money.EnumerateObject().Select(m => m.Value.GetInt32().ToString()).OrderBy(s => s), shown.OrderBy(s => s));
         }
 
+        [Fact]
+        public void SecondRunResumesTheStoredCharacter()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            Frames(120);
+            Dictionary<string, string> first = Labels();
+
+            // The same install started again: no clicks, so a first-run window would stand in the way.
+            Restart();
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")));
+            Frames(120);
+            Dictionary<string, string> second = Labels();
+
+            foreach (string label in new[] { "nameLabel", "levelLabel", "realMoneyValue", "gameMoneyValue" })
+            {
+                Assert.Equal(first[label], second[label]);
+            }
+            Assert.DoesNotContain(Dump().Split('\n'), line => line.StartsWith("window "));
+        }
+
         // The last label of each name in the dump: "label <path>/<name>: <text>".
         private static Dictionary<string, string> Labels()
         {

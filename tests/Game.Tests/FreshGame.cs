@@ -24,20 +24,38 @@ namespace Game.Tests
 
     /// <summary>
     /// A test that boots the game against the server stand-in, as the start does, in a persistent
-    /// folder of its own.
+    /// folder of its own, where the stand-in keeps its accounts too.
     /// </summary>
     public abstract class BootedGameTest : IDisposable
     {
-        private readonly StandInServer server_ = StandInServer.Start();
+        private readonly string folder_ = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+        private StandInServer server_;
 
         protected BootedGameTest()
         {
+            Start();
+        }
+
+        private void Start()
+        {
             PlayerLoop.Reset();
-            PlayerLoop.PersistentDataPath = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+            PlayerLoop.PersistentDataPath = folder_;
+            server_ = StandInServer.Start(0, folder_);
             Game.Server.ServerConfig.AUTH_URL = server_.AuthUrl;
             Game.Server.ServerConfig.CONTENT_URL = server_.ContentUrl;
             Game.Server.ServerConfig.STATISTICS_URL = server_.StatisticsUrl;
             FreshGame.Start();
+        }
+
+        /// <summary>
+        /// The player quits, and the start runs again on the same install.
+        /// </summary>
+        protected void Restart()
+        {
+            PlayerLoop.Execute("quit", TextWriter.Null);
+            SingletonManager.Dispose();
+            server_.Dispose();
+            Start();
         }
 
         public void Dispose()
