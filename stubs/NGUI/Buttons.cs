@@ -91,8 +91,15 @@ public class UIButton : UIButtonColor
         if (current == null && isEnabled)
         {
             current = this;
-            EventDelegate.Execute(onClick);
-            current = null;
+            // A throwing handler is logged by the message's sender; the next click still goes through.
+            try
+            {
+                EventDelegate.Execute(onClick);
+            }
+            finally
+            {
+                current = null;
+            }
         }
     }
 }
