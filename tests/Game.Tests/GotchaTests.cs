@@ -1,0 +1,50 @@
+using System;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("PlayerLoop")]
+    public class GotchaTests : BootedGameTest
+    {
+        [Fact]
+        public void GotchaWheelRevealsItsPrizeAndTheMoneyShowsIt()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("UILobbyGotchaWidget/buttonChest "),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            PlayerLoop.Execute("click UILobbyGotchaWidget/buttonChest", TextWriter.Null);
+            Frames(30);
+            int before = int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue"));
+
+            // The first opening is free; the server gives the wheel's bonus (100 crystals first), the
+            // wheel spins to it and the prize is revealed, the money held until the reveal is closed.
+            PlayerLoop.Execute("click openGotcha", TextWriter.Null);
+            for (int i = 0; i < 20 && !Dump().Contains("/cross "); i++)
+            {
+                Frames(60);
+            }
+            Assert.StartsWith("100 ", Label("moneyReal(Clone)/dt1Text"));
+            Assert.Equal(before, int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue")));
+
+            while (Dump().Contains("/cross "))
+            {
+                PlayerLoop.Execute("click cross", TextWriter.Null);
+                Frames(2);
+            }
+            Frames(30);
+            Assert.Contains("UILobbyGotchaHud/openGotcha ", Dump());
+            Assert.Equal(before + 100, int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue")));
+        }
+
+        // The text of the last label in the dump whose path ends with the given one.
+        private static string Label(string path)
+        {
+            string line = Dump().Split('\n').Last(l => l.StartsWith("label ") && l.Contains("/" + path + ": "));
+            return line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
+        }
+    }
+}
