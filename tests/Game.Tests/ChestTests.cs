@@ -1,10 +1,10 @@
-using System;
 using System.IO;
 using System.Linq;
 using EvriNex.Chests;
 using EvriNex.Managers;
 using EvriNex.Player;
 using UnityEngine;
+using UnityStandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -13,30 +13,36 @@ namespace Game.Tests
     public class ChestTests : BootedGameTest
     {
         [Fact]
-        public void LobbyChestStartsAndOpensForItsBoostPrice()
+        public void LobbyChestButtonOpensTheChestsWindowWhereAChestStartsAndOpensForItsBoostPrice()
         {
-            // Boots to the lobby as BootTests does: the privacy notice accepted, the reward window closed.
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            ChestsManager chests = null;
-            BootUntil(() => SingletonManager.TryGet(out chests) && chests.RewardChests.Count > 0,
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton");
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            ChestsManager chests = SingletonManager.Get<ChestsManager>();
 
-            // A new player's chest 51 in slot 1: 60 s to open, 5 crystals to open at once.
+            // The money widget's chest button opens the chests window: a new player's chest 51 in slot 1,
+            // 60 s to open, 5 crystals to open at once.
+            PlayerLoop.Execute("click moneyWidget/ChestButton", TextWriter.Null);
+            Frames(5);
+            Assert.Contains("window IndianaChestsWindow", Dump());
             RewardChest chest = Assert.Single(chests.RewardChests);
             Assert.Equal((1, 51, RewardChestState.Locked), (chest.slotId, chest.artikulId, chest.state));
 
-            chests.StartChest(chest);
+            // The slot's button starts the chest, then opens it for its boost price.
+            PlayerLoop.Execute("click slotItem(Clone)/button", TextWriter.Null);
             Frames(30);
             Assert.Equal(RewardChestState.Opening, chest.state);
-            Assert.Same(chest, chests.OpeningChest);
             Assert.InRange(chests.GetTimeLeft(chest), 50, 60);
+            Assert.Contains("UI_Open_Now 5", Dump());
 
-            chests.OpenChest(chest);
+            PlayerLoop.Execute("click slotItem(Clone)/button", TextWriter.Null);
             Frames(30);
-            // The server takes the 5 crystals and gives the chest's bonus: 5 crystals and two grenades (41).
+            // The server takes the 5 crystals and gives the chest's bonus: 5 crystals and two grenades (41),
+            // which the selected chest window lists.
             Assert.Empty(chests.RewardChests);
             Assert.Equal(20, SingletonManager.Get<MyPlayerManager>().model.CrystalsAmount);
             Assert.Contains(SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s), s => s.artikul == 41 && s.count == 2);
+            Assert.Equal(2, Dump().Split('\n').Count(line => line.Contains("UISelectedChestWindow/rewardsGrid/rewardItem(Clone)/count")));
         }
     }
 }

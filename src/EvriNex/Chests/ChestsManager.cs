@@ -113,6 +113,7 @@ namespace EvriNex.Chests
             SendOpenChest(chest.slotId, boostPrice);
             RewardChests.Remove(chest);
             DataStorage.rewardChestsCount = RewardChests.Count;
+            chestsWindow.FillRewardChestSlots();
             chestsWindow.HideChests();
             chestOpener.selectedChestWindow.OpenWindow(chest);
             UpdateChests();

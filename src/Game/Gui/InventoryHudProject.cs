@@ -563,7 +563,10 @@ namespace Game.Gui {
 		}
 
 		private void OnOpenChest() {
-
+			EvriNex.Chests.ChestsManager chestsManager;
+			if (SingletonManager.TryGet(out chestsManager)) {
+				chestsManager.ToggleChestsWindow();
+			}
 		}
 
 		private void OnOpenShopByPowermeter() {

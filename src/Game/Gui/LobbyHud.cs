@@ -438,6 +438,7 @@ namespace Game.Gui
 
         private void OnOpenChest()
         {
+            ReportChestButtonClicked();
         }
 
         private void OnOpenSweetHome()

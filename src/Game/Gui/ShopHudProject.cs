@@ -1504,6 +1504,9 @@ namespace Game.Gui
 
         private void OnOpenChest()
         {
+            EvriNex.Chests.ChestsManager chestsManager;
+            if (SingletonManager.TryGet(out chestsManager))
+                chestsManager.ToggleChestsWindow();
         }
 
         private void OnRepositionGrid()
