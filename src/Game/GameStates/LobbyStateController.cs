@@ -98,6 +98,7 @@ namespace Game.GameStates
             hud_.AddGrenadeButtonClicked += AddGrenade;
             hud_.AddAidKitButtonClicked += AddAidKit;
             hud_.ChestButtonClicked += OpenChestWindow;
+            hud_.ChangeNicknameButtonClicked += OpenNicknameWindowDelayed;
             
             _cameraController = new LobbyCameraController();
             windowsHolder_.ChangeNicknameRequested += OpenNicknameWindowDelayed;

@@ -44,6 +44,7 @@ namespace Game.Gui
         public event Action AddGrenadeButtonClicked;
         public event Action AddAidKitButtonClicked;
         public event Action CheatsButtonClicked;
+        public event Action ChangeNicknameButtonClicked;
 
         public UIWidget DailyChestContainer
         {
@@ -135,6 +136,8 @@ namespace Game.Gui
                 OnAddGrenadeClick, ButtonSetGroup.HudButtons, true);
             ButtonSet.Up(lobbyPanel_.addAidKitButton,
                 OnAddAidKitClick, ButtonSetGroup.HudButtons, true);
+            ButtonSet.Up(lobbyPanel_.changeNicknameButton,
+                OnChangeNicknameClick, ButtonSetGroup.HudButtons, true);
 
             lobbyPanel_.cheatsButton.gameObject.SetActive(false);
 
@@ -463,6 +466,12 @@ namespace Game.Gui
         {
             if (AddAidKitButtonClicked != null)
                 AddAidKitButtonClicked();
+        }
+
+        private void OnChangeNicknameClick()
+        {
+            if (ChangeNicknameButtonClicked != null)
+                ChangeNicknameButtonClicked();
         }
 
         private void OnOpenCheats()
