@@ -845,6 +845,7 @@ namespace Game.Gui {
 		private void SubscribeKits() {
 			for (var i = 0; i < this._listKits.Count; i++) {
 				var kitSlot = this._listKits[i];
+				kitSlot.OnKitSelect += this.OnKitSlotClick;
 			}
 
 			SlotLogic.ActiveKitChanged += this.SlotLogicOnActiveKitChanged;
@@ -853,6 +854,7 @@ namespace Game.Gui {
 		private void UnsubscribeKits() {
 			for (var i = 0; i < this._listKits.Count; i++) {
 				var kitSlot = this._listKits[i];
+				kitSlot.OnKitSelect -= this.OnKitSlotClick;
 			}
 
 			SlotLogic.ActiveKitChanged -= this.SlotLogicOnActiveKitChanged;
@@ -899,7 +901,27 @@ namespace Game.Gui {
 		}
 		#endregion
 
+		/// <summary>
+		/// Every kit of the content gets a slot, made once in kit number order; a kit not bought
+		/// yet shows its price, and its click offers to buy it. The slots wake with the shown
+		/// inventory, so they are filled only while it is shown.
+		/// </summary>
 		private void UpdateKitsWidget() {
+			if (!this._isVisible) return;
+
+			var kitsData = ContentMap.SlotsKits.Values.OrderBy(kitData => kitData.number).ToList();
+			if (this._listKits.Count == 0) {
+				foreach (var kitData in kitsData) {
+					this._listKits.Add(this.AddKitSlotToGrid(kitData));
+				}
+				this._root.kitsGrid.Reposition();
+			}
+
+			foreach (var kitData in kitsData) {
+				var kitSlot = this.GetKitSlot(kitData.id);
+				kitSlot.Init(kitData.id, string.Format(Localisations.Get("inventory.kits.title"), kitData.number),
+					kitData.id == this._myPlayerManager.model.CurrentSlotsKit, this._slotManager, this._catalogLoader);
+			}
 		}
 
 		private KitSlot AddKitSlotToGrid(SlotsKitsEntries kitSlotData) {

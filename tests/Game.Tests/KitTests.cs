@@ -1,0 +1,50 @@
+using System.Linq;
+using System.Reflection;
+using EvriNex.Logic;
+using EvriNex.Managers;
+using EvriNex.Player;
+using Game.Gui;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("PlayerLoop")]
+    public class KitTests : BootedGameTest
+    {
+        [Fact]
+        public void InventoryKitIsBoughtAndSwitched()
+        {
+            // A lobby booted earlier in this process leaves its KitsWidget on SlotLogic's static event.
+            typeof(SlotLogic).GetField("ActiveKitChanged", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("arsenalButton"),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            MyPlayerManager player = SingletonManager.Get<MyPlayerManager>();
+            Assert.Equal(1, player.model.CurrentSlotsKit);
+
+            // The lobby panel's KitsWidget belongs to the PvP lobby's row (hidden here); until the panel's
+            // view places it there, it is hidden as that row is.
+            Object.FindObjectsOfType<KitsWidget>().Single().gameObject.SetActive(false);
+
+            // The inventory lists the content's kits; kit 2 (500 of money 2) is not bought yet.
+            UnityStandIn.PlayerLoop.Execute("click arsenalButton", System.IO.TextWriter.Null);
+            Frames(10);
+            KitSlot kit2 = Object.FindObjectsOfType<KitSlot>().Single(kit => kit.kitId == 2 && kit.gameObject.activeInHierarchy);
+            Assert.True(kit2.needBuy);
+
+            // Its click (the slot's button) asks first; yes buys it.
+            kit2.OnSlotClick();
+            Frames(10);
+            UnityStandIn.PlayerLoop.Execute("click UIDialogWindow/okButton", System.IO.TextWriter.Null);
+            Frames(60);
+            Assert.False(kit2.needBuy);
+            Assert.Contains(SingletonManager.Get<SlotManager>().SlotsKits, slot => slot.kitId == 2);
+
+            // A bought kit's click makes it the player's kit.
+            kit2.OnSlotClick();
+            Frames(60);
+            Assert.Equal(2, player.model.CurrentSlotsKit);
+        }
+    }
+}
