@@ -1436,6 +1436,9 @@ namespace Game.Gui
 
             _isCommandProcessing = true;
             _myPlayerManager.model.SkinId = skinId;
+            // The shop is refreshed when the server has the chosen skin.
+            _shopOnline.SkinUpdated += HandleSkinUpdated;
+            _shopOnline.SendSetSkin(skinId);
         }
 
         private void OnActorHolderCreated(ActorHolder holder)
@@ -1523,6 +1526,12 @@ namespace Game.Gui
         }
 
         // Handlers
+
+        private void HandleSkinUpdated(RemoteMessageEventArgs args)
+        {
+            _shopOnline.SkinUpdated -= HandleSkinUpdated;
+            OnSkinBought();
+        }
 
         private void HandleUpgradeArtikulReceived(RemoteMessageEventArgs args)
         {
