@@ -157,6 +157,7 @@ namespace CraftyNetworkEngine
 			RegistrationGuest = (RegistrationGuestResponse)obj.remoteMessage;
 			SessionId = RegistrationGuest.sid;
 			UserId = RegistrationGuest.userId;
+			SingletonManager.Get<Game.PlayerDataManager>().SetUserId(UserId);
 			// Convert.ToInt32 throws if ctime cannot be read as a number or does not fit an int.
 			playerDataManager_.RegistrationTimestamp = Convert.ToInt32(RegistrationGuest.ctime);
 			isValid = true;
