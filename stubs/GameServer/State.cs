@@ -222,8 +222,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Puts count of an artikul in the character's slots: on its stack, else on a free belt
-        /// slot, else in its storage (w for weapons, tools and consumables, r for resources).
+        /// Puts count of an artikul in the character's slots: on its stack, else on its belt slot
+        /// if free, else in its storage (w for weapons, tools and consumables, r for resources).
         /// Chests (type 5) take a free chest slot.
         /// </summary>
         public void Give(Pers p, int artikul, int count, Changes changes)
@@ -248,7 +248,7 @@ namespace GameServer
             while (count > 0)
             {
                 string id = p.Slots.Where(s => s.Value.Artikul == artikul && s.Value.Count < stack).Select(s => s.Key).FirstOrDefault()
-                    ?? FreeSlot(p, "p", BeltSize) ?? FreeSlot(p, storage, Content.Setting("craft_settings", "slotSize", 20));
+                    ?? BeltSlot(p, Content.Int(row.Value, "artikul_slot_type")) ?? FreeSlot(p, storage, Content.Setting("craft_settings", "slotSize", 20));
                 if (id == null)
                 {
                     return;
@@ -263,6 +263,16 @@ namespace GameServer
                 count -= put;
                 changes.Slots.Add(id);
             }
+        }
+
+        /// <summary>
+        /// The belt slot of an artikul slot type as the client names it: p{type-1} (p0 automatic,
+        /// p14 armour); null when taken or past the belt.
+        /// </summary>
+        private string BeltSlot(Pers p, int slotType)
+        {
+            string id = "p" + (slotType - 1);
+            return slotType > 0 && slotType <= BeltSize && !p.Slots.ContainsKey(id) ? id : null;
         }
 
         private static string FreeSlot(Pers p, string kind, int size)
