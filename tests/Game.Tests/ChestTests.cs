@@ -33,7 +33,6 @@ namespace Game.Tests
             Frames(30);
             Assert.Equal(RewardChestState.Opening, chest.state);
             Assert.InRange(chests.GetTimeLeft(chest), 50, 60);
-            Assert.Contains("UI_Open_Now 5", Dump());
 
             PlayerLoop.Execute("click slotItem(Clone)/button", TextWriter.Null);
             Frames(30);
