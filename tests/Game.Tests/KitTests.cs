@@ -23,10 +23,6 @@ namespace Game.Tests
             MyPlayerManager player = SingletonManager.Get<MyPlayerManager>();
             Assert.Equal(1, player.model.CurrentSlotsKit);
 
-            // The lobby panel's KitsWidget belongs to the PvP lobby's row (hidden here); until the panel's
-            // view places it there, it is hidden as that row is.
-            Object.FindObjectsOfType<KitsWidget>().Single().gameObject.SetActive(false);
-
             // The inventory lists the content's kits; kit 2 (500 of money 2) is not bought yet.
             UnityStandIn.PlayerLoop.Execute("click arsenalButton", System.IO.TextWriter.Null);
             Frames(10);
