@@ -333,7 +333,8 @@ namespace GameServer
             JsonElement? next = Data.Row(table, level + 1);
             if (next == null || (wear ? p.WearExp : p.Exp) < Content.Int(next.Value, "exp"))
             {
-                return null;
+                // The client asks for a wear level after every upgrade; with none due it gets its level back.
+                return wear ? c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p.WearExp, p.WearLevel))) : null;
             }
             if (wear)
             {
