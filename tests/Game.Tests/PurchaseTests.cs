@@ -22,6 +22,8 @@ namespace Game.Tests
             Directory.CreateDirectory(persistent_);
             RuntimePersistanceManager.Init();
             SingletonManager.Dispose();
+            // The store controller is static: one left by a booted game would answer that game's controller.
+            IAPController._storeController = null;
         }
 
         public void Dispose()
