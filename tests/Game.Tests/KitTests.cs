@@ -29,8 +29,8 @@ namespace Game.Tests
             KitSlot kit2 = Object.FindObjectsOfType<KitSlot>().Single(kit => kit.kitId == 2 && kit.gameObject.activeInHierarchy);
             Assert.True(kit2.needBuy);
 
-            // Its click (the slot's button) asks first; yes buys it.
-            kit2.OnSlotClick();
+            // Its click (the slot's button, named by the kit's number) asks first; yes buys it.
+            UnityStandIn.PlayerLoop.Execute("click kitsGrid/2", System.IO.TextWriter.Null);
             Frames(10);
             UnityStandIn.PlayerLoop.Execute("click UIDialogWindow/okButton", System.IO.TextWriter.Null);
             Frames(60);
@@ -38,7 +38,7 @@ namespace Game.Tests
             Assert.Contains(SingletonManager.Get<SlotManager>().SlotsKits, slot => slot.kitId == 2);
 
             // A bought kit's click makes it the player's kit.
-            kit2.OnSlotClick();
+            UnityStandIn.PlayerLoop.Execute("click kitsGrid/2", System.IO.TextWriter.Null);
             Frames(60);
             Assert.Equal(2, player.model.CurrentSlotsKit);
         }
