@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using Game.GameStates;
 using GameServer;
@@ -17,6 +18,9 @@ namespace Game.Tests
         public static void Start()
         {
             SingletonManager.Dispose();
+            // The first manager (the static field's) is made before the fresh one, so that the fresh
+            // one's switcher is GameStateSwitcher.Instance, which LoadDefaultState uses.
+            RuntimeHelpers.RunClassConstructor(typeof(GameStatesManager).TypeHandle);
             typeof(GameStatesManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static)
                 .SetValue(null, Activator.CreateInstance(typeof(GameStatesManager), true));
         }
