@@ -1,6 +1,4 @@
 using System.Linq;
-using System.Reflection;
-using EvriNex.Logic;
 using EvriNex.Managers;
 using EvriNex.Player;
 using Game.Gui;
@@ -15,8 +13,6 @@ namespace Game.Tests
         [Fact]
         public void InventoryKitIsBoughtAndSwitched()
         {
-            // A lobby booted earlier in this process leaves its KitsWidget on SlotLogic's static event.
-            typeof(SlotLogic).GetField("ActiveKitChanged", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             BootUntil(() => Dump().Contains("arsenalButton"),
                 "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
