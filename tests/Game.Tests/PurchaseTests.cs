@@ -22,7 +22,7 @@ namespace Game.Tests
             Directory.CreateDirectory(persistent_);
             RuntimePersistanceManager.Init();
             SingletonManager.Dispose();
-            // The store connection is the process's: a game booted before in this process made it.
+            // The store controller is static: one left by a booted game would answer that game's controller.
             IAPController._storeController = null;
         }
 

@@ -20,7 +20,7 @@ namespace EvriNex.Player
     public class MyPlayerInputController : IDisposable
     {
         private const float FallDepth = -50f;
-        // Degrees the view turns for each pixel the finger moves, at sensitivity 1.
+        // Degrees the view turns for each pixel the finger moves (scaled by the sensitivity).
         private const float LookDegreesPerPixel = 0.25f;
         // Pixels of the finger from the joystick's centre for full speed.
         private const float JoystickRadius = 100f;
@@ -47,7 +47,6 @@ namespace EvriNex.Player
         private VoxelEngine voxelEngine_;
         private Vector3 lastSpawnPosition_;
         private Vector3 lastSpawnRotation_;
-        private Vector2? lastLook_;
         private float verticalSpeed_;
         private bool grounded_;
         private bool jump_;
@@ -181,7 +180,6 @@ namespace EvriNex.Player
         {
             if (!Enabled || !Model.EnableInput || Model.IsDead || inputManager_ == null)
             {
-                lastLook_ = null;
                 jump_ = false;
                 return;
             }
@@ -212,28 +210,20 @@ namespace EvriNex.Player
         }
 
         /// <summary>
-        /// A finger turning the view: across turns the body, up and down tilts the eyes.
+        /// The finger turning the view: across turns the body, up and down tilts the eyes.
         /// </summary>
         private void Look(ref Vector3 rotation, AutoAimController autoAim)
         {
             MobileInput mobile = inputManager_.MobileInput;
-            if (!mobile.HasRotate)
-            {
-                lastLook_ = null;
+            if (!mobile.HasRotate || mobile.RotateDelta == Vector2.zero)
                 return;
-            }
-            Vector2 pointer = inputManager_.Pointer;
-            if (lastLook_.HasValue)
-            {
-                Vector2 delta = (pointer - lastLook_.Value) * (mobile.touchSensitivity * mobile.touchSensitivityCoeff * LookDegreesPerPixel);
-                rotation.y += delta.x;
-                rotation.x = Mathf.Clamp(rotation.x - delta.y, -MaxPitch, MaxPitch);
-                GameObject.transform.eulerAngles = new Vector3(0f, rotation.y, 0f);
-                EyesTransform.localEulerAngles = new Vector3(rotation.x, 0f, 0f);
-                if (autoAim != null)
-                    autoAim.CheckForDisableByLook(delta.magnitude);
-            }
-            lastLook_ = pointer;
+            Vector2 delta = mobile.RotateDelta * LookDegreesPerPixel;
+            rotation.y += delta.x;
+            rotation.x = Mathf.Clamp(rotation.x - delta.y, -MaxPitch, MaxPitch);
+            GameObject.transform.eulerAngles = new Vector3(0f, rotation.y, 0f);
+            EyesTransform.localEulerAngles = new Vector3(rotation.x, 0f, 0f);
+            if (autoAim != null)
+                autoAim.CheckForDisableByLook(delta.magnitude);
         }
 
         private float Pitch()
