@@ -111,12 +111,15 @@ namespace UnityStandIn
                 case "click":
                     bool clicked = ClickHandler != null && ClickHandler(rest);
                     output.WriteLine(clicked ? "clicked " + rest : "click: no button " + rest);
+                    // Unity handles a click within a frame's Update: what it destroyed is gone at that frame's end.
+                    World.DestroyDue();
                     break;
                 case "type":
                     string[] io = rest.Split(new[] { ' ' }, 2);
                     string text = io.Length > 1 ? io[1] : "";
                     bool typed = TypeHandler != null && TypeHandler(io[0], text);
                     output.WriteLine(typed ? "typed into " + io[0] : "type: no input " + io[0]);
+                    World.DestroyDue();
                     break;
                 case "key":
                     string[] kf = rest.Split(new[] { ' ' }, 2, StringSplitOptions.RemoveEmptyEntries);
