@@ -117,10 +117,17 @@ public static class NGUIStandIn
     }
 
     // By full path, else by path suffix, else by the text of a label on or under the button;
-    // where several match, the last in hierarchy order (the one opened last, on top).
+    // where several match, the last in hierarchy order (the one opened last, on top), or with
+    // "#n" after the target the n-th of them (cards of one name side by side).
     static bool Click(string target)
     {
-        GameObject byPath = null, bySuffix = null, byLabel = null;
+        int nth = 0;
+        int mark = target.LastIndexOf('#');
+        if (mark > 0 && int.TryParse(target.Substring(mark + 1), out nth))
+        {
+            target = target.Substring(0, mark);
+        }
+        List<GameObject> byPath = new List<GameObject>(), bySuffix = new List<GameObject>(), byLabel = new List<GameObject>();
         foreach (var go in Active())
         {
             if (Clickable(go) != true)
@@ -130,18 +137,19 @@ public static class NGUIStandIn
             var path = PathOf(go.transform);
             if (path == target)
             {
-                byPath = go;
+                byPath.Add(go);
             }
             else if (path.EndsWith("/" + target, StringComparison.Ordinal))
             {
-                bySuffix = go;
+                bySuffix.Add(go);
             }
             else if (FindAll<UILabel>(go.transform).Exists(l => l.enabled && l.gameObject.activeInHierarchy && string.Equals(l.text?.Trim(), target, StringComparison.OrdinalIgnoreCase)))
             {
-                byLabel = go;
+                byLabel.Add(go);
             }
         }
-        var hit = byPath ?? bySuffix ?? byLabel;
+        var found = byPath.Count > 0 ? byPath : bySuffix.Count > 0 ? bySuffix : byLabel;
+        var hit = nth > 0 ? (nth <= found.Count ? found[nth - 1] : null) : (found.Count > 0 ? found[found.Count - 1] : null);
         if (hit == null)
         {
             return false;
