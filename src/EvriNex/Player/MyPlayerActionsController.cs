@@ -70,6 +70,12 @@ namespace EvriNex.Player
                 hudBroadcaster_.OnActionButtonPressed -= HandleActionButtonPressed;
             if (SingletonManager.TryGet(out hudBroadcaster_))
                 hudBroadcaster_.OnActionButtonPressed += HandleActionButtonPressed;
+            MeleeAttackController melee;
+            if (SingletonManager.TryGet(out melee))
+            {
+                melee.OnMeleeAttackProcessingChange -= HandleMeleeAttackProcessingChange;
+                melee.OnMeleeAttackProcessingChange += HandleMeleeAttackProcessingChange;
+            }
             DropWeapon();
             reloading_ = false;
             attackPressed_ = false;
@@ -83,6 +89,18 @@ namespace EvriNex.Player
         {
             if (combat_ != null && !(combat_.LookingAt == LookingAt.Voxel && !combat_.IsRangedWeapon))
                 attackPressed_ = true;
+        }
+
+        /// <summary>
+        /// The melee slot's press selects the melee item (and its end the item before it), then
+        /// waits for the hand to take it: a melee item already in hand is taken anew.
+        /// </summary>
+        private void HandleMeleeAttackProcessingChange(bool processing)
+        {
+            ArtikulsEntries artikul;
+            if (GameEngineContentMap.Artikuls.TryGetValue(model_.SelectedArtikul, out artikul)
+                && artikul.artikul_slot_type == (int)ArtikulSlotType.MELEE)
+                HandleSelectedArtikulChanged(artikul.id);
         }
 
         private void HandleSelectedArtikulChanged(int artikulId)
