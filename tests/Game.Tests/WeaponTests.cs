@@ -34,10 +34,18 @@ namespace Game.Tests
             Assert.True(me.model.Position.x > start.x && me.model.Position.z > start.z, me.model.Position.ToString());
             Assert.Equal(start.y, me.model.Position.y);
 
-            // The player takes the pistol (as its weapon slot does) and, auto-fire on, keeps the
+            // The pickaxe in hand (a new player's), the melee slot's press (X) strikes with it,
+            // then its cooldown ends.
+            var actions = new System.Collections.Generic.List<int>();
+            SingletonManager.Get<GameEngineHudBroadcaster>().OnActionChanged += actions.Add;
+            PlayerLoop.Execute("key X", System.IO.TextWriter.Null);
+            Frames(60);
+            Assert.Contains(1, actions);
+
+            // The player takes the pistol by its weapon slot and, auto-fire on, keeps the
             // crosshair on the opponent's body until the server's answer to the hit comes.
-            SlotManager slots = SingletonManager.Get<SlotManager>();
-            slots.SelectSlot(slots.slots['p'].First(s => s.artikul == 2), true);
+            PlayerLoop.Execute("click weaponSlots/PISTOL", System.IO.TextWriter.Null);
+            Assert.Equal(2, me.model.SelectedArtikul);
             MyPlayerInputController controller = me.entity.Controller;
             for (int i = 0; i < 600 && opponent.HealthCurrent == opponent.HealthMax; i++)
             {
