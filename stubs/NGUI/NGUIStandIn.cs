@@ -87,6 +87,12 @@ public static class NGUIStandIn
     // Null: no click receiver on go; else whether a click would reach it (no disabled UIButton).
     static bool? Clickable(GameObject go)
     {
+        // NGUI finds what a touch hits by its collider: one that the code turned off takes no click.
+        var colliders = go.GetComponents<Collider>();
+        if (colliders.Length > 0 && !Array.Exists(colliders, c => c.enabled))
+        {
+            return false;
+        }
         var buttons = go.GetComponents<UIButton>();
         if (buttons.Length > 0)
         {

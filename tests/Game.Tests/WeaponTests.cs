@@ -19,6 +19,13 @@ namespace Game.Tests
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             BootUntil(() => Dump().Contains("/pvpButton "),
                 "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            // The player buys the shop's first rifle (an automatic: the battle HUD starts on it).
+            PlayerLoop.Execute("click shopButton", System.IO.TextWriter.Null);
+            Frames(90);
+            PlayerLoop.Execute("click Buy(Clone)", System.IO.TextWriter.Null);
+            Frames(120);
+            PlayerLoop.Execute("click backButtonWidget", System.IO.TextWriter.Null);
+            Frames(60);
             PlayerLoop.Execute("click pvpButton", System.IO.TextWriter.Null);
             MyPlayerManager me = SingletonManager.Get<MyPlayerManager>();
             PlayerModelsHolder players = null;
@@ -34,18 +41,18 @@ namespace Game.Tests
             Assert.True(me.model.Position.x > start.x && me.model.Position.z > start.z, me.model.Position.ToString());
             Assert.Equal(start.y, me.model.Position.y);
 
-            // The pickaxe in hand (a new player's), the melee slot's press (X) strikes with it,
-            // then its cooldown ends.
+            // The rifle in hand, the melee slot's press (X) strikes with the pickaxe, then the
+            // rifle comes back when its cooldown ends.
+            Assert.Equal(4, me.model.SelectedArtikul);
             var actions = new System.Collections.Generic.List<int>();
             SingletonManager.Get<GameEngineHudBroadcaster>().OnActionChanged += actions.Add;
             PlayerLoop.Execute("key X", System.IO.TextWriter.Null);
             Frames(60);
             Assert.Contains(1, actions);
+            Assert.Equal(4, me.model.SelectedArtikul);
 
-            // The player takes the pistol by its weapon slot and, auto-fire on, keeps the
-            // crosshair on the opponent's body until the server's answer to the hit comes.
-            PlayerLoop.Execute("click weaponSlots/PISTOL", System.IO.TextWriter.Null);
-            Assert.Equal(2, me.model.SelectedArtikul);
+            // Auto-fire on (the saved setting), the player keeps the crosshair on the opponent's
+            // body until the server's answer to the hit comes.
             MyPlayerInputController controller = me.entity.Controller;
             for (int i = 0; i < 600 && opponent.HealthCurrent == opponent.HealthMax; i++)
             {
