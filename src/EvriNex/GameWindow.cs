@@ -134,8 +134,15 @@ namespace EvriNex
             }
         }
 
+        /// <summary>
+        /// A visible window leaves WindowsManager first, so it doesn't stay listed as open.
+        /// </summary>
         public override void Dispose()
         {
+            if (Visible)
+            {
+                windowsManager.ToggleWindow(this);
+            }
             Clear();
             Destroy();
         }

@@ -1,6 +1,6 @@
 // Stand-in for the game's PvP socket server: frames of a 4-byte big-endian length and one AMF3
 // object; one room per island (match mode) with the player and one stand-in opponent that walks a
-// circle and can be hit.
+// circle, shoots the player now and then and can be hit.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,6 +29,7 @@ namespace GameServer
         public double Scores;
         public double Started;
         public double DeadUntil;
+        public double NextShot;
         public Pers Pers;
         public Stream Stream;
     }
@@ -71,6 +72,7 @@ namespace GameServer
         private readonly Timer timer_;
         private readonly List<Room> rooms_ = new List<Room>();
         private readonly List<TcpClient> clients_ = new List<TcpClient>();
+        private readonly Dictionary<Pers, int> randomFights_ = new Dictionary<Pers, int>();
         private int projectiles_;
         private bool stopped_;
 
@@ -105,12 +107,14 @@ namespace GameServer
 
         /// <summary>
         /// Puts the player in the room of the island (or of the first island of the mode), made
-        /// with a stand-in opponent when there is none. Mode 0 (the lobby's fight button) is a deathmatch.
+        /// with a stand-in opponent when there is none. Mode 0 (the lobby's fight button) is a random
+        /// fight: the islands of the data's random_fight list in turn, one more on each entry.
         /// </summary>
         public AmfObject Enter(Pers p, int islandId, int modeId)
         {
             JsonElement? row = islandId != 0 ? Data.Row("common_islands", islandId)
-                : Data.Rows("common_islands").Cast<JsonElement?>().FirstOrDefault(i => Content.Int(i.Value, "mode_id") == (modeId == 0 ? 2 : modeId));
+                : modeId == 0 ? RandomFight(p)
+                : Data.Rows("common_islands").Cast<JsonElement?>().FirstOrDefault(i => Content.Int(i.Value, "mode_id") == modeId);
             if (row == null)
             {
                 return null;
@@ -141,6 +145,19 @@ namespace GameServer
                 }
             }
             return Info(p);
+        }
+
+        private JsonElement? RandomFight(Pers p)
+        {
+            Room room = RoomOf(p);
+            if (room != null)
+            {
+                return room.Row;
+            }
+            int[] islands = Data.Section("random_fight").EnumerateArray().Select(i => i.GetInt32()).ToArray();
+            int entry = randomFights_.GetValueOrDefault(p);
+            randomFights_[p] = entry + 1;
+            return Data.Row("common_islands", islands[entry % islands.Length]);
         }
 
         private double[] Spawn(Room room, int side, out double[] rotation)
@@ -281,10 +298,19 @@ namespace GameServer
             }
         }
 
-        private static void PushPlayers(Room room)
+        private void PushPlayers(Room room)
         {
             Push(room, "players_update", Amf.Obj("players", room.Fighters.Select(f => Amf.Obj("pers_id", f.Id, "position", Amf.Vector(f.Position),
-                "rotation", Amf.Vector(f.Rotation), "time", Amf.Now(), "health", f.Health, "armor", 0))));
+                "rotation", Amf.Vector(f.Rotation), "time", Amf.Now(), "health", f.Health, "armor", 0, "selected_artikul_id", Weapon(f)))));
+        }
+
+        /// <summary>
+        /// The artikul in the player's selected slot, the opponent's the data's weapon.
+        /// </summary>
+        private int Weapon(Fighter f)
+        {
+            Slot slot;
+            return f.Pers == null ? Content.Int(Data.Section("opponent"), "weapon") : f.Pers.Slots.TryGetValue(f.Pers.SelectedSlot, out slot) ? slot.Artikul : 0;
         }
 
         private static void Push(Room room, string cmd, AmfObject message, Fighter except = null)
@@ -408,19 +434,61 @@ namespace GameServer
             {
                 damage = (int)(damage * Math.Max(1, weapon.Value.TryGetProperty("headshot_modifier", out JsonElement m) ? m.GetDouble() : 1));
             }
-            bot.Health = Math.Max(0, bot.Health - damage);
-            Push(room, "hit", Amf.Obj("actor", me.Id, "actor_health", me.Health, "target", bot.Id, "health", bot.Health, "armor", 0, "is_headshot", headshot), me);
-            if (bot.Health == 0)
-            {
-                me.Kills++;
-                me.Pers.Kills++;
-                me.Scores += Content.Int(room.Row, "kill_points", 1);
-                bot.Deaths++;
-                bot.DeadUntil = Amf.Now() + 3;
-                AddTeamPoints(room, me.Side, 1);
-                Push(room, "death", Amf.Obj("pers_id", bot.Id, "members_update", Members(room)));
-            }
+            Damage(room, me, bot, damage, headshot);
             return Amf.Obj("target_pers_id", bot.Id, "damage", damage, "health", bot.Health, "is_headshot", headshot, "armor", 0, "passed_skill", 0);
+        }
+
+        /// <summary>
+        /// In a fight stage the opponent fires its weapon (the data's opponent weapon) every
+        /// shot_interval seconds at a living player in its range whose spawn protection
+        /// (InvisibleTime) is over; at zero health the player dies, counted to the opponent.
+        /// </summary>
+        private void BotShoots(Room room, Fighter bot)
+        {
+            JsonElement opponent = Data.Section("opponent");
+            JsonElement? weapon = Data.Row("artikuls", Content.Int(opponent, "weapon"));
+            double now = Amf.Now();
+            Fighter target = room.Fighters.FirstOrDefault(f => f.Pers != null && f.Stream != null && f.Health > 0 && f.Started > 0
+                && now - f.Started >= Data.Setting("pvp_settings", "InvisibleTime", 3) && Distance(f, bot) <= (weapon == null ? 0 : Content.Int(weapon.Value, "weapon_range")));
+            if ((room.Stage != 1 && room.Stage != 3) || bot.Side == 3 || target == null || bot.NextShot > now)
+            {
+                return;
+            }
+            bot.NextShot = now + Content.Int(opponent, "shot_interval", 2);
+            Damage(room, bot, target, Content.Int(weapon.Value, "damage"), false);
+        }
+
+        private static double Distance(Fighter a, Fighter b)
+        {
+            return Math.Sqrt(a.Position.Zip(b.Position, (x, y) => (x - y) * (x - y)).Sum());
+        }
+
+        /// <summary>
+        /// The actor's hit takes damage from the target's health; at zero it is a kill: the actor's
+        /// kill and kill points (and its team's), the target's death. Hit and death are told to
+        /// everyone but the actor, whose own hit reply tells it.
+        /// </summary>
+        private void Damage(Room room, Fighter actor, Fighter target, int damage, bool headshot)
+        {
+            target.Health = Math.Max(0, target.Health - damage);
+            if (target.Health == 0)
+            {
+                actor.Kills++;
+                actor.Scores += Content.Int(room.Row, "kill_points", 1);
+                if (actor.Pers != null)
+                {
+                    actor.Pers.Kills++;
+                }
+                target.Deaths++;
+                target.DeadUntil = Amf.Now() + 3;
+                AddTeamPoints(room, actor.Side, 1);
+            }
+            Push(room, "hit", Amf.Obj("actor", actor.Id, "actor_health", actor.Health, "target", target.Id, "health", target.Health, "armor", 0,
+                "is_headshot", headshot, "team_data", TeamData(room)), actor);
+            if (target.Health == 0)
+            {
+                Push(room, "death", Amf.Obj("pers_id", target.Id, "members_update", Members(room)), actor);
+            }
         }
 
         private static void AddTeamPoints(Room room, int side, int points)
@@ -516,6 +584,7 @@ namespace GameServer
                         double t = Amf.Now() / 4;
                         bot.Position = new[] { home[0] + 3 * Math.Cos(t), home[1], home[2] + 3 * Math.Sin(t) };
                         bot.Rotation = new[] { 0, (t * 180 / Math.PI + 90) % 360, 0 };
+                        BotShoots(room, bot);
                     }
                     foreach (var point in room.Points.Where(p => p.Value.State == PointCapturing && p.Value.Done <= Amf.Now()).ToList())
                     {
@@ -541,12 +610,15 @@ namespace GameServer
 
         /// <summary>
         /// The top by scores, exp for each player (their scores times the island's exp_for_point),
+        /// money (score_reward_money_count of score_reward_money_type for each step_score_reward_money
+        /// of scores, and team_reward_money to a team ahead: in kills, in capture points by scores),
         /// a fight counted and a win-streak point for a winner.
         /// </summary>
         private void Finish(Room room)
         {
             var top = room.Fighters.OrderByDescending(f => f.Scores).ToList();
             var rewards = new List<AmfObject>();
+            Func<int, double> teamScore = side => room.Fighters.Where(f => f.Side == side).Sum(f => room.Mode == 6 ? f.Scores : f.Kills);
             foreach (Fighter f in room.Fighters.Where(f => f.Pers != null))
             {
                 int exp = (int)(f.Scores * Math.Max(1, Content.Int(room.Row, "exp_for_point", 1)));
@@ -556,7 +628,12 @@ namespace GameServer
                 {
                     f.Pers.WinPoints++;
                 }
-                rewards.Add(Amf.Obj("pers_id", f.Id, "exp", (double)exp, "bonus_items", new AmfObject[0]));
+                int step = Content.Int(room.Row, "step_score_reward_money"), type = Content.Int(room.Row, "score_reward_money_type");
+                int money = (step > 0 ? (int)(f.Scores / step) * Content.Int(room.Row, "score_reward_money_count") : 0)
+                    + (room.Teams && room.Fighters.All(o => o.Side == f.Side || teamScore(f.Side) > teamScore(o.Side)) ? Content.Int(room.Row, "team_reward_money") : 0);
+                state_.Earn(f.Pers, type, money, new Changes());
+                rewards.Add(Amf.Obj("pers_id", f.Id, "exp", (double)exp, "bonus_items", money == 0 ? new AmfObject[0]
+                    : new[] { Amf.Obj("type_id", "MONEY", "field", "", "value", type, "value2", money) }));
             }
             Func<IEnumerable<Fighter>, IEnumerable<AmfObject>> rows = fs => fs.Select((f, i) => Amf.Obj("pers_id", f.Id, "pos", i + 1, "kills", f.Kills, "assists", 0, "scores", f.Scores, "points", (int)f.Scores));
             Push(room, "instance_top", Amf.Obj("top", rows(top), "team_top", room.Teams ? new[] { 1, 2 }.Select(s => Amf.Obj("side", s, "top", rows(top.Where(f => f.Side == s)))) : null,

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CraftyNetworkEngine;
 using Extensions;
+using EvriNex;
 using EvriNex.Player;
 using RemoteData.Socket;
 using SolleTo.Infrastructure;
@@ -85,6 +86,9 @@ namespace Game.Gui
             return statWindow_;
         }
 
+        /// <summary>
+        /// The teams' totals also go to the score counter, with the crown on the team ahead in kills.
+        /// </summary>
         private void HandleStatsRecieved(TeamDataMessage[] teamData, int mySide)
         {
             teamStats_ = teamData.Select(team => new TeamStats
@@ -94,6 +98,16 @@ namespace Game.Gui
                 kills = team.kills,
                 captureScores = (int)team.scores
             }).ToArray();
+            ScoreCounterHud scoreCounterHud;
+            if (!GuiModuleHolder.TryGet(out scoreCounterHud))
+            {
+                return;
+            }
+            foreach (TeamStats team in teamStats_)
+            {
+                scoreCounterHud.SetScore(team.kills, team.captureScores, team.isMyPlayerTeam);
+            }
+            scoreCounterHud.SetCrown(teamStats_.FirstOrDefault(team => teamStats_.All(other => other == team || team.kills > other.kills)));
         }
 
         /// <summary>
