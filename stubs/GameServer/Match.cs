@@ -134,7 +134,8 @@ namespace GameServer
                     rooms_.Add(room);
                 }
                 room.Fighters.Insert(0, new Fighter { Id = p.Id, Name = p.Name, Skin = p.SkinId, Level = p.Level, Pers = p });
-                int[] sides = room.Teams ? new[] { 1, 2 } : room.Mode == 5 ? new[] { 3, 4 } : new[] { 0, 0 };
+                // In hide-and-seek the player seeks (4) and the opponent hides (3), the results' last hider.
+                int[] sides = room.Teams ? new[] { 1, 2 } : room.Mode == 5 ? new[] { 4, 3 } : new[] { 0, 0 };
                 room.Fighters[0].Side = sides[0];
                 room.Bot.Side = sides[1];
                 int health = Data.Setting("pvp_settings", "HealthMax", 100);
@@ -590,7 +591,12 @@ namespace GameServer
                     {
                         room.Points[point.Key] = (point.Value.Side, PointCaptured, 0);
                         AddTeamPoints(room, point.Value.Side, Content.Int(room.Row, "capture_team_score", 1));
-                        Push(room, "capture_points_change", Amf.Obj("points_update", new[] { PointObj(point.Key, room.Points[point.Key]) }, "teams_update", TeamData(room)));
+                        foreach (Fighter f in room.Fighters.Where(f => f.Side == point.Value.Side))
+                        {
+                            f.Scores += Content.Int(room.Row, "capture_player_score", 1);
+                        }
+                        Push(room, "capture_points_change", Amf.Obj("points_update", new[] { PointObj(point.Key, room.Points[point.Key]) },
+                            "members_update", Members(room), "teams_update", TeamData(room)));
                     }
                     PushPlayers(room);
                     if (room.Stage != 0 && room.Ends <= Amf.Now())

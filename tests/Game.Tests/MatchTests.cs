@@ -1,0 +1,84 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using CraftyNetworkEngine;
+using EvriNex;
+using EvriNex.Gui;
+using EvriNex.Models;
+using EvriNex.Player;
+using Game.GameStates;
+using Game.Gui;
+using Game.Server;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("PlayerLoop")]
+    public class MatchTests : BootedGameTest
+    {
+        [Fact]
+        public void MatchEndOpensTheFinalWindowWhoseHomeLeadsBackToTheLobbyWithTheRewards()
+        {
+            new GameObject("Executer").AddComponent<Executer>();
+            BootUntil(() => SingletonManager.TryGet(out LobbyGameState _) && Label("nameLabel") != "",
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            MyPlayerStatsModel me = SingletonManager.Get<MyPlayerManager>().model;
+            int money = me.GameMoneyAmount, exp = me.ExpCurrent;
+
+            // The lobby's fight button: a random fight, a team battle first.
+            PlayerLoop.Execute("click pvpButton", TextWriter.Null);
+            Until(() => SingletonManager.TryGet(out IndianaPvpManager pvp) && pvp.IsBattleStage(out _), 30);
+            Assert.Equal(GameModeTypes.TEAM_DEATHMATCH, MultiPlayerDataStorage.gameMode);
+
+            // The player's weapon hits the opponent, sent as the weapon loop sends it, until it falls.
+            PlayerStatsModel opponent = SingletonManager.Get<PlayerModelsHolder>().models.Values.Single(m => !m.IsMyPlayer);
+            while (!opponent.IsDead)
+            {
+                SingletonManager.Get<IPVPOnline>().SendHit(new List<KeyValuePair<PlayerStatsModel, bool>> { new KeyValuePair<PlayerStatsModel, bool>(opponent, false) }, false, false);
+                Frames(20);
+            }
+            Assert.Equal("UI_Message_Kill", Label("killLabel"));
+            Assert.Equal("1", Label("tfMyTeamScore"));
+
+            // The match's time is up: the final window opens with the teams' table.
+            Until(() => WindowsManagerShortcut.instance.FrontWindow is UIFinalBattleWindow, 80);
+            Assert.Equal(me.nickname, Label("blueGrid/00/nick"));
+            Assert.Equal(("1", "1"), (Label("blueGrid/00/kills"), Label("blueGrid/00/scores")));
+            Assert.Equal(opponent.nickname, Label("redGrid/00/nick"));
+            Assert.Equal(opponent.KillFragsCount.ToString(), Label("redTotalValue"));
+            // The rewards of one kill: its exp and the money of its score.
+            Assert.Equal(10, me.reward_exp);
+            var reward = Assert.Single(me.reward_bonus_items);
+            Assert.Equal(("MONEY", 2), (reward.typeId, reward.value));
+
+            // Home: the lobby, the final window gone, the rewards in the player's exp and money.
+            PlayerLoop.Execute("click homeButton", TextWriter.Null);
+            Until(() => SingletonManager.TryGet(out LobbyGameState _) && me.GameMoneyAmount != money, 30);
+            Assert.False(WindowsManagerShortcut.instance.AnyWindowIsOpen);
+            Assert.Equal(money + reward.value2, me.GameMoneyAmount);
+            Assert.Equal(exp + 10, me.ExpCurrent);
+        }
+
+        // Frames until arrived holds, for at most the given seconds of the servers' time.
+        private static void Until(Func<bool> arrived, int seconds)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!arrived() && clock.Elapsed.TotalSeconds < seconds)
+            {
+                Frames(10);
+            }
+            Assert.True(arrived());
+        }
+
+        // The text of the first active label whose path ends with the name, "" when none.
+        private static string Label(string name)
+        {
+            string line = Dump().Split('\n').FirstOrDefault(l => l.StartsWith("label ") && l.Contains("/" + name + ": "));
+            return line == null ? "" : line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
+        }
+    }
+}
