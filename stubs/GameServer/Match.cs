@@ -440,9 +440,10 @@ namespace GameServer
         }
 
         /// <summary>
-        /// In a fight stage the opponent fires its weapon (the data's opponent weapon) every
-        /// shot_interval seconds at a living player in its range whose spawn protection
-        /// (InvisibleTime) is over; at zero health the player dies, counted to the opponent.
+        /// In a fight stage (not in a sandbox, where nobody fights, nor as a hider) the opponent fires
+        /// its weapon (the data's opponent weapon) every shot_interval seconds at a living player in
+        /// its range whose spawn protection (InvisibleTime) is over; at zero health the player dies,
+        /// counted to the opponent.
         /// </summary>
         private void BotShoots(Room room, Fighter bot)
         {
@@ -451,7 +452,7 @@ namespace GameServer
             double now = Amf.Now();
             Fighter target = room.Fighters.FirstOrDefault(f => f.Pers != null && f.Stream != null && f.Health > 0 && f.Started > 0
                 && now - f.Started >= Data.Setting("pvp_settings", "InvisibleTime", 3) && Distance(f, bot) <= (weapon == null ? 0 : Content.Int(weapon.Value, "weapon_range")));
-            if ((room.Stage != 1 && room.Stage != 3) || bot.Side == 3 || target == null || bot.NextShot > now)
+            if ((room.Stage != 1 && room.Stage != 3) || room.Mode == 4 || bot.Side == 3 || target == null || bot.NextShot > now)
             {
                 return;
             }

@@ -19,7 +19,7 @@ namespace Game.Tests
             BootUntil(() => SingletonManager.Contains<LobbyGameState>() && Dump().Contains("pvpButton"),
                 "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
             Click("pvpButton");
-            BootUntil(() => SingletonManager.Contains<SoloPvpGameState>() && Dump().Contains("UIBattleHudProject/menuButton"));
+            BootUntil(() => SingletonManager.Contains<TeamPvpGameState>() && Dump().Contains("UIBattleHudProject/menuButton"));
 
             // The battle menu's exit asks first: the question's ok and no buttons show.
             Click("UIBattleHudProject/menuButton");
@@ -29,7 +29,7 @@ namespace Game.Tests
             Assert.Contains("ExitPvpWindow/container/UIExitPvpWindow/verticalLayout/okBtn", Dump());
             Click("noBtn");
             Frames(60);
-            Assert.True(SingletonManager.Contains<SoloPvpGameState>());
+            Assert.True(SingletonManager.Contains<TeamPvpGameState>());
             Assert.DoesNotContain("okBtn", Dump());
 
             Click("UIBattleHudProject/menuButton");
@@ -39,7 +39,7 @@ namespace Game.Tests
             Click("okBtn");
             BootUntil(() => SingletonManager.Contains<LobbyGameState>() && Dump().Contains("pvpButton"));
             Assert.True(SingletonManager.Contains<LobbyGameState>());
-            Assert.False(SingletonManager.Contains<SoloPvpGameState>());
+            Assert.False(SingletonManager.Contains<TeamPvpGameState>());
         }
 
         private static void Click(string button)

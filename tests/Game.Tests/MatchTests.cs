@@ -39,9 +39,9 @@ namespace Game.Tests
             while (!opponent.IsDead)
             {
                 SingletonManager.Get<IPVPOnline>().SendHit(new List<KeyValuePair<PlayerStatsModel, bool>> { new KeyValuePair<PlayerStatsModel, bool>(opponent, false) }, false, false);
-                Frames(20);
+                PlayerLoop.Execute("frames 10", TextWriter.Null);
             }
-            Assert.Equal("UI_Message_Kill", Label("killLabel"));
+            Assert.Equal(Localisations.Get("UI_Message_Kill"), Label("killLabel"));
             Assert.Equal("1", Label("tfMyTeamScore"));
 
             // The match's time is up: the final window opens with the teams' table.
@@ -54,6 +54,11 @@ namespace Game.Tests
             Assert.Equal(10, me.reward_exp);
             var reward = Assert.Single(me.reward_bonus_items);
             Assert.Equal(("MONEY", 2), (reward.typeId, reward.value));
+            // Its reward tab shows them, then the buttons.
+            PlayerLoop.Execute("click nextTabButton", TextWriter.Null);
+            Until(() => Dump().Contains("homeRow/homeButton"), 30);
+            Assert.Equal("+10", Label("exp(Clone)/ValueChange"));
+            Assert.Contains(Dump().Split('\n'), l => l.Contains("/bonusUnpacker/") && l.TrimEnd('\r').EndsWith("/value: +" + reward.value2));
 
             // Home: the lobby, the final window gone, the rewards in the player's exp and money.
             PlayerLoop.Execute("click homeButton", TextWriter.Null);
@@ -63,13 +68,14 @@ namespace Game.Tests
             Assert.Equal(exp + 10, me.ExpCurrent);
         }
 
-        // Frames until arrived holds, for at most the given seconds of the servers' time.
+        // Frames at the player's pace (the match runs on the servers' clock) until arrived holds,
+        // for at most the given seconds.
         private static void Until(Func<bool> arrived, int seconds)
         {
             var clock = Stopwatch.StartNew();
             while (!arrived() && clock.Elapsed.TotalSeconds < seconds)
             {
-                Frames(10);
+                PlayerLoop.Execute("frames 30", TextWriter.Null);
             }
             Assert.True(arrived());
         }
