@@ -20,7 +20,6 @@ namespace SolleTo.Infrastructure
         private int pointerFinger_ = -1;
         private bool pointerMoved_;
         private Vector2 pointerStart_;
-        private Vector2 pointer_;
 
         public event EventHandler<InputEventArgs> ButtonPressed;
         public event EventHandler<InputEventArgs> ButtonReleased;
@@ -53,11 +52,12 @@ namespace SolleTo.Infrastructure
         }
 
         /// <summary>
-        /// The pointer on screen.
+        /// Where the player aims: the crosshair at the screen centre on a phone and while the cursor
+        /// is locked, the pointer otherwise.
         /// </summary>
         public Vector2 Target
         {
-            get { return CompileConstants.MOBILE ? pointer_ : (Vector2)Input.mousePosition; }
+            get { return CompileConstants.MOBILE || Cursor.lockState == CursorLockMode.Locked ? Center : (Vector2)Input.mousePosition; }
         }
 
         public override void Init()
@@ -138,7 +138,7 @@ namespace SolleTo.Infrastructure
                     {
                         pointerFinger_ = touch.fingerId;
                         pointerMoved_ = false;
-                        pointerStart_ = pointer_ = touch.position;
+                        pointerStart_ = touch.position;
                         RaisePointer(PointerHoldStart, touch.position);
                     }
                     continue;
@@ -147,7 +147,6 @@ namespace SolleTo.Infrastructure
                 {
                     continue;
                 }
-                pointer_ = touch.position;
                 if (touch.phase == TouchPhase.Moved)
                 {
                     pointerMoved_ = true;
