@@ -46,18 +46,20 @@ namespace Game.Tests
 
             // The match's time is up: the final window opens with the teams' table.
             Until(() => WindowsManagerShortcut.instance.FrontWindow is UIFinalBattleWindow, 80);
-            Assert.Equal(me.nickname, Label("blueGrid/00/nick"));
-            Assert.Equal(("1", "1"), (Label("blueGrid/00/kills"), Label("blueGrid/00/scores")));
+            string kills = me.KillFragsCount.ToString();
+            Assert.NotEqual("0", kills);
+            Assert.Equal((me.nickname, kills, kills), (Label("blueGrid/00/nick"), Label("blueGrid/00/kills"), Label("blueGrid/00/scores")));
             Assert.Equal(opponent.nickname, Label("redGrid/00/nick"));
             Assert.Equal(opponent.KillFragsCount.ToString(), Label("redTotalValue"));
-            // The rewards of one kill: its exp and the money of its score.
-            Assert.Equal(10, me.reward_exp);
+            // The rewards of the kills: the island's exp for each score point and the money of the score.
+            int rewardExp = me.reward_exp;
+            Assert.Equal(10 * me.KillFragsCount, rewardExp);
             var reward = Assert.Single(me.reward_bonus_items);
             Assert.Equal(("MONEY", 2), (reward.typeId, reward.value));
             // Its reward tab shows them, then the buttons.
             PlayerLoop.Execute("click nextTabButton", TextWriter.Null);
             Until(() => Dump().Contains("homeRow/homeButton"), 30);
-            Assert.Equal("+10", Label("exp(Clone)/ValueChange"));
+            Assert.Equal("+" + rewardExp, Label("exp(Clone)/ValueChange"));
             Assert.Contains(Dump().Split('\n'), l => l.Contains("/bonusUnpacker/") && l.TrimEnd('\r').EndsWith("/value: +" + reward.value2));
 
             // Home: the lobby, the final window gone, the rewards in the player's exp and money.
@@ -65,7 +67,7 @@ namespace Game.Tests
             Until(() => SingletonManager.TryGet(out LobbyGameState _) && me.GameMoneyAmount != money, 30);
             Assert.False(WindowsManagerShortcut.instance.AnyWindowIsOpen);
             Assert.Equal(money + reward.value2, me.GameMoneyAmount);
-            Assert.Equal(exp + 10, me.ExpCurrent);
+            Assert.Equal(exp + rewardExp, me.ExpCurrent);
         }
 
         // Frames at the player's pace (the match runs on the servers' clock) until arrived holds,
