@@ -450,9 +450,13 @@ namespace GameServer
             JsonElement opponent = Data.Section("opponent");
             JsonElement? weapon = Data.Row("artikuls", Content.Int(opponent, "weapon"));
             double now = Amf.Now();
+            if ((room.Stage != 1 && room.Stage != 3) || room.Mode == 4 || bot.Side == 3 || weapon == null || bot.NextShot > now)
+            {
+                return;
+            }
             Fighter target = room.Fighters.FirstOrDefault(f => f.Pers != null && f.Stream != null && f.Health > 0 && f.Started > 0
-                && now - f.Started >= Data.Setting("pvp_settings", "InvisibleTime", 3) && Distance(f, bot) <= (weapon == null ? 0 : Content.Int(weapon.Value, "weapon_range")));
-            if ((room.Stage != 1 && room.Stage != 3) || room.Mode == 4 || bot.Side == 3 || target == null || bot.NextShot > now)
+                && now - f.Started >= Data.Setting("pvp_settings", "InvisibleTime", 3) && Distance(f, bot) <= Content.Int(weapon.Value, "weapon_range"));
+            if (target == null)
             {
                 return;
             }
