@@ -339,17 +339,24 @@ namespace GameServer
                 c.Slots.Add(slot.Key);
             }
             p.WearExp += Math.Max(0, Content.Int(to.Value, "rating") - Content.Int(from.Value, "rating"));
-            return c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p.WearExp, p.WearLevel), "skills_cache_update", new AmfObject[0]));
+            return c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p.WearExp, p.WearExp, p.WearLevel), "skills_cache_update", new AmfObject[0]));
         }
 
         private AmfObject LevelUp(Pers p, string table, Changes c, bool wear)
         {
+            if (!wear)
+            {
+                p.Exp += p.ExpAcc;
+                p.ExpAcc = 0;
+            }
             int level = wear ? p.WearLevel : p.Level;
             JsonElement? next = Data.Row(table, level + 1);
             if (next == null || (wear ? p.WearExp : p.Exp) < Content.Int(next.Value, "exp"))
             {
-                // The client asks for a wear level after every upgrade; with none due it gets its level back.
-                return wear ? c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p.WearExp, p.WearLevel))) : null;
+                // With no level due the client gets its level back (the wear level after every upgrade,
+                // the level once the exp of a match is added).
+                return c.Fill(p, Amf.Obj("status", 0, wear ? "wear_exp_level_update" : "exp_level_update",
+                    wear ? state_.Level(p.WearExp, p.WearExp, p.WearLevel) : state_.Level(p.Exp, p.ExpAcc, p.Level)));
             }
             if (wear)
             {
@@ -363,7 +370,7 @@ namespace GameServer
             state_.Earn(p, 2, Content.Int(next.Value, "money2"), c);
             state_.Bonus(p, Content.Int(next.Value, "bonus_id"), c);
             return c.Fill(p, Amf.Obj("status", 0, wear ? "wear_exp_level_update" : "exp_level_update",
-                wear ? state_.Level(p.WearExp, p.WearLevel) : state_.Level(p.Exp, p.Level)));
+                wear ? state_.Level(p.WearExp, p.WearExp, p.WearLevel) : state_.Level(p.Exp, p.ExpAcc, p.Level)));
         }
 
         private AmfObject StartChest(Pers p, int slot)

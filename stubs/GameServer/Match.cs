@@ -633,7 +633,7 @@ namespace GameServer
             foreach (Fighter f in room.Fighters.Where(f => f.Pers != null))
             {
                 int exp = (int)(f.Scores * Math.Max(1, Content.Int(room.Row, "exp_for_point", 1)));
-                f.Pers.Exp += exp;
+                f.Pers.ExpAcc += exp;
                 f.Pers.Fights++;
                 if (top[0] == f)
                 {

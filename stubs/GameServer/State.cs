@@ -36,6 +36,8 @@ namespace GameServer
         public readonly Dictionary<int, double> Skins = new Dictionary<int, double>();
         public readonly Dictionary<int, int> Money = new Dictionary<int, int> { [1] = 0, [2] = 0 };
         public int Exp;
+        // Exp earned since the last levelup command, which adds it to Exp.
+        public int ExpAcc;
         public int Level = 1;
         public int WearExp;
         public int WearLevel = 1;
@@ -359,7 +361,7 @@ namespace GameServer
                     case "MONEY": Earn(p, value, value2, changes); break;
                     case "ARTIKUL": Give(p, value, value2, changes); break;
                     case "SKIN": GiveSkin(p, value, changes); break;
-                    case "EXP": p.Exp += value; break;
+                    case "EXP": p.ExpAcc += value; break;
                 }
                 changes.Bonus.Add(Amf.Obj("type_id", type, "field", "", "value", value, "value2", value2));
             }
@@ -426,9 +428,9 @@ namespace GameServer
             return true;
         }
 
-        public AmfObject Level(int exp, int level)
+        public AmfObject Level(int exp, int acc, int level)
         {
-            return Amf.Obj("exp", exp, "exp_acc", exp, "level", level);
+            return Amf.Obj("exp", exp, "exp_acc", acc, "level", level);
         }
 
         /// <summary>
@@ -439,8 +441,8 @@ namespace GameServer
             return Amf.Obj(
                 "main", new[] { Amf.Obj("name", p.Name, "skin_id", p.SkinId, "flags", 0, "cur_slot_kit_id", p.Kit) },
                 "common", Amf.Obj("server_time", Amf.Now(), "user_flags", 0),
-                "exp_level", new[] { Level(p.Exp, p.Level) },
-                "wear_exp_level", new[] { Level(p.WearExp, p.WearLevel) },
+                "exp_level", new[] { Level(p.Exp, p.ExpAcc, p.Level) },
+                "wear_exp_level", new[] { Level(p.WearExp, p.WearExp, p.WearLevel) },
                 "money", p.Money.Select(m => Amf.Obj("money_type", m.Key, "money", m.Value)),
                 "slots", p.Slots.Keys.OrderBy(k => k).Select(k => SlotObj(p, k)),
                 "slots_kit", KitSlots(p),

@@ -56,18 +56,30 @@ namespace Game.Tests
             Assert.Equal(10 * me.KillFragsCount, rewardExp);
             var reward = Assert.Single(me.reward_bonus_items);
             Assert.Equal(("MONEY", 2), (reward.typeId, reward.value));
-            // Its reward tab shows them, then the buttons.
+            // Its reward tab: the exp reaches level 2, so the reward button comes first.
             PlayerLoop.Execute("click nextTabButton", TextWriter.Null);
-            Until(() => Dump().Contains("homeRow/homeButton"), 30);
-            Assert.Equal("+" + rewardExp, Label("exp(Clone)/ValueChange"));
+            Until(() => Dump().Contains("rewardRow/getRewardButton"), 30);
+            // It sends the exp to the server and opens the league window of the new level; closing
+            // it brings the final window's buttons beside the rewards (the exp's at the new level).
+            PlayerLoop.Execute("click getRewardButton", TextWriter.Null);
+            Until(() => WindowsManagerShortcut.instance.FrontWindow is LeagueWindow, 10);
+            Assert.Equal("2", Label("UpNewLeagueLabel"));
+            PlayerLoop.Execute("click UILeagueWindow/closeTrigger", TextWriter.Null);
+            Until(() => Dump().Contains("homeRow/homeButton"), 10);
+            Assert.Equal("2", Label("exp(Clone)/levelCurrent"));
             Assert.Contains(Dump().Split('\n'), l => l.Contains("/bonusUnpacker/") && l.TrimEnd('\r').EndsWith("/value: +" + reward.value2));
 
             // Home: the lobby, the final window gone, the rewards in the player's exp and money.
             PlayerLoop.Execute("click homeButton", TextWriter.Null);
             Until(() => SingletonManager.TryGet(out LobbyGameState _) && me.GameMoneyAmount != money, 30);
             Assert.False(WindowsManagerShortcut.instance.AnyWindowIsOpen);
-            Assert.Equal(money + reward.value2, me.GameMoneyAmount);
+            // The new level's money and its bonus (shown in the league window) come with the match's.
+            var level2 = CraftyMultiplayerEngine.MultiplayerContentMap.ExpLevels[2];
+            int levelMoney = level2.money2 + EvriNex.Content.GameEngineContentMap.BonusItems.Values
+                .Where(b => b.bonus_id == level2.bonus_id && b.type_id == "MONEY" && b.value == 2).Sum(b => b.value2);
+            Assert.Equal(money + reward.value2 + levelMoney, me.GameMoneyAmount);
             Assert.Equal(exp + rewardExp, me.ExpCurrent);
+            Assert.Equal("2", Label("levelLabel"));
         }
 
         // Frames at the player's pace (the match runs on the servers' clock) until arrived holds,

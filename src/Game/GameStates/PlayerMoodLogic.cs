@@ -370,14 +370,13 @@ namespace Game.GameStates
         {
             Log.Info("[PlayerMoodLogic::HandleHomeButtonClicked]");
 
+            // Set before GoToLobby, whose state switch resets the player's scores, and read later
+            // when the lobby's sync response reaches TryRate.
+            itWasAGoodBattle_ = myPlayerManager_.model.ScoresCurrent >= ContentMap.ProjectSettings.rateScoresNeed;
             GoToLobby();
             StatisticsManager.TrySendEvent(StatisticsManager.UserStat.PushButtonBattleover, true, "exit");
             MultiPlayerDataStorage.userSelectedMap = false;
 
-
-            // Set after GoToLobby starts, and read later when the lobby's sync response reaches
-            // TryRate.
-            itWasAGoodBattle_ = myPlayerManager_.model.ScoresCurrent >= ContentMap.ProjectSettings.rateScoresNeed;
 
             statisticsDataManager_.BackToLobbyClicked();
         }

@@ -72,6 +72,7 @@ namespace Game.Gui
             finalWindow_.OnHomeButtonClickHandler -= HandleHomeButtonClick;
             finalWindow_.OnNextBattleButtonClickHandler -= HandleNextButtonClick;
             finalWindow_.OnContinueBattleButtonClickHandler -= HandleContinueButtonClick;
+            finalWindow_.OnGetRewardButtonClickHandler -= HandleGetRewardButtonClick;
             finalWindow_.Dispose();
             finalWindow_ = null;
         }
@@ -124,6 +125,7 @@ namespace Game.Gui
             finalWindow_.OnHomeButtonClickHandler += HandleHomeButtonClick;
             finalWindow_.OnNextBattleButtonClickHandler += HandleNextButtonClick;
             finalWindow_.OnContinueBattleButtonClickHandler += HandleContinueButtonClick;
+            finalWindow_.OnGetRewardButtonClickHandler += HandleGetRewardButtonClick;
             finalWindow_.ToggleWindow();
             finalWindow_.Update(teamStats_, myPlayerManager_.model.ExpCurrent, myPlayerManager_.model.ExpAcc, statWindow.currentUIFightStatProcess);
         }
@@ -141,6 +143,15 @@ namespace Game.Gui
         private void HandleContinueButtonClick()
         {
             ContinueButtonClicked.SafeInvoke();
+        }
+
+        /// <summary>
+        /// The match's exp reward takes the player to a new level: it is sent to the server, and the
+        /// league window that the final window waits for opens with the level's rewards.
+        /// </summary>
+        private void HandleGetRewardButtonClick()
+        {
+            SingletonManager.Get<Game.GameStates.PlayerMoodLogic>().CheckExpAcc(myPlayerManager_.model.reward_exp);
         }
     }
 }
