@@ -36,6 +36,8 @@ namespace Game.Tests
             Frames(10);
             Click("exitBattle");
             Frames(10);
+            // As after the match's end (fin_instance), the socket idles: the exit's reply still comes.
+            SingletonManager.Get<CraftyNetworkEngine.Sockets.SocketsOnlineManager>().Idle = true;
             Click("okBtn");
             BootUntil(() => SingletonManager.Contains<LobbyGameState>() && Dump().Contains("pvpButton"));
             Assert.True(SingletonManager.Contains<LobbyGameState>());

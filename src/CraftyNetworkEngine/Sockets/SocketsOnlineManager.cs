@@ -17,8 +17,9 @@ namespace CraftyNetworkEngine.Sockets
     /// integer. A frame whose ts is that of a command awaiting a reply is the reply: with status 0
     /// it goes to the command's ResponceRecieved, otherwise to BadStatus. Other frames are pushed
     /// messages, raised as CommandRecieved with their cmd. Frames are read on a thread and
-    /// dispatched each frame on the main thread. While Idle nothing is dispatched; while freezed
-    /// errors and closing are not reported.
+    /// dispatched each frame on the main thread. While Idle only the replies to commands sent (and
+    /// their timeouts) are handled, no pushed message; while freezed errors and closing are not
+    /// reported.
     /// </summary>
     public class SocketsOnlineManager : Singleton
     {
@@ -126,10 +127,6 @@ namespace CraftyNetworkEngine.Sockets
                     Connected();
                 }
             }
-            if (Idle)
-            {
-                return;
-            }
             AmfObject obj;
             while (stream_ != null && received_.TryDequeue(out obj))
             {
@@ -162,6 +159,10 @@ namespace CraftyNetworkEngine.Sockets
                     awaiting.Key.ReportResponce(obj, status);
                     return;
                 }
+            }
+            if (Idle)
+            {
+                return;
             }
             if (status != 0)
             {
