@@ -43,6 +43,7 @@ namespace Game.Tests
             }
             Assert.Equal(Localisations.Get("UI_Message_Kill"), Label("killLabel"));
             Assert.Equal("1", Label("tfMyTeamScore"));
+            Assert.DoesNotContain("/cpMyTeamScore:", Dump());
 
             // The match's time is up: the final window opens with the teams' table.
             Until(() => WindowsManagerShortcut.instance.FrontWindow is UIFinalBattleWindow, 80);
