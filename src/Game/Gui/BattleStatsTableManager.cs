@@ -128,8 +128,13 @@ namespace Game.Gui
             finalWindow_.Update(teamStats_, myPlayerManager_.model.ExpCurrent, myPlayerManager_.model.ExpAcc, statWindow.currentUIFightStatProcess);
         }
 
+        /// <summary>
+        /// Home closes the final window before the lobby loads, as Next and Continue do before they
+        /// leave (closed later, with the state, it would give the lobby back the battle HUD).
+        /// </summary>
         private void HandleHomeButtonClick()
         {
+            DestroyFinalBattleWindow();
             HomeButtonClicked.SafeInvoke();
         }
 
