@@ -339,9 +339,13 @@ namespace GameServer
                 c.Slots.Add(slot.Key);
             }
             p.WearExp += Math.Max(0, Content.Int(to.Value, "rating") - Content.Int(from.Value, "rating"));
-            return c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p.WearExp, p.WearExp, p.WearLevel), "skills_cache_update", new AmfObject[0]));
+            return c.Fill(p, Amf.Obj("status", 0, "wear_exp_level_update", state_.Level(p, true), "skills_cache_update", new AmfObject[0]));
         }
 
+        /// <summary>
+        /// Adds the exp of matches, then takes the next level if its exp is reached (with its money and
+        /// bonus); either way the client gets its level back (the wear level after every upgrade).
+        /// </summary>
         private AmfObject LevelUp(Pers p, string table, Changes c, bool wear)
         {
             if (!wear)
@@ -349,28 +353,22 @@ namespace GameServer
                 p.Exp += p.ExpAcc;
                 p.ExpAcc = 0;
             }
-            int level = wear ? p.WearLevel : p.Level;
-            JsonElement? next = Data.Row(table, level + 1);
-            if (next == null || (wear ? p.WearExp : p.Exp) < Content.Int(next.Value, "exp"))
+            JsonElement? next = Data.Row(table, (wear ? p.WearLevel : p.Level) + 1);
+            if (next != null && (wear ? p.WearExp : p.Exp) >= Content.Int(next.Value, "exp"))
             {
-                // With no level due the client gets its level back (the wear level after every upgrade,
-                // the level once the exp of a match is added).
-                return c.Fill(p, Amf.Obj("status", 0, wear ? "wear_exp_level_update" : "exp_level_update",
-                    wear ? state_.Level(p.WearExp, p.WearExp, p.WearLevel) : state_.Level(p.Exp, p.ExpAcc, p.Level)));
+                if (wear)
+                {
+                    p.WearLevel++;
+                }
+                else
+                {
+                    p.Level++;
+                }
+                state_.Earn(p, 1, Content.Int(next.Value, "money1"), c);
+                state_.Earn(p, 2, Content.Int(next.Value, "money2"), c);
+                state_.Bonus(p, Content.Int(next.Value, "bonus_id"), c);
             }
-            if (wear)
-            {
-                p.WearLevel++;
-            }
-            else
-            {
-                p.Level++;
-            }
-            state_.Earn(p, 1, Content.Int(next.Value, "money1"), c);
-            state_.Earn(p, 2, Content.Int(next.Value, "money2"), c);
-            state_.Bonus(p, Content.Int(next.Value, "bonus_id"), c);
-            return c.Fill(p, Amf.Obj("status", 0, wear ? "wear_exp_level_update" : "exp_level_update",
-                wear ? state_.Level(p.WearExp, p.WearExp, p.WearLevel) : state_.Level(p.Exp, p.ExpAcc, p.Level)));
+            return c.Fill(p, Amf.Obj("status", 0, wear ? "wear_exp_level_update" : "exp_level_update", state_.Level(p, wear)));
         }
 
         private AmfObject StartChest(Pers p, int slot)

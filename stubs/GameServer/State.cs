@@ -428,9 +428,14 @@ namespace GameServer
             return true;
         }
 
-        public AmfObject Level(int exp, int acc, int level)
+        /// <summary>
+        /// The character's level and exp (exp_acc: the exp that levelup has still to add), or its wear
+        /// level, whose exp is all counted as accumulated.
+        /// </summary>
+        public AmfObject Level(Pers p, bool wear)
         {
-            return Amf.Obj("exp", exp, "exp_acc", acc, "level", level);
+            return wear ? Amf.Obj("exp", p.WearExp, "exp_acc", p.WearExp, "level", p.WearLevel)
+                : Amf.Obj("exp", p.Exp, "exp_acc", p.ExpAcc, "level", p.Level);
         }
 
         /// <summary>
@@ -441,8 +446,8 @@ namespace GameServer
             return Amf.Obj(
                 "main", new[] { Amf.Obj("name", p.Name, "skin_id", p.SkinId, "flags", 0, "cur_slot_kit_id", p.Kit) },
                 "common", Amf.Obj("server_time", Amf.Now(), "user_flags", 0),
-                "exp_level", new[] { Level(p.Exp, p.ExpAcc, p.Level) },
-                "wear_exp_level", new[] { Level(p.WearExp, p.WearExp, p.WearLevel) },
+                "exp_level", new[] { Level(p, false) },
+                "wear_exp_level", new[] { Level(p, true) },
                 "money", p.Money.Select(m => Amf.Obj("money_type", m.Key, "money", m.Value)),
                 "slots", p.Slots.Keys.OrderBy(k => k).Select(k => SlotObj(p, k)),
                 "slots_kit", KitSlots(p),

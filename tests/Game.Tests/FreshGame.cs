@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -105,6 +106,13 @@ namespace Game.Tests
                 PlayerLoop.Frame();
                 Thread.Sleep(1);
             }
+        }
+
+        // The text of the last active label whose path ends with the given one, "" when none.
+        protected static string Label(string path)
+        {
+            string line = Dump().Split('\n').LastOrDefault(l => l.StartsWith("label ") && l.Contains("/" + path + ": "));
+            return line == null ? "" : line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
         }
 
         protected static string Dump()

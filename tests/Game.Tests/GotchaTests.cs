@@ -39,12 +39,5 @@ namespace Game.Tests
             Assert.Contains("UILobbyGotchaHud/openGotcha ", Dump());
             Assert.Equal(before + 100, int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue")));
         }
-
-        // The text of the last label in the dump whose path ends with the given one.
-        private static string Label(string path)
-        {
-            string line = Dump().Split('\n').Last(l => l.StartsWith("label ") && l.Contains("/" + path + ": "));
-            return line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
-        }
     }
 }

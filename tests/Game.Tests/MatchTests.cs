@@ -94,12 +94,5 @@ namespace Game.Tests
             }
             Assert.True(arrived());
         }
-
-        // The text of the first active label whose path ends with the name, "" when none.
-        private static string Label(string name)
-        {
-            string line = Dump().Split('\n').FirstOrDefault(l => l.StartsWith("label ") && l.Contains("/" + name + ": "));
-            return line == null ? "" : line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
-        }
     }
 }

@@ -25,27 +25,16 @@ namespace UnityStandIn
         const BindingFlags Members = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
         static readonly Dictionary<string, Type> _types = new Dictionary<string, Type>();
 
-        sealed class Node
+        // Builds the prefab's asset from its view file, where the game ships one.
+        public static void Build(GameObject root, string resourcePath)
         {
-            public int Indent;
-            public GameObject Object;
-            public Component Component;
-            public string Line;
-            public int LineNumber;
-        }
-
-        public static string PathOf(string resourcePath) => Path.Combine(AppContext.BaseDirectory, "Resources", resourcePath + ".prefab");
-
-        // Builds the prefab's asset from its view file; false when it ships none.
-        public static bool Build(GameObject root, string resourcePath)
-        {
-            string file = PathOf(resourcePath);
-            if (!File.Exists(file)) return false;
+            string file = Path.Combine(AppContext.BaseDirectory, "Resources", resourcePath + ".prefab");
+            if (!File.Exists(file)) return;
             string[] lines = File.ReadAllLines(file);
             var components = new List<Component>();
             var fields = new List<(Component owner, string line, int number)>();
-            var objects = new List<Node> { new Node { Indent = -1, Object = root } };
-            Node component = null;
+            var objects = new List<(int Indent, GameObject Object)> { (-1, root) };
+            (int Indent, Component Component)? component = null;
             for (int i = 0; i < lines.Length; i++)
             {
                 string raw = lines[i].TrimEnd();
@@ -59,15 +48,15 @@ namespace UnityStandIn
                     Type type = TypeOf(text.Substring(1).Trim(), file, i);
                     Component c = World.Find(parent, type) ?? World.AddComponent(parent, type);
                     components.Add(c);
-                    component = new Node { Indent = indent, Component = c };
+                    component = (indent, c);
                 }
-                else if (component != null && indent > component.Indent && component.Component._gameObject == parent && text.Contains("="))
-                    fields.Add((component.Component, text, i + 1));
+                else if (component != null && indent > component.Value.Indent && component.Value.Component._gameObject == parent && text.Contains("="))
+                    fields.Add((component.Value.Component, text, i + 1));
                 else
                 {
                     component = null;
                     GameObject go = Declare(parent, text, objects.Count - 1);
-                    objects.Add(new Node { Indent = indent, Object = go });
+                    objects.Add((indent, go));
                 }
             }
             foreach ((Component owner, string line, int number) in fields)
@@ -76,7 +65,6 @@ namespace UnityStandIn
                 catch (Exception e) { throw new FormatException(file + ":" + number + ": " + e.Message, e); }
             }
             foreach (Component c in components) World.FillDeclared(c);
-            return true;
         }
 
         static GameObject Declare(GameObject parent, string text, int depth)
