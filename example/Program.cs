@@ -1,6 +1,7 @@
 // The start: the host's part of the boot scene. Starts the server stand-in (its accounts kept in
 // the install's persistent folder), points the game at it, creates the boot scene's Executer
-// object and hands typed lines to the player loop.
+// object and hands typed lines to the player loop. With the argument --tutorial the stand-in serves
+// TUTORIAL_ENABLED 1, so a fresh install starts in the tutorial level.
 using System;
 using GameServer;
 using UnityEngine;
@@ -9,9 +10,9 @@ namespace Example
 {
     public static class Program
     {
-        public static void Main()
+        public static void Main(string[] args)
         {
-            using (StandInServer server = StandInServer.Start(0, Application.persistentDataPath))
+            using (StandInServer server = StandInServer.Start(0, Application.persistentDataPath, Array.IndexOf(args, "--tutorial") >= 0))
             {
                 Game.Server.ServerConfig.AUTH_URL = server.AuthUrl;
                 Game.Server.ServerConfig.CONTENT_URL = server.ContentUrl;

@@ -14,10 +14,15 @@ namespace GameServer
     internal sealed class Content
     {
         private readonly JsonElement root_;
+        private readonly bool tutorial_;
 
-        public Content(string path)
+        /// <summary>
+        /// With tutorial set, the game constants serve TUTORIAL_ENABLED 1 (the data file has 0).
+        /// </summary>
+        public Content(string path, bool tutorial = false)
         {
             root_ = JsonDocument.Parse(File.ReadAllText(path)).RootElement;
+            tutorial_ = tutorial;
         }
 
         public int Deploy
@@ -159,7 +164,12 @@ namespace GameServer
                 var rows = new AmfArray();
                 foreach (JsonElement row in Rows(table.Name))
                 {
-                    rows.DenseElements.Add(Amf.FromJson(row));
+                    AmfDataStruct amfRow = Amf.FromJson(row);
+                    if (tutorial_ && table.Name == "game_constants")
+                    {
+                        ((AmfObject)amfRow).Properties["TUTORIAL_ENABLED"] = 1;
+                    }
+                    rows.DenseElements.Add(amfRow);
                 }
                 result.AssociativeElements[table.Name] = rows;
             }

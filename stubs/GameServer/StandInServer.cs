@@ -39,11 +39,14 @@ namespace GameServer
             return "http://127.0.0.1:" + Port + "/" + path + "/";
         }
 
-        public static StandInServer Start(int port = 0, string folder = null)
+        /// <summary>
+        /// With tutorial set, the content serves TUTORIAL_ENABLED 1, so a new player starts in the tutorial level.
+        /// </summary>
+        public static StandInServer Start(int port = 0, string folder = null, bool tutorial = false)
         {
             var server = new StandInServer();
             string data = Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json");
-            server.state_ = new State(new Content(data), folder == null ? null : Path.Combine(folder, "StandInServer.json"));
+            server.state_ = new State(new Content(data, tutorial), folder == null ? null : Path.Combine(folder, "StandInServer.json"));
             server.match_ = new Match(server.state_);
             server.auth_ = new Auth(server.state_, server);
             server.lua_ = new Lua(server.state_, server.match_);
