@@ -6,14 +6,16 @@ namespace EvriNex
 {
     /// <summary>
     /// Holds the HUDs and windows made once and kept across game states, by their type (or an
-    /// interface they are added under). Each state's services reach them through Resubscribe,
-    /// called when the state's logic is loaded (at once for a module added after that).
+    /// interface they are added under). Each state's services reach them through Resubscribe, once
+    /// a state: when the state's logic is loaded, or at once for a module added once its services
+    /// are made (from their data loading on: a level's start, queued before its logic, uses them).
     /// </summary>
     public class GuiModuleHolder : PermanentSingleton
     {
         private static readonly Dictionary<Type, GuiModlule> modules_ = new Dictionary<Type, GuiModlule>();
         private static readonly List<GuiModlule> order_ = new List<GuiModlule>();
-        private static bool logicLoaded_;
+        private static readonly List<GuiModlule> subscribed_ = new List<GuiModlule>();
+        private static bool servicesMade_;
 
         public override bool AllowReinitialization
         {
@@ -24,9 +26,9 @@ namespace EvriNex
         {
             T module = new T();
             Put(typeof(T), module);
-            if (logicLoaded_)
+            if (servicesMade_)
             {
-                module.Resubscribe();
+                Subscribe(module);
             }
             return module;
         }
@@ -36,9 +38,9 @@ namespace EvriNex
             TImpl module = new TImpl();
             Put(typeof(TImpl), module);
             modules_[typeof(TAlias)] = module;
-            if (logicLoaded_)
+            if (servicesMade_)
             {
-                module.Resubscribe();
+                Subscribe(module);
             }
             return module;
         }
@@ -85,30 +87,46 @@ namespace EvriNex
                 }
             }
             keys.ForEach(key => modules_.Remove(key));
+            subscribed_.Remove(module);
             module.Dispose();
+        }
+
+        public override void OnDataLoaded()
+        {
+            servicesMade_ = true;
         }
 
         public override void OnLogicLoaded()
         {
-            logicLoaded_ = true;
             foreach (GuiModlule module in order_.ToArray())
             {
-                module.Resubscribe();
+                if (!subscribed_.Contains(module))
+                {
+                    Subscribe(module);
+                }
             }
         }
 
         public override void OnReset()
         {
-            logicLoaded_ = false;
+            servicesMade_ = false;
+            subscribed_.Clear();
         }
 
         public override void Dispose()
         {
-            logicLoaded_ = false;
+            servicesMade_ = false;
+            subscribed_.Clear();
             foreach (GuiModlule module in order_.ToArray())
             {
                 Remove(module);
             }
+        }
+
+        private static void Subscribe(GuiModlule module)
+        {
+            subscribed_.Add(module);
+            module.Resubscribe();
         }
 
         private static void Put(Type type, GuiModlule module)

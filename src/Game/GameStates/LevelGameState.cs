@@ -54,6 +54,7 @@ namespace Game.GameStates
 			levelsManager_.OnLevelStarted();
 			levelProgressController_.OnLevelStarted();
 			promptsManager_.HandleLevelStarted();
+			levelsManager_.InitTutorial();
 		}
 	}
 }

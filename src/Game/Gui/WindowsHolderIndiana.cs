@@ -109,9 +109,9 @@ namespace Game.Gui
 
         public void TogglePostTutorialHint(PostTutorialHintType hintType)
         {
-            // The hint is set before the toggle so the window opens showing the new one.
-            postTutorialWindow_.SetHint(hintType);
+            // The hint is set after the toggle: the window's view, which shows it, is made as it opens.
             windowsManager_.ToggleWindow(postTutorialWindow_);
+            postTutorialWindow_.SetHint(hintType);
         }
 
         private void HandleKillSucceseded(string text, KillMessageType type)

@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Content;
 using EvriNex.Managers;
+using Game.Gui;
 
 namespace Game.Tutorial
 {
@@ -16,7 +17,7 @@ namespace Game.Tutorial
         private TutorialState current_;
 
         /// <summary>
-        /// The tutorial from its start; null for any level but the tutorial level.
+        /// The tutorial from its start, then the post-tutorial window; null for any level but the tutorial level.
         /// </summary>
         public static TutorialManager Init(int levelId)
         {
@@ -26,6 +27,8 @@ namespace Game.Tutorial
             }
             var manager = new TutorialManager();
             manager.Run(new TutorialStateStartGameInit());
+            // The taught steps wait for the player: the post-tutorial window's start button starts them (LateInit).
+            SingletonManager.Get<WindowsHolderIndiana>().TogglePostTutorialHint(PostTutorialHintType.LearnCraftHint2);
             return manager;
         }
 
