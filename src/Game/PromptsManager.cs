@@ -4,7 +4,9 @@ using System.Linq;
 using Content;
 using SolleTo.Infrastructure;
 using EvriNex.Infrastructure;
+using EvriNex.Logic;
 using EvriNex.Managers;
+using EvriNex.Models;
 using SolleTo.Infrastructure.FileSystem;
 using Game.Gui;
 using Game.Prompts;
@@ -39,7 +41,8 @@ namespace Game
     /// <summary>
     /// The hints of a level: one prompt after another, each with arrows at its coordinates and a
     /// description. The player spends a prompt to see the next one (TutorialWindowsHolderIndiana);
-    /// with freeMode off, the tutorial decides when a prompt counts as done.
+    /// a prompt with final artikuls is done when the player holds them, others when the tutorial
+    /// says so; with freeMode off the next one then shows by itself.
     /// </summary>
     public class PromptsManager : PermanentSingleton
     {
@@ -59,6 +62,8 @@ namespace Game
         /// </summary>
         public void HandleLevelStarted()
         {
+            SlotLogic.AnySlotUpdated -= HandleAnySlotUpdated;
+            SlotLogic.AnySlotUpdated += HandleAnySlotUpdated;
             HideArrows();
             prompts_.Clear();
             shown_ = null;
@@ -83,6 +88,28 @@ namespace Game
                 });
             }
             CurrentPrompt = prompts_.FirstOrDefault();
+        }
+
+        /// <summary>
+        /// The prompt shown counts as done once the player holds its final artikuls (as many of
+        /// each as it names); out of free mode the next one is shown at once.
+        /// </summary>
+        private void HandleAnySlotUpdated(SlotData slot)
+        {
+            PromptHolder prompt = CurrentPrompt;
+            if (prompt == null || prompt != shown_ || prompt.completed || prompt.resultArticuls.Count == 0)
+            {
+                return;
+            }
+            var slots = SingletonManager.Get<SlotManager>().slots.Values.SelectMany(list => list);
+            if (prompt.resultArticuls.All(a => slots.Where(s => s.artikul == a.id).Sum(s => (int)s.count) >= a.count))
+            {
+                prompt.completed = true;
+                if (!freeMode)
+                {
+                    ShowActualPrompt();
+                }
+            }
         }
 
         public AvaliblePrompt HasAnyPrmpts()
