@@ -32,7 +32,8 @@ namespace Game
             {
                 LoadModel();
             }
-            GameObject arrow = arrowModel_.Instantiate() as GameObject ?? new GameObject("PromptArrow");
+            // Without the model's bundle (none is loaded in this build) the arrow is a bare object.
+            GameObject arrow = arrowModel_ != null && arrowModel_.loadedAssetBundle != null ? arrowModel_.Instantiate() as GameObject : new GameObject("PromptArrow");
             arrow.transform.position = position;
             return arrow;
         }
