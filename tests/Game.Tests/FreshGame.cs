@@ -34,10 +34,15 @@ namespace Game.Tests
     public abstract class BootedGameTest : IDisposable
     {
         private readonly string folder_ = Path.Combine(Path.GetTempPath(), "boot-" + Guid.NewGuid().ToString("N"));
+        private readonly bool tutorial_;
         private StandInServer server_;
 
-        protected BootedGameTest()
+        /// <summary>
+        /// tutorial: the server stand-in serves TUTORIAL_ENABLED 1, as the start's --tutorial does.
+        /// </summary>
+        protected BootedGameTest(bool tutorial = false)
         {
+            tutorial_ = tutorial;
             Start();
         }
 
@@ -45,7 +50,7 @@ namespace Game.Tests
         {
             PlayerLoop.Reset();
             PlayerLoop.PersistentDataPath = folder_;
-            server_ = StandInServer.Start(0, folder_);
+            server_ = StandInServer.Start(0, folder_, tutorial_);
             Game.Server.ServerConfig.AUTH_URL = server_.AuthUrl;
             Game.Server.ServerConfig.CONTENT_URL = server_.ContentUrl;
             Game.Server.ServerConfig.STATISTICS_URL = server_.StatisticsUrl;

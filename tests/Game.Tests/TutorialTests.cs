@@ -1,70 +1,46 @@
-using System;
-using Content;
-using EvriNex;
-using EvriNex.Gui;
-using EvriNex.Infrastructure;
-using EvriNex.Managers;
-using EvriNex.Player;
-using EvriNex.ShapeEngine;
-using Game.Gui;
-using Game.Tutorial;
-using SolleTo.Infrastructure;
-using UnityEngine;
+using System.Linq;
+using Game.GameStates;
 using UnityStandIn;
 using Xunit;
-using SingletonPhase = SolleTo.Infrastructure.SingletonManagerCore.SingletonPhase;
 
 namespace Game.Tests
 {
     [Collection("PlayerLoop")]
-    public class TutorialTests : IDisposable
+    public class TutorialTests : BootedGameTest
     {
-        public TutorialTests()
+        public TutorialTests() : base(true)
         {
-            PlayerLoop.Reset();
-            SingletonManager.Dispose();
-            ContentMap.GameConstants = new GameConstantsEntries();
-            // The tutorial level's services, as GameEngineBindings.AddEngineSingletons adds them.
-            SingletonManager.TryAddPermanentSingleton<GuiModuleHolder>();
-            SingletonManager.TryAddPermanentSingleton<MyPlayerManager>();
-            SingletonManager.TryAddPermanentSingleton<NguiManager>();
-            SingletonManager.TryAddPermanentSingleton<HudStateSwitcher>();
-            SingletonManager.AddAlias<PlayerCameraManager, CameraManager>(true);
-            SingletonManager.AddAlias<UnityEventRuntimeConductor, UnityEvent>(false);
-            SingletonManager.AddAlias<InputManagerNGUI, InputManager>(false);
-            SingletonManager.AddAlias<PrefabsManagerNGUI, PrefabsManager>(false);
-            SingletonManager.Add<ShapeManager>();
-            SingletonManager.InitiatePhase(SingletonPhase.Init);
-            GuiModuleHolder.AddAlias<BattleHudProject, IPlayerControlsHud>();
-        }
-
-        public void Dispose()
-        {
-            SingletonManager.Dispose();
-            PlayerLoop.Reset();
         }
 
         [Fact]
-        public void LookingAroundThenJumpingMovesTheTutorialOn()
+        public void ANewPlayerIsTaughtInTheTutorialLevel()
         {
-            TutorialManager tutorial = TutorialManager.LateInit(ContentMap.GameConstants.TUTORIAL_LEVEL_ID);
-            Assert.IsType<TutorialStateRotate>(tutorial.CurrentState);
-            BattleHudProject hud = GuiModuleHolder.Get<BattleHudProject>();
-            PlayerLoop.Frames(40);
-            Assert.False(hud.joystick.gameObject.activeSelf);
-            Assert.False(hud.root.actionSlots.jumpSlot.gameObject.activeSelf);
+            int sent = AppsFlyer.TrackedEvents.Count;
+            new UnityEngine.GameObject("Executer").AddComponent<Executer>();
+            // A fresh install with the tutorial on goes from the privacy notice to the tutorial level,
+            // whose post-tutorial window starts the taught steps.
+            BootUntil(() => Dump().Contains("window PostTutorialWindow"), "UIPrivacyWindow/okButton");
+            Assert.True(SingletonManager.Contains<LevelGameState>());
+            Play("click startButton");
+            Frames(40);
+            Assert.DoesNotContain("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
 
-            // The player looks 45 degrees aside: the joystick comes back and the jump is taught.
-            Transform camera = SingletonManager.Get<CameraManager>().Transform;
-            camera.rotation = Quaternion.Euler(0f, 45f, 0f);
-            PlayerLoop.Frame();
-            Assert.IsType<TutorialStateJump>(tutorial.CurrentState);
-            Assert.True(hud.joystick.gameObject.activeSelf);
-            Assert.True(hud.root.actionSlots.jumpSlot.gameObject.activeSelf);
+            // A look swipe there and back brings the jump slot; the jump shows the melee weapon to take.
+            Play("drag 900 360 1200 360 20");
+            Frames(30);
+            Play("drag 1200 360 900 360 20");
+            Frames(30);
+            Assert.Contains("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
+            Play("key Space");
+            Frames(60);
 
-            PlayerLoop.Execute("key Space", System.IO.TextWriter.Null);
-            PlayerLoop.Frame();
-            Assert.IsType<TutorialStateVoxelDestroy>(tutorial.CurrentState);
+            string[] events = AppsFlyer.TrackedEvents.Skip(sent).Select(e => e.Key).Where(e => e.StartsWith("af_tutorial")).ToArray();
+            Assert.Equal(new[] { "af_tutorial_init", "af_tutorial_1", "af_tutorial_4", "af_tutorial_5" }, events);
+        }
+
+        private static void Play(string line)
+        {
+            PlayerLoop.Execute(line, System.IO.TextWriter.Null);
         }
     }
 }
