@@ -335,7 +335,7 @@ namespace GameServer
             foreach (var slot in p.Slots.Where(s => s.Value.Artikul == artikul))
             {
                 slot.Value.Artikul = Content.Int(to.Value, "id");
-                slot.Value.Wear = Content.Int(to.Value, "durability");
+                slot.Value.Wear = 0;
                 c.Slots.Add(slot.Key);
             }
             p.WearExp += Math.Max(0, Content.Int(to.Value, "rating") - Content.Int(from.Value, "rating"));

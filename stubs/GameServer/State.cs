@@ -210,7 +210,7 @@ namespace GameServer
             foreach (JsonProperty s in start.GetProperty("slots").EnumerateObject())
             {
                 int[] v = s.Value.EnumerateArray().Select(e => e.GetInt32()).ToArray();
-                p.Slots[s.Name] = new Slot { Artikul = v[0], Count = v[1], Wear = Durability(v[0]) };
+                p.Slots[s.Name] = new Slot { Artikul = v[0], Count = v[1], Wear = 0 };
             }
             foreach (JsonProperty c in start.GetProperty("chests").EnumerateObject())
             {
@@ -224,12 +224,6 @@ namespace GameServer
         public int BeltSize
         {
             get { return Content.Setting("craft_settings", "slotSizeBelt", 5); }
-        }
-
-        public int Durability(int artikul)
-        {
-            JsonElement? row = Content.Row("artikuls", artikul);
-            return row == null ? 0 : Content.Int(row.Value, "durability");
         }
 
         public static AmfObject SlotObj(Pers p, string slotId)
@@ -300,7 +294,7 @@ namespace GameServer
                 Slot slot;
                 if (!p.Slots.TryGetValue(id, out slot))
                 {
-                    slot = p.Slots[id] = new Slot { Artikul = artikul, Wear = Content.Int(row.Value, "durability") };
+                    slot = p.Slots[id] = new Slot { Artikul = artikul };
                 }
                 int put = Math.Min(count, stack - slot.Count);
                 slot.Count += put;

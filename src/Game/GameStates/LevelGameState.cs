@@ -1,4 +1,5 @@
 using Content;
+using CraftyVoxelEngine;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 
@@ -39,11 +40,16 @@ namespace Game.GameStates
 			}
 			
 			clientTools.Load(level, true);
+			// The level's flags grant digging and building; loot of a dug block is the player's.
+			SingletonManager.Get<VoxelAccess>().SetAccess(level.CanBuild, level.CanDig, VoxelAccesType.WholeIsland, !level.CanDigHand);
+			bindings.manageLoot = true;
 		}
 
 		public override void OnDataLoaded()
 		{
-			StartQueue();
+			// Queued as the match states queue theirs, so that the state's logic is loaded (the HUDs
+			// subscribed) before Start switches the HUD.
+			queueManager.AddTask(StartQueue);
 		}
 
 		protected override void Start()
