@@ -6,16 +6,14 @@ namespace EvriNex
 {
     /// <summary>
     /// Holds the HUDs and windows made once and kept across game states, by their type (or an
-    /// interface they are added under). Each state's services reach them through Resubscribe, once
-    /// a state: when the state's logic is loaded, or at once for a module added once its services
-    /// are made (from their data loading on: a level's start, queued before its logic, uses them).
+    /// interface they are added under). Each state's services reach them through Resubscribe,
+    /// called when the state's logic is loaded (at once for a module added after that).
     /// </summary>
     public class GuiModuleHolder : PermanentSingleton
     {
         private static readonly Dictionary<Type, GuiModlule> modules_ = new Dictionary<Type, GuiModlule>();
         private static readonly List<GuiModlule> order_ = new List<GuiModlule>();
-        private static readonly List<GuiModlule> subscribed_ = new List<GuiModlule>();
-        private static bool servicesMade_;
+        private static bool logicLoaded_;
 
         public override bool AllowReinitialization
         {
@@ -26,9 +24,9 @@ namespace EvriNex
         {
             T module = new T();
             Put(typeof(T), module);
-            if (servicesMade_)
+            if (logicLoaded_)
             {
-                Subscribe(module);
+                module.Resubscribe();
             }
             return module;
         }
@@ -38,9 +36,9 @@ namespace EvriNex
             TImpl module = new TImpl();
             Put(typeof(TImpl), module);
             modules_[typeof(TAlias)] = module;
-            if (servicesMade_)
+            if (logicLoaded_)
             {
-                Subscribe(module);
+                module.Resubscribe();
             }
             return module;
         }
@@ -87,46 +85,30 @@ namespace EvriNex
                 }
             }
             keys.ForEach(key => modules_.Remove(key));
-            subscribed_.Remove(module);
             module.Dispose();
-        }
-
-        public override void OnDataLoaded()
-        {
-            servicesMade_ = true;
         }
 
         public override void OnLogicLoaded()
         {
+            logicLoaded_ = true;
             foreach (GuiModlule module in order_.ToArray())
             {
-                if (!subscribed_.Contains(module))
-                {
-                    Subscribe(module);
-                }
+                module.Resubscribe();
             }
         }
 
         public override void OnReset()
         {
-            servicesMade_ = false;
-            subscribed_.Clear();
+            logicLoaded_ = false;
         }
 
         public override void Dispose()
         {
-            servicesMade_ = false;
-            subscribed_.Clear();
+            logicLoaded_ = false;
             foreach (GuiModlule module in order_.ToArray())
             {
                 Remove(module);
             }
-        }
-
-        private static void Subscribe(GuiModlule module)
-        {
-            subscribed_.Add(module);
-            module.Resubscribe();
         }
 
         private static void Put(Type type, GuiModlule module)
