@@ -11,7 +11,8 @@ namespace EvriNex.Player
 {
     /// <summary>
     /// The local player's weapon handling: runs the item of the selected slot while a match's
-    /// controls are on. The action (the fire slot, V, the melee and grenade slots' press, or the
+    /// controls are on (an empty slot holds the bare hand, as the HUD shows it). The action (the
+    /// fire slot, V, the melee and grenade slots' press, or the
     /// crosshair on an enemy with auto-fire) uses it once per cooldown: a melee item strikes
     /// along the crosshair, a projectile weapon launches its projectile, any other sends its shot
     /// along the crosshair (CombatInteraction tells the hits to the server); ammo is taken, an
@@ -133,7 +134,7 @@ namespace EvriNex.Player
         {
             ArtikulsEntries artikul;
             if (!model_.EnableInput || model_.IsDead || !SingletonManager.TryGet(out combat_)
-                || !GameEngineContentMap.Artikuls.TryGetValue(model_.SelectedArtikul, out artikul))
+                || !GameEngineContentMap.Artikuls.TryGetValue(model_.SelectedArtikul != 0 ? model_.SelectedArtikul : GameEngineContentMap.EngineConstants.HAND_ARTICUL_ID, out artikul))
             {
                 return;
             }
