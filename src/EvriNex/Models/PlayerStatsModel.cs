@@ -260,9 +260,10 @@ namespace EvriNex.Models
                 healthCurrent_ = healthMax_;
             if (attackerId != null)
                 AttackerId = attackerId;
+            // Listeners of the change read IsDead of the new health (the tutorial's dummy does).
+            IsDead = healthCurrent_ <= 0;
             if (HealthChanged != null)
                 HealthChanged(prev, healthCurrent_, attackerId, isHeadshot);
-            IsDead = healthCurrent_ <= 0;
         }
 
         public void SetArmor(int armor, string attackerId, bool isHeadshot)
