@@ -58,7 +58,7 @@ namespace Game.Tutorial
 		
 		private void ForceExitTutor()
 		{
-			new SolleTo.Utils.UnityTimer(2f, false).Completeted += 
+			new SolleTo.Utils.UnityTimer(2f, true).Completeted += 
 			() =>
 			{
 				RestoreUIState();
