@@ -148,6 +148,8 @@ namespace Game
             }
             holder?.SetPromptText(Localisations.Get(CurrentPrompt.entry.description));
             PromptActivated?.Invoke(CurrentPrompt.entry.id);
+            // Final artikuls held already count at once.
+            HandleAnySlotUpdated(null);
         }
 
         /// <summary>
