@@ -13,7 +13,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ANewPlayerIsTaughtInTheTutorialLevel()
+        public void ANewPlayerPlaysTheTutorialToTheLobby()
         {
             int sent = AppsFlyer.TrackedEvents.Count;
             new UnityEngine.GameObject("Executer").AddComponent<Executer>();
@@ -21,26 +21,48 @@ namespace Game.Tests
             // whose post-tutorial window starts the taught steps.
             BootUntil(() => Dump().Contains("window PostTutorialWindow"), "UIPrivacyWindow/okButton");
             Assert.True(SingletonManager.Contains<LevelGameState>());
-            Play("click startButton");
-            Frames(40);
+            Play("click startButton", "frames 40");
             Assert.DoesNotContain("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
 
-            // A look swipe there and back brings the jump slot; the jump shows the melee weapon to take.
-            Play("drag 900 360 1200 360 20");
-            Frames(30);
-            Play("drag 1200 360 900 360 20");
-            Frames(30);
+            // A look swipe brings the jump slot back; the jump, the action and the hint follow.
+            Play("drag 900 360 1200 360 20", "frames 30", "drag 1200 360 900 360 20", "frames 30");
             Assert.Contains("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
-            Play("key Space");
-            Frames(60);
+            Play("key Space", "frames 60", "key V 30", "frames 30", "click UIPromptsWidget/button", "frames 30");
+            Assert.Equal("Pick up the knife", Label("TutorialPromptLabel"));
+
+            // The knife, the blocks in hand, a bridge of five, the rifle, the weapons, the grenade.
+            Play("key W 40", "frames 60", "click meleeSlots/BLOCK_1", "frames 30");
+            for (int i = 0; i < 5; i++)
+            {
+                Play("tap 900 360", "frames 20", i < 4 ? "key S 15" : "key S 30", i < 4 ? "frames 20" : "frames 60");
+            }
+            Play("click weaponSlots/AUTOMATIC", "frames 60", "click weaponSelector", "frames 60", "key V 10", "frames 600");
+
+            // The lobby shows the tutorial's reward, then the nickname window.
+            BootUntil(() => Dump().Contains("window TutorialRewardWindow"));
+            Assert.True(SingletonManager.Contains<LobbyGameState>());
+            BootUntil(() => Label("nameLabel") != "", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            Assert.NotEqual("", Label("nameLabel"));
 
             string[] events = AppsFlyer.TrackedEvents.Skip(sent).Select(e => e.Key).Where(e => e.StartsWith("af_tutorial")).ToArray();
-            Assert.Equal(new[] { "af_tutorial_init", "af_tutorial_1", "af_tutorial_4", "af_tutorial_5" }, events);
+            Assert.Equal(new[] { "af_tutorial_init", "af_tutorial_1", "af_tutorial_4", "af_tutorial_5", "af_tutorial_6", "af_tutorial_7",
+                "af_tutorial_8", "af_tutorial_13", "af_tutorial_9", "af_tutorial_11", "af_tutorial_12", "af_tutorial_complete" }, events);
         }
 
-        private static void Play(string line)
+        // Typed lines as the start takes them; frames run at the test's pace.
+        private static void Play(params string[] lines)
         {
-            PlayerLoop.Execute(line, System.IO.TextWriter.Null);
+            foreach (string line in lines)
+            {
+                if (line.StartsWith("frames "))
+                {
+                    Frames(int.Parse(line.Substring(7)));
+                }
+                else
+                {
+                    PlayerLoop.Execute(line, System.IO.TextWriter.Null);
+                }
+            }
         }
     }
 }
