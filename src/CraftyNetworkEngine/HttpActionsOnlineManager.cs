@@ -37,7 +37,11 @@ namespace CraftyNetworkEngine
             SendActions();
         }        
 
+        /// <summary>
+        /// The actions still queued go out first, so that leaving a place loses none of them.
+        /// </summary>
         public override void Dispose() {
+            SendActions();
             DestroyTimer();
         }
 

@@ -45,6 +45,9 @@ namespace Game
             {
                 if (chestsManager_ != null && shape.IslandObject != null && shape.IslandObject.id == ContentMap.GameConstants.REWARD_CHEST_ID)
                     chestsManager_.SetChestInformer(shape);
+                // A level's trophy shows the stars the level has earned.
+                if (shape.IslandObject != null && shape.IslandObject.type_id == ContentMap.GameConstants.TROPHY && levelsManager_.levels.ContainsKey(shape.IslandObject.target_id))
+                    starsViews.Add(new StarsItemsView(shape.Transform, shape.IslandObject.starsCount));
             }
         }
 

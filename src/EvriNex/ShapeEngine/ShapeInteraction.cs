@@ -70,11 +70,17 @@ namespace EvriNex.ShapeEngine
         }
 
         /// <summary>
-        /// No object of this game reacts to a click; taking it here keeps it from voxel interaction.
+        /// A tap on a trophy of the island opens the window of the level it stands for (its
+        /// target_id); the click is taken either way, so that it does not reach voxel interaction.
         /// </summary>
         public void HandleClick(object sender, InputEventArgs args)
         {
             args.used = true;
+            if (CheckIfShape(args.pointerPosition, out ShapeInstance shape, out _) &&
+                shape.typeId == global::Content.ContentMap.GameConstants.TROPHY)
+            {
+                SingletonManager.Get<Game.LevelsManager>().ShowLevelWindow(shape.IslandObject.target_id);
+            }
         }
 
         private void TestPlayer()

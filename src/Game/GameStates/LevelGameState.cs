@@ -1,5 +1,8 @@
 using Content;
 using CraftyVoxelEngine;
+using EvriNex;
+using EvriNex.ShapeEngine;
+using Game.Gui;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 
@@ -60,6 +63,24 @@ namespace Game.GameStates
 			levelsManager_.OnLevelStarted();
 			levelProgressController_.OnLevelStarted();
 			promptsManager_.HandleLevelStarted();
+			// The tutorial finishes its level by its own steps.
+			if (levelsManager_.currentLevel.Id != ContentMap.GameConstants.TUTORIAL_LEVEL_ID)
+			{
+				SingletonManager.Get<InputObserver>().ShapeInteraction.InteractiveShapeEnter += HandleShapeEnter;
+			}
+		}
+
+		/// <summary>
+		/// The player who reaches the level's finish completes it and sees its result.
+		/// </summary>
+		private void HandleShapeEnter(object sender, ShapeEventArgs args)
+		{
+			if (args.Shape.typeId == ContentMap.GameConstants.FINISH_LEVEL_TASK)
+			{
+				((ShapeInteraction)sender).InteractiveShapeEnter -= HandleShapeEnter;
+				levelsManager_.CompleteLevel();
+				SingletonManager.Get<PlayerWindowsHolderIndiana>().ShowLevelCompletedWindow();
+			}
 		}
 	}
 }

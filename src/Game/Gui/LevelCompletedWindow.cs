@@ -21,11 +21,20 @@ namespace Game.Gui
             SingletonManager.Get(out levelsManager_);
             DontCloseOnBackPanelClick = true;
             hierarchy_ = prefabsManager.InstantiateNGUIIn<LevelCompletedWindowHierarchy>(PrefabNamesNGUI.UILevelCompletedWindow, Conteiner);
-            ButtonSet.Up(hierarchy_.restartButton, levelsManager_.RestartLevel, ButtonSetGroup.InWindow);
-            ButtonSet.Up(hierarchy_.finishButton, levelsManager_.QuitLevel, ButtonSetGroup.InWindow);
-            ButtonSet.Up(hierarchy_.nextButton, levelsManager_.GoNextLevel, ButtonSetGroup.InWindow);
+            ButtonSet.Up(hierarchy_.restartButton, () => Leave(levelsManager_.RestartLevel), ButtonSetGroup.InWindow);
+            ButtonSet.Up(hierarchy_.finishButton, () => Leave(levelsManager_.QuitLevel), ButtonSetGroup.InWindow);
+            ButtonSet.Up(hierarchy_.nextButton, () => Leave(levelsManager_.GoNextLevel), ButtonSetGroup.InWindow);
             SetContent(hierarchy_.transform);
             ViewChanged += HandleViewChanged;
+        }
+
+        /// <summary>
+        /// The window closes before the level's next state loads.
+        /// </summary>
+        private void Leave(System.Action action)
+        {
+            windowsManager.ToggleWindow(this);
+            action();
         }
 
         private void HandleViewChanged(object sender, BoolEventArguments e)

@@ -65,6 +65,15 @@ namespace Game.Gui
             GuiModuleHolder.Add<ClanWindow>();
             GuiModuleHolder.Add<MatchmakingWindow>();
 
+            // The island's trophies open a level's window; a start without energy, the energy purchase.
+            var levelWindow = GuiModuleHolder.Add<LevelWindow>();
+#pragma warning disable 612
+            var buyLifeWindow = GuiModuleHolder.Add<BuyLifeWindow>();
+#pragma warning restore 612
+            var levelsManager = SingletonManager.Get<LevelsManager>();
+            levelsManager.OpenLevelWindow += () => windowsManager_.ToggleWindow(levelWindow);
+            levelsManager.OpenBuyHealthWindow += () => windowsManager_.ToggleWindow(buyLifeWindow);
+
             // Assigned only after the settings window exists, because ToggleInGameMenu toggles
             // that window.
             windowsManager_.ToggleInGameMenu = ToggleInGameMenu;
