@@ -1,0 +1,97 @@
+using System.IO;
+using System.Linq;
+using EvriNex.Managers;
+using Game.GameStates;
+using UnityEngine;
+using UnityStandIn;
+using Xunit;
+
+namespace Game.Tests
+{
+    [Collection("PlayerLoop")]
+    public class LevelTests : BootedGameTest
+    {
+        private static void Type(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                if (line.StartsWith("frames "))
+                {
+                    Frames(int.Parse(line.Substring(7)));
+                }
+                else
+                {
+                    PlayerLoop.Execute(line, TextWriter.Null);
+                }
+            }
+        }
+
+        private static void BootToLobby()
+        {
+            new GameObject("Executer").AddComponent<Executer>();
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"),
+                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+        }
+
+        private static int Dirt()
+        {
+            return SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s).Where(s => s.artikul == 20).Sum(s => s.count);
+        }
+
+        [Fact]
+        public void ATapOnTheTrophyOpensTheLevelWhoseStartSpendsEnergyOrOpensTheEnergyPurchase()
+        {
+            BootToLobby();
+
+            // The lobby's view looks at the trophy of level 2: a tap on it opens the level's window.
+            Type("tap 900 360", "frames 10");
+            Assert.Contains("window LevelWindow", Dump());
+            Assert.Equal("Quarry", Label("UILevelWindow/title"));
+
+            // Without energy the start opens the energy purchase and the player stays in the lobby.
+            PlayerDataManager data = SingletonManager.Get<PlayerDataManager>();
+            while (data.EnergyCurrent > 1)
+            {
+                data.TryUseEnergy();
+            }
+            data.TryUseEnergy();
+            Type("click startButton", "frames 60");
+            Assert.Contains("window BuyLifeWindow", Dump());
+            Assert.Null(SingletonManager.Get<LevelsManager>().currentLevelStatus);
+
+            // With one energy the start spends it and loads the level.
+            data.AddEnergy();
+            Type("click BuyLifeWindow/closeButton", "tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            Assert.Equal(2, SingletonManager.Get<LevelsManager>().currentLevelStatus.levelId);
+            Assert.Equal(0, (int)SingletonManager.Get<PlayerDataManager>().EnergyCurrent);
+        }
+
+        [Fact]
+        public void ADugBlocksLootReachesASlotAndTheServerAndTheFinishCompletesTheLevelWithItsStars()
+        {
+            BootToLobby();
+            Type("tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            Assert.Equal(16, Dirt());
+
+            // The player walks to the quarry's wall and digs the block at eye level: its loot falls
+            // by the player, who takes it into the blocks' slot.
+            Type("key W 60", "frames 60", "key V 80", "frames 90");
+            Assert.Equal(17, Dirt());
+            Assert.Equal("17", Label("meleeSlots/BLOCK_1/value"));
+
+            // Through the gap to the flag: the level is completed.
+            Type("key W 150", "key Space", "frames 160");
+            Assert.Contains("window LevelCompletedWindow", Dump());
+
+            // Back in the lobby, the slots come from the server, which took the loot; the trophy has
+            // the level's stars (finished, and within the two-star time).
+            Type("click finishButton");
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"));
+            Assert.Equal(17, Dirt());
+            Assert.Equal(2, SingletonManager.Get<LevelsManager>().levels[2].Status.stars);
+            Assert.Contains(SingletonManager.Get<ShapeManagerIndiana>().starsViews, v => v.GameObject != null);
+        }
+    }
+}
