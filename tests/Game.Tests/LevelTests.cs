@@ -33,9 +33,10 @@ namespace Game.Tests
                 "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
         }
 
+        // The blocks' slot: the new player's 16 dirt blocks.
         private static int Dirt()
         {
-            return SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s).Where(s => s.artikul == 20).Sum(s => s.count);
+            return SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s).Single(s => s.name == "p8" && s.artikul == 20).count;
         }
 
         [Fact]

@@ -232,6 +232,8 @@ namespace Game.Gui
         public override void Dispose()
         {
             LobbyStateController.OnActorHolderCreated -= OnActorHolderCreated;
+            // A shop disposed while open leaves the slots' static event, which outlives it.
+            SlotLogic.AnySlotUpdated -= OnAnySlotUpdated;
 
             GameObject.Destroy(_hierarchy.gameObject);
         }
