@@ -58,6 +58,12 @@ namespace Game
 
         public PromptHolder CurrentPrompt { get; private set; }
 
+        public override void Dispose()
+        {
+            // The slots' event is static: it outlives this manager.
+            SlotLogic.AnySlotUpdated -= HandleAnySlotUpdated;
+        }
+
         /// <summary>
         /// Builds the prompts of the level just started, in id order.
         /// </summary>
