@@ -217,6 +217,8 @@ namespace GameServer
                 p.Chests[int.Parse(c.Name)] = (c.Value.GetInt32(), 0);
             }
             p.Kits[p.Kit] = null;
+            // A new character gets the registration bonus that the client's reward window shows.
+            Bonus(p, Content.Setting("game_constants", "FIRST_REG_BONUS"), new Changes());
             account.Pers = p;
             return p;
         }

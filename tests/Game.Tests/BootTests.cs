@@ -21,13 +21,17 @@ namespace Game.Tests
                 "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
             Dictionary<string, string> labels = Labels();
 
-            // A new guest's character: the name set, level 1, the start money of the server's data.
-            JsonElement money = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json")))
-                .RootElement.GetProperty("start").GetProperty("money");
+            // A new guest's character: the name set, level 1, the start money of the server's data
+            // with the registration bonus that the reward window showed.
+            JsonElement data = JsonDocument.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServerData", "content.json"))).RootElement;
+            int bonus = data.GetProperty("tables").GetProperty("game_constants").GetProperty("FIRST_REG_BONUS").GetInt32();
             Assert.NotEqual("", labels["nameLabel"]);
             Assert.Equal("1", labels["levelLabel"]);
             var shown = new[] { labels["realMoneyValue"], labels["gameMoneyValue"] };
-            Assert.Equal(money.EnumerateObject().Select(m => m.Value.GetInt32().ToString()).OrderBy(s => s), shown.OrderBy(s => s));
+            Assert.Equal(data.GetProperty("start").GetProperty("money").EnumerateObject().Select(m => (m.Value.GetInt32()
+                + data.GetProperty("tables").GetProperty("bonus_items").EnumerateArray().Where(r => r.GetProperty("bonus_id").GetInt32() == bonus
+                    && r.GetProperty("type_id").GetString() == "MONEY" && r.GetProperty("value").GetInt32().ToString() == m.Name)
+                    .Sum(r => r.GetProperty("value2").GetInt32())).ToString()).OrderBy(s => s), shown.OrderBy(s => s));
         }
 
         [Fact]
