@@ -82,16 +82,16 @@ namespace Game.Tests
             Assert.Equal(17, Dirt());
             Assert.Equal("17", Label("meleeSlots/BLOCK_1/value"));
 
-            // Through the gap to the flag: the level is completed.
+            // Through the gap, past the secret chest, to the flag: the level is completed.
             Type("key W 150", "key Space", "frames 160");
             Assert.Contains("window LevelCompletedWindow", Dump());
 
             // Back in the lobby, the slots come from the server, which took the loot; the trophy has
-            // the level's stars (finished, and within the two-star time).
+            // the level's three stars (finished, within the two-star time, the secret chest taken).
             Type("click finishButton");
             BootUntil(() => Dump().Contains("moneyWidget/ChestButton"));
             Assert.Equal(17, Dirt());
-            Assert.Equal(2, SingletonManager.Get<LevelsManager>().levels[2].Status.stars);
+            Assert.Equal(3, SingletonManager.Get<LevelsManager>().levels[2].Status.stars);
             Assert.Contains(SingletonManager.Get<ShapeManagerIndiana>().starsViews, v => v.GameObject != null);
         }
     }

@@ -72,11 +72,20 @@ namespace Game.GameStates
 		}
 
 		/// <summary>
-		/// The player who reaches the level's finish completes it and sees its result.
+		/// The player who reaches a chest of the level opens it (the secret chest is a star); the
+		/// one who reaches the level's finish completes it and sees its result.
 		/// </summary>
 		private void HandleShapeEnter(object sender, ShapeEventArgs args)
 		{
-			if (args.Shape.typeId == ContentMap.GameConstants.FINISH_LEVEL_TASK)
+			if (args.Shape.typeId == ContentMap.GameConstants.CHEST)
+			{
+				levelsManager_.OpenChest(args.Shape.id, args.Shape.IslandObject.position);
+			}
+			else if (args.Shape.typeId == ContentMap.GameConstants.SECRET_CHEST)
+			{
+				levelsManager_.OpenSecretChest(args.Shape.IslandObject.position);
+			}
+			else if (args.Shape.typeId == ContentMap.GameConstants.FINISH_LEVEL_TASK)
 			{
 				((ShapeInteraction)sender).InteractiveShapeEnter -= HandleShapeEnter;
 				levelsManager_.CompleteLevel();
