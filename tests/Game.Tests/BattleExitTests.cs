@@ -16,8 +16,7 @@ namespace Game.Tests
         public void BattleMenuExitAsksNoStaysYesLeavesToTheLobby()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => SingletonManager.Contains<LobbyGameState>() && Dump().Contains("pvpButton"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => SingletonManager.Contains<LobbyGameState>() && Dump().Contains("pvpButton"), FirstRun);
             Click("pvpButton");
             BootUntil(() => SingletonManager.Contains<TeamPvpGameState>() && Dump().Contains("UIBattleHudProject/menuButton"));
 

@@ -17,8 +17,7 @@ namespace Game.Tests
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             // A first run asks the player to accept the privacy notice, shows a new character's reward
             // window and then the nickname window, whose offered name the player sets.
-            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")), FirstRun);
             Dictionary<string, string> labels = Labels();
 
             // A new guest's character: the name set, level 1, the start money of the server's data
@@ -38,8 +37,7 @@ namespace Game.Tests
         public void SecondRunResumesTheStoredCharacter()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => !string.IsNullOrEmpty(Labels().GetValueOrDefault("gameMoneyValue")), FirstRun);
             Frames(120);
             Dictionary<string, string> first = Labels();
 

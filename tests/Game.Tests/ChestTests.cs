@@ -16,8 +16,7 @@ namespace Game.Tests
         public void LobbyChestButtonOpensTheChestsWindowWhereAChestStartsAndOpensForItsBoostPrice()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"), FirstRun);
             ChestsManager chests = SingletonManager.Get<ChestsManager>();
 
             // The money widget's chest button opens the chests window: a new player's chest 51 in slot 1,

@@ -103,6 +103,26 @@ namespace Game.Tests
             }
         }
 
+        // A first run's windows before the lobby: the privacy notice, the new character's reward, the nickname.
+        protected static readonly string[] FirstRun =
+            { "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton" };
+
+        // Typed lines as the start takes them; frames run at the test's pace.
+        protected static void Type(params string[] lines)
+        {
+            foreach (string line in lines)
+            {
+                if (line.StartsWith("frames "))
+                {
+                    Frames(int.Parse(line.Substring(7)));
+                }
+                else
+                {
+                    PlayerLoop.Execute(line, TextWriter.Null);
+                }
+            }
+        }
+
         // The server answers on its own threads; the frames leave it time to.
         protected static void Frames(int n)
         {

@@ -14,8 +14,7 @@ namespace Game.Tests
         public void GotchaWheelRevealsItsPrizeAndTheMoneyShowsIt()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => Dump().Contains("UILobbyGotchaWidget/buttonChest "),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("UILobbyGotchaWidget/buttonChest "), FirstRun);
             PlayerLoop.Execute("click UILobbyGotchaWidget/buttonChest", TextWriter.Null);
             Frames(30);
             int before = int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue"));

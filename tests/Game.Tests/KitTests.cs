@@ -14,8 +14,7 @@ namespace Game.Tests
         public void InventoryKitIsBoughtAndSwitched()
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => Dump().Contains("arsenalButton"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("arsenalButton"), FirstRun);
             MyPlayerManager player = SingletonManager.Get<MyPlayerManager>();
             Assert.Equal(1, player.model.CurrentSlotsKit);
 

@@ -1,9 +1,7 @@
-using System.IO;
 using System.Linq;
 using EvriNex.Managers;
 using Game.GameStates;
 using UnityEngine;
-using UnityStandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -11,26 +9,10 @@ namespace Game.Tests
     [Collection("PlayerLoop")]
     public class LevelTests : BootedGameTest
     {
-        private static void Type(params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                if (line.StartsWith("frames "))
-                {
-                    Frames(int.Parse(line.Substring(7)));
-                }
-                else
-                {
-                    PlayerLoop.Execute(line, TextWriter.Null);
-                }
-            }
-        }
-
         private static void BootToLobby()
         {
             new GameObject("Executer").AddComponent<Executer>();
-            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"), FirstRun);
         }
 
         // The blocks' slot: the new player's 16 dirt blocks.
@@ -51,11 +33,10 @@ namespace Game.Tests
 
             // Without energy the start opens the energy purchase and the player stays in the lobby.
             PlayerDataManager data = SingletonManager.Get<PlayerDataManager>();
-            while (data.EnergyCurrent > 1)
+            while (data.EnergyCurrent > 0)
             {
                 data.TryUseEnergy();
             }
-            data.TryUseEnergy();
             Type("click startButton", "frames 60");
             Assert.Contains("window BuyLifeWindow", Dump());
             Assert.Null(SingletonManager.Get<LevelsManager>().currentLevelStatus);

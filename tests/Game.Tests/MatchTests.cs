@@ -24,8 +24,7 @@ namespace Game.Tests
         public void MatchEndOpensTheFinalWindowWhoseHomeLeadsBackToTheLobbyWithTheRewards()
         {
             new GameObject("Executer").AddComponent<Executer>();
-            BootUntil(() => SingletonManager.TryGet(out LobbyGameState _) && Label("nameLabel") != "",
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => SingletonManager.TryGet(out LobbyGameState _) && Label("nameLabel") != "", FirstRun);
             MyPlayerStatsModel me = SingletonManager.Get<MyPlayerManager>().model;
             int money = me.GameMoneyAmount, exp = me.ExpCurrent;
 

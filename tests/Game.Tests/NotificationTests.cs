@@ -16,8 +16,7 @@ namespace Game.Tests
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             // The lobby, once its sale has come from the server.
-            BootUntil(() => Dump().Contains("UISaleWidget/timer"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("UISaleWidget/timer"), FirstRun);
             int before = NotificationManager.Scheduled.Keys.DefaultIfEmpty().Max();
 
             // The player leaves the game as on a phone: it loses focus and is paused.

@@ -14,8 +14,7 @@ namespace Game.Tests
         {
             // Boots to the lobby as BootTests does, then opens the shop as a player does.
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => Dump().Contains("UILobbyPanel/shopButton"),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("UILobbyPanel/shopButton"), FirstRun);
             MyPlayerManager player = SingletonManager.Get<MyPlayerManager>();
             int money = player.model.GameMoneyAmount;
 

@@ -1,6 +1,5 @@
 using System.Linq;
 using Game.GameStates;
-using UnityStandIn;
 using Xunit;
 
 namespace Game.Tests
@@ -21,22 +20,22 @@ namespace Game.Tests
             // whose post-tutorial window starts the taught steps.
             BootUntil(() => Dump().Contains("window PostTutorialWindow"), "UIPrivacyWindow/okButton");
             Assert.True(SingletonManager.Contains<LevelGameState>());
-            Play("click startButton", "frames 40");
+            Type("click startButton", "frames 40");
             Assert.DoesNotContain("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
 
             // A look swipe brings the jump slot back; the jump, the action and the hint follow.
-            Play("drag 900 360 1200 360 20", "frames 30", "drag 1200 360 900 360 20", "frames 30");
+            Type("drag 900 360 1200 360 20", "frames 30", "drag 1200 360 900 360 20", "frames 30");
             Assert.Contains("UIBattleHudProject/actionSlots/jumpSlot ", Dump());
-            Play("key Space", "frames 60", "key V 30", "frames 30", "click UIPromptsWidget/button", "frames 30");
+            Type("key Space", "frames 60", "key V 30", "frames 30", "click UIPromptsWidget/button", "frames 30");
             Assert.Equal("Pick up the knife", Label("TutorialPromptLabel"));
 
             // The knife, the blocks in hand, a bridge of five, the rifle, the weapons, the grenade.
-            Play("key W 40", "frames 60", "click meleeSlots/BLOCK_1", "frames 30");
+            Type("key W 40", "frames 60", "click meleeSlots/BLOCK_1", "frames 30");
             for (int i = 0; i < 5; i++)
             {
-                Play("tap 900 360", "frames 20", i < 4 ? "key S 15" : "key S 30", i < 4 ? "frames 20" : "frames 60");
+                Type("tap 900 360", "frames 20", i < 4 ? "key S 15" : "key S 30", i < 4 ? "frames 20" : "frames 60");
             }
-            Play("click weaponSlots/AUTOMATIC", "frames 60", "click weaponSelector", "frames 60", "key V 10", "frames 600");
+            Type("click weaponSlots/AUTOMATIC", "frames 60", "click weaponSelector", "frames 60", "key V 10", "frames 600");
 
             // The lobby shows the tutorial's reward, then the nickname window.
             BootUntil(() => Dump().Contains("window TutorialRewardWindow"));
@@ -47,22 +46,6 @@ namespace Game.Tests
             string[] events = AppsFlyer.TrackedEvents.Skip(sent).Select(e => e.Key).Where(e => e.StartsWith("af_tutorial")).ToArray();
             Assert.Equal(new[] { "af_tutorial_init", "af_tutorial_1", "af_tutorial_4", "af_tutorial_5", "af_tutorial_6", "af_tutorial_7",
                 "af_tutorial_8", "af_tutorial_13", "af_tutorial_9", "af_tutorial_11", "af_tutorial_12", "af_tutorial_complete" }, events);
-        }
-
-        // Typed lines as the start takes them; frames run at the test's pace.
-        private static void Play(params string[] lines)
-        {
-            foreach (string line in lines)
-            {
-                if (line.StartsWith("frames "))
-                {
-                    Frames(int.Parse(line.Substring(7)));
-                }
-                else
-                {
-                    PlayerLoop.Execute(line, System.IO.TextWriter.Null);
-                }
-            }
         }
     }
 }

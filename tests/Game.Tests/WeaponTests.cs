@@ -17,8 +17,7 @@ namespace Game.Tests
         {
             // From the lobby into a match against the server's opponent.
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
-            BootUntil(() => Dump().Contains("/pvpButton "),
-                "UIPrivacyWindow/okButton", "TutorialRewardWindow/closeButton", "UINicknameWindowProject/okButton");
+            BootUntil(() => Dump().Contains("/pvpButton "), FirstRun);
             // The player buys the shop's first rifle (an automatic: the battle HUD starts on it).
             PlayerLoop.Execute("click shopButton", System.IO.TextWriter.Null);
             Frames(90);
