@@ -15,7 +15,10 @@ namespace EvriNex.Gui
         public const long IN_PVP = 1L << 12;
         public const long PLAYER_INFO = 1L << 14;
         public const long IN_PVP_LOBBY = 1L << 16;
-        public const long INROUND_IN_UFC = 1L << 17;
+        /// <summary>
+        /// The menu button: in a match's PvP lobby (the kill-cam) and in the lobby.
+        /// </summary>
+        public const long INROUND_IN_UFC = (1L << 17) | HudState.MainMenu;
         public const long PVP_INFO = 1L << 20;
         /// <summary>
         /// The lobby and the inventory.

@@ -268,8 +268,8 @@ namespace Game.GameStates
         {
             if (authManager_ == null) return;
             playerNicknameManager_.OpenNicknameWindow(selectorType, callback);
-            // Subscribed on every open and removed only when a nickname change arrives, so opening
-            // the window twice without a change adds the handler twice.
+            // Removed before adding, so reopening the window keeps one subscription.
+            playerNicknameManager_.OnNicknameChanged -= SkinSelectorOnSkinSeleted;
             playerNicknameManager_.OnNicknameChanged += SkinSelectorOnSkinSeleted;
         }
         
@@ -295,6 +295,7 @@ namespace Game.GameStates
 
         private void OpenShop()
         {
+            statisticsDataManager_.ArsenalClicked();
             hudStateSwitcher_.Switch(GameStateHudType.Show);
         }
         

@@ -70,10 +70,38 @@ public class PlayerWindowsHolderIndiana : PermanentSingleton
 
     public void UpdateWearExperienceWidget(int experience, int level)
     {
+        if (wearExpWidgetHierarchy_ == null)
+            return;
+
+        var next = GetNextWearLevelInfo(ContentMap.WearExpLevels, experience);
+        var current = GetCurrentWearLevelInfo(ContentMap.WearExpLevels, next.exp);
+        FillExperienceWidget(wearExpWidgetHierarchy_.xpLabel, wearExpWidgetHierarchy_.levelLabel,
+            wearExpWidgetHierarchy_.slider, experience, level, current.exp, next.exp);
     }
 
     public void UpdateExperienceWidget(int experience, int level)
     {
+        if (xpWidgetHierarchy_ == null)
+            return;
+
+        var next = GetNextLevelInfo(MultiplayerContentMap.ExpLevels, experience);
+        var current = GetCurrentLevelInfo(MultiplayerContentMap.ExpLevels, next.exp);
+        FillExperienceWidget(xpWidgetHierarchy_.xpLabel, xpWidgetHierarchy_.levelLabel,
+            xpWidgetHierarchy_.slider, experience, level, current.exp, next.exp);
+    }
+
+    /// <summary>
+    /// The exp within the level: thresholds 10 and 60 with 35 exp read "25/50", the bar half
+    /// full; past the last threshold the bar is full.
+    /// </summary>
+    private static void FillExperienceWidget(UILabel xpLabel, UILabel levelLabel, UISlider slider,
+        int experience, int level, int levelExperience, int nextLevelExperience)
+    {
+        int span = nextLevelExperience - levelExperience;
+        int gained = Mathf.Min(experience, nextLevelExperience) - levelExperience;
+        xpLabel.text = gained + "/" + span;
+        levelLabel.text = level.ToString();
+        slider.value = span > 0 ? (float)gained / span : 1f;
     }
 
     private ExpLevelsEntries GetCurrentLevelInfo(
@@ -221,8 +249,22 @@ public class PlayerWindowsHolderIndiana : PermanentSingleton
         }
     }
 
+    /// <summary>
+    /// The exp and wear exp bars, kept under the UI root and shown in the lobby; filled from the
+    /// player's model, then by the level updates.
+    /// </summary>
     private void InitLobbyWidgets()
     {
+        xpWidgetHierarchy_ = prefabsManager_.InstantiateNGUIIn<XPWidgetHierarchy>("UIXPWidget",
+            nguiManager_.UiRoot.TopLeftContainer.gameObject);
+        wearExpWidgetHierarchy_ = prefabsManager_.InstantiateNGUIIn<WearEXPWidgetHierarchy>("UIWearEXPWidget",
+            nguiManager_.UiRoot.TopLeftSecondContainer.gameObject);
+        hudStateSwitcher_.Register(HudStateBitmask.LOBBY, xpWidgetHierarchy_.gameObject,
+            wearExpWidgetHierarchy_.gameObject);
+
+        var model = SingletonManager.Get<EvriNex.Player.MyPlayerManager>().model;
+        UpdateExperienceWidget(model.ExpCurrent, model.level);
+        UpdateWearExperienceWidget(model.WearExpCurrent, model.wearLevel);
     }
 }
 }

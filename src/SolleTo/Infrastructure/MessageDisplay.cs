@@ -5,7 +5,8 @@ namespace SolleTo.Infrastructure
 {
     /// <summary>
     /// Shows the errors MessageBroadcaster reports as a message box; an error nobody handled is
-    /// critical: confirming it raises CriticalErrorConfirmed.
+    /// critical: confirming it raises CriticalErrorConfirmed. Notices for the player (Info) go to
+    /// the popup message box (NguiManager.uiPopUp).
     /// </summary>
     public class MessageDisplay : IDisposable
     {
@@ -18,6 +19,7 @@ namespace SolleTo.Infrastructure
             if (SingletonManager.TryGet(out broadcaster_))
             {
                 broadcaster_.ErrorReported += HandleErrorReported;
+                broadcaster_.MessageReported += HandleMessageReported;
             }
         }
 
@@ -26,6 +28,16 @@ namespace SolleTo.Infrastructure
             if (broadcaster_ != null)
             {
                 broadcaster_.ErrorReported -= HandleErrorReported;
+                broadcaster_.MessageReported -= HandleMessageReported;
+            }
+        }
+
+        private void HandleMessageReported(object sender, MessageEventArguments e)
+        {
+            EvriNex.Infrastructure.NguiManager nguiManager;
+            if (e.type == MessageType.Info && SingletonManager.TryGet(out nguiManager) && nguiManager.uiPopUp != null)
+            {
+                nguiManager.uiPopUp.AddMessage(Localisations.Get(e.Message));
             }
         }
 
