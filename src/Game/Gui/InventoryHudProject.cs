@@ -871,6 +871,7 @@ namespace Game.Gui {
 			}
 
 			if (kitSlot.needBuy) {
+				if (!this.IsKitOffered(kitSlot.kitId)) return;
 				var wnd = SingletonManager.Get<DialogWindowManager>();
 				wnd.ShowDialogue(
 					UtilsLocalization.Localize("window.slots_kit.buy_confirm", kitSlot.moneyAmount),
@@ -902,9 +903,9 @@ namespace Game.Gui {
 		#endregion
 
 		/// <summary>
-		/// Every kit of the content gets a slot, made once in kit number order; a kit not bought
-		/// yet shows its price, and its click offers to buy it. The slots wake with the shown
-		/// inventory, so they are filled only while it is shown.
+		/// Every kit of the content gets a slot, made once in kit number order; of the kits not bought
+		/// yet, the one buying gets (IsKitOffered) offers itself for its price on a click, the others
+		/// show as locked. The slots wake with the shown inventory, so they are filled only while it is shown.
 		/// </summary>
 		private void UpdateKitsWidget() {
 			if (!this._isVisible) return;
@@ -921,7 +922,20 @@ namespace Game.Gui {
 				var kitSlot = this.GetKitSlot(kitData.id);
 				kitSlot.Init(kitData.id, string.Format(Localisations.Get("inventory.kits.title"), kitData.number),
 					kitData.id == this._myPlayerManager.model.CurrentSlotsKit, this._slotManager, this._catalogLoader);
+				if (kitSlot.needBuy && !this.IsKitOffered(kitData.id)) {
+					kitSlot.descriptionNotAvailable.text += ": " + Localisations.Get(LangMap.uiInventorySlotLocked);
+				}
 			}
+		}
+
+		/// <summary>
+		/// Buying gets the next kit by number not owned (NetworkShopManager.InventoryHudOnOnBuyKit), once
+		/// the player has its level.
+		/// </summary>
+		private bool IsKitOffered(int kitId) {
+			int maxKit = this._slotManager.SlotsKits.Max(data => data.kitId);
+			var nextKit = ContentMap.SlotsKits.Values.Where(kitData => kitData.number > maxKit).OrderBy(kitData => kitData.number).FirstOrDefault();
+			return nextKit != null && nextKit.id == kitId && nextKit.need_lvl <= this._myPlayerManager.model.level;
 		}
 
 		private KitSlot AddKitSlotToGrid(SlotsKitsEntries kitSlotData) {
