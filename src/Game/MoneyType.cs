@@ -1,12 +1,13 @@
 namespace Game
 {
     /// <summary>
-    /// The money types of prices, balances and bonus items: 1 is shown with the bullet icon
-    /// (icon_money_1), 2 with the gold icon (icon_money_2).
+    /// The money types of prices, balances and bonus items, as the content numbers them: 1 the
+    /// crystals (CrystalsAmount, BonusItemType.MoneyReal, the bank's GOLD tab, icon_money_2), 2 the
+    /// gold (GameMoneyAmount, BonusItemType.MoneyGame, the bank's BULLETBUCKS tab, icon_money_1).
     /// </summary>
     public enum MoneyType
     {
-        GAME = 1,
-        REAL = 2
+        GAME = 2,
+        REAL = 1
     }
 }

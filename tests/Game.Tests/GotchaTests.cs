@@ -19,14 +19,14 @@ namespace Game.Tests
             Frames(30);
             int before = int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue"));
 
-            // The first opening is free; the server gives the wheel's bonus (100 crystals first), the
+            // The first opening is free; the server gives the wheel's bonus (100 gold first), the
             // wheel spins to it and the prize is revealed, the money held until the reveal is closed.
             PlayerLoop.Execute("click openGotcha", TextWriter.Null);
             for (int i = 0; i < 20 && !Dump().Contains("/cross "); i++)
             {
                 Frames(60);
             }
-            Assert.StartsWith("100 ", Label("moneyReal(Clone)/dt1Text"));
+            Assert.StartsWith("100 ", Label("moneyGame(Clone)/dt1Text"));
             Assert.Equal(before, int.Parse(Label("UILobbyGotchaHud/moneyWidget/realMoneyValue")));
 
             while (Dump().Contains("/cross "))

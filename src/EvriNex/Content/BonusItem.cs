@@ -68,7 +68,7 @@ namespace EvriNex.Content
                     count = value2;
                     break;
                 case "MONEY":
-                    bonusItemType = value == 1 ? BonusItemType.MoneyGame : BonusItemType.MoneyReal;
+                    bonusItemType = value == (int)Game.MoneyType.REAL ? BonusItemType.MoneyReal : BonusItemType.MoneyGame;
                     wear = value;
                     count = value2;
                     break;
