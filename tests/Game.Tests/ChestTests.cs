@@ -42,5 +42,21 @@ namespace Game.Tests
             Assert.Contains(SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s), s => s.artikul == 41 && s.count == 2);
             Assert.Equal(2, Dump().Split('\n').Count(line => line.Contains("UISelectedChestWindow/rewardsGrid/rewardItem(Clone)/count")));
         }
+
+        [Fact]
+        public void ABoostWithTooFewCrystalsOpensTheBankAndTheChestStays()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"), FirstRun);
+
+            // The bank's "Gold for crystals" twice spends the 20 crystals; the chest starts, and its boost (5) opens the bank.
+            Type("click BankButton", "frames 30", "click buyGameMoneyBtn#1", "frames 200", "click buyGameMoneyBtn#1", "frames 200",
+                "click BankWindowProject/closeButton", "frames 30", "click moneyWidget/ChestButton", "frames 5",
+                "click slotItem(Clone)/button", "frames 30", "click slotItem(Clone)/button", "frames 30");
+            Assert.Equal(0, SingletonManager.Get<MyPlayerManager>().model.CrystalsAmount);
+            Assert.Contains("window BankWindowProject", Dump());
+            RewardChest chest = Assert.Single(SingletonManager.Get<ChestsManager>().RewardChests);
+            Assert.Equal(RewardChestState.Opening, chest.state);
+        }
     }
 }

@@ -4,6 +4,7 @@ using EvriNex.Content;
 using EvriNex.Gui;
 using EvriNex.Infrastructure;
 using EvriNex.Managers;
+using EvriNex.Player;
 using EvriNex.ShapeEngine;
 using EvriNex.Splashes;
 using SolleTo.Infrastructure;
@@ -29,6 +30,8 @@ namespace EvriNex.Chests
         private INotificationsManager notificationsManager_;
         private UnityTimer timer_;
         private ChestInformerHierarchy informer_;
+        private RewardChest openedChest_;
+        private int notifiedEnd_ = int.MinValue;
 
         public List<RewardChest> RewardChests { get; protected set; } = new List<RewardChest>();
 
@@ -104,18 +107,32 @@ namespace EvriNex.Chests
         }
 
         /// <summary>
-        /// Opens a ready chest, or an opening or locked one for its boost price; the rewards come
-        /// with the server's answer.
+        /// Opens a ready chest, or an opening or locked one for its boost price in crystals (without
+        /// them, the bank opens instead); the rewards come with the server's answer, and the chest
+        /// leaves its slot then (RemoveOpenedChest).
         /// </summary>
         public void OpenChest(RewardChest chest)
         {
             int boostPrice = chest.state == RewardChestState.Taking ? 0 : chest.boostPrice;
+            if (!SingletonManager.Get<MyPlayerManager>().IsEnoughMoney((int)Game.MoneyType.REAL, boostPrice))
+            {
+                Game.Banking.BankController.ShowBankWith((int)Game.MoneyType.REAL);
+                return;
+            }
+            openedChest_ = chest;
             SendOpenChest(chest.slotId, boostPrice);
-            RewardChests.Remove(chest);
-            DataStorage.rewardChestsCount = RewardChests.Count;
-            chestsWindow.FillRewardChestSlots();
             chestsWindow.HideChests();
             chestOpener.selectedChestWindow.OpenWindow(chest);
+        }
+
+        /// <summary>
+        /// The server's answer to OpenChest takes the chest out of its slot.
+        /// </summary>
+        protected void RemoveOpenedChest()
+        {
+            RewardChests.Remove(openedChest_);
+            DataStorage.rewardChestsCount = RewardChests.Count;
+            chestsWindow.FillRewardChestSlots();
             UpdateChests();
         }
 
@@ -163,10 +180,17 @@ namespace EvriNex.Chests
             UpdateInformer(anyReady);
         }
 
+        /// <summary>
+        /// The chest's notifications are set again only when a chest starts or its time changes (its
+        /// end here, -1 for a locked chest, 0 for none), not on each second's update.
+        /// </summary>
         private void UpdateNotifications()
         {
-            if (notificationsManager_ == null)
+            int end = OpeningChest != null ? OpeningChest.startTime + OpeningChest.timeToOpen
+                : RewardChests.Exists(chest => chest.state == RewardChestState.Locked) ? -1 : 0;
+            if (notificationsManager_ == null || end == notifiedEnd_)
                 return;
+            notifiedEnd_ = end;
             if (OpeningChest != null)
                 notificationsManager_.SetChestOpenNotification(GetTimeLeft(OpeningChest));
             else if (RewardChests.Exists(chest => chest.state == RewardChestState.Locked))

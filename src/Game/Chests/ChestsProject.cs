@@ -86,6 +86,7 @@ namespace Game.Chests
             base.Dispose();
             connectionOnline_.SyncPlayerResponseRecieved -= HandleSync;
             httpSessionOnline_.StartChestResponseReceived -= OnStartChestResponse;
+            httpSessionOnline_.OpenChestResponseReceived -= OnOpenChestResponse;
         }
 
         public override void Init()
@@ -98,6 +99,7 @@ namespace Game.Chests
             connectionOnline_.SyncPlayerResponseRecieved += HandleSync;
 
             httpSessionOnline_.StartChestResponseReceived += OnStartChestResponse;
+            httpSessionOnline_.OpenChestResponseReceived += OnOpenChestResponse;
         }
 
         protected override void SendOpenAssassinsChest()
@@ -198,6 +200,11 @@ namespace Game.Chests
             // no chest opening is ignored.
             if (startChestResponseMessage != null && OpeningChest != null)
                 OpeningChest.startTime = (int)startChestResponseMessage.startTime;
+        }
+
+        private void OnOpenChestResponse(RemoteMessageEventArgs args)
+        {
+            RemoveOpenedChest();
         }
     }
 }
