@@ -50,10 +50,15 @@ namespace Game.Tests
             BootUntil(() => Dump().Contains("moneyWidget/ChestButton"), FirstRun);
 
             // The bank's "Gold for crystals" twice spends the 20 crystals; the chest starts, and its boost (5) opens the bank.
-            Type("click BankButton", "frames 30", "click buyGameMoneyBtn#1", "frames 200", "click buyGameMoneyBtn#1", "frames 200",
-                "click BankWindowProject/closeButton", "frames 30", "click moneyWidget/ChestButton", "frames 5",
+            MyPlayerManager player = SingletonManager.Get<MyPlayerManager>();
+            Type("click BankButton", "frames 30", "click buyGameMoneyBtn#1", "frames 200", "click buyGameMoneyBtn#1");
+            for (int i = 0; i < 40 && player.model.CrystalsAmount > 0; i++)
+            {
+                Frames(30);
+            }
+            Assert.Equal(0, player.model.CrystalsAmount);
+            Type("click BankWindowProject/closeButton", "frames 30", "click moneyWidget/ChestButton", "frames 5",
                 "click slotItem(Clone)/button", "frames 30", "click slotItem(Clone)/button", "frames 30");
-            Assert.Equal(0, SingletonManager.Get<MyPlayerManager>().model.CrystalsAmount);
             Assert.Contains("window BankWindowProject", Dump());
             RewardChest chest = Assert.Single(SingletonManager.Get<ChestsManager>().RewardChests);
             Assert.Equal(RewardChestState.Opening, chest.state);

@@ -29,6 +29,7 @@ namespace Game.Tests
         public void Dispose()
         {
             SingletonManager.Dispose();
+            IAPController._storeController = null;
             PlayerLoop.Reset();
             PlayerLoop.PersistentDataPath = null;
         }
