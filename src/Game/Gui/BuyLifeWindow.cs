@@ -5,11 +5,14 @@ using EvriNex.Player;
 using EvriNex;
 using SolleTo.Utils.Unity;
 using Content;
+using CraftyNetworkEngine;
+using Game.Banking;
 
 namespace Game.Gui
 {
     /// <summary>
-    /// Shows the one-life price and hides the buy button while energy is at its maximum.
+    /// Shows the one-life price and hides the buy button while energy is at its maximum. The buy
+    /// sends the purchase (too few crystals open the bank); its answer adds the life and closes.
     /// </summary>
     [System.Obsolete]
     public class BuyLifeWindow : GameWindow
@@ -25,12 +28,34 @@ namespace Game.Gui
             int currentPriceInCrystals = ContentMap.ProjectSettings.oneLifePriceInCrystals;
             windowHierarchy_.crystalsPrice.text = currentPriceInCrystals.ToString();
 
+            ButtonSet.Up(windowHierarchy_.buyButton, TryBuyLife, ButtonSetGroup.InWindow, true);
+            SingletonManager.Get(out shopOnline_);
+            shopOnline_.BuyEnergyReceived += HandleBuyEnergyReceived;
+
             SetContent(windowHierarchy_.transform);
 
             // Energy and view changes both refresh the button; Clear removes both subscriptions.
             playerDataManager_.OnEnergyChanged += UpdateWindow;
             ViewChanged += HandleViewChanged;
             UpdateWindow();
+        }
+
+        private void TryBuyLife()
+        {
+            if (!SingletonManager.Get<MyPlayerManager>().IsEnoughMoney((int)MoneyType.REAL, ContentMap.ProjectSettings.oneLifePriceInCrystals))
+            {
+                BankController.ShowBankWith((int)MoneyType.REAL);
+                return;
+            }
+            shopOnline_.SendBuyEnergy();
+        }
+
+        private void HandleBuyEnergyReceived(RemoteMessageEventArgs args)
+        {
+            playerDataManager_.AddEnergy();
+            Level level = SingletonManager.Get<LevelsManager>().currentLevel;
+            SingletonManager.Get<PistatConductor>().SendBuyLife(ContentMap.ProjectSettings.oneLifePriceInCrystals, 1, level.Id, level.MapFileShort);
+            windowsManager.ToggleWindow(this);
         }
 
         private void UpdateWindow()
@@ -52,15 +77,18 @@ namespace Game.Gui
         }
 
         /// <summary>
-        /// Must be called, or the energy event keeps this window alive after it is closed.
+        /// Must be called, or the energy and purchase events keep this window alive after it is
+        /// closed.
         /// </summary>
         public override void Clear()
         {
             playerDataManager_.OnEnergyChanged -= UpdateWindow;
             ViewChanged -= HandleViewChanged;
+            shopOnline_.BuyEnergyReceived -= HandleBuyEnergyReceived;
         }
 
         private PlayerDataManager playerDataManager_;
+        private HttpShopOnline shopOnline_;
         private BuyHealthWindowHierarchy windowHierarchy_;
     }
 }
