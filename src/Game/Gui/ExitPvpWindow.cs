@@ -1,5 +1,6 @@
 using System;
 using SolleTo.Content;
+using SolleTo.GameStates;
 using SolleTo.Infrastructure;
 using SolleTo.Utils;
 using EvriNex.Infrastructure;
@@ -87,11 +88,17 @@ namespace Game.Gui
         }
 
         /// <summary>
-        /// Closes the window before leaving the battle, and the statistics event is sent last.
+        /// Closes the window before leaving the battle, and the statistics event is sent last; in a
+        /// level, which has no PvP online, the level is quit as the in-game menu's return does.
         /// </summary>
         private void HandleOkButton()
         {
             _windowsManager.ToggleWindow(this);
+            if (SingletonManager.Get<GameState>().type == GameStateType.Level)
+            {
+                SingletonManager.Get<LevelsManager>().QuitLevelIncomplete();
+                return;
+            }
             PvpExitLogic.ExitPvpHard();
             StatisticsManager.SendEvent("af_get_out_battle");
         }
