@@ -45,8 +45,9 @@ namespace Game.Gui
 
 		SetDeathDescription();
 
-		ButtonSet.Up(windowHierarchy_.respawnButton, levelsManager_.RestartLevelIncomplete, ButtonSetGroup.InWindow);
-		ButtonSet.Up(windowHierarchy_.quitButton, levelsManager_.QuitLevelIncomplete, ButtonSetGroup.InWindow);
+		// The screen closes before the level's next state loads.
+		ButtonSet.Up(windowHierarchy_.respawnButton, () => { ToggleWindow(); levelsManager_.RestartLevelIncomplete(); }, ButtonSetGroup.InWindow);
+		ButtonSet.Up(windowHierarchy_.quitButton, () => { ToggleWindow(); levelsManager_.QuitLevelIncomplete(); }, ButtonSetGroup.InWindow);
 
         SetContent(windowHierarchy_.transform);
 
