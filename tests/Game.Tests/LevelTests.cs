@@ -1,5 +1,6 @@
 using System.Linq;
 using EvriNex.Managers;
+using EvriNex.Player;
 using Game.GameStates;
 using UnityEngine;
 using Xunit;
@@ -22,7 +23,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ATapOnTheTrophyOpensTheLevelWhoseStartSpendsEnergyOrOpensTheEnergyPurchase()
+        public void ATapOnTheTrophyOpensTheLevelWhoseStartSpendsEnergyOrOpensTheEnergyPurchaseAndTheMenuExitLeavesIt()
         {
             BootToLobby();
 
@@ -41,12 +42,24 @@ namespace Game.Tests
             Assert.Contains("window BuyLifeWindow", Dump());
             Assert.Null(SingletonManager.Get<LevelsManager>().currentLevelStatus);
 
+            // The purchase's buy pays its crystals for one energy and closes.
+            MyPlayerStatsModel model = SingletonManager.Get<MyPlayerManager>().model;
+            int crystals = model.CrystalsAmount;
+            Type("click buyButton", "frames 60");
+            Assert.Equal(1, (int)data.EnergyCurrent);
+            Assert.Equal(crystals - 5, model.CrystalsAmount);
+            Assert.DoesNotContain("window BuyLifeWindow", Dump());
+
             // With one energy the start spends it and loads the level.
-            data.AddEnergy();
-            Type("click BuyLifeWindow/closeButton", "tap 900 360", "frames 10", "click startButton");
+            Type("tap 900 360", "frames 10", "click startButton");
             BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
             Assert.Equal(2, SingletonManager.Get<LevelsManager>().currentLevelStatus.levelId);
             Assert.Equal(0, (int)SingletonManager.Get<PlayerDataManager>().EnergyCurrent);
+
+            // The battle menu's exit leaves the level to the lobby.
+            Type("click UIBattleHudProject/menuButton", "frames 10", "click exitBattle", "frames 10", "click okBtn");
+            BootUntil(() => Dump().Contains("moneyWidget/ChestButton"));
+            Assert.True(SingletonManager.Contains<LobbyGameState>());
         }
 
         [Fact]
