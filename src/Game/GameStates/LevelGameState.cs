@@ -46,6 +46,7 @@ namespace Game.GameStates
 			// The level's flags grant digging and building; loot of a dug block is the player's.
 			SingletonManager.Get<VoxelAccess>().SetAccess(level.CanBuild, level.CanDig, VoxelAccesType.WholeIsland, !level.CanDigHand);
 			bindings.manageLoot = true;
+			SingletonManager.Get<VoxelEngine>().interaction.levelMode = true;
 		}
 
 		public override void OnDataLoaded()
