@@ -46,11 +46,11 @@ namespace CraftyNetworkEngine
         }
 
         /// <summary>
-        /// Does nothing on an empty queue; otherwise all queued actions go out in one command with
-        /// the player's position.
+        /// Does nothing on an empty queue or without a session (the tutorial before sign-in keeps its
+        /// actions here); otherwise all queued actions go out in one command with the player's position.
         /// </summary>
         public void SendActions() {
-            if (actions_.Count > 0) {
+            if (actions_.Count > 0 && !string.IsNullOrEmpty(SingletonManager.Get<IAuthOnline>().SessionId)) {
                 var myPos = new VectorMessage(myPlayerManager_.model.Position);
                 //HACK: Минимальное опустимое значение вертуальной сетки высоты равно 0.
                 if (myPos.y < 0) {
