@@ -39,7 +39,7 @@ namespace EvriNex.Models
         public string persId;
         public string nickname;
         public int level;
-        public int wearLevel;
+        public int wearLevel = 1; // the data's first wear level, the one before sign-in
         public int action;
         public int MobId;
 
