@@ -249,7 +249,8 @@ namespace Game.Gui
             _weaponSelectLog.Length = 0;
 
             // This overload returns true on failure. It keeps the current slot when that slot is
-            // not empty.
+            // not empty (with none current, the melee item in hand, the first weapon slot that
+            // holds a weapon).
             if (SelectWeaponLooped(out _selectChangeSlot))
             {
                 Log.Error("[BattleWeaponSlots::OnWeaponSlotSelectorPressCustom] Select next weapon error!!! message: " + _weaponSelectLog.ToString());
@@ -662,6 +663,7 @@ namespace Game.Gui
         private bool SelectWeaponLooped(out BattleWeaponSlot selectChangeSlot)
         {
             selectChangeSlot = null;
+            _currentBattleWeaponSlot = _currentBattleWeaponSlot ?? weaponSlotList.FirstOrDefault(slot => !slot.IsEmpty);
             if (_currentBattleWeaponSlot != null && !_currentBattleWeaponSlot.IsEmpty)
             {
                 selectChangeSlot = _currentBattleWeaponSlot;
