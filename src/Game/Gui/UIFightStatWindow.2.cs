@@ -23,14 +23,15 @@ namespace Game.Gui
 			_currentModeType = CraftyNetworkEngine.MultiPlayerDataStorage.gameMode;
 			switch (_currentModeType)
 			{
-				// Only modes 3 and 6 have a process; any other mode throws during construction, so
-				// the window cannot be opened for it.
+				// Only modes 3 and 6 have a process (UIFightStatDeathMatchProcess shows no table: its
+				// hierarchy holds two blocks and its UpdateTable nothing); any other mode leaves the
+				// window without one, and ToggleWindow opens nothing.
 				case 3:
 				case 6:
 					currentUIFightStatProcess = new UIFightStatTeamFightProcess();
 					break;
 				default:
-					throw new NotImplementedException(string.Format("[UIFightStatWindow::UIFightStatWindow] Statistics process for mode:{0} not implements!!", _currentModeType));				
+					return;
 			}
 
 			// The process needs these services before Init, because Init instantiates the prefab
@@ -46,6 +47,8 @@ namespace Game.Gui
 
 		public void ToggleWindow()
 		{
+			if (currentUIFightStatProcess == null)
+				return;
 			windowsManager.ToggleWindow(this);
 		}
 
