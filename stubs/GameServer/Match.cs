@@ -368,7 +368,12 @@ namespace GameServer
                     var hits = targets.Select(t => HitBot(room, me, bot, Amf.Int(t, "is_headshot") != 0)).ToList();
                     return Amf.Obj("status", 0, "target", hits, "health", me.Health, "members_update", Members(room), "team_data", TeamData(room));
                 case "projectile_shot":
-                    return Amf.Obj("status", 0, "projectile_id", Interlocked.Increment(ref projectiles_));
+                    // The thrown grenade (the selected slot's) leaves its slot, as consumable_use takes the aid kit.
+                    if (me.Pers.Slots.TryGetValue(me.Pers.SelectedSlot, out Slot thrown) && Content.Int(Data.Row("artikuls", thrown.Artikul) ?? default, "artikul_slot_type") == 4)
+                    {
+                        state_.Take(me.Pers, me.Pers.SelectedSlot, 1, c);
+                    }
+                    return c.Fill(me.Pers, Amf.Obj("status", 0, "projectile_id", Interlocked.Increment(ref projectiles_)));
                 case "projectile_hit":
                     bool struck = bot != null && bot.Health > 0 && r.Properties.TryGetValue("targets", out AmfDataStruct list)
                         && list.AmfArrayValue != null && list.AmfArrayValue.DenseElements.Any(t => (string)t == bot.Id);
