@@ -62,5 +62,42 @@ namespace Game.Tests
             }
             Assert.InRange(opponent.HealthCurrent, 1, opponent.HealthMax - 1);
         }
+
+        [Fact]
+        public void ANewPlayersWeaponSelectorTapBringsThePistolInHand()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("/pvpButton "), FirstRun);
+            MyPlayerManager me = SingletonManager.Get<MyPlayerManager>();
+            Type("click pvpButton");
+            BootUntil(() => me.model.EnableInput && Dump().Contains("/weaponSelector "));
+            // The pickaxe in hand (no automatic weapon), the pistol in its slot.
+            Assert.Equal(10, me.model.SelectedArtikul);
+            Type("click weaponSelector", "frames 60");
+            Assert.Equal(2, me.model.SelectedArtikul);
+        }
+
+        [Fact]
+        public void TwoGrenadesBoughtAreThrownAndLeaveTheSlotAndTheServer()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("/pvpButton "), FirstRun);
+            Type("click shopButton", "frames 60", "click Consumables", "frames 60", "click Tab7", "frames 60", "click Buy(Clone)", "frames 120", "click Buy(Clone)");
+            BootUntil(() => Label("UIShopHudItem/amount") == "x2");
+            Type("click backButtonWidget", "frames 60", "click pvpButton");
+            MyPlayerManager me = SingletonManager.Get<MyPlayerManager>();
+            BootUntil(() => me.model.EnableInput && Label("grenadeSlot/value") == "2");
+
+            // Each throw (G) takes one; after the second the grenade slot is empty and goes.
+            Type("key G", "frames 90");
+            Assert.Equal("1", Label("grenadeSlot/value"));
+            Type("key G", "frames 90");
+            Assert.DoesNotContain("/grenadeSlot ", Dump());
+
+            // Back in the lobby the slots are the server's: it took both grenades.
+            Type("click UIBattleHudProject/menuButton", "frames 10", "click exitBattle", "frames 10", "click okBtn");
+            BootUntil(() => SingletonManager.Contains<Game.GameStates.LobbyGameState>() && Dump().Contains("/pvpButton "));
+            Assert.DoesNotContain(SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s), s => s.artikul == 41 && s.count > 0);
+        }
     }
 }
