@@ -53,6 +53,7 @@ namespace Game.GameStates
 			// Queued as the match states queue theirs, so that the state's logic is loaded (the HUDs
 			// subscribed) before Start switches the HUD.
 			queueManager.AddTask(StartQueue);
+			SingletonManager.Get<ScreenResolutionManager>().SetGraphicsQuality(ScreenResolutionManager.Quality.None, true, false);
 		}
 
 		protected override void Start()

@@ -68,6 +68,7 @@ namespace Game.GameStates
 			// are unaffected.
 			ChatMessageMessage.hideNSeek = MultiPlayerDataStorage.gameMode == 5;
 			new AuthorisationWithSkins(MultiPlayerDataStorage.gameMode, queueManager_.DefaultQueue);
+			SingletonManager.Get<ScreenResolutionManager>().SetGraphicsQuality(ScreenResolutionManager.Quality.None, true, false);
 
 			// Island loading is queued rather than run inline, so it runs after the tasks already
 			// in the default queue.
