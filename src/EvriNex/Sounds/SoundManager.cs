@@ -20,6 +20,8 @@ namespace EvriNex.Sounds
 
         public override void Init()
         {
+            soundOn = PersistanceManager.Get<PersistanceUserSettings>().soundOn;
+            musicOn = PersistanceManager.Get<PersistanceUserSettings>().musicOn;
             UpdateVolume();
         }
 
