@@ -19,6 +19,8 @@ namespace Game.Tests
         public static void Start()
         {
             SingletonManager.Dispose();
+            // A new process keeps no settings in memory: they are read from the install's files.
+            typeof(PersistanceManager).GetMethod("Clear", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             // The first manager (the static field's) is made before the fresh one, so that the fresh
             // one's switcher is GameStateSwitcher.Instance, which LoadDefaultState uses.
             RuntimeHelpers.RunClassConstructor(typeof(GameStatesManager).TypeHandle);
