@@ -19,13 +19,7 @@ namespace Game.Tests
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             BootUntil(() => Dump().Contains("/pvpButton "), FirstRun);
             // The player buys the shop's first rifle (an automatic: the battle HUD starts on it).
-            PlayerLoop.Execute("click shopButton", System.IO.TextWriter.Null);
-            Frames(90);
-            PlayerLoop.Execute("click Buy(Clone)", System.IO.TextWriter.Null);
-            Frames(120);
-            PlayerLoop.Execute("click backButtonWidget", System.IO.TextWriter.Null);
-            Frames(60);
-            PlayerLoop.Execute("click pvpButton", System.IO.TextWriter.Null);
+            Type("click shopButton", "frames 90", "click Buy(Clone)", "frames 120", "click backButtonWidget", "frames 60", "click pvpButton");
             MyPlayerManager me = SingletonManager.Get<MyPlayerManager>();
             PlayerModelsHolder players = null;
             BootUntil(() => me.model.EnableInput && SingletonManager.TryGet(out players) && players.models.Values.Any(m => !m.IsMyPlayer && m.HasPosition));
@@ -45,8 +39,7 @@ namespace Game.Tests
             Assert.Equal(4, me.model.SelectedArtikul);
             var actions = new System.Collections.Generic.List<int>();
             SingletonManager.Get<GameEngineHudBroadcaster>().OnActionChanged += actions.Add;
-            PlayerLoop.Execute("key X", System.IO.TextWriter.Null);
-            Frames(60);
+            Type("key X", "frames 60");
             Assert.Contains(1, actions);
             Assert.Equal(4, me.model.SelectedArtikul);
 

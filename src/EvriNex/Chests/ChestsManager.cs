@@ -193,7 +193,7 @@ namespace EvriNex.Chests
             notifiedEnd_ = end;
             if (OpeningChest != null)
                 notificationsManager_.SetChestOpenNotification(GetTimeLeft(OpeningChest));
-            else if (RewardChests.Exists(chest => chest.state == RewardChestState.Locked))
+            else if (end == -1)
                 notificationsManager_.SetChestGotIdleNotification();
             else
                 notificationsManager_.CancelChestOpenNotification();
