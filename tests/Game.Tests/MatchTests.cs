@@ -72,7 +72,10 @@ namespace Game.Tests
             // Home: the lobby, the final window gone, the rewards in the player's exp and money.
             PlayerLoop.Execute("click homeButton", TextWriter.Null);
             Until(() => SingletonManager.TryGet(out LobbyGameState _) && me.GameMoneyAmount != money, 30);
-            Assert.False(WindowsManagerShortcut.instance.AnyWindowIsOpen);
+            // The match's score reaches the data's rateScoresNeed: the rate-me window asks.
+            Until(() => WindowsManagerShortcut.instance.FrontWindow is RateMeWindowProject, 10);
+            PlayerLoop.Execute("click closeOutsideButton", TextWriter.Null);
+            Until(() => !WindowsManagerShortcut.instance.AnyWindowIsOpen, 10);
             // The new level's money and its bonus (shown in the league window) come with the match's.
             var level2 = CraftyMultiplayerEngine.MultiplayerContentMap.ExpLevels[2];
             int levelMoney = level2.money2 + EvriNex.Content.GameEngineContentMap.BonusItems.Values
