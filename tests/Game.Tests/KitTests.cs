@@ -26,7 +26,7 @@ namespace Game.Tests
 
             // Only the next kit is offered: kit 3 (20 of money 1, level 2) shows as locked and its click asks nothing.
             Type("click kitsGrid/3", "frames 10");
-            Assert.Equal("Kit 3: Locked", Label("kitsGrid/3/descriptionNotAvailable"));
+            Assert.Equal("Kit 3: Locked", Label("kitsGrid/3/kitNotAvailable/descriptionNotAvailable"));
             Assert.Equal("", Label("UIDialogWindow/message"));
 
             // Its click (the slot's button, named by the kit's number) asks first, at its own price; yes buys it.
