@@ -233,8 +233,7 @@ namespace Game.Gui
         meleeSlot.SetToogleGroup(slotData == null || slotData.count == 0);
         meleeSlot.SetClickable(slotData != null && slotData.count > (CodeStage.AntiCheat.ObscuredTypes.ObscuredInt) 0);
       }
-      if (this._voxelAccess.AllowBuildThisIsland())
-        meleeSlot.gameObject.SetActive(true);
+      meleeSlot.gameObject.SetActive(meleeSlot.slotType == ArtikulSlotType.MELEE || this._voxelAccess.AllowBuildThisIsland());
       bool isSet = selectedSlotData != null && slotData != null && (selectedSlotData.slotType == slotData.slotType && selectedSlotData.index == slotData.index);
       meleeSlot.ResetToggle(isSet);
       return isSet;
