@@ -4,6 +4,8 @@ using UnityEngine;
 
 /// <summary>
 /// Texts by key in the player's language. Getter, set once the content is read, finds a text;
+/// where it finds none (before the content: the privacy notice), the texts shipped in Resources
+/// (lang_texts_en, lang_texts_ru, ...: a line "key=text" each; English for a language not shipped);
 /// a key without text stands for itself.
 /// </summary>
 public static class Localisations
@@ -11,6 +13,8 @@ public static class Localisations
     public static string lang = "en";
 
     public static Func<string, string> Getter;
+
+    static readonly Dictionary<string, string> local = new Dictionary<string, string>();
 
     /// <summary>
     /// The languages of the content, by code, with their content ids.
@@ -51,11 +55,18 @@ public static class Localisations
             case SystemLanguage.Korean: lang = "ko"; break;
             default: lang = "en"; break;
         }
+        TextAsset texts = Resources.Load<TextAsset>("lang_texts_" + lang) ?? Resources.Load<TextAsset>("lang_texts_en");
+        foreach (string line in texts.text.Split('\n'))
+        {
+            int at = line.IndexOf('=');
+            if (at > 0) local[line.Substring(0, at)] = line.Substring(at + 1).TrimEnd('\r');
+        }
     }
 
     public static string Get(string key)
     {
         string text = Getter != null ? Getter(key) : null;
+        if (text == null && key != null) local.TryGetValue(key, out text);
         return text ?? key;
     }
 }

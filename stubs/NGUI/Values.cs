@@ -1,5 +1,5 @@
 // Stands in for NGUI's value controls: UIProgressBar, UISlider and UIInput keep a value and raise
-// onChange (and UIInput onSubmit).
+// onChange (and UIInput onSubmit); UIInput's label shows its value.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -44,6 +44,7 @@ public class UIInput : UIWidgetContainer
     public OnValidate onValidate;
     public int characterLimit;
     public bool isSelected;
+    public UILabel label;
     string mValue = "";
 
     public string value
@@ -57,6 +58,7 @@ public class UIInput : UIWidgetContainer
                 return;
             }
             mValue = value;
+            if (label != null) label.text = value;
             Raise(onChange);
         }
     }

@@ -1,5 +1,6 @@
 // Stands in for NGUI's rectangles and widgets: UIRect, UIWidget, UILabel, UIBasicSprite, UISprite,
-// UITexture, UIDrawCall, UI2DSprite, UIPanel, UIRoot, UIAtlas, UIFont. They keep their values; nothing draws.
+// UITexture, UIDrawCall, UI2DSprite, UIPanel, UIRoot, UIAtlas, UIFont. They keep their values; nothing draws
+// (so a label's link under a tap is the [url=...] link in its text).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -156,9 +157,12 @@ public class UILabel : UIWidget
         }
     }
 
+    // No glyphs are laid out, so the tap is taken to land on the text's (first) [url=...] link.
     public string GetUrlAtPosition(Vector3 worldPos)
     {
-        return null;
+        int start = mText.IndexOf("[url=");
+        int end = start < 0 ? -1 : mText.IndexOf(']', start);
+        return end < 0 ? null : mText.Substring(start + 5, end - start - 5);
     }
 }
 
