@@ -87,6 +87,33 @@ namespace Game.Tests
             Assert.Equal(17, Dirt());
             Assert.Equal(3, SingletonManager.Get<LevelsManager>().levels[2].Status.stars);
             Assert.Contains(SingletonManager.Get<ShapeManagerIndiana>().starsViews, v => v.GameObject != null);
+
+            // The next run reads the saved slots back with their counts, before the server's sync.
+            Restart();
+            new GameObject("Executer").AddComponent<Executer>();
+            BootUntil(() => SingletonManager.Contains<PlayerDataSaver>());
+            Assert.Contains(SingletonManager.Get<PlayerDataSaver>().PlayerSaveData.slotsArray, s => s.name == "p8" && s.count == 17);
+        }
+
+        [Fact]
+        public void EnergyBoughtInALevelPaysItsCrystalsToTheLevelsMoney()
+        {
+            BootToLobby();
+            PlayerDataManager data = SingletonManager.Get<PlayerDataManager>();
+            while (data.EnergyCurrent > 1)
+            {
+                data.TryUseEnergy();
+            }
+
+            // The level Canyon's time is up; the respawn, with no energy left, opens the purchase.
+            Type("drag 700 360 1270 360 30", "drag 700 360 900 360 30", "frames 40", "tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            Type("frames 1300", "click respawnButton", "frames 60");
+            Assert.Contains("window BuyLifeWindow", Dump());
+            MyPlayerStatsModel model = SingletonManager.Get<MyPlayerManager>().model;
+            int crystals = model.CrystalsAmount;
+            Type("click buyButton", "frames 60");
+            Assert.Equal(crystals - 5, model.CrystalsAmount);
         }
     }
 }

@@ -47,6 +47,10 @@ namespace Game.Gui
                 BankController.ShowBankWith((int)MoneyType.REAL);
                 return;
             }
+            // Each game state builds its own shop online: the purchase goes through the current one.
+            shopOnline_.BuyEnergyReceived -= HandleBuyEnergyReceived;
+            SingletonManager.Get(out shopOnline_);
+            shopOnline_.BuyEnergyReceived += HandleBuyEnergyReceived;
             shopOnline_.SendBuyEnergy();
         }
 
