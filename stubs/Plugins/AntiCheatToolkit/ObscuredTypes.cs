@@ -9,6 +9,7 @@ namespace CodeStage.AntiCheat.ObscuredTypes
     [Serializable]
     public struct ObscuredInt
     {
+        [SerializeField]
         private int value;
 
         private ObscuredInt(int value)
