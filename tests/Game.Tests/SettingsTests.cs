@@ -20,6 +20,7 @@ namespace Game.Tests
             BootUntil(() => Dump().Contains("UIBattleHudProject/menuButton"));
             Type("click UIBattleHudProject/menuButton", "click UISettingsBattleWindowProject/settings", "frames 10",
                 "click UISettingsWindowProject/low", "click UISettingsWindowProject/sound", "frames 10");
+            Assert.Equal(0f, SingletonManager.Get<SoundManager>().Play(new SolleTo.Sounds.SoundInfo(1)));
 
             Restart();
             new GameObject("Executer").AddComponent<Executer>();

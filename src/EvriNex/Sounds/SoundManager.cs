@@ -35,7 +35,8 @@ namespace EvriNex.Sounds
         }
 
         /// <summary>
-        /// The loudness a sound gets now; 0 means it is not played.
+        /// The loudness a sound gets now; 0 means it is not played. The sound flag counts as it is
+        /// set, before any UpdateVolume.
         /// </summary>
         public float Play(SoundInfo sound)
         {
@@ -44,7 +45,7 @@ namespace EvriNex.Sounds
                 AmbientGroupId = sound.soundId;
                 return MusicVolumeCurrent * sound.volume;
             }
-            return EffectsVolumeCurrent * sound.volume;
+            return (soundOn ? effectsVolume : 0f) * sound.volume;
         }
 
         public void StopAmbient()
