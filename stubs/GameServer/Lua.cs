@@ -140,6 +140,7 @@ namespace GameServer
                     return c.Fill(p, ok);
                 case "app_rating_refusal":
                     p.RateRefusals += Amf.Int(r, "forever") == 1 ? 1000 : 1;
+                    p.RateRefusalTime = Amf.Now();
                     return c.Fill(p, ok);
                 case "chest_start":
                     return StartChest(p, Amf.Int(r, "slot_id"));
@@ -241,7 +242,7 @@ namespace GameServer
             player.Properties["chest_slots"] = Amf.List(p.Chests.Select(ch => Amf.Obj("slot_id", ch.Key, "artikul_id", ch.Value.Artikul, "start_time", ch.Value.Start)));
             player.Properties["daily_bonus_chest"] = Amf.List(new[] { Amf.Obj("final_time", p.DailyFinal, "count", DailyChests(p)) });
             player.Properties["gotcha"] = Amf.List(Data.Rows("gotcha").Select(g => GotchaState(p, Content.Int(g, "id"))));
-            player.Properties["app_rating"] = Amf.List(new[] { Amf.Obj("refusal_count", p.RateRefusals % 1000, "refusal_time", 0.0, "refusal_forever", p.RateRefusals >= 1000 ? 1 : 0, "reward_time", p.Rated ? Amf.Now() : 0.0) });
+            player.Properties["app_rating"] = Amf.List(new[] { Amf.Obj("refusal_count", p.RateRefusals % 1000, "refusal_time", p.RateRefusalTime, "refusal_forever", p.RateRefusals >= 1000 ? 1 : 0, "reward_time", p.Rated ? Amf.Now() : 0.0) });
             player.Properties["assassin_chest"] = Amf.List(new[] { Amf.Obj("kills", p.Kills) });
             return player;
         }

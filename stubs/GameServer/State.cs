@@ -60,6 +60,7 @@ namespace GameServer
         public int WinStage;
         public int WinPoints;
         public int RateRefusals;
+        public double RateRefusalTime;
         public bool Rated;
         public int Energy;
         public int Prompts;
