@@ -362,7 +362,7 @@ namespace GameServer
                     Push(room, "player_spawn", Spawned(me), me);
                     return null;
                 case "player_sync_state":
-                    return Amf.Obj("status", 0, "health", me.Health, "aid_kit_complete", 0);
+                    return Amf.Obj("status", 0, "pers_id", me.Id, "health", me.Health, "aid_kit_complete", 0);
                 case "hit":
                     var targets = Amf.Items(r, "target").Where(t => bot != null && Amf.Str(t, "pers_id") == bot.Id && bot.Health > 0).ToList();
                     var hits = targets.Select(t => HitBot(room, me, bot, Amf.Int(t, "is_headshot") != 0)).ToList();
