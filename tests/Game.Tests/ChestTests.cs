@@ -41,6 +41,8 @@ namespace Game.Tests
             Assert.Equal(20, SingletonManager.Get<MyPlayerManager>().model.CrystalsAmount);
             Assert.Contains(SingletonManager.Get<SlotManager>().slots.Values.SelectMany(s => s), s => s.artikul == 41 && s.count == 2);
             Assert.Equal(2, Dump().Split('\n').Count(line => line.Contains("UISelectedChestWindow/rewardsGrid/rewardItem(Clone)/count")));
+            Assert.Equal(new[] { "grenade.png", "icon_money_2" },
+                Object.FindObjectsOfType<SelectedChestRewardItemHierarchy>().Select(row => row.icon.spriteName).OrderBy(name => name));
         }
 
         [Fact]

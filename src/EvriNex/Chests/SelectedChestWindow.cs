@@ -61,9 +61,33 @@ namespace EvriNex.Chests
                 row.SetActive(true);
                 SelectedChestRewardItemHierarchy item = row.GetComponent<SelectedChestRewardItemHierarchy>();
                 item.count.text = bonus.count.ToString();
+                item.icon.spriteName = IconOf(bonus);
                 rows_.Add(row);
             }
             hierarchy_.rewardsGrid.Reposition();
+        }
+
+        /// <summary>
+        /// Money shows its currency's icon (as the bank does), an item its artikul's icon, a skin
+        /// its preview; other bonuses none.
+        /// </summary>
+        private static string IconOf(BonusItem bonus)
+        {
+            ArtikulsEntries artikul;
+            SkinsEntries skin;
+            switch (bonus.bonusItemType)
+            {
+                case BonusItemType.MoneyGame:
+                    return "icon_money_1";
+                case BonusItemType.MoneyReal:
+                    return "icon_money_2";
+                case BonusItemType.Artikul:
+                    return GameEngineContentMap.Artikuls.TryGetValue(bonus.artikulId, out artikul) ? artikul.icon : string.Empty;
+                case BonusItemType.Skin:
+                    return GameEngineContentMap.Skins.TryGetValue(bonus.artikulId, out skin) ? skin.preview_picture : string.Empty;
+                default:
+                    return string.Empty;
+            }
         }
 
         public override void Dispose()
