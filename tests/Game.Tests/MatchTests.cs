@@ -76,6 +76,16 @@ namespace Game.Tests
             Until(() => WindowsManagerShortcut.instance.FrontWindow is RateMeWindowProject, 10);
             PlayerLoop.Execute("click closeOutsideButton", TextWriter.Null);
             Until(() => !WindowsManagerShortcut.instance.AnyWindowIsOpen, 10);
+            // Asked again, the fifth star is the top rating: the server gives its rateBonusId crystals,
+            // and the window closes to the store link of the platform's build.
+            int crystals = me.CrystalsAmount;
+            int rateCrystals = EvriNex.Content.GameEngineContentMap.BonusItems.Values
+                .Where(b => b.bonus_id == global::Content.ContentMap.ProjectSettings.rateBonusId && b.type_id == "MONEY" && b.value == 1).Sum(b => b.value2);
+            SingletonManager.Get<RateMeManager>().Rate();
+            PlayerLoop.Execute("click starsButtons/star5", TextWriter.Null);
+            Until(() => !WindowsManagerShortcut.instance.AnyWindowIsOpen && me.CrystalsAmount != crystals, 10);
+            Assert.Equal(crystals + rateCrystals, me.CrystalsAmount);
+            Assert.Equal(SingletonManager.Get<SolleTo.Content.ContentManager>().VersionInfo.builds.Single(b => b.pf == CompileConstants.PLATFORM).url, Application.lastOpenedURL);
             // The new level's money and its bonus (shown in the league window) come with the match's.
             var level2 = CraftyMultiplayerEngine.MultiplayerContentMap.ExpLevels[2];
             int levelMoney = level2.money2 + EvriNex.Content.GameEngineContentMap.BonusItems.Values
