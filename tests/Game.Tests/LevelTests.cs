@@ -88,5 +88,23 @@ namespace Game.Tests
             Assert.Equal(3, SingletonManager.Get<LevelsManager>().levels[2].Status.stars);
             Assert.Contains(SingletonManager.Get<ShapeManagerIndiana>().starsViews, v => v.GameObject != null);
         }
+
+        [Fact]
+        public void WhereTheLevelAllowsDiggingByHandTheBareHandBreaksADirtBlock()
+        {
+            BootToLobby();
+            Type("tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+
+            // The pickaxe in hand wears out and leaves the bare hand.
+            SlotManager slots = SingletonManager.Get<SlotManager>();
+            Assert.Equal(10, (int)slots.SelectedSlot.artikul);
+            slots.SelectedSlot.wear = slots.SelectedSlot.wearMax;
+            slots.UpdateSelectedSlotWear();
+
+            // At the quarry's wall the hand's hits break the block at eye level; its loot is taken.
+            Type("key W 60", "frames 70", "key V 80", "frames 90");
+            Assert.Equal(17, Dirt());
+        }
     }
 }
