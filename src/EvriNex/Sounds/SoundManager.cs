@@ -14,7 +14,8 @@ namespace EvriNex.Sounds
         public float effectsVolume = 1f;
         public float musicVolume = 1f;
 
-        public float EffectsVolumeCurrent { get; private set; }
+        // Read as the sound flag stands, before any UpdateVolume.
+        public float EffectsVolumeCurrent => soundOn ? effectsVolume : 0f;
         public float MusicVolumeCurrent { get; private set; }
         public int AmbientGroupId { get; private set; }
 
@@ -26,17 +27,15 @@ namespace EvriNex.Sounds
         }
 
         /// <summary>
-        /// Applies the on/off flags and volumes set by the settings.
+        /// Applies the music flag and volume set by the settings; the effects' are read as they stand.
         /// </summary>
         public void UpdateVolume()
         {
-            EffectsVolumeCurrent = soundOn ? effectsVolume : 0f;
             MusicVolumeCurrent = musicOn ? musicVolume : 0f;
         }
 
         /// <summary>
-        /// The loudness a sound gets now; 0 means it is not played. The sound flag counts as it is
-        /// set, before any UpdateVolume.
+        /// The loudness a sound gets now; 0 means it is not played.
         /// </summary>
         public float Play(SoundInfo sound)
         {
@@ -45,7 +44,7 @@ namespace EvriNex.Sounds
                 AmbientGroupId = sound.soundId;
                 return MusicVolumeCurrent * sound.volume;
             }
-            return (soundOn ? effectsVolume : 0f) * sound.volume;
+            return EffectsVolumeCurrent * sound.volume;
         }
 
         public void StopAmbient()
