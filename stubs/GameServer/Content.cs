@@ -135,7 +135,7 @@ namespace GameServer
         {
             var info = new Dictionary<string, object>
             {
-                ["builds"] = new[] { new Dictionary<string, string> { ["pf"] = "ANDROID", ["build"] = "1.0.0", ["build_min"] = "", ["build_test"] = "", ["build_test_min"] = "", ["url"] = "" } },
+                ["builds"] = new[] { new Dictionary<string, string> { ["pf"] = "ANDROID", ["build"] = "1.0.0", ["build_min"] = "", ["build_test"] = "", ["build_test_min"] = "", ["url"] = new EvriNex.Content.ClientSettingsEntries().RateURL } },
                 ["bundle_builds"] = null,
                 ["deploy"] = Deploy.ToString(),
                 ["deploy_min"] = (Deploy - 1).ToString(),
