@@ -133,5 +133,20 @@ namespace Game.Tests
             Type("key W 60", "frames 70", "key V 80", "frames 90");
             Assert.Equal(17, Dirt());
         }
+
+        [Fact]
+        public void ABlockInHandDigsAtTheBareHandsPace()
+        {
+            BootToLobby();
+            Type("tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+
+            // A block is no tool: its hits at the quarry's wall come at the hand's delay, so half a
+            // second of digging breaks nothing and the hand's time breaks the one block.
+            Type("click meleeSlots/BLOCK_1", "frames 30", "key W 60", "frames 70", "key V 30", "frames 90");
+            Assert.Equal(16, Dirt());
+            Type("key V 80", "frames 90");
+            Assert.Equal(17, Dirt());
+        }
     }
 }

@@ -168,7 +168,8 @@ namespace EvriNex.Player
                 return;
             if (digging)
             {
-                nextActionTime_ = Time.time + Mathf.Max(artikul.cooldown, MinCooldown);
+                SingletonManager.Get<InstrumentInteraction>().GetToolDamage(default, out _, out float delay, out _);
+                nextActionTime_ = Time.time + Mathf.Max(delay, MinCooldown);
                 controller_.ActionsHandler.SetAction(ActionDig);
                 controller_.ActionsHandler.Contact();
                 return;
