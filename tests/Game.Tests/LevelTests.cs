@@ -16,6 +16,14 @@ namespace Game.Tests
             BootUntil(() => Dump().Contains("moneyWidget/ChestButton"), FirstRun);
         }
 
+        // From the lobby, a tap on the trophy its view looks at (the Quarry's) and the level's start.
+        private static void BootToTheQuarry()
+        {
+            BootToLobby();
+            Type("tap 900 360", "frames 10", "click startButton");
+            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+        }
+
         // The blocks' slot: the new player's 16 dirt blocks.
         private static int Dirt()
         {
@@ -65,9 +73,7 @@ namespace Game.Tests
         [Fact]
         public void ADugBlocksLootReachesASlotAndTheServerAndTheFinishCompletesTheLevelWithItsStars()
         {
-            BootToLobby();
-            Type("tap 900 360", "frames 10", "click startButton");
-            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            BootToTheQuarry();
             Assert.Equal(16, Dirt());
 
             // The player walks to the quarry's wall and digs the block at eye level: its loot falls
@@ -119,9 +125,7 @@ namespace Game.Tests
         [Fact]
         public void WhereTheLevelAllowsDiggingByHandTheBareHandBreaksADirtBlock()
         {
-            BootToLobby();
-            Type("tap 900 360", "frames 10", "click startButton");
-            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            BootToTheQuarry();
 
             // The pickaxe in hand wears out and leaves the bare hand.
             SlotManager slots = SingletonManager.Get<SlotManager>();
@@ -137,9 +141,7 @@ namespace Game.Tests
         [Fact]
         public void ABlockInHandDigsAtTheBareHandsPace()
         {
-            BootToLobby();
-            Type("tap 900 360", "frames 10", "click startButton");
-            BootUntil(() => Dump().Contains("meleeSlots/BLOCK_1"));
+            BootToTheQuarry();
 
             // A block is no tool: its hits at the quarry's wall come at the hand's delay, so half a
             // second of digging breaks nothing and the hand's time breaks the one block.
