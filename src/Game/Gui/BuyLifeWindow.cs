@@ -30,7 +30,6 @@ namespace Game.Gui
 
             ButtonSet.Up(windowHierarchy_.buyButton, TryBuyLife, ButtonSetGroup.InWindow, true);
             SingletonManager.Get(out shopOnline_);
-            shopOnline_.BuyEnergyReceived += HandleBuyEnergyReceived;
 
             SetContent(windowHierarchy_.transform);
 
