@@ -107,7 +107,7 @@ public class BodyController : IDisposable
     {
         // Mob bodies ignore selected item changes, and HandleSkinChanged ignores skin changes the
         // same way.
-        if (CurrentType == BodyType.Human)
+        if (BodyView != null && CurrentType == BodyType.Human)
         {
             BodyView.UpdateSetSelectedArtikul();
             BodyView.Load();
@@ -116,7 +116,7 @@ public class BodyController : IDisposable
 
     private void HandleSkinChanged(int obj)
     {
-        if (CurrentType == BodyType.Human)
+        if (BodyView != null && CurrentType == BodyType.Human)
             BodyView.Load();
     }
 
@@ -158,6 +158,7 @@ public class BodyController : IDisposable
         // Each load gets a fresh skill effects controller, whose spine is set once the new body
         // reports Updated.
         skillFXController = new BodySkillFXController();
+        model_.OnSkillEffectsReceived -= HandleSkillEffectsReceiving;
         model_.OnSkillEffectsReceived += HandleSkillEffectsReceiving;
         
         switch (model_.BodyType)
