@@ -30,7 +30,7 @@ public class CasinoWidgetHierarchy : MonoBehaviour
 
     yield return null;
 
-    UITexture[] frames = glowScrollAnimator.GetComponentsInChildren<UITexture>();
+    UITexture[] frames = glowScrollAnimator.GetComponentsInChildren<UITexture>(true);
 
     if (frames == null || frames.Length == 0)
     {
