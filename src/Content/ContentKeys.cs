@@ -88,7 +88,7 @@ namespace Content
       ContentKeys.notificationTimerComeBack5 = "notificationTimerComeBack5";
       ContentKeys.oneLifePriceInCrystals = "oneLifePriceInCrystals";
       ContentKeys.overrideDefaultDamage = "overrideDefaultDamage";
-      ContentKeys.overrideNonInstrumentDamage = "overrideNonInstrumentDamage\t";
+      ContentKeys.overrideNonInstrumentDamage = "overrideNonInstrumentDamage";
       ContentKeys.playerInLobbyPosition = "playerInLobbyPosition";
       ContentKeys.projectileAmountMax = "projectileAmountMax";
       ContentKeys.projectileDuration = "projectileDuration";
