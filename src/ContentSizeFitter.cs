@@ -28,8 +28,9 @@ public class ContentSizeFitter : MonoBehaviour
 
       var tmp = transform.localPosition;
       // padding.max is halved with integer division after the cast, e.g. 9.8 becomes 9 and then 4.
-      tmp.x = target.position.x - (int)padding.min.x + (int)padding.max.x / 2;
-      tmp.y = target.position.y - (int)padding.min.y + (int)padding.max.y / 2;
+      var targetPos = transform.parent != null ? transform.parent.InverseTransformPoint(target.position) : target.position;
+      tmp.x = targetPos.x - (int)padding.min.x + (int)padding.max.x / 2;
+      tmp.y = targetPos.y - (int)padding.min.y + (int)padding.max.y / 2;
       transform.localPosition = tmp;
     }
   }
