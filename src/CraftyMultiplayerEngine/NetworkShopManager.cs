@@ -90,6 +90,8 @@ namespace CraftyMultiplayerEngine
             // unbound if it is missing at this point.
             if (GuiModuleHolder.TryGet(out inventoryHudProject))
             {
+                inventoryHudProject.OnActiveKitChanged -= InventoryHudOnOnActiveKitChanged;
+                inventoryHudProject.OnBuyKit -= InventoryHudOnOnBuyKit;
                 inventoryHudProject.OnActiveKitChanged += InventoryHudOnOnActiveKitChanged;
                 inventoryHudProject.OnBuyKit += InventoryHudOnOnBuyKit;
             }
