@@ -270,13 +270,14 @@ namespace CraftyNetworkEngine
 	{
 		public override void OnStart()
 		{
-			// The handler is never removed, so every later PvP check reply also reaches this task.
+			// The handler is removed when a reply arrives, so later PvP check replies do not reach this task.
 			sessionOnline_.PvpCheckReceived += HandlePvpCheckReceived;
 			sessionOnline_.SendPvpCheck();
 		}
 		
 		private void HandlePvpCheckReceived(RemoteMessageEventArgs e)
 		{
+			sessionOnline_.PvpCheckReceived -= HandlePvpCheckReceived;
 			var pvpCheckMessage = (PvpCheckMessage) e.remoteMessage;
 			var pvpInfo = pvpCheckMessage.pvpInfo;
 			if (pvpInfo != null)
@@ -338,6 +339,7 @@ namespace CraftyNetworkEngine
 				reEnterTimer.Start();
 				return;
 			}
+			sessionOnline_.PvpInstanceEnter -= HandlePvpInstanceEnter;
 			MultiPlayerDataStorage.SetData(remoteMessage.ip, remoteMessage.tcpPort, remoteMessage.islandId, 0);
 			ReportComplete();
 		}
@@ -525,6 +527,7 @@ namespace CraftyNetworkEngine
 		
 		private void HandleSyncPlayerResponseRecieved(RemoteMessageEventArgs args)
 		{
+			connectionOnline_.SyncPlayerResponseRecieved -= HandleSyncPlayerResponseRecieved;
 			var syncMessage = (SyncMessage)args.remoteMessage;
 			
 			storage.message = syncMessage.player;
@@ -556,9 +559,8 @@ namespace CraftyNetworkEngine
 			}
 
 			// The event has no null check, so EnterPVPServer must be given a subscriber; the task
-			// completes at once after it fires, without waiting for SetupPers.
+			// then waits for SetupPers to complete it.
 			SkinRecoverFailed();
-			ReportComplete();
 		}
 	}
 }
