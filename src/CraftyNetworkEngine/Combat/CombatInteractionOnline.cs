@@ -171,8 +171,9 @@ namespace CraftyNetworkEngine.Combat
 		}
 
 		/// <summary>
-		/// The shared slot and member updates are passed along with every target entry. With 3
-		/// targets, slot wear is applied 3 times and kill notices are checked 3 times.
+		/// The shared slot update is passed along with every target entry, and the member update
+		/// only with the last one. With 3 targets, slot wear is applied 3 times and kill notices
+		/// are checked once.
 		/// </summary>
 		private void OnHitResponseReceivedLowPriority(RemoteMessageEventArgs e)
 		{
@@ -180,7 +181,7 @@ namespace CraftyNetworkEngine.Combat
 			for (int i = 0; i < hitResponseMessage.target.Length; i++)
 			{
 				RemoteData.Socket.TargetHitResponse targetHitResponse = hitResponseMessage.target[i];
-				HitResponce(targetHitResponse.targetPersId, targetHitResponse.isHeadshot, targetHitResponse.health, targetHitResponse.armor, targetHitResponse.passedSkill, hitResponseMessage.slotUpdate, hitResponseMessage.membersUpdate);
+				HitResponce(targetHitResponse.targetPersId, targetHitResponse.isHeadshot, targetHitResponse.health, targetHitResponse.armor, targetHitResponse.passedSkill, hitResponseMessage.slotUpdate, (i == hitResponseMessage.target.Length - 1) ? hitResponseMessage.membersUpdate : null);
 			}
 		}
 
@@ -264,7 +265,7 @@ namespace CraftyNetworkEngine.Combat
 		/// </summary>
 		public void ProjectileHitResponse(RemoteData.Socket.PlayerDamageMessage[] playerDamages, RemoteData.Socket.MemberMessage[] membersUpdate, RemoteData.Socket.VoxelChangeMessage[] voxelChanges)
 		{
-			for (int i = 0; i < playerDamages.Length; i++)
+			for (int i = 0; playerDamages != null && i < playerDamages.Length; i++)
 			{
 				RemoteData.Socket.PlayerDamageMessage playerDamageMessage = playerDamages[i];
 				HitResponce(playerDamageMessage.target, false, playerDamageMessage.health, playerDamageMessage.armor, 0, null, null);
