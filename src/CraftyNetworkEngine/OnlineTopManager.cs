@@ -272,10 +272,13 @@ namespace CraftyNetworkEngine
             ReconnctManager.enterPvpManager.Connected += SetStateAuthorization;
             ReconnctManager.enterPvpManager.NotConnected += SoftReconnect;
 
-            // Each attempt replaces the timer, so the 15 second limit restarts with every retry;
+            // Only the first attempt creates the timer, so the 15 second limit covers all retries;
             // if Working is not reached in time, the restart dialog is shown.
-            CreateTimer();
-            maxReconnectTimer_.Start();
+            if (maxReconnectTimer_ == null || !maxReconnectTimer_.IsRunning)
+            {
+                CreateTimer();
+                maxReconnectTimer_.Start();
+            }
         }
 
         void CreateTimer()
