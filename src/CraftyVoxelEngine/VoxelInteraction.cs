@@ -420,7 +420,11 @@ namespace CraftyVoxelEngine {
 		}
 
 		internal void HandleHoldEnd (object sender, InputEventArgs args) {
-			if (disabled) return;
+			if (disabled) {
+				tryDigging = false;
+				if (Digging) StopDigging();
+				return;
+			}
 
 			if (tryDigging) {
 				tryDigging = false;
