@@ -103,7 +103,7 @@ namespace DG.Tweening
             return tween;
         }
 
-        internal static int Kill(object target, bool complete)
+        public static int Kill(object target, bool complete = false)
         {
             int killed = 0;
             foreach (Tween tween in running.ToArray())

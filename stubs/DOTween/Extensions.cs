@@ -118,6 +118,15 @@ namespace DG.Tweening
             return t;
         }
 
+        public static T SetTarget<T>(this T t, object target) where T : Tween
+        {
+            if (t != null)
+            {
+                t.target = target;
+            }
+            return t;
+        }
+
         public static T SetAutoKill<T>(this T t, bool autoKillOnCompletion) where T : Tween
         {
             if (t != null)

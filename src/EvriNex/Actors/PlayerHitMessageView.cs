@@ -149,27 +149,28 @@ namespace EvriNex.Actors
 				.AppendCallback(() =>
 				{
 					//Настройка нового уведомления
-					DOTween.ToAlpha(() => _cachedWidget.color, x => _cachedWidget.color = x, 1, 0.1f);
-					DOTween.To(() => _cachedTransform.localScale, x => _cachedTransform.localScale = x, scaleTo , 0.3f).SetEase(Ease.Linear);
-					DOTween.To(() => _cachedTransform.localPosition, x => _cachedTransform.localPosition = x, newPos, 0.3f).SetEase(Ease.InOutQuad);
+					DOTween.ToAlpha(() => _cachedWidget.color, x => _cachedWidget.color = x, 1, 0.1f).SetTarget(this);
+					DOTween.To(() => _cachedTransform.localScale, x => _cachedTransform.localScale = x, scaleTo , 0.3f).SetTarget(this).SetEase(Ease.Linear);
+					DOTween.To(() => _cachedTransform.localPosition, x => _cachedTransform.localPosition = x, newPos, 0.3f).SetTarget(this).SetEase(Ease.InOutQuad);
 				})
 				.AppendInterval(0.5f)
 			.AppendCallback(() =>
 			{
 				// Анимация на старый исчезнет над новым
 				DOTween.ToAlpha(() => _cachedWidget.color, x => _cachedWidget.color = x, 0, 0.1f)
-					.OnComplete(Release);
+					.SetTarget(this).OnComplete(Release);
 			});
 		}
 
 		public void Release()
 		{
-			// Killing the sequence stops a pending fade-out from releasing this notice again after
-			// it has been reused.
+			// Killing the sequence and its tweens stops a pending fade-out from releasing this notice
+			// again after it has been reused.
 			if (_tweenProcess!= null && _tweenProcess.IsActive())
 			{
 				_tweenProcess.Kill();
 			}
+			DOTween.Kill(this);
 
 			_tweenProcess = null;
 			_cachedTransform.localPosition = Vector3.zero;
