@@ -85,6 +85,7 @@ namespace EvriNex.Actors
                 // Every call restarts the health window, so each new hit keeps the bars visible
                 // longer.
                 case NicknameFormat.AnyEnemy:
+                    visibleByFormat_ = true;
                     ColorizeNickname(nickname_, level_, false);
                     Subscribe();
                     break;
