@@ -88,7 +88,7 @@ namespace EvriNex
             hudBroadcaster_.OnActionButtonPressed += HandleActionButtonPressing;
             hudBroadcaster_.OnActionButtonReleased += HandleActionButtonReleasing;
             hudBroadcaster_.OnMyPlayerDied += HandlePlayerDeath;
-            playersHolder_.ModelRemoved += OnModelRemoved;
+            if (playersHolder_ != null) playersHolder_.ModelRemoved += OnModelRemoved;
             PlayerStatsModel.OnDiedWithModel += OnDiedWithModel;
             var userSettings = PersistanceManager.Get<PersistanceUserSettings>();
             useAutoAim = userSettings.isUseAutoAim;
@@ -147,7 +147,7 @@ namespace EvriNex
             hudBroadcaster_.OnActionButtonPressed -= HandleActionButtonPressing;
             hudBroadcaster_.OnActionButtonReleased -= HandleActionButtonReleasing;
             hudBroadcaster_.OnMyPlayerDied -= HandlePlayerDeath;
-            playersHolder_.ModelRemoved -= OnModelRemoved;
+            if (playersHolder_ != null) playersHolder_.ModelRemoved -= OnModelRemoved;
             PlayerStatsModel.OnDiedWithModel -= OnDiedWithModel;
         }
 
@@ -268,7 +268,7 @@ namespace EvriNex
                         continue;
                     }
                                         
-                    if (combatInteraction_.LookingAt != LookingAt.Voxel && CheckReductionAimZone(screenPos))
+                    if (combatInteraction_ != null && combatInteraction_.LookingAt != LookingAt.Voxel && CheckReductionAimZone(screenPos))
                     {
                         // This holds the existing lock, which is still null on the frame a target
                         // is first picked.
