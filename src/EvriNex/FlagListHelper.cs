@@ -24,9 +24,8 @@ namespace EvriNex
 			FieldInfo[] fields = type.GetFields (BindingFlags.Static | BindingFlags.Public);
 				
 			for (int i = 0; i < fields.Length; i++) {
-				// The boxed enum unboxes to long only when the enum's underlying type is long.
-				// Otherwise the cast throws.
-				long number = (long)fields [i].GetValue (null);
+				// The boxed enum is converted to long whatever the enum's underlying type is.
+				long number = Convert.ToInt64 (fields [i].GetValue (null));
 				// For example, member Water = 4 is listed as "Water (4)". Calling Parse twice
 				// appends duplicates.
 				Add (number, string.Format ("{0} ({1})", fields [i].Name, number));
