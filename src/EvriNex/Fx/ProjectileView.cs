@@ -90,7 +90,7 @@ public class ProjectileView
 		
 		instance.gameObject.transform.SetParent(anchor.transform, false);
 		// Stays hidden when the effect's hide_default is nonzero, until Send activates it.
-		instance.gameObject.SetActive(projectileFx_.hide_default == 0);
+		instance.gameObject.SetActive(projectileFx_ == null || projectileFx_.hide_default == 0);
 		instance.gameObject.SetLayer(anchor.layer);
 		instance.gameObject.transform.localPosition = localPos;
 		instance.gameObject.transform.localRotation = localRot;
