@@ -119,7 +119,8 @@ namespace EvriNex.Gui
 
         private void Complete()
         {
-            loadingScreenManager_.PercentText.text = string.Empty;
+            if (loadingScreenManager_.PercentText != null)
+                loadingScreenManager_.PercentText.text = string.Empty;
         }
     }
 }
