@@ -201,6 +201,10 @@ namespace EvriNex.Infrastructure
                 useInstrumentNotificationManager.Dispose();
             }
             GameStateSwitcher.TransitionStarted -= HandleGameStateLoadingStarted;
+            if (unityEvent_ != null)
+            {
+                unityEvent_.Unsubscribe(UnityEventType.Update, UnityUpdate);
+            }
         }
 
         public override void Init()
