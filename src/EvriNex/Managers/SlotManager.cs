@@ -158,7 +158,7 @@ namespace EvriNex.Managers
                     OnUpdatePlayerPanelSlot(this, new UpdatePlayerPanelSlotArgs(slot));
                     // Reselecting after the panel update lets SelectSlot notice an artikul change
                     // in the selected slot. It runs only when someone listens to the panel event.
-                    if (SelectedSlot == null || SelectedSlot.name == slot.name)
+                    if (SelectedSlot != null && SelectedSlot.name == slot.name)
                         ReselectSlot();
                 }
             }
