@@ -143,10 +143,10 @@ public class ProjectilePhysics : MonoBehaviour, IDisposable
 		if(Physics.Raycast(prevPos, direction, out hit, distance, layerMask_)){
 			if (!string.IsNullOrEmpty(projectileInstance_.persId)) {
 				var other = hit.collider.transform.GetComponent<PlayerModelHolder>();
-				// Returning keeps prevPos, so the next step casts again from the same start over a
-				// longer span.
+				// Returning advances prevPos, so the next step casts from the current position.
 				if (other != null && other.Model != null && other.Model.persId == projectileInstance_.persId) {
 					//does not hit its own shooter
+					prevPos = curPos;
 					return;
 				}
 			}
@@ -233,6 +233,7 @@ public class ProjectilePhysics : MonoBehaviour, IDisposable
 		}
 
 		SetEnable(false);
+		prevPos = Vector3.zero;
 		Dispose();
 		
 		projectileInstance_.pool.Release(projectileInstance_);
