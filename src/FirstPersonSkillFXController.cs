@@ -25,9 +25,9 @@ public class FirstPersonSkillFXController : MonoBehaviour
 		if (skillFXController != null) {
         	skillFXController.SetSkillsFX(skillIds);
 		} else {
-			// When no controller exists yet, this only recreates it; the given skill ids are not
-			// applied on this call.
+			// When no controller exists yet, this recreates it and then applies the given skill ids.
 			Start();
+			skillFXController.SetSkillsFX(skillIds);
 		}
     }
 
