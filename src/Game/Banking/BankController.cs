@@ -18,6 +18,7 @@ namespace Game.Banking
         private IAPController iapController_;
         private EvriNex.Player.ActorHolder _actorHolder;
         private AdsManager adsManager_;
+        private bool playerVisibleBeforeBank_ = true;
 
         public override void Dispose()
         {
@@ -116,13 +117,18 @@ namespace Game.Banking
         {
             Log.Info("BankController::HandleViewChanged {0}", bankWindow_.Visible);
 
-            // While the bank is open the local player is hidden by game logic, and the product
-            // list is refreshed every time it opens.
+            // While the bank is open the local player is hidden by game logic, and shown again as
+            // before when it closes; the product list is refreshed every time it opens.
             if (bankWindow_.Visible)
             {
+                playerVisibleBeforeBank_ = SingletonManager.Get<EvriNex.Player.MyPlayerManager>().model.visibility.ByGameLogic;
                 SingletonManager.Get<EvriNex.Player.MyPlayerManager>().model.visibility.ByGameLogic = false;
                 bankWindow_.ReadyToShow = true;
                 UpdateProducts();
+            }
+            else
+            {
+                SingletonManager.Get<EvriNex.Player.MyPlayerManager>().model.visibility.ByGameLogic = playerVisibleBeforeBank_;
             }
 
             // The left-side grid is hidden while the bank is visible and shown again when it
