@@ -50,7 +50,7 @@ namespace Game
                     Log.Info("FlurryManager::InitFlurry > set userId (udid): {0}", _playerDataManager.UDID);
                 }
 
-                Prime31.FlurryAnalytics.startSession(AndroidApiKey, false);
+                Prime31.FlurryAnalytics.startSession(CompileConstants.IOS ? IOSApiKey : AndroidApiKey, false);
 
                 SingletonManager.Get(out _statisticsManager);
                 _statisticsManager.RegisterAggregator(this);
