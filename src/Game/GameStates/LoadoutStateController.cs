@@ -75,6 +75,7 @@ namespace Game.GameStates
             // happens mid-match.
             myPlayerManager_.model.Died -= HandlePlayerDeath;
             battleStatsTableManager_.ContinueButtonClicked -= RespawnPlayerOnStart;
+            SingletonManager.Get<IndianaGameBindings>().SplashHided -= AutoStartBattle;
             
             multiplayerState_.Dispose();
             KillCamModule.Dispose();
