@@ -159,6 +159,7 @@ namespace Game.GameStates
             pvpOnline_.ReadyResponseReceived -= HandleReadyResponseReceived;
             sockets_.SyncPlayerResponseRecieved -= HandleSyncPlayerResponseRecieved;
             pvpOnline_.StartStageReceived -= HandleStartStageReceived;
+            myPlayerManager_.entity.Controller.Fallen -= KillMe;
             // Clears every subscriber so external handlers are not kept alive or called after
             // disposal.
             NotReady = null;
