@@ -57,7 +57,7 @@ namespace Game.Gui
     private void OnEnable()
     {
       // Singletons are fetched on every enable. MeleeAttackController uses TryGet, so it may stay
-      // null while OnSlotClick still calls it.
+      // null, and its calls are then skipped.
       SingletonManager.Get<MyPlayerManager>(out _myPlayerManager);
       SingletonManager.Get<GameEngineHudBroadcaster>(out _hudBroadcaster);
       SingletonManager.Get<SlotManager>(out _slotManager);
@@ -84,6 +84,7 @@ namespace Game.Gui
       {
         this.DestroyTimers();
         this._slotManager.SelectSlot(this._prevSlotData, false);
+        this._meleeAttackController?.SendIsMeleeAttackProcessing(false);
         this._state = BattleMeleeAttackSlot.State.Idle;
       }
     }
@@ -105,7 +106,7 @@ namespace Game.Gui
         // Captured before the melee slot is selected, so it names the weapon to return to.
         this._prevSlotData = this._slotManager.SelectedSlot;
         this._state = BattleMeleeAttackSlot.State.WaitForMeleeEquip;
-        this._meleeAttackController.SendIsMeleeAttackProcessing(true);
+        this._meleeAttackController?.SendIsMeleeAttackProcessing(true);
         this._slotManager.SelectSlot(this.slotData, false);
         // The lock goes on at the click, not when the strike lands. That covers the equip wait
         // too.
@@ -204,7 +205,7 @@ namespace Game.Gui
       this.DestroyTimers();
       this._state = BattleMeleeAttackSlot.State.WaitForLastWeaponEquip;
       this._slotManager.SelectSlot(this._prevSlotData, false);
-      this._meleeAttackController.SendIsMeleeAttackProcessing(false);
+      this._meleeAttackController?.SendIsMeleeAttackProcessing(false);
     }
 
     private void OnButtonPressed(object sender, InputEventArgs e)
