@@ -106,8 +106,8 @@ namespace Game.Gui
 				_networkPlayersManager.StatsUpdated -= OnInstanceFin;
 			}
 
-			if (_myPlayerManager != null) {
-				// Reads model without the null check that Subscribe uses.
+			if (_myPlayerManager != null && _myPlayerManager.model != null) {
+				// Reads model with the same null check that Subscribe uses.
 				_myPlayerManager.model.Died -= OnPlayerDied;
 				_myPlayerManager.model.Ressurected -= OnPlayerRessurected;
 			}
@@ -382,10 +382,11 @@ namespace Game.Gui
         }
 
         /// <summary>
-        /// Unsubscribe is not called here, so the point and player handlers stay attached.
+        /// Unsubscribe is called here, so the point and player handlers are detached.
         /// </summary>
         public override void Dispose()
         {
+			Unsubscribe();
 			Clean();
 			SetVisibleCurrentPoint(false);
 
