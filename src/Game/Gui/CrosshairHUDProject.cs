@@ -319,9 +319,14 @@ namespace Game.Gui
 
 		private void UpdateDistanceToEnemyText(LookingAt lookingAt, PlayerStatsModel playerStatModel, float distance)
 		{
+			if (_myPlayerManager == null)
+			{
+				SingletonManager.TryGet(out _myPlayerManager);
+			}
+
 			// Text shows only when aiming at nothing yet a visible, non-dummy player is reported
 			// beyond the ranged weapon's range.
-			if (lookingAt != LookingAt.Nothing || _myPlayerManager.model.IsDead || playerStatModel == null
+			if (lookingAt != LookingAt.Nothing || _myPlayerManager == null || _myPlayerManager.model.IsDead || playerStatModel == null
 			    || playerStatModel.IsDummy || playerStatModel.visibility.ByPlayerCamera == false || playerStatModel.visibility.ByVoxel == false
 			    || _selectedArtikul == null || _selectedArtikul.ranged == false || distance < _selectedArtikul.weapon_range)
 			{
