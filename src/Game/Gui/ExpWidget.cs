@@ -179,9 +179,8 @@ namespace Game.Gui
 
 			int maxWearLevel = GetMaxWearLevel();
 
-			// A level-up below the cap plays the two-stage animation; reaching the cap falls
-			// through to the simple fill.
-			if (serverWearLevel > _currentWearLevel && serverWearLevel < maxWearLevel)
+			// A level-up, including one that reaches the cap, plays the two-stage animation.
+			if (serverWearLevel > _currentWearLevel && serverWearLevel <= maxWearLevel)
 			{
 				PlayComplexAnimations(serverWearLevel, serverWearExp);
 				return;
@@ -285,6 +284,7 @@ namespace Game.Gui
 					newWearLevelExp - prevLevelWearExp, stageTime))
 				.OnComplete(() =>
 				{
+					UpdateWidgetAtomically(_currentWearLevel, _currentWearExp);
 					_indianaGameBindings.HideSplash();
 					_animationSequence = null;
 				});
