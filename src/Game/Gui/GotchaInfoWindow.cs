@@ -166,11 +166,10 @@ namespace Game.Gui
             var bonusItems = sources.Where(item =>
                                            {
                                                ArtikulsEntries artikulData;
-                                               // If the id is not found, artikulData keeps its
-                                               // default value, and the slot type read on the next
-                                               // line depends on it.
-                                               GameEngineContentMap.Artikuls.TryGetValue((int)item.artikulId, out artikulData);
-                                               return artikulData.artikul_slot_type == slotTypeInt;
+                                               // If the id is not found, the item matches no slot
+                                               // type and is left out.
+                                               return GameEngineContentMap.Artikuls.TryGetValue((int)item.artikulId, out artikulData)
+                                                      && artikulData.artikul_slot_type == slotTypeInt;
                                            }).ToList();
             return bonusItems;
         }
