@@ -76,17 +76,28 @@ namespace Game.Gui {
 		}
 
 		public override void Resubscribe() {
+			this.UnsubscribeSkinChanged();
 			SingletonManager.Get(out this._slotManager);
 			SingletonManager.Get(out this._myPlayerManager);
 			SingletonManager.Get(out this._shopManager);
 			if (this._myPlayerManager != null) {
-				// This lambda is never unsubscribed, and each Resubscribe call adds another one.
-				// Every skin change then runs Update once per subscription.
-				this._myPlayerManager.model.SkinChanged += skinId => this.Update();
+				// The handler was removed above, so there is at most one subscription.
+				this._myPlayerManager.model.SkinChanged += this.OnSkinChanged;
+			}
+		}
+
+		private void OnSkinChanged(int skinId) {
+			this.Update();
+		}
+
+		private void UnsubscribeSkinChanged() {
+			if (this._myPlayerManager != null) {
+				this._myPlayerManager.model.SkinChanged -= this.OnSkinChanged;
 			}
 		}
 
 		public override void Dispose() {
+			this.UnsubscribeSkinChanged();
 			this.ReleaseUpdateRecommendations();
 			this.UnSubscribe();
 			this.ReleaseUI();
