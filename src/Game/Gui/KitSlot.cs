@@ -57,8 +57,8 @@ namespace Game.Gui
 
       kitId = kitId_;
 
-      // First throws if no kit entry has this number, so kitId must exist in the content map.
-      var kitData = global::Content.ContentMap.SlotsKits.First(pair => pair.Value.number == kitId).Value;
+      // First throws if no kit entry has this id, so kitId must exist in the content map.
+      var kitData = global::Content.ContentMap.SlotsKits.First(pair => pair.Key == kitId).Value;
       var slotsKits = _slotManager.SlotsKits.Where(data => data.kitId == kitId).ToList();
       // A kit counts as needing purchase only when it has a price and the player has no slot
       // entries for it; a free kit always shows as available.
