@@ -45,8 +45,8 @@ namespace Game.Gui
 
         void UpdateWidget()
         {
-            // Defaults to a full, empty-text bar, which stays when there is no next level or the
-            // span is zero.
+            // Defaults to a full, empty-text bar, which stays when there is no current or next level
+            // or the span is zero.
             ExpCurrent.value = 1f;
             ExpIncrement.value = 1f;
             ExpValue.text = string.Empty;
@@ -57,15 +57,15 @@ namespace Game.Gui
             int currentExp = _myPlayerManager.model.ExpCurrent;
 
             ExpLevelsEntries currentLevelConfig;
-            // A missing current level leaves currentLevelConfig null, and it is read below once
-            // the next level exists.
-            MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel, out currentLevelConfig);
+            // A missing current level leaves currentLevelConfig null, so it is only read below
+            // when it was found.
+            bool hasCurrentLevelConfig = MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel, out currentLevelConfig);
 
             if (LevelValue != null)
                 LevelValue.text = currentLevel.ToString();
 
             ExpLevelsEntries nextLevelConfig;
-            if (!MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel + 1, out nextLevelConfig))
+            if (!MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel + 1, out nextLevelConfig) || !hasCurrentLevelConfig)
                 return;
 
             float diffCurrentExp = currentExp - currentLevelConfig.exp;
