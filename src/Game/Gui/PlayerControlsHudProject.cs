@@ -215,7 +215,7 @@ namespace Game.Gui
         {
             // Zoom is offered only in Battle state and only for a selected item whose content
             // entry has a field of view or an aiming flag; an unknown item id hides it.
-            if (this.hudStateSwitcher.SelectedType.Contains(GameHudState.Battle))
+            if (this.slotManager_.SelectedSlot != null && this.hudStateSwitcher.SelectedType.Contains(GameHudState.Battle))
             {
                 ArtikulsEntries artikul = null;
                 GameEngineContentMap.Artikuls.TryGetValue((int)this.slotManager_.SelectedSlot.artikul, out artikul);
