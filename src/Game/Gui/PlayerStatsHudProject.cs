@@ -241,6 +241,7 @@ namespace Game.Gui
         {
             this.playerModel_.HealthChanged -= this.ShowHealthChange;
             this.playerModel_.ArmorChanged -= this.ShowArmorChange;
+            this.playerModel_.OnMaxHealthChanged -= this.ShowMaxHealthChange;
 
             this.hudStateSwitcher.Changed -= OnHudSwitched;
             if (_consumableController != null)
