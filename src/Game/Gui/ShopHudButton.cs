@@ -154,7 +154,7 @@ namespace Game.Gui
                     OnPostUpgrade();
                     // The upgrade is passed the downgrade entry of the current shop data.
                     var upgraded = _onUpgrade(_shopItem.shopData.downgrade);
-                    if (!upgraded)
+                    if (!upgraded && _expStarsAnimation != null)
                     {
                         // A failed upgrade throws the stars away, since no animation will follow.
                         Destroy(_expStarsAnimation.gameObject);
