@@ -1350,6 +1350,7 @@ namespace Game.Gui
                 if (_isOpened)
                 {
                     _isOpened = false;
+                    SetVisibleLobbyPers(true);
                 }
             }
         }
