@@ -65,11 +65,11 @@ namespace Game.Gui  {
 		{
 			float x = _scrollTransform.localPosition.x;
 
-			if (x < leftX)
+			if (x > leftX)
 			{
 				SpringTo(leftX + leftOffset, 8f);
 			}
-			else if (x > rightX)
+			else if (x < rightX)
 			{
 				SpringTo(rightX - rightOffset, 8f);
 			}
