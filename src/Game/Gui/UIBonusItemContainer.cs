@@ -79,12 +79,12 @@ namespace Game.Gui
             for(int i = 0; i < placeholders.Count; i++)
             {
                 placeholder = placeholders[i];
-                // Destroy is deferred to the end of the frame, so childCount does not drop during
-                // the loop and GetChild(0) returns the same child every time; slots still look
-                // occupied until then.
-                for(int j = 0; j < placeholder.childCount; j++)
+                // Destroy is deferred to the end of the frame, so each child is detached first
+                // to free the slot at once.
+                for(int j = placeholder.childCount - 1; j >= 0; j--)
                 {
-                    var bonusItem = placeholder.GetChild(0);
+                    var bonusItem = placeholder.GetChild(j);
+                    bonusItem.SetParent(null, false);
                     Destroy(bonusItem.gameObject);
                 }
             }
