@@ -138,7 +138,8 @@ namespace Game.Gui
             else
             {
                 // Example: start 120 with thresholds 100 and 200 gives 0.2.
-                float startProgressValue = (float)(_startExp - currentInfoLevel.exp) / (nextInfoLevel.exp - currentInfoLevel.exp);
+                int levelExpSpan = nextInfoLevel.exp - currentInfoLevel.exp;
+                float startProgressValue = levelExpSpan > 0 ? (float)(_startExp - currentInfoLevel.exp) / levelExpSpan : 1f;
                 currentExpProgress.value = startProgressValue;
                 newPlusExpProgress.value = startProgressValue;
                 newMinusExpProgress.value = startProgressValue;
@@ -151,6 +152,7 @@ namespace Game.Gui
             newMinusExpProgress.gameObject.SetActive(false);
 
             GeneratePlusAnimationsData();
+            _allProcessingAnimationTime = ANIMATION_KEY_TIME * _animationPoints.Count;
         }
 
         private void InitValueChangeElement()
