@@ -184,6 +184,11 @@ namespace Game.Gui
                 .Where(data => data.Value.artikulId == artikulData.id)
                 .FirstOrDefault()
                 .Value;
+            if (shopItemData == null)
+            {
+                _root.oldPriceContainer.gameObject.SetActive(false);
+                return;
+            }
             _root.oldPriceValue.text = shopItemData.money_cnt.ToString();
 
             // A coin price shows backsSprite; any other currency shows goldSprite.
@@ -261,7 +266,7 @@ namespace Game.Gui
         /// </summary>
         private void SetSpriteSize(bool isWeapon)
         {
-            var currentPos = _root.weaponImage.transform.position;
+            var currentPos = _root.weaponImage.transform.localPosition;
             if (isWeapon)
             {
                 _root.weaponImage.transform.localPosition = new Vector2(currentPos.x, weaponPosY);
@@ -303,8 +308,10 @@ namespace Game.Gui
             {
                 case BonusItemType.Artikul:
                     ArtikulsEntries artikul;
-                    GameEngineContentMap.Artikuls.TryGetValue((int)bonusItem.artikulId, out artikul);
-                    url = _catalogLoader.Check(artikul.large_icon, artikul.GetFullLargeIconPath);
+                    if (GameEngineContentMap.Artikuls.TryGetValue((int)bonusItem.artikulId, out artikul))
+                    {
+                        url = _catalogLoader.Check(artikul.large_icon, artikul.GetFullLargeIconPath);
+                    }
                     break;
 
                 case BonusItemType.Skin:
