@@ -88,8 +88,8 @@ namespace Game.Gui
         {
             leftX = 0;
             // Example: 10 children, visibleAmount 4, cellWidth 100 gives rightX = -600. With fewer
-            // children than visibleAmount, rightX is positive.
-            rightX = -_grid.cellWidth * (_grid.transform.childCount - visibleAmount);
+            // children than visibleAmount, rightX is held at leftX.
+            rightX = Mathf.Min(leftX, -_grid.cellWidth * (_grid.transform.childCount - visibleAmount));
 
             float x = _scrollTransform.localPosition.x;
 
