@@ -83,9 +83,12 @@ namespace Game.Gui
         public void CloseWindow()
         {
             // The handler and the unpacker are reset before the Visible check, so they are cleared
-            // even when the window is already hidden.
-            _root.OnCloseTrigger -= OnCloseTriggerClick;
-            _root.bonusUnpacker.Clear();
+            // whenever the hierarchy still exists.
+            if (_root != null)
+            {
+                _root.OnCloseTrigger -= OnCloseTriggerClick;
+                _root.bonusUnpacker.Clear();
+            }
 
             if (!Visible) return;
 
@@ -107,6 +110,8 @@ namespace Game.Gui
             {
                 // Subscribing only after the animations end keeps clicks during them from closing
                 // the window.
+                if (_root == null) return;
+                _root.OnCloseTrigger -= OnCloseTriggerClick;
                 _root.OnCloseTrigger += OnCloseTriggerClick;
                 _root.messageExit.gameObject.SetActive(true);
             };
