@@ -39,6 +39,7 @@ namespace Game.Gui
 				}
 			}
 			
+			if (list_.Count == 0) return default(T);
 			return (T)list_[list_.Count-1];
 		}
 	}
