@@ -178,15 +178,19 @@ namespace Game
 
 		private void TryLevelUp()
 		{
-			// Each notice runs only when both its callback and message are set. The stored data is
-			// not cleared here, so every call plays the last values.
+			// Each notice runs only when both its callback and message are set. The stored message
+			// is cleared when played, so each level-up plays only once.
 			if (doLevelup_ != null && levelupMessage_ != null)
 			{
-				doLevelup_(exp_, oldLvl_, newLvl_, levelupMessage_);
+				var message = levelupMessage_;
+				levelupMessage_ = null;
+				doLevelup_(exp_, oldLvl_, newLvl_, message);
 			}
 			if (doWearLevelup_ != null && wearLevelupMessage_ != null)
 			{
-				doWearLevelup_(wearExp_, wearOldLvl_, wearNewLvl_, wearLevelupMessage_);
+				var wearMessage = wearLevelupMessage_;
+				wearLevelupMessage_ = null;
+				doWearLevelup_(wearExp_, wearOldLvl_, wearNewLvl_, wearMessage);
 			}
 		}
 	}
