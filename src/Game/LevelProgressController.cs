@@ -81,6 +81,8 @@ namespace Game {
         private void HandleTimer() {
             // Float accumulation of 0.1 drifts slightly, so the truncated second can land one tick
             // early or late.
+            if (_levelsManager.currentLevelStatus == null || _levelsManager.currentLevel == null)
+                return;
             currentTime_            += 0.1f;
             prevTime_               =  _levelsManager.currentLevelStatus.levelTime;
             _levelsManager.currentLevelStatus.levelTime = (int)currentTime_;
