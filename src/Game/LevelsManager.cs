@@ -64,6 +64,9 @@ namespace Game {
         /// </summary>
         private void CheckNewAreaUnlocks() {
             UnlockedGroupSortingId = float.MaxValue;
+            LevelsStarsCollected = 0;
+            LevelsCompleted      = 0;
+            LevelsStarted        = 0;
             foreach (var level in levels.Values) {
                 // The tutorial is excluded so that leaving it uncompleted never holds back the
                 // first group.
@@ -74,8 +77,8 @@ namespace Game {
 
             foreach (var level in levels.Values) {
                 level.IsLocked = level.GroupSortingId > UnlockedGroupSortingId;
-                // These counters only accumulate. OnLobbyStarted zeroes them first, but when
-                // SetNextLevel calls this the totals add on top of the existing ones.
+                // These counters are zeroed at the start of this method and rebuilt from every
+                // level's status on each call.
                 LevelsStarsCollected += level.Status.stars;
                 if (level.Status.isCompleted) LevelsCompleted += 1;
                 if (level.Status.triesCount > 0 && level.Id != ContentMap.GameConstants.TUTORIAL_LEVEL_ID) LevelsStarted += 1;
