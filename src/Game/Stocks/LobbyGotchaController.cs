@@ -116,9 +116,9 @@ namespace Game.Stocks
 
             // Open replies for other gotcha ids arrive through the same event and are ignored
             // here.
-            if (_gotchaEntries.id != response.gotchaId)
+            if (_gotchaEntries == null || _gotchaEntries.id != response.gotchaId)
             {
-                Log.Info("[LobbyGotchaController::OnGotchaOpen] gotcha open not lobby, lobby gotcha_id:{0}, resp gotcha_id:{1}", _gotchaEntries.id, response.gotchaId);
+                Log.Info("[LobbyGotchaController::OnGotchaOpen] gotcha open not lobby, lobby gotcha_id:{0}, resp gotcha_id:{1}", _gotchaEntries != null ? _gotchaEntries.id : 0, response.gotchaId);
                 return;
             }
 
