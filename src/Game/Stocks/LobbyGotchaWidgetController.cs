@@ -204,7 +204,10 @@ namespace Game.Stocks
 
                 // Registered only once, when the shape is first found, because the outer branch
                 // runs only while _shapeGotchaInLobby is null.
-                RegisterGotchaWidgets(HudShowGotchaInStocksPanel, _shapeGotchaInLobby.Container);
+                if (_shapeGotchaInLobby != null)
+                {
+                    RegisterGotchaWidgets(HudShowGotchaInStocksPanel, _shapeGotchaInLobby.Container);
+                }
             }
             else
             {
