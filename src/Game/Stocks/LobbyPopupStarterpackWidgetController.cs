@@ -294,7 +294,7 @@ namespace Game.Stocks
         private bool IsPlayerHasAnyGradeItem(ArtikulsEntries artikulData)
         {
             // Any equipped grade in the item's upgrade chain counts as owning it.
-            var gradeList = artikulData.shopItem.GetFullUpgradeList();
+            var gradeList = artikulData.shopItem?.GetFullUpgradeList();
 
             if (gradeList == null)
             {
@@ -314,8 +314,8 @@ namespace Game.Stocks
         }
 
         /// <summary>
-        /// Nested bonuses are expanded recursively into their own entries. First throws when no
-        /// entry has the referenced bonus_id. Types not listed are dropped.
+        /// Nested bonuses are expanded recursively into their own entries. Every entry with the
+        /// referenced bonus_id is expanded. Types not listed are dropped.
         /// </summary>
         private void FillBonusItem(BonusItemsEntries bonusItemData)
         {
@@ -330,8 +330,8 @@ namespace Game.Stocks
                     _items.Add(bonusItem);
                     break;
                 case BonusItemType.Bonus:
-                    var bonusItemsEntrie = GameEngineContentMap.BonusItems.Values.First(data => data.bonus_id == bonusItem.artikulId);
-                    FillBonusItem(bonusItemsEntrie);
+                    foreach (var bonusItemsEntrie in GameEngineContentMap.BonusItems.Values.Where(data => data.bonus_id == bonusItem.artikulId).ToList())
+                        FillBonusItem(bonusItemsEntrie);
                     break;
             }
         }
