@@ -183,8 +183,7 @@ namespace Game.Stocks
 		}
 
 		/// <summary>
-		/// Ids not present in ContentMap.Sales are skipped here, but GetCurrentSale indexes it
-		/// directly.
+		/// Ids not present in ContentMap.Sales are skipped here, as they are in GetCurrentSale.
 		/// </summary>
 		private void UpdateSales(SaleMessage[] overridedSales)
 		{
@@ -255,7 +254,7 @@ namespace Game.Stocks
 			}
 			if (ids.Length == 1)
 			{
-				return ContentMap.Sales[ids[0]];
+				return ContentMap.Sales.ContainsKey(ids[0]) ? ContentMap.Sales[ids[0]] : null;
 			}
 			List<SalesEntries> availableSalesEntries = this.GetAvailableSalesEntries(ids);
 			return this.GetFirstImportantSale(availableSalesEntries);
@@ -266,7 +265,10 @@ namespace Game.Stocks
 			List<SalesEntries> list = new List<SalesEntries>();
 			foreach (int key in ids)
 			{
-				list.Add(ContentMap.Sales[key]);
+				if (ContentMap.Sales.ContainsKey(key))
+				{
+					list.Add(ContentMap.Sales[key]);
+				}
 			}
 			return list;
 		}
