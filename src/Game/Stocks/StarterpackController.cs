@@ -157,7 +157,7 @@ namespace Game.Stocks
                 return;
             
             var timeLeft = _endTime - _timeManager.CurrentDateTime;
-            _notificationsManager.SetStarterpackNotification((int)(timeLeft.TotalSeconds));
+            _notificationsManager.SetStarterpackNotification((int)Math.Min(timeLeft.TotalSeconds, int.MaxValue));
         }
 
         private void HandleGetStarterpackResponse(RemoteMessageEventArgs arg)
