@@ -41,9 +41,7 @@ namespace Game.Tutorial
         private void HandleAnySlotUpdated(EvriNex.Models.SlotData slot)
         {
             EvriNex.Content.ArtikulsEntries artikuls = null;
-            EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue((int)slot.artikul, out artikuls);
-
-            if(artikuls.artikul_slot_type == 1)
+            if(EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue((int)slot.artikul, out artikuls) && artikuls.artikul_slot_type == 1)
             {
                 Complete();
 
