@@ -19,6 +19,7 @@ namespace Game.Tutorial
 		
 		private SolleTo.Infrastructure.CameraManager _cameraManager;
 		private InputManagerNGUI _inputManagerNgui;
+		private bool _completed;
 		
 		public TutorialStateRotate() : base()
 		{
@@ -36,11 +37,16 @@ namespace Game.Tutorial
 
 		public override void OnStart ()
 		{
-			// Half a second after start, hides the HUD parts with ids 102, 100, 1, 2, 13 and 15.
+			_completed = false;
+			// Half a second after start, hides the HUD parts with ids 102, 100, 1, 2, 13 and 15,
+			// unless the step has already completed.
 			new SolleTo.Utils.UnityTimer(0.5f, true).Completeted +=
 				() =>
 				{
-					SetStateUI(new int[]{102, 100, 1, 2, 13, 15}, false);
+					if (!_completed)
+					{
+						SetStateUI(new int[]{102, 100, 1, 2, 13, 15}, false);
+					}
 				};
 			
 			if (_inputManagerNgui.MobileInput != null)
@@ -57,6 +63,7 @@ namespace Game.Tutorial
 
 		public override void OnComplete()
 		{
+			_completed = true;
 			if (_inputManagerNgui.MobileInput != null)
 			{
 				_inputManagerNgui.MobileInput.lockMove = false;
