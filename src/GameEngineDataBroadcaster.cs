@@ -74,6 +74,11 @@ public class GameEngineDataBroadcaster : Singleton
             slotManager_.OnActiveSlotChanged -= UpdateHandItem;
             SlotLogic.AnySlotUpdated -= HandleAnySlotUpdated;
         }
+
+        if (unityEvent_ != null)
+        {
+            unityEvent_.Unsubscribe(UnityEventType.Update, UnityUpdate);
+        }
     }
 
     public override void Init()
@@ -211,12 +216,18 @@ public class GameEngineDataBroadcaster : Singleton
     /// </summary>
     private void HandleModelAdded(CraftyVoxelEngine.IDynamicObstacle model)
     {
-        voxelInteraction_.AddDynamic(model);
+        if (voxelInteraction_ != null)
+        {
+            voxelInteraction_.AddDynamic(model);
+        }
     }
 
     private void HandleModelRemoved(CraftyVoxelEngine.IDynamicObstacle model)
     {
-        voxelInteraction_.RemoveDynamic(model);
+        if (voxelInteraction_ != null)
+        {
+            voxelInteraction_.RemoveDynamic(model);
+        }
     }
 
     private void HandleVoxelDestroyed(VoxelEventArgs e)
