@@ -105,7 +105,7 @@ public class GameEngineHudBroadcaster : Singleton
 
         if (inputObserver_ != null)
         {
-            inputObserver_.LookingAtInteractive -= OnLookAtInteractive;
+            inputObserver_.LookingAtInteractive -= HandleLookAtInteractive;
         }
 
         // This subscription is made only in HandlerGameEngineBindingsActivate, so it may never
@@ -118,8 +118,8 @@ public class GameEngineHudBroadcaster : Singleton
         SingletonManager.Get(out gameEngineBindings_);
         SingletonManager.Get(out slotManager_);
         SingletonManager.Get(out myPlayerManager_);
-        // TryGet: the input observer may be absent, so Dispose checks it, while
-        // HandlerGameEngineBindingsActivate uses it without a check.
+        // TryGet: the input observer may be absent, so Dispose and
+        // HandlerGameEngineBindingsActivate check it.
         SingletonManager.TryGet(out inputObserver_);
     }
 
@@ -241,11 +241,19 @@ public class GameEngineHudBroadcaster : Singleton
         OnMyPlayerDied();
     }
 
+    private void HandleLookAtInteractive(LookAtEventArgs arg)
+    {
+        OnLookAtInteractive(arg);
+    }
+
     private void HandlerGameEngineBindingsActivate()
     {
         // Repeated activation adds these handlers again, and each one then fires once per
         // subscription.
-        inputObserver_.LookingAtInteractive += OnLookAtInteractive;
+        if (inputObserver_ != null)
+        {
+            inputObserver_.LookingAtInteractive += HandleLookAtInteractive;
+        }
         slotManager_.OnActiveSlotChanged += HandlerActiveSlotChanged;
 
         // Pushes the current slot at once instead of waiting for the first slot change.
