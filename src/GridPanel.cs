@@ -79,9 +79,9 @@ public class GridPanel
 
     public void Clear()
     {
-        while (gameObject.transform.childCount > 0)
+        for (int i = gameObject.transform.childCount - 1; i >= 0; i--)
         {
-            UnityEngine.Object.Destroy(gameObject.transform.GetChild(0).gameObject);
+            UnityEngine.Object.Destroy(gameObject.transform.GetChild(i).gameObject);
         }
     }
 }
