@@ -181,8 +181,8 @@ public class KillCamWeaponSlots : MonoBehaviour
         GameEngineContentMap.Artikuls.TryGetValue((int) currentSlotData.artikul, out currentSlotArtikul);
       }
 
-      // Throws if nothing is selected or the artikul is not in the content map.
-      return (ArtikulSlotType) currentSlotArtikul.artikul_slot_type;
+      // Reads as NONE if nothing is selected or the artikul is not in the content map.
+      return currentSlotArtikul != null ? (ArtikulSlotType) currentSlotArtikul.artikul_slot_type : ArtikulSlotType.NONE;
     }
   }
 
