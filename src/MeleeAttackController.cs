@@ -129,7 +129,7 @@ public class MeleeAttackController : Singleton
     {
         var hasTargets = false;
         // A melee_radius of 0 turns the proximity check off.
-        if (!_isPossibleToActive || _artikulData.melee_radius == 0)
+        if (!_isPossibleToActive || _artikulData.melee_radius == 0 || _myPlayerManager.model.IsDead)
         {
 	        return;
         }
