@@ -332,6 +332,7 @@ namespace SolleTo.Content
             else
             {
                 Log.Warning("Unable to read VersionInfo file!");
+                MessageBroadcaster.ReportError(-1, "Unable to load VersionInfo file");
                 callback(false);
             }
         }
@@ -361,6 +362,13 @@ namespace SolleTo.Content
             {
                 Log.Error("Unable to parse json:\n{0}", versionFileRemote_.loadedText);
                 Log.Exception(e);
+                MessageBroadcaster.ReportError(-1, "Unable to load VersionInfo file");
+                action(false);
+                return;
+            }
+
+            if (VersionInfo == null)
+            {
                 MessageBroadcaster.ReportError(-1, "Unable to load VersionInfo file");
                 action(false);
                 return;
