@@ -50,7 +50,7 @@ namespace SolleTo.Infrastructure
 				this.Progressed(this, args);
 			}
 			// Completed fires on every report at or above 1, not only the first.
-			if (Progress + float.Epsilon >= 1f && this.Completed != null)
+			if (Progress + 0.0001f >= 1f && this.Completed != null)
 			{
 				this.Completed(this, new EventArgs());
 			}
