@@ -81,6 +81,10 @@ public class WinstreakController : Singleton
         }
 
         _currentStage = GetAvailable();
+        if (_hierarchy != null)
+        {
+            InitView();
+        }
     }
         
     /// <summary>
