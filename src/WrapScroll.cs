@@ -137,10 +137,11 @@ public class WrapScroll : MonoBehaviour
 
             DisableSpring();
 
-            // Width is child count times cellWidth: 10 items of 100 give 1000, and the animation
-            // target lies 1000 × scrollMult = 5000 units along x beyond finalPos.
+            // Width is child count times the cell size along the orientation: 10 items of 100 give
+            // 1000, and the animation target lies 1000 × scrollMult = 5000 units along that axis
+            // beyond finalPos.
             StartCoroutine(Crt_Anim_InCenter(go, finalPos,
-              _grid.GetChildList().Count * _grid.cellWidth));
+              _grid.GetChildList().Count * (orientation == Orientation.Vertical ? _grid.cellHeight : _grid.cellWidth)));
         }
         else
         {
@@ -152,7 +153,12 @@ public class WrapScroll : MonoBehaviour
             {
                 v = new Vector3(1.0f, 0.0f, 0.0f);
             }
-            SpringPanel.Begin(_scroll.panel.gameObject, _scrollTrans.localPosition - offset + v, 10f);
+            SpringPanel sp = SpringPanel.Begin(_scroll.panel.gameObject, _scrollTrans.localPosition - offset + v, 10f);
+            // Only a callback given to this call is attached, so a stored one does not fire again.
+            if (onComplete != null)
+            {
+                sp.onFinished = _onComplete;
+            }
         }
     }
 
@@ -165,7 +171,9 @@ public class WrapScroll : MonoBehaviour
         StartCoroutine(Crt_TimerAnim());
 
         float speedAnim = 0;
-        Vector3 animOffset = new Vector3(width * scrollMult, 0, 0) + offset;
+        Vector3 animOffset = (orientation == Orientation.Vertical
+            ? new Vector3(0, width * scrollMult, 0)
+            : new Vector3(width * scrollMult, 0, 0)) + offset;
 
         while(!_endAnim)
         {
