@@ -13,7 +13,7 @@ namespace engine.system
         private string _macAdres = string.Empty;
 
         /// <summary>
-        /// The id is the MAC address of the first interface that is up, or an empty string if none
+        /// The id is the MAC address of the first non-loopback interface that is up, or an empty string if none
         /// has been found yet.
         /// </summary>
         public override string UniqueDeviceId
@@ -54,7 +54,8 @@ namespace engine.system
                 // is returned again.
                 foreach (NetworkInterface nic in NetworkInterface.GetAllNetworkInterfaces())
                 {
-                    var state = nic.OperationalStatus == OperationalStatus.Up;
+                    var state = nic.OperationalStatus == OperationalStatus.Up
+                                && nic.NetworkInterfaceType != NetworkInterfaceType.Loopback;
                     if (state)
                     {
                         _macAdres = nic.GetPhysicalAddress().ToString();
