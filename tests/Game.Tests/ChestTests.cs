@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using EvriNex.Chests;
@@ -43,6 +44,34 @@ namespace Game.Tests
             Assert.Equal(2, Dump().Split('\n').Count(line => line.Contains("UISelectedChestWindow/rewardsGrid/rewardItem(Clone)/count")));
             Assert.Equal(new[] { "grenade.png", "icon_money_2" },
                 Object.FindObjectsOfType<SelectedChestRewardItemHierarchy>().Select(row => row.icon.spriteName).OrderBy(name => name));
+        }
+
+        [Fact]
+        public void TheDailyGiftShowsItsRewardsAndItsWindowMayCloseBeforeTheirAnimationEnds()
+        {
+            new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
+            BootUntil(() => Dump().Contains("UIDailyChestWidget/buttonTake"), FirstRun);
+            var exceptions = new List<string>();
+            Application.LogCallback log = (text, stackTrace, type) =>
+            {
+                if (type == LogType.Exception) exceptions.Add(text);
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                // The gift's window shows its rewards; closed at once, it is gone when their animation ends,
+                // and the lobby's widget shows the time to the next gift.
+                Type("click buttonTake", "frames 10");
+                Assert.Contains("bonusUnpacker/two/slot1/moneyGame(Clone)/value: +100", Dump());
+                Type("click UIChestWindowProject/closeButton", "frames 600");
+                Assert.Empty(exceptions);
+                Assert.DoesNotContain("window UIChestWindowProject", Dump());
+                Assert.Contains("UIDailyChestWidget/buttonTimer", Dump());
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
         }
 
         [Fact]
