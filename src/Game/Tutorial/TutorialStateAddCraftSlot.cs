@@ -30,7 +30,7 @@ namespace Game.Tutorial
 			x_ = x;
 			y_ = y;
 			
-			label.itemId = 8;
+			label.itemId = TutorialObjectID.Craft_SelectSlot;
 		}
 		
 		public override void OnStart()

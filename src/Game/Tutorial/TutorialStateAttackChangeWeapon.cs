@@ -20,7 +20,7 @@ namespace Game.Tutorial
         public TutorialStateAttackChangeWeapon()
         {
             title = "ui.tutor.select_weapon";
-            label.itemId = 15;
+            label.itemId = TutorialObjectID.ChangeWeapon;
             label.anchor = TutorialAnchor.Right;
 
             SingletonManager.Get(out _slotManager);
@@ -30,7 +30,7 @@ namespace Game.Tutorial
 
         public override void OnStart()
         {
-            SetStateUI(new[] {101, 15}, true);
+            SetStateUI(new[] {TutorialObjectID.MeleeWeaponsSelector, TutorialObjectID.ChangeWeapon}, true);
             // Spawning and subscribing wait until the next update instead of running inside
             // OnStart.
             UnityEvent.OnNextUpdate(OnEbanaRot);

@@ -15,7 +15,7 @@ namespace Game.Tutorial
         public TutorialStateAttackChangeWeaponPart2()
         {
             title = "ui.tutor.select_weapon_auto";
-            label.itemId = 17;
+            label.itemId = TutorialObjectID.SelectAutomaticWeapon;
             label.anchor = TutorialAnchor.Right;
 
             SingletonManager.Get<PromptsManager>(out _promptsManager);

@@ -32,7 +32,7 @@ namespace Game.Tutorial
         public TutorialStateAttackGrenade()
         {
             title = "ui.tutor.select_greande";
-            label.itemId = 16;
+            label.itemId = TutorialObjectID.Grenade;
             label.anchor = TutorialAnchor.Center;
 
             label.shift = new UnityEngine.Vector3(-150, 0, 0);
@@ -77,7 +77,7 @@ namespace Game.Tutorial
         {
             if (myPlayerManager.model.uiAction == 1)
             {
-                SetStateUI(13, false);
+                SetStateUI(TutorialObjectID.Attack, false);
 
                 Complete();
             }
@@ -181,7 +181,7 @@ namespace Game.Tutorial
 
             if (isActive == false)
             {
-                SetStateUI(13, false);
+                SetStateUI(TutorialObjectID.Attack, false);
                 _slotManager.OnActiveSlotChanged += HandleActiveSlotChanged;
             }
             else
@@ -195,8 +195,8 @@ namespace Game.Tutorial
         /// </summary>
         private void HandleActiveSlotChanged()
         {
-            SetStateUI(13, false);
-            SetStateUI(13, false);
+            SetStateUI(TutorialObjectID.Attack, false);
+            SetStateUI(TutorialObjectID.Attack, false);
         }
     }
 }

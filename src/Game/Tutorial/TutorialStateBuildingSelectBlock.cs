@@ -17,7 +17,7 @@ namespace Game.Tutorial
 		public TutorialStateBuildingSelectBlock()
 		{
 			title = " ";
-			label.itemId = 14;
+			label.itemId = TutorialObjectID.MeleeBlock1;
 			label.anchor = TutorialAnchor.Center;
 			arrow = new TutorialHighlight();
 			arrow.anchor = TutorialAnchor.Right;
@@ -30,7 +30,7 @@ namespace Game.Tutorial
 		{
 			_promptsManager.freeMode = true;
 			
-			SetStateUI(100, true);
+			SetStateUI(TutorialObjectID.MeleeWeapons, true);
 			
 			SpawnBlocks();
 			

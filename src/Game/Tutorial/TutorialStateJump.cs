@@ -30,7 +30,7 @@ namespace Game.Tutorial
 		public TutorialStateJump ()
 		{
 			title = "ui.tutor.jump";
-			label.itemId = 2;
+			label.itemId = TutorialObjectID.Jump;
 			label.anchor = TutorialAnchor.Right;
 			
 			SingletonManager.Get (out inputManager_);
@@ -43,7 +43,7 @@ namespace Game.Tutorial
 			// fixed positions in OnComplete.
 			SetMovingPlace (false);
 			
-			SetStateUI(2, true);
+			SetStateUI(TutorialObjectID.Jump, true);
 			
 			inputManager_.ButtonPressed += HandleButtonPressed;
 		}

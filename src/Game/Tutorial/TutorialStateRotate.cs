@@ -24,7 +24,7 @@ namespace Game.Tutorial
 		public TutorialStateRotate() : base()
 		{
 			title = "ui.tutor.look";
-			label.itemId = 14;
+			label.itemId = TutorialObjectID.Look;
 			label.anchor = TutorialAnchor.Center;
 			label.invisibleHighlight = false;
 			
@@ -38,14 +38,14 @@ namespace Game.Tutorial
 		public override void OnStart ()
 		{
 			_completed = false;
-			// Half a second after start, hides the HUD parts with ids 102, 100, 1, 2, 13 and 15,
-			// unless the step has already completed.
+			// Half a second after start, hides the menu button, the melee slots, the joystick and the
+			// jump, fire and weapon selector buttons, unless the step has already completed.
 			new SolleTo.Utils.UnityTimer(0.5f, true).Completeted +=
 				() =>
 				{
 					if (!_completed)
 					{
-						SetStateUI(new int[]{102, 100, 1, 2, 13, 15}, false);
+						SetStateUI(new int[]{TutorialObjectID.MenuButton, TutorialObjectID.MeleeWeapons, TutorialObjectID.Move, TutorialObjectID.Jump, TutorialObjectID.Attack, TutorialObjectID.ChangeWeapon}, false);
 					}
 				};
 			
@@ -82,8 +82,8 @@ namespace Game.Tutorial
 			
 			if (angle > rotationDistanceClamp)
 			{
-				// Shows the joystick (id 1) again as the step completes.
-				SetStateUI (1, true);
+				// Shows the joystick again as the step completes.
+				SetStateUI (TutorialObjectID.Move, true);
 				Complete();
 			}
 		}

@@ -88,31 +88,31 @@ namespace Game.Tutorial
 			{
 				switch( uiId )
 				{
-					case 101:
+					case TutorialObjectID.MeleeWeaponsSelector:
 						_uiObjects.Add(_battleHud.root.meleeSlots.meleeWeaponSlot.gameObject);
 						break;
-					case 100:
+					case TutorialObjectID.MeleeWeapons:
 						_uiObjects.Add(_battleHud.root.meleeSlots.gameObject);
 						break;
-					case 102:
+					case TutorialObjectID.MenuButton:
 						_uiObjects.Add(_battleHud.root.menuButton.gameObject);
 						break;
-					case 13:
+					case TutorialObjectID.Attack:
 						_uiObjects.Add(_battleHud.root.actionSlots.fireSlot.gameObject);
 						break;
-					case 15:
+					case TutorialObjectID.ChangeWeapon:
 						_uiObjects.Add(_battleHud.root.weaponSlots.weaponSelector.gameObject);
 						break;
-					case 16:
+					case TutorialObjectID.Grenade:
 						_uiObjects.Add(_battleHud.root.actionSlots.grenadeSlot.gameObject);
 						break;
 					default:
 						switch( uiId )
 						{
-							case 1:
+							case TutorialObjectID.Move:
 								_uiObjects.Add(_battleHud.joystick.gameObject);
 								break;
-							case 2:
+							case TutorialObjectID.Jump:
 								_uiObjects.Add(_battleHud.root.actionSlots.jumpSlot.gameObject);
 								break;
 							// Returns from the lambda only, so an unknown id is skipped and the

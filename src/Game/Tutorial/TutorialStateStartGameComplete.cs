@@ -92,20 +92,20 @@ namespace Game.Tutorial
 		}
 		
 		/// <summary>
-		/// Shows every HUD part the tutorial hides, including ids 16 and 100, which are not in the
-		/// rotate step's list.
+		/// Shows every HUD part the tutorial hides, including the grenade and the melee slots, which
+		/// are not in the rotate step's list.
 		/// </summary>
 		private void RestoreUIState()
 		{
 			SetStateUI(new[]
 			{
-				1,
-				100,
-				2,
-				15,
-				16,
-				102,
-				13,
+				TutorialObjectID.Move,
+				TutorialObjectID.MeleeWeapons,
+				TutorialObjectID.Jump,
+				TutorialObjectID.ChangeWeapon,
+				TutorialObjectID.Grenade,
+				TutorialObjectID.MenuButton,
+				TutorialObjectID.Attack,
 			}, true);
 		}
 	}

@@ -23,7 +23,7 @@ namespace Game.Tutorial
 		
 		public TutorialStateUsePrompts()
 		{
-			label.itemId = 11;
+			label.itemId = TutorialObjectID.PromptButton;
 			label.anchor = TutorialAnchor.Side;
 			
 			arrow = new TutorialHighlight();

@@ -15,7 +15,7 @@ namespace Game.Tutorial
         public TutorialStateVoxelDestroy()
         {
             title = "ui.tutor.attack_melee";
-            label.itemId = 13;
+            label.itemId = TutorialObjectID.Attack;
             label.anchor = TutorialAnchor.Right;
         }
 
@@ -26,7 +26,7 @@ namespace Game.Tutorial
         public override void OnStart()
         {
             //switch action icon
-            SetStateUI(13, true);
+            SetStateUI(TutorialObjectID.Attack, true);
 
             HideMovingPlace();
 
