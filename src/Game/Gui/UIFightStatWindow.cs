@@ -1,126 +1,70 @@
-using SolleTo.Infrastructure;
-using EvriNex;
+using System;
+using EvriNex.Content;
 using EvriNex.Infrastructure;
 using EvriNex.Player;
-using EvriNex.Content;
-using SolleTo.Content;
 using DG.Tweening;
 using UnityEngine;
-using SolleTo.Utils.Unity;
-using SolleTo.Utils;
 
 namespace Game.Gui
-{
-    /// <summary>
-    /// One player row in a match score table.
-    /// </summary>
-    public class UIFightStatItemHierarchy : MonoBehaviour
-    {
-        public UISprite best;
-        public UILabel nick;
-        public UILabel kills;
-        public UILabel assists;
-        public UILabel scores;
-        public UISprite me;
-        public UISprite back;
-        public Color[] colors;
-    }
+{   
+	/// <summary>
+	/// Window that picks a statistics process for the current game mode and shows its content.
+	/// </summary>
+	public sealed class UIFightStatWindow : EvriNex.GameWindow
+	{
+		private int _currentModeType;
+		public IUIFightStatProcess currentUIFightStatProcess;
 
-    public class UIFightStatWindowHierarchyDeathMatch : MonoBehaviour
-    {
-        public UIWidget commonBlock;
-        public UIWidget contentBlock;
-    }
+		public UIFightStatWindow()
+			: base(false, false, false)
+		{
+			DontCloseOnBackPanelClick = false;
 
-    /// <summary>
-    /// Two mirrored team blocks, blue and red. Each has a crown, a totals label and value, column
-    /// headers, and a grid for rows.
-    /// </summary>
-    public class UIFightStatWindowHierarchyTeamFight : MonoBehaviour
-    {
-        public UIFightStatItemHierarchy templateItem;
-        public UIButton closeButton;
+			_currentModeType = CraftyNetworkEngine.MultiPlayerDataStorage.gameMode;
+			switch (_currentModeType)
+			{
+				// Only modes 3 and 6 have a process (UIFightStatDeathMatchProcess shows no table: its
+				// hierarchy holds two blocks and its UpdateTable nothing); any other mode leaves the
+				// window without one, and ToggleWindow opens nothing.
+				case 3:
+				case 6:
+					currentUIFightStatProcess = new UIFightStatTeamFightProcess();
+					break;
+				default:
+					return;
+			}
 
-        public UIWidget blueBlock;
+			// The process needs these services before Init, because Init instantiates the prefab
+			// through them.
+			currentUIFightStatProcess.nguiManager = nguiManager;
+			SingletonManager.Get(out currentUIFightStatProcess.prefabsManager);
+			SingletonManager.Get(out currentUIFightStatProcess.playersHolder);
+			SingletonManager.Get(out currentUIFightStatProcess.myPlayerManager);
 
-        public UISprite blueCrown;
+			currentUIFightStatProcess.Init(this);
+			SetContent(currentUIFightStatProcess.Hierarchy);
+		}
 
-        public UILabel blueTitle;
-        public UILabel blueTotalLabel;
-        public UILabel blueTotalValue;
-        public UILabel blueHeaderName;
-        public UILabel blueHeaderKills;
-        public UILabel blueHeaderAssists;
-        public UILabel blueHeaderScores;
+		public void ToggleWindow()
+		{
+			if (currentUIFightStatProcess == null)
+				return;
+			windowsManager.ToggleWindow(this);
+		}
 
-        public UIGrid blueGrid;
-        
-        
-        public UIWidget redBlock;
+		public void SetTeamStats(TeamStats[] teamStats)
+		{
+			// Calls are dropped while no process is set.
+			if (currentUIFightStatProcess == null)
+				return;
+			currentUIFightStatProcess.SetTeamStats(teamStats);
+		}
 
-        public UISprite redCrown;
-
-        public UILabel redTitle;
-        public UILabel redTotalLabel;
-        public UILabel redTotalValue;
-        public UILabel redHeaderName;
-        public UILabel redHeaderKills;
-        public UILabel redHeaderAssists;
-        public UILabel redHeaderScores;
-
-        public UIGrid redGrid;
-    }
-
-    /// <summary>
-    /// Base for per-mode table logic. The public manager fields must be assigned before Init,
-    /// because subclasses instantiate their prefab through prefabsManager and nguiManager there.
-    /// </summary>
-    public abstract class IUIFightStatProcess
-    {
-        public NguiManager nguiManager;
-        public PrefabsManagerNGUI prefabsManager;
-        public PlayerModelsHolder playersHolder;
-        public MyPlayerManager myPlayerManager;
-        
-        protected UIFightStatWindow _window;
-        
-        public Transform Hierarchy { get; protected set; }
-
-        public abstract void UpdateTable();
-
-        /// <summary>
-        /// By default team stats are ignored, which suits modes without teams.
-        /// </summary>
-        public virtual void SetTeamStats(TeamStats[] teamStats)
-        {
-        }
-
-        public virtual void Init(UIFightStatWindow window)
-        {
-            _window = window;
-        }
-    }
-
-    public sealed class UIFightStatDeathMatchProcess : IUIFightStatProcess
-    {
-        private UIFightStatWindowHierarchyDeathMatch _hierarchy;
-        
-        public override void Init(UIFightStatWindow window)
-        {
-            base.Init(window);
-            
-            // Instantiates the "UIFightStatWindow" prefab under the UI root and exposes its
-            // transform through Hierarchy.
-            _hierarchy = prefabsManager.InstantiateNGUIIn<UIFightStatWindowHierarchyDeathMatch>("UIFightStatWindow",
-                nguiManager.UiRoot.gameObject);
-            Hierarchy = _hierarchy.transform;
-
-            _hierarchy.commonBlock.gameObject.SetActive(true);
-            _hierarchy.contentBlock.gameObject.SetActive(true);
-        }
-
-        public override void UpdateTable()
-        {
-        }
-    }
+		public void UpdateTable()
+		{
+			if (currentUIFightStatProcess == null)
+				return;
+			currentUIFightStatProcess.UpdateTable();
+		}
+	}
 }
