@@ -68,12 +68,12 @@ namespace CraftyNetworkEngine
 
         private void SetLookingAt(LookAtEventArgs args)
         {
-            // The flag is true only when the look target actually changed.
-            bool flag = !(currentLookingAt_ == args.LookingAt);
+            // True only when the look target actually changed.
+            bool lookTargetChanged = !(currentLookingAt_ == args.LookingAt);
             currentLookingAt_ = args.LookingAt;
             // A held action is restarted so it re-picks voxel or enemy mode for the new target.
             // Nothing happens if no action is held.
-            if (flag && (hittingVoxel_ || hittingEnemy_))
+            if (lookTargetChanged && (hittingVoxel_ || hittingEnemy_))
             {
                 ResetActions();
             }

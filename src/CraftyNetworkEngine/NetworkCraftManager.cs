@@ -110,7 +110,7 @@ namespace CraftyNetworkEngine
         private void HandleSyncPlayerResponseRecieved(RemoteMessageEventArgs args)
         {
             RemoteData.Socket.PlayerSyncMessage remoteMessage = args.remoteMessage as RemoteData.Socket.PlayerSyncMessage;
-            RemoteData.Lua.SyncMessage message2 = args.remoteMessage as RemoteData.Lua.SyncMessage;
+            RemoteData.Lua.SyncMessage syncMessage = args.remoteMessage as RemoteData.Lua.SyncMessage;
             Log.Info("NetworkCraftManager: HandleSyncPlayerResponseRecieved");
             // Slots are cleared before the type checks, so a message of neither type leaves the
             // inventory empty.
@@ -123,11 +123,11 @@ namespace CraftyNetworkEngine
                     // ReportAnySlotChanged instead of one event per slot. Suppression must be off
                     // again before the report.
                     SlotLogic.SupressUpdateEvents(true);
-                    foreach (RemoteData.Socket.SlotMessage message3 in remoteMessage.slots)
+                    foreach (RemoteData.Socket.SlotMessage slot in remoteMessage.slots)
                     {
                         // The cast to ushort keeps only the low 16 bits, so 65536 becomes 0 and
                         // 65537 becomes 1. A tmp above zero marks the item as temporary.
-                        SlotLogic.SetSlot(this.slotManager_.slots, message3.slotId, (ushort) message3.artikulId, message3.count, message3.wear, message3.tmp > 0);
+                        SlotLogic.SetSlot(this.slotManager_.slots, slot.slotId, (ushort) slot.artikulId, slot.count, slot.wear, slot.tmp > 0);
                     }
                     SlotLogic.SupressUpdateEvents(false);
                     SlotLogic.ReportAnySlotChanged();
@@ -137,8 +137,8 @@ namespace CraftyNetworkEngine
                 // an empty array throws IndexOutOfRangeException.
                 this.myPlayerManager_.model.SkinId = remoteMessage.main[0].skinId;
                 PlayerExpLevelUtility.SetLevel(this.myPlayerManager_.model, remoteMessage.expLevel[0].level);
-                RemoteData.Socket.PlayerSyncExperienceMessage message4 = remoteMessage.wearExpLevel[0];
-                PlayerExpLevelUtility.SetWearLevel(this.myPlayerManager_.model, message4.level, message4.exp);
+                RemoteData.Socket.PlayerSyncExperienceMessage wearExpLevel = remoteMessage.wearExpLevel[0];
+                PlayerExpLevelUtility.SetWearLevel(this.myPlayerManager_.model, wearExpLevel.level, wearExpLevel.exp);
                 if (remoteMessage.common != null)
                 {
                     // serverTime is narrowed to int. Without a common block, the start time is
@@ -148,20 +148,20 @@ namespace CraftyNetworkEngine
                 // Called last in both branches, after slots, kits, skin and levels have been set.
                 this.slotManager_.PlayerSlotsSynchronized();
             }
-            else if (message2 != null)
+            else if (syncMessage != null)
             {
                 SolleTo.Content.ContentManager manager;
                 SingletonManager.Get<SolleTo.Content.ContentManager>(out manager);
                 // The Lua sync also carries the server's deploy version, which is stored on
                 // ContentManager before anything else.
-                manager.ServerDeployVersion = message2.deployVersion;
-                RemoteData.Lua.PlayerSyncMessage player = message2.player;
+                manager.ServerDeployVersion = syncMessage.deployVersion;
+                RemoteData.Lua.PlayerSyncMessage player = syncMessage.player;
                 if (player.slots != null)
                 {
                     SlotLogic.SupressUpdateEvents(true);
-                    foreach (RemoteData.Lua.SlotMessage message6 in player.slots)
+                    foreach (RemoteData.Lua.SlotMessage slot in player.slots)
                     {
-                        SlotLogic.SetSlot(this.slotManager_.slots, message6.slotId, (ushort) message6.artikulId, message6.count, message6.wear, message6.tmp > 0);
+                        SlotLogic.SetSlot(this.slotManager_.slots, slot.slotId, (ushort) slot.artikulId, slot.count, slot.wear, slot.tmp > 0);
                     }
                     SlotLogic.SupressUpdateEvents(false);
                     SlotLogic.ReportAnySlotChanged();
@@ -169,24 +169,24 @@ namespace CraftyNetworkEngine
                 this.slotManager_.ParseSlotsKits(player.slotsKit);
                 this.myPlayerManager_.model.CurrentSlotsKit = player.Main.curSlotKitId;
                 this.myPlayerManager_.model.SkinId = player.main[0].skinId;
-                RemoteData.Lua.PlayerSyncExperienceMessage message7 = player.expLevel[0];
-                this.myPlayerManager_.model.ExpCurrent = message7.exp;
-                this.myPlayerManager_.model.ExpAcc = message7.expAcc;
-                PlayerExpLevelUtility.SetLevel(this.myPlayerManager_.model, message7.level);
-                RemoteData.Lua.PlayerSyncExperienceMessage message8 = player.wearExpLevel[0];
-                PlayerExpLevelUtility.SetWearLevel(this.myPlayerManager_.model, message8.level, message8.exp);
-                PlayerSkinsManager manager2;
-                PlayerNicknameManager manager3;
+                RemoteData.Lua.PlayerSyncExperienceMessage expLevel = player.expLevel[0];
+                this.myPlayerManager_.model.ExpCurrent = expLevel.exp;
+                this.myPlayerManager_.model.ExpAcc = expLevel.expAcc;
+                PlayerExpLevelUtility.SetLevel(this.myPlayerManager_.model, expLevel.level);
+                RemoteData.Lua.PlayerSyncExperienceMessage wearExpLevel = player.wearExpLevel[0];
+                PlayerExpLevelUtility.SetWearLevel(this.myPlayerManager_.model, wearExpLevel.level, wearExpLevel.exp);
+                PlayerSkinsManager skinsManager;
+                PlayerNicknameManager nicknameManager;
                 // Nickname and skins are applied only when both managers are registered. Otherwise
                 // they are skipped without error.
-                if (SingletonManager.TryGet<PlayerSkinsManager>(out manager2) && SingletonManager.TryGet<PlayerNicknameManager>(out manager3))
+                if (SingletonManager.TryGet<PlayerSkinsManager>(out skinsManager) && SingletonManager.TryGet<PlayerNicknameManager>(out nicknameManager))
                 {
-                    manager3.SetNickname(player.main[0].name);
+                    nicknameManager.SetNickname(player.main[0].name);
                     this.myPlayerManager_.model.SkinId = player.main[0].skinId;
                     // The same skin id list goes to SetAvailableSkins and to FillSkinIds.
                     int[] availabelSkins = player.skins.ExtractArray<RemoteData.Lua.SkinsMessage, int>(skin => skin.skinId);
-                    manager2.SetAvailableSkins(availabelSkins);
-                    manager2.FillSkinIds(availabelSkins);
+                    skinsManager.SetAvailableSkins(availabelSkins);
+                    skinsManager.FillSkinIds(availabelSkins);
                 }
                 if (player.common != null)
                 {
@@ -203,7 +203,7 @@ namespace CraftyNetworkEngine
                 }
                 // Convert.ToUInt64 throws OverflowException on a negative value. A value above
                 // long.MaxValue wraps to a negative long after the cast.
-                this.myPlayerManager_.model.lastTimePay = (long) Convert.ToUInt64(message2.lastPayment);
+                this.myPlayerManager_.model.lastTimePay = (long) Convert.ToUInt64(syncMessage.lastPayment);
                 this.slotManager_.PlayerSlotsSynchronized();
             }
         }
@@ -230,9 +230,9 @@ namespace CraftyNetworkEngine
             {
                 for (int i = 0; i < remoteMessage.lootList.Length; i++)
                 {
-                    RemoteData.Socket.LootMessage message3 = remoteMessage.lootList[i];
-                    bool flag2 = (this.sessionOnline_.ServerVersion < 2) || (message3.tmp == 1);
-                    this.lootManager_.SpawnLoot((ushort) message3.artikulId, message3.ToVector3() + (Vector3.one * 0.5f), null, null, message3.count, false, true, 0, flag2, new int?(message3.lootId));
+                    RemoteData.Socket.LootMessage loot = remoteMessage.lootList[i];
+                    bool isTemp = (this.sessionOnline_.ServerVersion < 2) || (loot.tmp == 1);
+                    this.lootManager_.SpawnLoot((ushort) loot.artikulId, loot.ToVector3() + (Vector3.one * 0.5f), null, null, loot.count, false, true, 0, isTemp, new int?(loot.lootId));
                 }
             }
         }

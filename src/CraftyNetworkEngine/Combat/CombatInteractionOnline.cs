@@ -231,8 +231,7 @@ namespace CraftyNetworkEngine.Combat
 			}
 			if (slotUpdate != null)
 			{
-				RemoteData.Socket.SlotMessage[] array = slotUpdate;
-				foreach (RemoteData.Socket.SlotMessage slotMessage in array)
+				foreach (RemoteData.Socket.SlotMessage slotMessage in slotUpdate)
 				{
 					// artikulId is narrowed to ushort, so values above 65535 wrap.
 					slotManager_.UpdateSlotWear(slotMessage.slotId, (ushort)slotMessage.artikulId, slotMessage.count, slotMessage.wear);
@@ -282,7 +281,7 @@ namespace CraftyNetworkEngine.Combat
 
 		public void ProjectileHit(string actor, int weaponId, RemoteData.Socket.PlayerDamageMessage[] playerDamages, RemoteData.Socket.MemberMessage[] membersUpdate, RemoteData.Socket.VoxelChangeMessage[] voxelChanges)
 		{
-			bool flag = false;
+			bool myPlayerDamaged = false;
 			if (playerDamages != null)
 			{
 				for (int i = 0; i < playerDamages.Length; i++)
@@ -290,11 +289,11 @@ namespace CraftyNetworkEngine.Combat
 					RemoteData.Socket.PlayerDamageMessage playerDamageMessage = playerDamages[i];
 					Hit(actor, weaponId, playerDamageMessage.target, playerDamageMessage.health, playerDamageMessage.armor, false, AttackSide.None, null);
 					// The flag latches true once any damaged target is the local player.
-					flag = ((!flag) ? (myPlayerManager_.model.persId == playerDamageMessage.target) : flag);
+					myPlayerDamaged = ((!myPlayerDamaged) ? (myPlayerManager_.model.persId == playerDamageMessage.target) : myPlayerDamaged);
 				}
 			}
 			// If the local player was among those damaged, no assist notice is shown.
-			if (membersUpdate != null && !flag)
+			if (membersUpdate != null && !myPlayerDamaged)
 			{
 				ShowKillMessage(membersUpdate, true);
 			}
@@ -313,8 +312,7 @@ namespace CraftyNetworkEngine.Combat
 		private void ShowKillMessage(RemoteData.Socket.MemberMessage[] memberMessages, bool assist = false)
 		{
 			MyPlayerStatsModel model = myPlayerManager_.model;
-			RemoteData.Socket.MemberMessage[] array = memberMessages;
-			foreach (RemoteData.Socket.MemberMessage memberMessage in array)
+			foreach (RemoteData.Socket.MemberMessage memberMessage in memberMessages)
 			{
 				if (memberMessage.persId == myPlayerManager_.model.persId)
 				{
@@ -325,10 +323,10 @@ namespace CraftyNetworkEngine.Combat
 					}
 					// If kills do not exceed the known count, the streak stays as it is, but a
 					// kill notice is still raised.
-					int num = memberMessage.kills - model.KillFragsCount;
-					if (num > 0)
+					int newKills = memberMessage.kills - model.KillFragsCount;
+					if (newKills > 0)
 					{
-						model.StreakCurrent = Mathf.Min(memberMessage.series, model.StreakCurrent + num);
+						model.StreakCurrent = Mathf.Min(memberMessage.series, model.StreakCurrent + newKills);
 					}
 					ShowKillStreak();
 					break;
@@ -368,8 +366,7 @@ namespace CraftyNetworkEngine.Combat
 		/// </summary>
 		private void ChangeVoxels(RemoteData.Socket.VoxelChangeMessage[] changes)
 		{
-			RemoteData.Socket.VoxelChangeMessage[] array = changes;
-			foreach (RemoteData.Socket.VoxelChangeMessage voxelChangeMessage in array)
+			foreach (RemoteData.Socket.VoxelChangeMessage voxelChangeMessage in changes)
 			{
 				VoxelKey voxelPut = new VoxelKey(voxelChangeMessage.x, voxelChangeMessage.y, voxelChangeMessage.z);
 				voxelEngine_.voxelActions.SetVoxel(voxelPut, 0, 0, false, default(Vector3), 0, false);

@@ -95,7 +95,7 @@ namespace EvriNex.Banking
     {
       this._listContent.Clear();
       this._contentPositions.Clear();
-      int num = 0;
+      int sectionOffset = 0;
       foreach (BankInappType type in new List<BankInappType>()
       {
         BankInappType.BULLETBUCKS,
@@ -111,10 +111,10 @@ namespace EvriNex.Banking
         // Records the horizontal start of each section: the running total of cell widths before
         // it. With 3 bullet-buck offers, 2 gold offers and a cell width of 200, the offsets are 0,
         // 600 and 1000. An empty section gets the same offset as the next one.
-        this._contentPositions.Add(type, num);
+        this._contentPositions.Add(type, sectionOffset);
         // The cast truncates the cell width before multiplying, so fractional widths lose their
         // remainder once per offer.
-        num += (int) this._hierarchy.grid.cellWidth * list.Count;
+        sectionOffset += (int) this._hierarchy.grid.cellWidth * list.Count;
       }
       this.InflateContent();
     }
@@ -143,9 +143,9 @@ namespace EvriNex.Banking
     {
       item.title.text = UtilsLocalization.Localize(inappData.data.title);
       // Sale offers show the new and old price in place of the plain amount.
-      bool flag = inappData.data.is_sale == 1;
-      item.saleContainer.gameObject.SetActive(flag);
-      item.moneyContainer.gameObject.SetActive(!flag);
+      bool isSale = inappData.data.is_sale == 1;
+      item.saleContainer.gameObject.SetActive(isSale);
+      item.moneyContainer.gameObject.SetActive(!isSale);
       switch (inappData.type)
       {
         case BankInappType.BULLETBUCKS:
@@ -202,14 +202,14 @@ namespace EvriNex.Banking
       Vector3 localPosition = this._hierarchy.scroll.transform.localPosition;
       // The scroll moves left as content advances, so the absolute x is the distance scrolled. It
       // is truncated to compare against the integer offsets.
-      int num = (int) Mathf.Abs(localPosition.x);
+      int scrolled = (int) Mathf.Abs(localPosition.x);
       BankInappType bankInappType = BankInappType.NONE;
       // Keeps the last section whose start the scroll has passed. This relies on the dictionary
       // enumerating in insertion order, which follows the ascending offsets. When offsets are
       // equal, the later type wins.
       foreach (KeyValuePair<BankInappType, int> contentPosition in this._contentPositions)
       {
-        if (num >= contentPosition.Value)
+        if (scrolled >= contentPosition.Value)
           bankInappType = contentPosition.Key;
       }
       if (bankInappType == BankInappType.NONE)

@@ -52,7 +52,7 @@ namespace Game.Gui
     {
       this._slotManager = slotManager;
       SlotData selectedSlotData = this._slotManager.SelectedSlot;
-      bool flag = false;
+      bool anySlotSelected = false;
       for (int index = 0; index < this.meleeSlotList.Count; ++index)
       {
         BattleWeaponSlot meleeSlot = this.meleeSlotList[index];
@@ -62,11 +62,11 @@ namespace Game.Gui
         slots.TryGetValue((int) meleeSlot.slotType, out slotData);
         // The list expands only if one of its slots is currently selected and building is allowed
         // on this island.
-        if (this.InitSlotUI(nguiManager, catalogLoader, meleeSlot, slotData, selectedSlotData) && !flag)
-          flag = true;
+        if (this.InitSlotUI(nguiManager, catalogLoader, meleeSlot, slotData, selectedSlotData) && !anySlotSelected)
+          anySlotSelected = true;
       }
       // _voxelAccess comes from TryGet, so it can be null here.
-      if (!flag || !this._voxelAccess.AllowBuildThisIsland())
+      if (!anySlotSelected || !this._voxelAccess.AllowBuildThisIsland())
         return;
       this.StartAnimation(BattleMeleeSlots.State.Deploying);
     }
@@ -94,7 +94,7 @@ namespace Game.Gui
       // The first slot's width is used for every slot, so all slots are assumed to be equal width.
       float halfWidth = (float) meleeSlotList[0].width * 0.5f;
       int count = meleeSlotList.Count;
-      float num;
+      float anchorX;
       List<float> animationAnchorsForSlots;
       // Collapsing, or a single slot, stacks everything at x = 0. Indexes beyond the anchor list
       // fall back to anchors[0].
@@ -105,8 +105,8 @@ namespace Game.Gui
       else
       {
         List<float> floatList = new List<float>();
-        num = 0f;
-        floatList.Add(num);
+        anchorX = 0f;
+        floatList.Add(anchorX);
         animationAnchorsForSlots = floatList;
       }
       List<float> anchorsForSlots = animationAnchorsForSlots;
@@ -116,10 +116,10 @@ namespace Game.Gui
         BattleWeaponSlot meleeSlot = meleeSlotList[index];
         // Any running slide on this slot is killed so repeated calls don't stack tweens.
         meleeSlot.cacheTransform.DOKill();
-        num = index < anchorsForSlots.Count ? anchorsForSlots[index] : anchorsForSlots[0];
+        anchorX = index < anchorsForSlots.Count ? anchorsForSlots[index] : anchorsForSlots[0];
         if (isCollapse)
         {
-          meleeSlot.cacheTransform.DOLocalMoveX(num, 0.25f).OnComplete((TweenCallback) (() =>
+          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnComplete((TweenCallback) (() =>
           {
             // The melee slot always stays visible. Only consumable slots hide after collapsing or
             // show at the start of deploying.
@@ -130,7 +130,7 @@ namespace Game.Gui
         }
         else
         {
-          meleeSlot.cacheTransform.DOLocalMoveX(num, 0.25f).OnStart((TweenCallback) (() =>
+          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnStart((TweenCallback) (() =>
           {
             if (meleeSlot.slotType == ArtikulSlotType.MELEE)
               return;
@@ -245,9 +245,9 @@ namespace Game.Gui
       // 75 px step and anchors at -150 + i·75 + halfWidth.
       int width = this._container.width / countPoint;
       List<float> anchorsForSlots = new List<float>();
-      float num = (float) -this._container.width * 0.5f;
+      float left = (float) -this._container.width * 0.5f;
       for (int index = 0; index < countPoint; ++index)
-        anchorsForSlots.Add(num + (float) (index * width) + halfWidth);
+        anchorsForSlots.Add(left + (float) (index * width) + halfWidth);
       return anchorsForSlots;
     }
 

@@ -174,11 +174,11 @@ namespace Game.Gui
             // "+10".
             if (_isUpgrades)
             {
-                int num = value - slotValue;
+                int diff = value - slotValue;
 
-                if (num != 0)
+                if (diff != 0)
                 {
-                    param.diff.text = $"{(num > 0 ? "+" : "-")}{Mathf.Abs(num)}";
+                    param.diff.text = $"{(diff > 0 ? "+" : "-")}{Mathf.Abs(diff)}";
                     param.diff.gameObject.SetActive(true);
                     param.arrow.gameObject.SetActive(false);
                 }
