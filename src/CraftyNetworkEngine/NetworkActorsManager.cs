@@ -75,19 +75,19 @@ namespace CraftyNetworkEngine
             PlayersUpdateMessage remoteMessage = (PlayersUpdateMessage) args.remoteMessage;
             for (int i = 0; i < remoteMessage.players.Length; i++)
             {
-                PlayerStatusMessage message2 = remoteMessage.players[i];
-                if (this.myPlayerManager_.model.persId == message2.persId)
+                PlayerStatusMessage playerStatus = remoteMessage.players[i];
+                if (this.myPlayerManager_.model.persId == playerStatus.persId)
                 {
-                    this.myPlayerManager_.HandlePlayerStatusChanged(message2);
+                    this.myPlayerManager_.HandlePlayerStatusChanged(playerStatus);
                 }
-                else if (!this.playersHolder_.models.ContainsKey(message2.persId))
+                else if (!this.playersHolder_.models.ContainsKey(playerStatus.persId))
                 {
                     // An update for an actor not yet in the holder gets one second of grace. If
                     // the actor is still missing when the timer completes, the whole instance is
                     // resynced.
                     UnityTimer timer = new UnityTimer(1f, true, false);
                     timer.Completeted += delegate {
-                        if (!this.playersHolder_.models.ContainsKey(message2.persId))
+                        if (!this.playersHolder_.models.ContainsKey(playerStatus.persId))
                         {
                             this.server_.ResyncInstance();
                             Log.Error("Resync instance by actor changed status not in holder");
@@ -96,12 +96,12 @@ namespace CraftyNetworkEngine
                 }
                 else
                 {
-                    PlayerStatsModel model = this.playersHolder_.models[message2.persId];
+                    PlayerStatsModel model = this.playersHolder_.models[playerStatus.persId];
                     // Dead models keep their last position and visibility.
                     if (!model.IsDead)
                     {
-                        model.syncTime = message2.time;
-                        model.SetPosition(message2.position.ToVector3(), message2.rotation.ToVector3(), true);
+                        model.syncTime = playerStatus.time;
+                        model.SetPosition(playerStatus.position.ToVector3(), playerStatus.rotation.ToVector3(), true);
                         model.visibility.ByServerPosition = true;
                     }
                     else if (this.skipHealthUpdates >= 10)
@@ -110,7 +110,7 @@ namespace CraftyNetworkEngine
                     }
                     if (this.skipHealthUpdates >= 10)
                     {
-                        model.HealthCurrent = message2.health;
+                        model.HealthCurrent = playerStatus.health;
                     }
                     else
                     {
@@ -118,10 +118,10 @@ namespace CraftyNetworkEngine
                     }
                     // Armor, selected item, action and skill effects are applied on every update,
                     // whether the model is dead or alive.
-                    model.ArmorCurrent = message2.armor;
-                    model.SelectedArtikul = message2.selectedArtikulId;
-                    model.action = message2.action;
-                    model.SetSkillsEffect(message2.SkillIds);
+                    model.ArmorCurrent = playerStatus.armor;
+                    model.SelectedArtikul = playerStatus.selectedArtikulId;
+                    model.action = playerStatus.action;
+                    model.SetSkillsEffect(playerStatus.SkillIds);
                 }
             }
         }

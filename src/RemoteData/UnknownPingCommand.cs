@@ -26,23 +26,23 @@ namespace RemoteData
 
         public override AmfObject Serialize(bool silent = false)
         {
-            AmfObject obj2 = base.GetAmfObject();
-            obj2.Properties["user_id"] = this.userId;
-            obj2.Properties["udid"] = this.udid;
-            obj2.Properties["client_version"] = this.clientVersion;
+            AmfObject amf = base.GetAmfObject();
+            amf.Properties["user_id"] = this.userId;
+            amf.Properties["udid"] = this.udid;
+            amf.Properties["client_version"] = this.clientVersion;
             // When null, the key is omitted entirely rather than sent as zero.
             if (notFromStore != null)
             {
-                obj2.Properties["not_from_store"] = notFromStore.Value;
+                amf.Properties["not_from_store"] = notFromStore.Value;
             }
-            obj2.Properties["cmd"] = this.cmd;
-            obj2.Properties["ts"] = this.ts;
-            obj2.Properties["sig"] = this.sig;
+            amf.Properties["cmd"] = this.cmd;
+            amf.Properties["ts"] = this.ts;
+            amf.Properties["sig"] = this.sig;
             if (!silent)
             {
                 Log.Online(this.ToString(), new object[0]);
             }
-            return obj2;
+            return amf;
         }
 
         public override string ToString()

@@ -24,18 +24,18 @@ namespace RemoteData
 
         public override AmfObject Serialize(bool silent = false)
         {
-            AmfObject obj2 = base.GetAmfObject();
-            obj2.Properties["x"] = this.x;
-            obj2.Properties["y"] = this.y;
-            obj2.Properties["z"] = this.z;
-            obj2.Properties["cmd"] = this.cmd;
-            obj2.Properties["ts"] = this.ts;
-            obj2.Properties["sig"] = this.sig;
+            AmfObject amf = base.GetAmfObject();
+            amf.Properties["x"] = this.x;
+            amf.Properties["y"] = this.y;
+            amf.Properties["z"] = this.z;
+            amf.Properties["cmd"] = this.cmd;
+            amf.Properties["ts"] = this.ts;
+            amf.Properties["sig"] = this.sig;
             if (!silent)
             {
                 Log.Online(this.ToString(), new object[0]);
             }
-            return obj2;
+            return amf;
         }
 
         public Vector3 ToVector3()

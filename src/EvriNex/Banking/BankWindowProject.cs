@@ -278,13 +278,13 @@ namespace EvriNex.Banking
 
     private void SetShownAnimation(bool isEnable)
     {
-      BoxCollider component1 = this._hierarchy.adsButton.GetComponent<BoxCollider>();
-      UIPlayAnimation component2 = this._hierarchy.adsButton.GetComponent<UIPlayAnimation>();
+      BoxCollider collider = this._hierarchy.adsButton.GetComponent<BoxCollider>();
+      UIPlayAnimation playAnimation = this._hierarchy.adsButton.GetComponent<UIPlayAnimation>();
       // This does nothing unless the button has both a collider and an animation component.
-      if (!((UnityEngine.Object) component1 != (UnityEngine.Object) null) || !((UnityEngine.Object) component2 != (UnityEngine.Object) null))
+      if (collider == null || playAnimation == null)
         return;
-      component1.enabled = isEnable;
-      ((Behaviour) component2).enabled = isEnable;
+      collider.enabled = isEnable;
+      playAnimation.enabled = isEnable;
     }
 
     private void OnClose()

@@ -77,8 +77,8 @@ namespace Game.Gui
 			// Old rows are destroyed first, so calling this again rebuilds both tables from the
 			// current player models.
 			var data = new System.Collections.Generic.List<EvriNex.Models.PlayerStatsModel>(playersHolder.models.Values);
-			var blueTeam = data.Where(data1 => data1.InMyPlayerTeam == true).ToList();
-			var redTeam = data.Where(data1 => !data1.InMyPlayerTeam).ToList();
+			var blueTeam = data.Where(player => player.InMyPlayerTeam == true).ToList();
+			var redTeam = data.Where(player => !player.InMyPlayerTeam).ToList();
 
 			// Sort
 			blueTeam.Sort(Sort);

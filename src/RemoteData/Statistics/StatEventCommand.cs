@@ -31,26 +31,26 @@ namespace RemoteData.Statistics
 
         public override AmfObject Serialize(bool silent = false)
         {
-            AmfObject obj2 = base.GetAmfObject();
+            AmfObject amf = base.GetAmfObject();
             // ctime and time_from_start are sent as doubles; the other payload fields are sent as
             // int or string.
-            obj2.Properties["ctime"] = this.ctime;
-            obj2.Properties["event_id"] = this.eventId;
-            obj2.Properties["time_from_start"] = this.timeFromStart;
-            obj2.Properties["first_load"] = this.firstLoad;
-            obj2.Properties["client_version"] = this.clientVersion;
-            obj2.Properties["deploy_version"] = this.deployVersion;
-            obj2.Properties["net_type"] = this.netType;
+            amf.Properties["ctime"] = this.ctime;
+            amf.Properties["event_id"] = this.eventId;
+            amf.Properties["time_from_start"] = this.timeFromStart;
+            amf.Properties["first_load"] = this.firstLoad;
+            amf.Properties["client_version"] = this.clientVersion;
+            amf.Properties["deploy_version"] = this.deployVersion;
+            amf.Properties["net_type"] = this.netType;
             // cmd, ts and sig are written after the payload keys; ts and sig come from
             // RemoteCommand.
-            obj2.Properties["cmd"] = this.cmd;
-            obj2.Properties["ts"] = this.ts;
-            obj2.Properties["sig"] = this.sig;
+            amf.Properties["cmd"] = this.cmd;
+            amf.Properties["ts"] = this.ts;
+            amf.Properties["sig"] = this.sig;
             if (!silent)
             {
                 Log.Online(this.ToString(), new object[0]);
             }
-            return obj2;
+            return amf;
         }
 
         public override string ToString()

@@ -36,27 +36,27 @@ namespace RemoteData.Statistics
 
         public override AmfObject Serialize(bool silent = false)
         {
-            AmfObject obj2 = base.GetAmfObject();
-            obj2.Properties["pf"] = this.pf;
-            obj2.Properties["udid"] = this.udid;
-            obj2.Properties["os_version"] = this.osVersion;
-            obj2.Properties["memory"] = this.memory;
-            obj2.Properties["screen_w"] = this.screenW;
-            obj2.Properties["screen_h"] = this.screenH;
-            obj2.Properties["lang"] = this.lang;
-            obj2.Properties["country"] = this.country;
-            obj2.Properties["user_id"] = this.userId;
+            AmfObject amf = base.GetAmfObject();
+            amf.Properties["pf"] = this.pf;
+            amf.Properties["udid"] = this.udid;
+            amf.Properties["os_version"] = this.osVersion;
+            amf.Properties["memory"] = this.memory;
+            amf.Properties["screen_w"] = this.screenW;
+            amf.Properties["screen_h"] = this.screenH;
+            amf.Properties["lang"] = this.lang;
+            amf.Properties["country"] = this.country;
+            amf.Properties["user_id"] = this.userId;
             // events goes through base.GetAmfArray rather than being stored as a raw
             // StatEventCommand array.
-            obj2.Properties["events"] = base.GetAmfArray(this.events);
-            obj2.Properties["cmd"] = this.cmd;
-            obj2.Properties["ts"] = this.ts;
-            obj2.Properties["sig"] = this.sig;
+            amf.Properties["events"] = base.GetAmfArray(this.events);
+            amf.Properties["cmd"] = this.cmd;
+            amf.Properties["ts"] = this.ts;
+            amf.Properties["sig"] = this.sig;
             if (!silent)
             {
                 Log.Online(this.ToString(), new object[0]);
             }
-            return obj2;
+            return amf;
         }
 
         public override string ToString()
