@@ -38,7 +38,7 @@ namespace EvriNex.Content {
                     if (GameEngineContentMap.Artikuls.TryGetValue(artikulId, out artikul)) {
                         item.artikul = artikul;
                         // Takes the larger of the two minimum levels, so 5 and 8 give 8.
-                        item.maxLevelCap = Math.Max(item.min_level, item.artikul.min_level);
+                        item.requiredLevel = Math.Max(item.min_level, item.artikul.min_level);
                         item.title = item.artikul.title;
                         item.artikulId = item.artikul.id;
                     }

@@ -25,7 +25,7 @@ namespace EvriNex.Content
         /// </summary>
         public ArtikulsEntries artikul;
         public int artikulId;
-        public int maxLevelCap;
+        public int requiredLevel;
         public ShopItemsEntries upgrade;
         public ShopItemsEntries downgrade;
 

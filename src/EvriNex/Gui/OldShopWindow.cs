@@ -141,7 +141,7 @@ namespace EvriNex.Gui
 				var type = BuyRestrictionType.Available;
 				// Level is checked first, so a player lacking both level and a free slot sees the
 				// level message.
-				if (item.maxLevelCap > myPlayerManager_.model.level)
+				if (item.requiredLevel > myPlayerManager_.model.level)
 				{
 					type = BuyRestrictionType.RestrictByLevel;
 				}
@@ -154,7 +154,7 @@ namespace EvriNex.Gui
 						type = BuyRestrictionType.RestrictBySlots;	
 					}
 				}
-				SetupBuyButton(type, item.maxLevelCap);
+				SetupBuyButton(type, item.requiredLevel);
 			}
 			else
 			{

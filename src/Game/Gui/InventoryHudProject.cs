@@ -620,7 +620,7 @@ namespace Game.Gui {
 			Func<ArtikulsEntries, bool> filter = artikulData => {
 				if (artikulData == null || artikulData.shopItem == null) return false;
 				if (artikulData.shopItem.hidden == 1) return false;
-				var addValid = artikulData.shopItem.maxLevelCap <= this._myPlayerManager.model.level;
+				var addValid = artikulData.shopItem.requiredLevel <= this._myPlayerManager.model.level;
 				return addValid;
 			};
 			var selectedArtikulData = this.CommonFilterArtikul(filter, this._filterWeaponSlotType, this._isActiveUpgradeFilterWeaponRecommendations);
@@ -631,7 +631,7 @@ namespace Game.Gui {
 			Func<ArtikulsEntries, bool> filter = artikulData => {
 				if (artikulData == null || artikulData.shopItem == null) return false;
 				if (artikulData.shopItem.hidden == 1) return false;
-				var addValid = artikulData.shopItem.maxLevelCap <= this._myPlayerManager.model.level;
+				var addValid = artikulData.shopItem.requiredLevel <= this._myPlayerManager.model.level;
 				return addValid;
 			};
 			var selectedArtikulData = this.CommonFilterArtikul(filter, filterTypes, isActiveUpgradeOrNewArtikuls);
@@ -766,7 +766,7 @@ namespace Game.Gui {
 			Func<ArtikulsEntries, bool> filter = artikulData => {
 				if (artikulData == null || artikulData.shopItem == null) return false;
 				if (artikulData.shopItem.hidden == 1) return false;
-				var addValid = artikulData.shopItem.maxLevelCap <= this._myPlayerManager.model.level;
+				var addValid = artikulData.shopItem.requiredLevel <= this._myPlayerManager.model.level;
 				return addValid;
 			};
 			var selectedArtikulData = this.ConsumableFilterArtikul(filter, filterTypes);

@@ -1609,7 +1609,7 @@ namespace Game.Gui
 
         private bool IsLock(ShopItemsEntries data)
         {
-            return _myPlayerManager.model.level < data.maxLevelCap;
+            return _myPlayerManager.model.level < data.requiredLevel;
         }
 
         private bool IsLock(ShopItemData data = null)

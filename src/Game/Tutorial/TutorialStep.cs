@@ -122,9 +122,9 @@ namespace Game.Tutorial
 				return false;
 			}
 
-			// Any player below maxLevelCap fails here. For example, a cap of 5 rejects players at
-			// level 4.
-			if (environment.myPlayerManager.model.level < upgradeLevelData.maxLevelCap)
+			// Any player below requiredLevel fails here. For example, a required level of 5 rejects
+			// players at level 4.
+			if (environment.myPlayerManager.model.level < upgradeLevelData.requiredLevel)
 			{
 				return false;
 			}
