@@ -34,9 +34,9 @@ namespace Game.GameStates
             pvpOnline_.ReadyResponseReceived += HandleReadyResponseReceived;
             sockets_.SyncPlayerResponseRecieved += HandleSyncPlayerResponseRecieved;
             myPlayerManager_.entity.Controller.Fallen += KillMe;
-            // Mode 4 never subscribes to start stage messages; Dispose still unsubscribes, which
-            // is harmless for a handler that was never added.
-            if (MultiPlayerDataStorage.gameMode != 4)
+            // The sandbox never subscribes to start stage messages; Dispose still unsubscribes,
+            // which is harmless for a handler that was never added.
+            if (MultiPlayerDataStorage.gameMode != GameModeTypes.SANDBOX)
             {
                 pvpOnline_.StartStageReceived += HandleStartStageReceived;
             }
@@ -116,8 +116,8 @@ namespace Game.GameStates
             var playerSyncMessage = (PlayerSyncMessage) args.remoteMessage;
 
             if (TryStartPvp(playerSyncMessage)) return;
-            // In mode 4 the client reports ready by itself instead of waiting for the player.
-            if (MultiPlayerDataStorage.gameMode == 4)
+            // In the sandbox the client reports ready by itself instead of waiting for the player.
+            if (MultiPlayerDataStorage.gameMode == GameModeTypes.SANDBOX)
             {
                 statisticsDataManager_.CombatStartedAuto();
                 SendReady();

@@ -64,9 +64,9 @@ namespace Game.GameStates
 			// paired.
 			if (SingletonManager.TryGet(out _networkPlayersManager))
 				_networkPlayersManager.StatsUpdated += OnInstanceFin;
-			// Mode 5 hides chat message senders; Dispose resets this static flag so other modes
+			// Hide-and-seek hides chat message senders; Dispose resets this static flag so other modes
 			// are unaffected.
-			ChatMessageMessage.hideNSeek = MultiPlayerDataStorage.gameMode == 5;
+			ChatMessageMessage.hideNSeek = MultiPlayerDataStorage.gameMode == GameModeTypes.HIDE_N_SEEK;
 			new AuthorisationWithSkins(MultiPlayerDataStorage.gameMode, queueManager_.DefaultQueue);
 			SingletonManager.Get<ScreenResolutionManager>().SetGraphicsQuality(ScreenResolutionManager.Quality.None, true, false);
 

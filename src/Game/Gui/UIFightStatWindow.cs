@@ -23,11 +23,11 @@ namespace Game.Gui
 			_currentModeType = CraftyNetworkEngine.MultiPlayerDataStorage.gameMode;
 			switch (_currentModeType)
 			{
-				// Only modes 3 and 6 have a process (UIFightStatDeathMatchProcess shows no table: its
+				// Only team deathmatch and capture points have a process (UIFightStatDeathMatchProcess shows no table: its
 				// hierarchy holds two blocks and its UpdateTable nothing); any other mode leaves the
 				// window without one, and ToggleWindow opens nothing.
-				case 3:
-				case 6:
+				case CraftyNetworkEngine.GameModeTypes.TEAM_DEATHMATCH:
+				case CraftyNetworkEngine.GameModeTypes.CAPTURE_POINTS:
 					currentUIFightStatProcess = new UIFightStatTeamFightProcess();
 					break;
 				default:
