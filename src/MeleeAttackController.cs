@@ -53,7 +53,7 @@ public class MeleeAttackController : Singleton
     {
         // Takes the first filled item in slot group 'p' whose slot type is 3. If there is none,
         // _artikulData stays null, Subscribe does nothing and the button stays hidden.
-        var activeSlot = _slotManager.slots['p'].Find(data => !data.IsEmpty && GameEngineContentMap.Artikuls.TryGetValue((int)data.artikul, out var currArticul) && currArticul.artikul_slot_type == 3);
+        var activeSlot = _slotManager.slots['p'].Find(data => !data.IsEmpty && GameEngineContentMap.Artikuls.TryGetValue((int)data.artikul, out var currArticul) && currArticul.artikul_slot_type == (int)ArtikulSlotType.MELEE);
 
         if (activeSlot != null)
         {

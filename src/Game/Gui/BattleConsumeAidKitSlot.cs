@@ -121,8 +121,8 @@ namespace Game.Gui
 
 		private void OnConsumableUsed(ConsumableUseArgs args)
 		{
-			// Only consumables with slot type 5 start this slot's unlock sweep.
-			if (args.artikulData.artikul_slot_type != 5)
+			// Only aid kits start this slot's unlock sweep.
+			if (args.artikulData.artikul_slot_type != (int)ArtikulSlotType.AID_KIT)
 			{
 				return;
 			}

@@ -208,7 +208,7 @@ namespace Game.Gui {
                 var validItem = currentKitData.FirstOrDefault(data => {
                     ArtikulsEntries artData;
                     return EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue(data.artikulId, out artData)
-                           && artData.artikul_slot_type == 1;
+                           && artData.artikul_slot_type == (int)ArtikulSlotType.AUTOMATIC;
                 });
 
                 if (validItem == null) {
@@ -218,7 +218,7 @@ namespace Game.Gui {
                 validItem = currentKitData.FirstOrDefault(data => {
                     ArtikulsEntries artData;
                     return EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue(data.artikulId, out artData)
-                           && artData.artikul_slot_type == 2;
+                           && artData.artikul_slot_type == (int)ArtikulSlotType.SNIPER;
                 });
 
                 if (validItem == null) {
@@ -228,7 +228,7 @@ namespace Game.Gui {
                 validItem = currentKitData.FirstOrDefault(data => {
                     ArtikulsEntries artEntry;
                     return EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue(data.artikulId, out artEntry)
-                           && artEntry.artikul_slot_type == 3;
+                           && artEntry.artikul_slot_type == (int)ArtikulSlotType.MELEE;
                 });
 
                 if (validItem == null) {

@@ -161,8 +161,8 @@ namespace Game.Gui
                     ArtikulsEntries artikul;
                     if (GameEngineContentMap.Artikuls.TryGetValue(_selectArtikulId, out artikul))
                     {
-                        // A slot type of 0 falls back to slot 1.
-                        _selectSlot = (ArtikulSlotType)(artikul.artikul_slot_type != 0 ? artikul.artikul_slot_type : 1);
+                        // No slot type falls back to the automatic weapons.
+                        _selectSlot = (ArtikulSlotType)(artikul.artikul_slot_type != (int)ArtikulSlotType.NONE ? artikul.artikul_slot_type : (int)ArtikulSlotType.AUTOMATIC);
                         var shopItem = GameEngineContentMap.ShopItems.Values.FirstOrDefault(shopData => {
                             return shopData != null &&
                                 shopData.artikulId == _selectArtikulId;

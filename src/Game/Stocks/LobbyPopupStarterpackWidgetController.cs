@@ -268,8 +268,9 @@ namespace Game.Stocks
             {
                 // Slot types listed here count as consumable and are never treated as owned, so
                 // they always stay in the list.
-                bool isConsumable = artikulData.artikul_slot_type == 4 || artikulData.artikul_slot_type == 9 || artikulData.artikul_slot_type == 10 || artikulData.artikul_slot_type == 11
-                || artikulData.artikul_slot_type == 5;
+                bool isConsumable = artikulData.artikul_slot_type == (int)ArtikulSlotType.GRENADE || artikulData.artikul_slot_type == (int)ArtikulSlotType.BLOCK_1
+                || artikulData.artikul_slot_type == (int)ArtikulSlotType.BLOCK_2 || artikulData.artikul_slot_type == (int)ArtikulSlotType.BLOCK_3
+                || artikulData.artikul_slot_type == (int)ArtikulSlotType.AID_KIT;
                 bool hasAnyGradeItem = true;
                 if (!isConsumable)
                 {

@@ -35,13 +35,13 @@ namespace Game.Tutorial
         }
 
         /// <summary>
-        /// Runs on every slot update; only a slot whose artikul has slot type 1 ends the step, and
+        /// Runs on every slot update; only a slot whose artikul is an automatic weapon ends the step, and
         /// the handler then unsubscribes so it completes once.
         /// </summary>
         private void HandleAnySlotUpdated(EvriNex.Models.SlotData slot)
         {
             EvriNex.Content.ArtikulsEntries artikuls = null;
-            if(EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue((int)slot.artikul, out artikuls) && artikuls.artikul_slot_type == 1)
+            if(EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue((int)slot.artikul, out artikuls) && artikuls.artikul_slot_type == (int)ArtikulSlotType.AUTOMATIC)
             {
                 Complete();
 

@@ -41,9 +41,9 @@ namespace Game.Tutorial
             EvriNex.Content.ArtikulsEntries artikul = null;
             EvriNex.Content.GameEngineContentMap.Artikuls.TryGetValue((int)_slotManager.SelectedSlot.artikul, out artikul);
 
-            // If the selected slot is not slot type 1, a slot of type AUTOMATIC is selected, so
-            // the step always ends with that slot chosen.
-            if (artikul.artikul_slot_type != 1)
+            // If the selected slot holds no automatic weapon, a slot of type AUTOMATIC is selected,
+            // so the step always ends with that slot chosen.
+            if (artikul.artikul_slot_type != (int)ArtikulSlotType.AUTOMATIC)
             {
                 GetSlotByType(_slotManager, ArtikulSlotType.AUTOMATIC, out artikul, out var slot);
 
