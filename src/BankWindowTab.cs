@@ -9,7 +9,7 @@ public class BankWindowTab : MonoBehaviour
   /// The default is a no-op handler so OnClick never invokes null before the window assigns its
   /// own.
   /// </summary>
-  public Action<BankInappType> onClick = (Action<BankInappType>) (a => { });
+  public Action<BankInappType> onClick = a => { };
   public UISprite icon;
   private bool _active;
 

@@ -34,12 +34,12 @@ namespace CraftyNetworkEngine
             SingletonManager.Get<IPVPOnline>(out this.server_);
             SingletonManager.Get<MyPlayerManager>(out this.myPlayerManager_);
             SingletonManager.Get<PlayerModelsHolder>(out this.playersHolder_);
-            this.server_.ActorsStatusChanged += new Action<RemoteMessageEventArgs>(this.HandleActorsStatusChanged);
-            this.server_.InstanceStopped += new Action<RemoteMessageEventArgs>(this.HandleInstanceStopped);
+            this.server_.ActorsStatusChanged += this.HandleActorsStatusChanged;
+            this.server_.InstanceStopped += this.HandleInstanceStopped;
             // When this counter reaches its critical amount, CriticalAmountReached resyncs the
             // whole instance.
             this.errorCounter_ = new GreedyCounter(8, 2f);
-            this.errorCounter_.CriticalAmountReached += new Action(this.CriticalAmountReached);
+            this.errorCounter_.CriticalAmountReached += this.CriticalAmountReached;
             this.errorCounter_.Start();
             // Sets DOTween's tweener and sequence capacity to 2000 and 500, so many animated
             // actors do not make the pools grow at runtime.

@@ -24,11 +24,11 @@ namespace CraftyNetworkEngine
         /// </summary>
         public override void Dispose()
         {
-            this.httpSessionOnline_.OpenAssassinsChestResponseReceived -= new Action<RemoteMessageEventArgs>(this.OnOpenAssassinsChestResponse);
-            this.httpSessionOnline_.OpenAdsChestResponseReceived -= new Action<RemoteMessageEventArgs>(this.OnOpenAdsChestResponse);
-            this.httpSessionOnline_.OpenChestResponseReceived -= new Action<RemoteMessageEventArgs>(this.OnOpenChestResponse);
-            this.httpSessionOnline_.DailyBonusChestOpenResponseReceived -= new Action<RemoteMessageEventArgs>(this.OnDailyBonusChestOpenResponseReceived);
-            this.shopOnline_.BuyArticulReceived -= new Action<RemoteMessageEventArgs>(this.OnBuyArtikulReceived);
+            this.httpSessionOnline_.OpenAssassinsChestResponseReceived -= this.OnOpenAssassinsChestResponse;
+            this.httpSessionOnline_.OpenAdsChestResponseReceived -= this.OnOpenAdsChestResponse;
+            this.httpSessionOnline_.OpenChestResponseReceived -= this.OnOpenChestResponse;
+            this.httpSessionOnline_.DailyBonusChestOpenResponseReceived -= this.OnDailyBonusChestOpenResponseReceived;
+            this.shopOnline_.BuyArticulReceived -= this.OnBuyArtikulReceived;
         }
 
         /// <summary>
@@ -41,11 +41,11 @@ namespace CraftyNetworkEngine
             SingletonManager.Get<ChestOpener>(out this.chestOpener_);
             SingletonManager.Get<HttpSessionOnline>(out this.httpSessionOnline_);
             SingletonManager.Get<GameEngineHudBroadcaster>(out this._hudBroadcaster);
-            this.shopOnline_.BuyArticulReceived += new Action<RemoteMessageEventArgs>(this.OnBuyArtikulReceived);
-            this.httpSessionOnline_.OpenChestResponseReceived += new Action<RemoteMessageEventArgs>(this.OnOpenChestResponse);
-            this.httpSessionOnline_.OpenAssassinsChestResponseReceived += new Action<RemoteMessageEventArgs>(this.OnOpenAssassinsChestResponse);
-            this.httpSessionOnline_.OpenAdsChestResponseReceived += new Action<RemoteMessageEventArgs>(this.OnOpenAdsChestResponse);
-            this.httpSessionOnline_.DailyBonusChestOpenResponseReceived += new Action<RemoteMessageEventArgs>(this.OnDailyBonusChestOpenResponseReceived);
+            this.shopOnline_.BuyArticulReceived += this.OnBuyArtikulReceived;
+            this.httpSessionOnline_.OpenChestResponseReceived += this.OnOpenChestResponse;
+            this.httpSessionOnline_.OpenAssassinsChestResponseReceived += this.OnOpenAssassinsChestResponse;
+            this.httpSessionOnline_.OpenAdsChestResponseReceived += this.OnOpenAdsChestResponse;
+            this.httpSessionOnline_.DailyBonusChestOpenResponseReceived += this.OnDailyBonusChestOpenResponseReceived;
         }
 
         /// <summary>

@@ -39,15 +39,15 @@ namespace CraftyNetworkEngine
         /// </summary>
         public override void Dispose()
         {
-            this.lootManager_.LootStatusChanged -= new EventHandler<LootEventArgs>(this.HandleLootStatusChanged);
-            this.enviromentOnline_.SpawnLoot -= new Action<RemoteMessageEventArgs>(this.HandleSpawnLoot);
-            this.connectionOnline_.SyncPlayerResponseRecieved -= new Action<RemoteMessageEventArgs>(this.HandleSyncPlayerResponseRecieved);
-            this.slotManager_.OnDropItemToLoot -= new EventHandler<DropItemToLootArgs>(this.DropItemToLoot);
-            this.slotManager_.SlotContentsSwapped -= new EventHandler<SlotSwapArgs>(this.SwapSlots);
-            this.slotManager_.SlotContentsMoved -= new EventHandler<SlotMoveArgs>(this.MoveSlots);
-            this.slotManager_.OnActiveSlotChanged -= new Action(this.SlotChanged);
-            this.craftOnline_.MoveSlotResponceReceived -= new Action<RemoteMessageEventArgs>(this.OnMoveSlotResponceReceived);
-            this.craftOnline_.SwapSlotResponceReceived -= new Action<RemoteMessageEventArgs>(this.OnSwapSlotResponceReceived);
+            this.lootManager_.LootStatusChanged -= this.HandleLootStatusChanged;
+            this.enviromentOnline_.SpawnLoot -= this.HandleSpawnLoot;
+            this.connectionOnline_.SyncPlayerResponseRecieved -= this.HandleSyncPlayerResponseRecieved;
+            this.slotManager_.OnDropItemToLoot -= this.DropItemToLoot;
+            this.slotManager_.SlotContentsSwapped -= this.SwapSlots;
+            this.slotManager_.SlotContentsMoved -= this.MoveSlots;
+            this.slotManager_.OnActiveSlotChanged -= this.SlotChanged;
+            this.craftOnline_.MoveSlotResponceReceived -= this.OnMoveSlotResponceReceived;
+            this.craftOnline_.SwapSlotResponceReceived -= this.OnSwapSlotResponceReceived;
         }
 
         public override void OnDataLoaded()
@@ -64,15 +64,15 @@ namespace CraftyNetworkEngine
             // LootManager comes from the bindings rather than SingletonManager, and it must be
             // read before subscribing to it.
             this.lootManager_ = this.gameEngineBindings_.LootManager;
-            this.lootManager_.LootStatusChanged += new EventHandler<LootEventArgs>(this.HandleLootStatusChanged);
-            this.enviromentOnline_.SpawnLoot += new Action<RemoteMessageEventArgs>(this.HandleSpawnLoot);
-            this.connectionOnline_.SyncPlayerResponseRecieved += new Action<RemoteMessageEventArgs>(this.HandleSyncPlayerResponseRecieved);
-            this.slotManager_.OnDropItemToLoot += new EventHandler<DropItemToLootArgs>(this.DropItemToLoot);
-            this.slotManager_.SlotContentsSwapped += new EventHandler<SlotSwapArgs>(this.SwapSlots);
-            this.slotManager_.SlotContentsMoved += new EventHandler<SlotMoveArgs>(this.MoveSlots);
-            this.slotManager_.OnActiveSlotChanged += new Action(this.SlotChanged);
-            this.craftOnline_.MoveSlotResponceReceived += new Action<RemoteMessageEventArgs>(this.OnMoveSlotResponceReceived);
-            this.craftOnline_.SwapSlotResponceReceived += new Action<RemoteMessageEventArgs>(this.OnSwapSlotResponceReceived);
+            this.lootManager_.LootStatusChanged += this.HandleLootStatusChanged;
+            this.enviromentOnline_.SpawnLoot += this.HandleSpawnLoot;
+            this.connectionOnline_.SyncPlayerResponseRecieved += this.HandleSyncPlayerResponseRecieved;
+            this.slotManager_.OnDropItemToLoot += this.DropItemToLoot;
+            this.slotManager_.SlotContentsSwapped += this.SwapSlots;
+            this.slotManager_.SlotContentsMoved += this.MoveSlots;
+            this.slotManager_.OnActiveSlotChanged += this.SlotChanged;
+            this.craftOnline_.MoveSlotResponceReceived += this.OnMoveSlotResponceReceived;
+            this.craftOnline_.SwapSlotResponceReceived += this.OnSwapSlotResponceReceived;
         }
 
         /// <summary>

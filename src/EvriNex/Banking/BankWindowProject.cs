@@ -41,7 +41,7 @@ namespace EvriNex.Banking
       this._listContent = new List<StoreInAppProject>();
       this._contentPositions = new Dictionary<BankInappType, int>();
       BankWindowProject.NeedBankType = BankInappType.NONE;
-      this.ViewChanged += new EventHandler<SolleTo.Infrastructure.BoolEventArguments>(this.OnViewChanged);
+      this.ViewChanged += this.OnViewChanged;
     }
 
     public override void Resubscribe()
@@ -49,8 +49,8 @@ namespace EvriNex.Banking
       GameEngineDataBroadcaster engineDataBroadcaster = SingletonManager.Get<GameEngineDataBroadcaster>();
       // Removing the handler before adding it keeps exactly one subscription across repeated
       // Resubscribe calls.
-      engineDataBroadcaster.BankWindowRequired -= new Action(this.HandleBankWindowRequired);
-      engineDataBroadcaster.BankWindowRequired += new Action(this.HandleBankWindowRequired);
+      engineDataBroadcaster.BankWindowRequired -= this.HandleBankWindowRequired;
+      engineDataBroadcaster.BankWindowRequired += this.HandleBankWindowRequired;
     }
 
     public void Init()
@@ -63,7 +63,7 @@ namespace EvriNex.Banking
       this._hierarchy.template.gameObject.SetActive(false);
       this.ReadyToShow = false;
       foreach (BankWindowTab tab in this._hierarchy.tabs)
-        tab.onClick = new Action<BankInappType>(this.OnSelectTab);
+        tab.onClick = this.OnSelectTab;
     }
 
     public override void Clear()
@@ -85,7 +85,7 @@ namespace EvriNex.Banking
         return;
       Log.Info("BankWindowProject::UpdateProducts");
       // Update polling starts only once products arrive, and OnClose stops it.
-      SingletonManager.Get<SolleTo.Infrastructure.UnityEvent>().Subscribe(UnityEventType.Update, new Action(this.OnUpdate));
+      SingletonManager.Get<SolleTo.Infrastructure.UnityEvent>().Subscribe(UnityEventType.Update, this.OnUpdate);
       this._storeInApps = storeInApps;
       this._lockBtnClick = false;
       this.InitContent();
@@ -105,9 +105,9 @@ namespace EvriNex.Banking
       {
         // Each section holds only offers of this type, and sections are laid out in the order
         // BULLETBUCKS, GOLD, CASE.
-        List<StoreInAppProject> list = this._storeInApps.Where<StoreInAppProject>((Func<StoreInAppProject, bool>) (data => data.type == type)).ToList<StoreInAppProject>();
-        list.Sort((Comparison<StoreInAppProject>) ((a, b) => a.data.sort_val.CompareTo(b.data.sort_val)));
-        this._listContent.AddRange((IEnumerable<StoreInAppProject>) list);
+        List<StoreInAppProject> list = this._storeInApps.Where<StoreInAppProject>(data => data.type == type).ToList<StoreInAppProject>();
+        list.Sort((a, b) => a.data.sort_val.CompareTo(b.data.sort_val));
+        this._listContent.AddRange(list);
         // Records the horizontal start of each section: the running total of cell widths before
         // it. With 3 bullet-buck offers, 2 gold offers and a cell width of 200, the offsets are 0,
         // 600 and 1000. An empty section gets the same offset as the next one.
@@ -132,11 +132,11 @@ namespace EvriNex.Banking
       this._catalogLoader.Load();
       // The grid is enabled and scrolled one frame later, after the freshly added children exist.
       // NeedBankType NONE has no recorded offset, so no scroll happens.
-      SolleTo.Infrastructure.UnityEvent.OnNextUpdate((Action) (() =>
+      SolleTo.Infrastructure.UnityEvent.OnNextUpdate(() =>
       {
         this._hierarchy.grid.enabled = true;
         this.OnSelectTab(BankWindowProject.NeedBankType);
-      }));
+      });
     }
 
     private void InitItem(BankWindowItem item, StoreInAppProject inappData)
@@ -177,10 +177,10 @@ namespace EvriNex.Banking
           item.buyGameMoneyBtn.gameObject.SetActive(false);
           break;
       }
-      ButtonSet.Up(item.buyInappBtn, (Action) (() => this.OnBankItemClick(inappData)), ButtonSetGroup.InWindow, true, false);
-      ButtonSet.Up(item.buyGameMoneyBtn, (Action) (() => this.OnBankItemClick(inappData)), ButtonSetGroup.InWindow, true, false);
-      EventDelegate.Add(item.trigger.onClick, (EventDelegate.Callback) (() => this.OnBankItemClick(inappData)));
-      this._catalogLoader.Add(item.widget, item.icon, this._catalogLoader.Check(inappData.data.icon, (Func<string>) (() => inappData.data.GetFullIconPath())), (Action<CommonAssetLoader>) null, (Action<GameObject>) null, true);
+      ButtonSet.Up(item.buyInappBtn, () => this.OnBankItemClick(inappData), ButtonSetGroup.InWindow, true, false);
+      ButtonSet.Up(item.buyGameMoneyBtn, () => this.OnBankItemClick(inappData), ButtonSetGroup.InWindow, true, false);
+      EventDelegate.Add(item.trigger.onClick, () => this.OnBankItemClick(inappData));
+      this._catalogLoader.Add(item.widget, item.icon, this._catalogLoader.Check(inappData.data.icon, () => inappData.data.GetFullIconPath()), (Action<CommonAssetLoader>) null, (Action<GameObject>) null, true);
     }
 
     private void ClearContent()
@@ -194,7 +194,7 @@ namespace EvriNex.Banking
       this._lockBtnClick = true;
       // This unlocks purchase clicks after one second. Each call makes its own timer.
       UnityTimer unityTimer = new UnityTimer(1f, true);
-      unityTimer.Completeted += (Action) (() => this._lockBtnClick = false);
+      unityTimer.Completeted += () => this._lockBtnClick = false;
     }
 
     private void OnUpdate()
@@ -214,11 +214,11 @@ namespace EvriNex.Banking
       }
       if (bankInappType == BankInappType.NONE)
         return;
-      SolleTo.Infrastructure.UnityEvent.OnNextUpdate((Action) (() =>
+      SolleTo.Infrastructure.UnityEvent.OnNextUpdate(() =>
       {
-        if ((UnityEngine.Object) this._hierarchy != (UnityEngine.Object) null)
+        if (this._hierarchy != null)
           this._hierarchy.scroll.UpdateScrollbars();
-      }));
+      });
       // Tabs are indexed by the enum value minus one, so the tabs array must follow the
       // BULLETBUCKS, GOLD, CASE enum order starting at 1.
       BankWindowTab tab = this._hierarchy.tabs[(int) bankInappType - 1];
@@ -272,7 +272,7 @@ namespace EvriNex.Banking
       // The ads button stays disabled for five seconds after a click, which is longer than the
       // one-second click lock.
       UnityTimer unityTimer = new UnityTimer(5f, false);
-      unityTimer.Completeted += (Action) (() => this.SetShownAnimation(true));
+      unityTimer.Completeted += () => this.SetShownAnimation(true);
       unityTimer.Start();
     }
 
@@ -295,7 +295,7 @@ namespace EvriNex.Banking
       this.LockButtons();
       this._catalogLoader.Items.Clear();
       SoundProvider.PlayGroupSound2D(1);
-      SingletonManager.Get<SolleTo.Infrastructure.UnityEvent>().Unsubscribe(UnityEventType.Update, new Action(this.OnUpdate));
+      SingletonManager.Get<SolleTo.Infrastructure.UnityEvent>().Unsubscribe(UnityEventType.Update, this.OnUpdate);
       // The unsubscribe and cleanup always run, but the window is only toggled if it is still
       // visible, so it is not reopened.
       if (!this.Visible)

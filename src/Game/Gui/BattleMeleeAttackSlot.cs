@@ -63,10 +63,10 @@ namespace Game.Gui
       SingletonManager.Get<SlotManager>(out _slotManager);
       SingletonManager.Get<InputManager>(out _inputManager);
       SingletonManager.TryGet<MeleeAttackController>(out _meleeAttackController);
-      _inputManager.ButtonPressed += new System.EventHandler<InputEventArgs>(this.OnButtonPressed);
-      _hudBroadcaster.OnMyPlayerHandItemSwitched += new System.Action<int>(this.OnMyPlayerHandItemSwitched);
-      _hudBroadcaster.OnActionChanged += new System.Action<int>(this.OnActionChanged);
-      _myPlayerManager.model.Died += new System.Action(OnPlayerDied);
+      _inputManager.ButtonPressed += this.OnButtonPressed;
+      _hudBroadcaster.OnMyPlayerHandItemSwitched += this.OnMyPlayerHandItemSwitched;
+      _hudBroadcaster.OnActionChanged += this.OnActionChanged;
+      _myPlayerManager.model.Died += OnPlayerDied;
       // Enabling always clears the lock, even if a previous cooldown tween was still running.
       _isLock = false;
       lockSprite.gameObject.SetActive(false);
@@ -74,10 +74,10 @@ namespace Game.Gui
 
     private void OnDisable()
     {
-      _inputManager.ButtonPressed -= new System.EventHandler<InputEventArgs>(this.OnButtonPressed);
-      _hudBroadcaster.OnMyPlayerHandItemSwitched -= new System.Action<int>(this.OnMyPlayerHandItemSwitched);
-      _hudBroadcaster.OnActionChanged -= new System.Action<int>(this.OnActionChanged);
-      _myPlayerManager.model.Died -= new System.Action(OnPlayerDied);
+      _inputManager.ButtonPressed -= this.OnButtonPressed;
+      _hudBroadcaster.OnMyPlayerHandItemSwitched -= this.OnMyPlayerHandItemSwitched;
+      _hudBroadcaster.OnActionChanged -= this.OnActionChanged;
+      _myPlayerManager.model.Died -= OnPlayerDied;
       // From WaitForMeleeEquip up to WaitForCooldownCompleted, the melee weapon is still in hand,
       // so the previous slot is re-selected. WaitForLastWeaponEquip already asked for that switch.
       if (this._state >= BattleMeleeAttackSlot.State.WaitForMeleeEquip && this._state < BattleMeleeAttackSlot.State.WaitForLastWeaponEquip)
@@ -137,7 +137,7 @@ namespace Game.Gui
         {
           // The strike is deferred one update so the melee weapon is in hand before the press is
           // sent.
-          UnityEvent.OnNextUpdate(new System.Action(this.DelayedStart));
+          UnityEvent.OnNextUpdate(this.DelayedStart);
         }
       }
     }
@@ -158,14 +158,14 @@ namespace Game.Gui
       lockSprite.gameObject.SetActive(true);
 
       this._lockSequence = DOTween.Sequence();
-      this._lockSequence.Insert(0f, DOTween.To((DOSetter<float>) ((float s) => {
+      this._lockSequence.Insert(0f, DOTween.To((float s) => {
         lockSprite.fillAmount = s;
-      }), 1.0f, 0.0f, artikulData.melee_cooldown + 1.0f));
-      this._lockSequence.OnComplete((TweenCallback) (() => {
+      }, 1.0f, 0.0f, artikulData.melee_cooldown + 1.0f));
+      this._lockSequence.OnComplete(() => {
         this._lockSequence = null;
         this._isLock = false;
         lockSprite.gameObject.SetActive(false);
-      }));
+      });
     }
 
     private void DelayedStart()
@@ -174,7 +174,7 @@ namespace Game.Gui
       // The logical cooldown uses artikulData.cooldown, which is separate from the melee_cooldown
       // that drives the lock sprite.
       this._cooldownTimer = new UnityTimer(artikulData.cooldown, true);
-      this._cooldownTimer.Completeted += new System.Action(this.CompleteCoolDown);
+      this._cooldownTimer.Completeted += this.CompleteCoolDown;
       this._state = BattleMeleeAttackSlot.State.WaitForCooldown;
       this._hudBroadcaster.SendActionButtonPressed(this._eventBoolTure);
       // The release comes one update after the press, so the pair reads as a single tap.
@@ -223,7 +223,7 @@ namespace Game.Gui
       Log.Info($"[{nameof (BattleMeleeAttackSlot)}::{nameof (DestroyTimers)}] destroy timer");
       // Unsubscribing before Stop keeps a stop-triggered completion from re-entering
       // CompleteCoolDown.
-      this._cooldownTimer.Completeted -= new System.Action(this.CompleteCoolDown);
+      this._cooldownTimer.Completeted -= this.CompleteCoolDown;
       this._cooldownTimer.Stop();
       this._cooldownTimer = (UnityTimer) null;
     }

@@ -27,7 +27,7 @@ namespace Game.Gui
     private SlotManager _slotManager;
     private VoxelAccess _voxelAccess;
 
-    public event Action<ArtikulsEntries, SlotData> OnSlotSelect = (Action<ArtikulsEntries, SlotData>) ((artikulData, slotData) => { });
+    public event Action<ArtikulsEntries, SlotData> OnSlotSelect = (artikulData, slotData) => { };
 
     private void Awake()
     {
@@ -119,23 +119,23 @@ namespace Game.Gui
         anchorX = index < anchorsForSlots.Count ? anchorsForSlots[index] : anchorsForSlots[0];
         if (isCollapse)
         {
-          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnComplete((TweenCallback) (() =>
+          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnComplete(() =>
           {
             // The melee slot always stays visible. Only consumable slots hide after collapsing or
             // show at the start of deploying.
             if (meleeSlot.slotType == ArtikulSlotType.MELEE)
               return;
             meleeSlot.gameObject.SetActive(false);
-          }));
+          });
         }
         else
         {
-          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnStart((TweenCallback) (() =>
+          meleeSlot.cacheTransform.DOLocalMoveX(anchorX, 0.25f).OnStart(() =>
           {
             if (meleeSlot.slotType == ArtikulSlotType.MELEE)
               return;
             meleeSlot.gameObject.SetActive(true);
-          }));
+          });
         }
       }
     }
@@ -147,9 +147,9 @@ namespace Game.Gui
       for (int index = 0; index < this.meleeSlotList.Count; ++index)
       {
         BattleWeaponSlot meleeSlot = this.meleeSlotList[index];
-        meleeSlot.OnSlotSelect += new Action<WeaponSlot>(this.OnSlotSelected);
+        meleeSlot.OnSlotSelect += this.OnSlotSelected;
         if (meleeSlot.slotType == ArtikulSlotType.MELEE)
-          meleeSlot.OnMeleeSlotClickAgain += new Action(this.OnMeleeSlotClick);
+          meleeSlot.OnMeleeSlotClickAgain += this.OnMeleeSlotClick;
       }
     }
 
@@ -158,9 +158,9 @@ namespace Game.Gui
       for (int index = 0; index < this.meleeSlotList.Count; ++index)
       {
         BattleWeaponSlot meleeSlot = this.meleeSlotList[index];
-        meleeSlot.OnSlotSelect -= new Action<WeaponSlot>(this.OnSlotSelected);
+        meleeSlot.OnSlotSelect -= this.OnSlotSelected;
         if (meleeSlot.slotType == ArtikulSlotType.MELEE)
-          meleeSlot.OnMeleeSlotClickAgain -= new Action(this.OnMeleeSlotClick);
+          meleeSlot.OnMeleeSlotClickAgain -= this.OnMeleeSlotClick;
       }
     }
 
@@ -216,7 +216,7 @@ namespace Game.Gui
         int slotType = (int) meleeSlot.slotType;
         // FirstOrDefault can return null when no artikul has this slot type. The non-melee branch
         // then dereferences it.
-        artikulData = GameEngineContentMap.Artikuls.Values.FirstOrDefault<ArtikulsEntries>((Func<ArtikulsEntries, bool>) (data => data.artikul_slot_type == slotType));
+        artikulData = GameEngineContentMap.Artikuls.Values.FirstOrDefault<ArtikulsEntries>(data => data.artikul_slot_type == slotType);
       }
       meleeSlot.artikulData = artikulData;
       meleeSlot.slotData = slotData;

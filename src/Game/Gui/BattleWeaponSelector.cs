@@ -55,7 +55,7 @@ namespace Game.Gui
         BattleWeaponSlot weaponSlot = weaponSlots[index];
         // A slot is recorded on hover out. BattleWeaponSlot raises hover out only while
         // BattleWeaponSlots.selectorWasPressed is false.
-        weaponSlot.OnHoverOut += new System.Action<WeaponSlot>(this.RegisterLastWeaponSlot);
+        weaponSlot.OnHoverOut += this.RegisterLastWeaponSlot;
       }
     }
 
@@ -64,7 +64,7 @@ namespace Game.Gui
       for (int index = 0; index < weaponSlots.Count; ++index)
       {
         BattleWeaponSlot weaponSlot = weaponSlots[index];
-        weaponSlot.OnHoverOut -= new System.Action<WeaponSlot>(this.RegisterLastWeaponSlot);
+        weaponSlot.OnHoverOut -= this.RegisterLastWeaponSlot;
       }
     }
 

@@ -11,12 +11,12 @@ namespace Game.Gui
   public class BattleWeaponSlot : WeaponSlot
   {
     public UISprite icon;
-    public event Action OnMeleeSlotClickAgain = (Action) (() => { });
+    public event Action OnMeleeSlotClickAgain = () => { };
     private bool isPistol => this.slotType == ArtikulSlotType.PISTOL;
 
     protected override void Start()
     {
-      if ((UnityEngine.Object) this.hoverBackground != (UnityEngine.Object) null && this.isPistol)
+      if (this.hoverBackground != null && this.isPistol)
         this.hoverBackground.gameObject.SetActive(false);
       // Waits one update so the slot type is final and child components exist before the pistol
       // slot's parts are disabled.
@@ -28,7 +28,7 @@ namespace Game.Gui
       if (this.slotType != ArtikulSlotType.PISTOL)
         return;
       this.icon.enabled = false;
-      if ((UnityEngine.Object) this._back != (UnityEngine.Object) null)
+      if (this._back != null)
         this._back.enabled = false;
       this.image.enabled = false;
       this.value.enabled = false;
@@ -43,19 +43,19 @@ namespace Game.Gui
 
     public override void OnHoverInState()
     {
-      if ((UnityEngine.Object) this._back != (UnityEngine.Object) null)
+      if (this._back != null)
         this._back.spriteName = "bkg4_sliced_active";
       // No hover highlight while the selector is pressed or on the pistol slot.
-      if ((UnityEngine.Object) this.hoverBackground != (UnityEngine.Object) null && (!BattleWeaponSlots.selectorWasPressed && !this.isPistol))
+      if (this.hoverBackground != null && (!BattleWeaponSlots.selectorWasPressed && !this.isPistol))
         this.hoverBackground.gameObject.SetActive(true);
     }
 
     public override void OnHoverOutState()
     {
       // A selected toggle keeps the active background after hover out.
-      if (!this._toggle.value && (UnityEngine.Object) this._back != (UnityEngine.Object) null)
+      if (!this._toggle.value && this._back != null)
         this._back.spriteName = "bkg4_sliced";
-      if ((UnityEngine.Object) this.hoverBackground != (UnityEngine.Object) null && !BattleWeaponSlots.selectorWasPressed)
+      if (this.hoverBackground != null && !BattleWeaponSlots.selectorWasPressed)
         this.hoverBackground.gameObject.SetActive(false);
       if (BattleWeaponSlots.selectorWasPressed)
         return;
@@ -71,11 +71,11 @@ namespace Game.Gui
 
     public override void ResetToggle(bool isSet, bool notify = true)
     {
-      if ((UnityEngine.Object) this.hoverBackground != (UnityEngine.Object) null && !this.isPistol)
+      if (this.hoverBackground != null && !this.isPistol)
         this.hoverBackground.gameObject.SetActive(isSet);
       // Nothing happens when the toggle is missing or already in the requested state, so no
       // duplicate events are sent.
-      if ((UnityEngine.Object) this._toggle == (UnityEngine.Object) null || this._toggle.value == isSet)
+      if (this._toggle == null || this._toggle.value == isSet)
         return;
       this._toggle.Set(isSet, notify);
       this.SetToggleState();
