@@ -97,12 +97,6 @@ namespace DG.Tweening
             return d > 180f ? d - 360f : d < -180f ? d + 360f : d;
         }
 
-        internal static Tweener Target(Tweener tween, object target)
-        {
-            tween.target = target;
-            return tween;
-        }
-
         public static int Kill(object target, bool complete = false)
         {
             int killed = 0;

@@ -232,34 +232,38 @@ namespace DG.Tweening
         public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
         {
             Vector3 start = default(Vector3);
-            return DOTween.Target(new Tweener(duration, () => start = target.rotation.eulerAngles,
-                t => target.rotation = Quaternion.Euler(DOTween.LerpAngles(start, endValue, t))), target);
+            return new Tweener(duration, () => start = target.rotation.eulerAngles,
+                t => target.rotation = Quaternion.Euler(DOTween.LerpAngles(start, endValue, t)))
+                .SetTarget(target);
         }
 
         public static Tweener DOColor(this Material target, Color endValue, string property, float duration)
         {
             Color start = default(Color);
-            return DOTween.Target(new Tweener(duration, () => start = target.GetColor(property),
-                t => target.SetColor(property, DOTween.Lerp(start, endValue, t))), target);
+            return new Tweener(duration, () => start = target.GetColor(property),
+                t => target.SetColor(property, DOTween.Lerp(start, endValue, t)))
+                .SetTarget(target);
         }
 
         public static Tweener DOOffset(this Material target, Vector2 endValue, float duration)
         {
             Vector2 start = default(Vector2);
-            return DOTween.Target(new Tweener(duration, () => start = target.mainTextureOffset,
-                t => target.mainTextureOffset = new Vector2(start.x + (endValue.x - start.x) * t, start.y + (endValue.y - start.y) * t)), target);
+            return new Tweener(duration, () => start = target.mainTextureOffset,
+                t => target.mainTextureOffset = new Vector2(start.x + (endValue.x - start.x) * t, start.y + (endValue.y - start.y) * t))
+                .SetTarget(target);
         }
 
         private static Tweener DOLocalMove(Transform target, bool x, float endValue, float duration, bool snapping)
         {
             float start = 0f;
-            return DOTween.Target(new Tweener(duration, () => start = x ? target.localPosition.x : target.localPosition.y, t =>
+            return new Tweener(duration, () => start = x ? target.localPosition.x : target.localPosition.y, t =>
             {
                 Vector3 p = target.localPosition;
                 float v = start + (endValue - start) * t;
                 v = snapping ? (float)System.Math.Round(v) : v;
                 target.localPosition = x ? new Vector3(v, p.y, p.z) : new Vector3(p.x, v, p.z);
-            }), target);
+            })
+                .SetTarget(target);
         }
     }
 }
