@@ -51,9 +51,6 @@ namespace Game {
         public void OnLobbyStarted() {
             _playerControlTutorial?.Terminate();
             nextLevel           = null;
-            LevelsCompleted     = 0;
-            LevelsStarsCollected = 0;
-            LevelsStarted        = 0;
             CheckNewAreaUnlocks();
         }
 

@@ -59,13 +59,13 @@ namespace Game.Gui
             ExpLevelsEntries currentLevelConfig;
             // A missing current level leaves currentLevelConfig null, so it is only read below
             // when it was found.
-            bool hasCurrentLevelConfig = MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel, out currentLevelConfig);
+            MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel, out currentLevelConfig);
 
             if (LevelValue != null)
                 LevelValue.text = currentLevel.ToString();
 
             ExpLevelsEntries nextLevelConfig;
-            if (!MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel + 1, out nextLevelConfig) || !hasCurrentLevelConfig)
+            if (!MultiplayerContentMap.ExpLevels.TryGetValue(currentLevel + 1, out nextLevelConfig) || currentLevelConfig == null)
                 return;
 
             float diffCurrentExp = currentExp - currentLevelConfig.exp;
