@@ -47,5 +47,19 @@ namespace Game.Tests
             Assert.Equal(new[] { "af_tutorial_init", "af_tutorial_1", "af_tutorial_4", "af_tutorial_5", "af_tutorial_6", "af_tutorial_7",
                 "af_tutorial_8", "af_tutorial_13", "af_tutorial_9", "af_tutorial_11", "af_tutorial_12", "af_tutorial_complete" }, events);
         }
+
+        [Fact]
+        public void TheBareHandsActionIsAlsoTheFireSlots()
+        {
+            int sent = AppsFlyer.TrackedEvents.Count;
+            new UnityEngine.GameObject("Executer").AddComponent<Executer>();
+            BootUntil(() => Dump().Contains("window PostTutorialWindow"), "UIPrivacyWindow/okButton");
+            Type("click startButton", "frames 40", "drag 900 360 1200 360 20", "frames 30", "drag 1200 360 900 360 20", "frames 30",
+                "key Space", "frames 60");
+
+            // Nothing is in hand: the phone's fire slot does the action step, as the V key does.
+            Type("click fireSlot", "frames 30");
+            Assert.Contains("af_tutorial_6", AppsFlyer.TrackedEvents.Skip(sent).Select(e => e.Key));
+        }
     }
 }

@@ -146,18 +146,21 @@ namespace Game.Gui {
 			_catalogLoader.Unload();
 			_catalogLoader.Items.Clear();
 
-			GameObject.Destroy(_root);
+			GameObject.Destroy(_root.gameObject);
 		}
 
 		private void OnHudSwitched()
 		{
-			// Becoming Battle always rebuilds and subscribes. Leaving unsubscribes only if the HUD
-			// was visible, which keeps unsubscriptions paired with earlier subscriptions.
+			// Becoming Battle always rebuilds, and subscribes if the HUD was hidden. Leaving
+			// unsubscribes only if the HUD was visible, which keeps the two paired.
 			if (hudStateSwitcher.SelectedType.Contains(HudControlsType.Battle))
 			{
-				_isVisible = true;
 				Update();
-				Subscribe();
+				if (!_isVisible)
+				{
+					Subscribe();
+				}
+				_isVisible = true;
 
 				joystick.SetMoveShiftTouch();
 			}
@@ -227,6 +230,7 @@ namespace Game.Gui {
 			_hudBroadcaster.OnMyPlayerHandItemSwitched -= _root.weaponSlots.OnMyPlayerHandItemSwitched;
 			_hudBroadcaster.OnMyPlayerHandItemSwitched -= _root.meleeSlots.OnMyPlayerHandItemSwitched;
 			_hudBroadcaster.OnMyPlayerHandItemSwitched -= UpdateReloadSlot;
+			_hudBroadcaster.OnMeleeSlotClickAgain -= _root.weaponSlots.OnWeaponSlotSelectorPressCustom;
 			_hudBroadcaster.OnActionChanged -= OnPlayerActionChanged;
 			_hudBroadcaster.OnZoomScopeChanged -= OnZoomScopeChanged;
 			_hudBroadcaster.OnActiveSlotChanged -= OnActiveSlotChanged;
@@ -412,7 +416,10 @@ namespace Game.Gui {
 			}
 
 			ArtikulsEntries artikulData = null;
-			GameEngineContentMap.Artikuls.TryGetValue((int) slotData.artikul, out artikulData);
+			if (!GameEngineContentMap.Artikuls.TryGetValue((int) slotData.artikul, out artikulData))
+			{
+				return;
+			}
 
 			// A type already in the map is overwritten here instead of being skipped. Because of
 			// this, the updated slot replaces whichever slot of that type the rebuild chose first.
@@ -690,8 +697,8 @@ namespace Game.Gui {
 			{
 				case BattleActionSlots.ActionType.Fire:
 					{
-						// Fire is not sent for melee items.
-						if (_selectedArtikulData.artikul_slot_type != (int)ArtikulSlotType.MELEE)
+						// Fire is not sent for melee items; with nothing in hand it is, as the V key acts.
+						if (_selectedArtikulData == null || _selectedArtikulData.artikul_slot_type != (int)ArtikulSlotType.MELEE)
 						{
 							_hudBroadcaster.SendActionButtonPressed(_eventBoolTure);
 						}
