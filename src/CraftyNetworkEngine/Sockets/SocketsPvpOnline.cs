@@ -176,7 +176,7 @@ namespace CraftyNetworkEngine.Sockets
         public void ResyncInstance()
         {
             // Only one instance sync is in flight at a time. Calls made while one is pending are
-            // dropped. HandleSyncInstance clears the flag when the reply arrives.
+            // dropped. HandleSyncInstance clears the flag when the reply arrives, or a timeout does.
             if (isInstanceResyncing_)
             {
                 return;
@@ -680,6 +680,7 @@ namespace CraftyNetworkEngine.Sockets
         {
             SyncInstanceCommand command = new SyncInstanceCommand();
             command.ResponceRecieved += HandleSyncInstance;
+            command.ResponceNotRecieved += c => { isInstanceResyncing_ = false; };
             Send(command);
         }
 

@@ -16,9 +16,9 @@ namespace EvriNex.Managers {
     /// <summary>
     /// Конструктор класса SkinEntryView.
     /// </summary>
-    public SkinEntryView( bool isOnSale, SkinsEntries entry ) {
+    public SkinEntryView( bool isBought, SkinsEntries entry ) {
       // The price widget is hidden in SkinManager.SetButton when isBought is true.
-      isBought = isOnSale;
+      this.isBought = isBought;
       skinData = entry;
     }
   }

@@ -349,7 +349,7 @@ namespace Game.GameStates
 
         private bool CheckNameAndSkin(int mapId)
         {
-            if (authManager_.IsNameAndSkinSelected()) return true;
+            if (authManager_ == null || authManager_.IsNameAndSkinSelected()) return true;
             // Once the player has a name and skin, the callback retries this whole check with the
             // same map id.
             OpenNicknameWindow(SelectorType.Enter, () => { TryOpenSelectRandomPvpModeWindow(mapId); });

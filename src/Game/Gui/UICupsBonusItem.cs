@@ -229,8 +229,8 @@ namespace Game.Gui
                     maxExp        = maxInfoExp - currentLevelInfo.exp,
                     startLevel    = currentLevelInfo.id,
                     finalLevel    = nextLevelInfo.id,
-                    startProgress = ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp),
-                    finalProgress = ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp),
+                    startProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
+                    finalProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
                 } );
                 
                 _startExp    = finalExp;
@@ -280,8 +280,8 @@ namespace Game.Gui
                     maxExp        = maxInfoExp,
                     startLevel    = currentLevelInfo.id,
                     finalLevel    = nextLevelInfo.id,
-                    startProgress = ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp),
-                    finalProgress = ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp),
+                    startProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
+                    finalProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
                 } );
                 
                 _startExp = finalExp;

@@ -48,6 +48,11 @@ namespace Game.Gui
 			float timeReal = PlayRealMoneyAnimation();
 			float timeGame = PlayGameMoneyAnimation();
 			float time = (timeReal < timeGame) ? timeGame : timeReal;
+			if (time == 0)
+			{
+				// No sequence runs to show the final values.
+				gameObject.SetActive(true);
+			}
 			return time;
 		}
 
