@@ -353,7 +353,7 @@ namespace Game.Gui {
 		{
 			// Blocks are tried in order BLOCK_1, BLOCK_2, BLOCK_3, and the first one with a
 			// positive count is selected. If none qualify, the out-of-blocks notice is shown and
-			// the AUTOMATIC slot is selected instead.
+			// the AUTOMATIC slot, where there is one, is selected instead.
 			var itemsToCheck = new List<ArtikulSlotType>() { ArtikulSlotType.BLOCK_1, ArtikulSlotType.BLOCK_2, ArtikulSlotType.BLOCK_3 };
 			foreach (var item in itemsToCheck)
 			{
@@ -369,7 +369,10 @@ namespace Game.Gui {
 
 			// Notice - We Are Out Of Blocks!
 			MessageBroadcaster.ReportInfo(Localisations.Get("Battle_Messages_OutOfBlocks"));
-			_slotManager.SelectSlot(_mapPanelSlots[(int) ArtikulSlotType.AUTOMATIC], false);
+			if (_mapPanelSlots.TryGetValue((int) ArtikulSlotType.AUTOMATIC, out var automaticSlot))
+			{
+				_slotManager.SelectSlot(automaticSlot, false);
+			}
 		}
 
 		private void OnMenuClick()
