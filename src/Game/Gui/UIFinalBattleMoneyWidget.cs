@@ -34,7 +34,7 @@ namespace Game.Gui
 			_bonusItemRealMoney = bonusItemRealMoney;
 			_currentGameMoney = currentGameMoney;
 			_bonusItemGameMoney = bonusItemGameMoney;
-			// Stays hidden until PlayAnimation's sequence turns it on.
+			// Stays hidden until PlayAnimation turns it on (at once when there is no bonus to count).
 			gameObject.SetActive(false);
 		}
 
@@ -50,7 +50,6 @@ namespace Game.Gui
 			float time = (timeReal < timeGame) ? timeGame : timeReal;
 			if (time == 0)
 			{
-				// No sequence runs to show the final values.
 				gameObject.SetActive(true);
 			}
 			return time;
