@@ -222,15 +222,16 @@ namespace Game.Gui
                     ValueChange.gameObject.SetActive(false);
                 }
 
+                int levelExpSpan = maxInfoExp - currentLevelInfo.exp;
                 _animationPoints.Enqueue(new AnimationPoint
                 {
                     startExp      = _startExp - currentLevelInfo.exp,
                     finalExp      = finalExp - currentLevelInfo.exp,
-                    maxExp        = maxInfoExp - currentLevelInfo.exp,
+                    maxExp        = levelExpSpan,
                     startLevel    = currentLevelInfo.id,
                     finalLevel    = nextLevelInfo.id,
-                    startProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
-                    finalProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
+                    startProgress = levelExpSpan > 0 ? ((float)(_startExp - currentLevelInfo.exp)) / levelExpSpan : 1f,
+                    finalProgress = levelExpSpan > 0 ? ((float)(finalExp - currentLevelInfo.exp)) / levelExpSpan : 1f,
                 } );
                 
                 _startExp    = finalExp;
@@ -273,6 +274,7 @@ namespace Game.Gui
 
                 maxInfoExp = nextLevelInfo.exp;
                 
+                int levelExpSpan = maxInfoExp - currentLevelInfo.exp;
                 _animationPoints.Enqueue(new AnimationPoint
                 {
                     startExp      = _startExp,
@@ -280,8 +282,8 @@ namespace Game.Gui
                     maxExp        = maxInfoExp,
                     startLevel    = currentLevelInfo.id,
                     finalLevel    = nextLevelInfo.id,
-                    startProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(_startExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
-                    finalProgress = maxInfoExp > currentLevelInfo.exp ? ((float)(finalExp - currentLevelInfo.exp)) / (maxInfoExp - currentLevelInfo.exp) : 1f,
+                    startProgress = levelExpSpan > 0 ? ((float)(_startExp - currentLevelInfo.exp)) / levelExpSpan : 1f,
+                    finalProgress = levelExpSpan > 0 ? ((float)(finalExp - currentLevelInfo.exp)) / levelExpSpan : 1f,
                 } );
                 
                 _startExp = finalExp;
