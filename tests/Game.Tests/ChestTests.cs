@@ -51,27 +51,17 @@ namespace Game.Tests
         {
             new GameObject("Executer").AddComponent<Game.GameStates.Executer>();
             BootUntil(() => Dump().Contains("UIDailyChestWidget/buttonTake"), FirstRun);
-            var exceptions = new List<string>();
-            Application.LogCallback log = (text, stackTrace, type) =>
-            {
-                if (type == LogType.Exception) exceptions.Add(text);
-            };
-            Application.logMessageReceived += log;
-            try
+            var exceptions = ExceptionsDuring(() =>
             {
                 // The gift's window shows its rewards; closed at once, it is gone when their animation ends,
                 // and the lobby's widget shows the time to the next gift.
                 Type("click buttonTake", "frames 10");
                 Assert.Contains("bonusUnpacker/two/slot1/moneyGame(Clone)/value: +100", Dump());
                 Type("click UIChestWindowProject/closeButton", "frames 600");
-                Assert.Empty(exceptions);
-                Assert.DoesNotContain("window UIChestWindowProject", Dump());
-                Assert.Contains("UIDailyChestWidget/buttonTimer", Dump());
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-            }
+            });
+            Assert.Empty(exceptions);
+            Assert.DoesNotContain("window UIChestWindowProject", Dump());
+            Assert.Contains("UIDailyChestWidget/buttonTimer", Dump());
         }
 
         [Fact]

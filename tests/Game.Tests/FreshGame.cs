@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -6,6 +7,7 @@ using System.Runtime.CompilerServices;
 using System.Threading;
 using Game.GameStates;
 using GameServer;
+using UnityEngine;
 using UnityStandIn;
 
 namespace Game.Tests
@@ -140,6 +142,26 @@ namespace Game.Tests
         {
             string line = Dump().Split('\n').LastOrDefault(l => l.StartsWith("label ") && l.Contains("/" + path + ": "));
             return line == null ? "" : line.Substring(line.IndexOf(": ", StringComparison.Ordinal) + 2).TrimEnd('\r');
+        }
+
+        // The runtime exceptions logged while run plays.
+        protected static List<string> ExceptionsDuring(Action run)
+        {
+            var exceptions = new List<string>();
+            Application.LogCallback log = (text, stackTrace, type) =>
+            {
+                if (type == LogType.Exception) exceptions.Add(text);
+            };
+            Application.logMessageReceived += log;
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Application.logMessageReceived -= log;
+            }
+            return exceptions;
         }
 
         protected static string Dump()

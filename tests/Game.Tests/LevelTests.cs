@@ -105,26 +105,16 @@ namespace Game.Tests
         public void ThePlayerBuildsUntilNoBlockIsLeftWithNoRifleToFallBackOn()
         {
             BootToTheQuarry();
-            var exceptions = new System.Collections.Generic.List<string>();
-            Application.LogCallback log = (text, stackTrace, type) =>
-            {
-                if (type == LogType.Exception) exceptions.Add(text);
-            };
-            Application.logMessageReceived += log;
-            try
+            var exceptions = ExceptionsDuring(() =>
             {
                 Type("key W 18", "frames 30", "click BLOCK_1", "frames 10");
                 for (int i = 0; i < 30 && Label("meleeSlots/BLOCK_1/value") != "0"; i++)
                 {
                     Type("tap 900 360", "frames 20", "key S 12", "frames 20");
                 }
-                Assert.Equal("0", Label("meleeSlots/BLOCK_1/value"));
-                Assert.Empty(exceptions);
-            }
-            finally
-            {
-                Application.logMessageReceived -= log;
-            }
+            });
+            Assert.Equal("0", Label("meleeSlots/BLOCK_1/value"));
+            Assert.Empty(exceptions);
         }
 
         [Fact]
